@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class BatNotificationManager : MonoBehaviour
+{
+    public GameObject BatNotficationPanel;
+    public Text NotificationText;
+    void Start()
+    {
+        // Subscribed to a static event, so it is removed in OnDestroy to stop calls reaching a
+        // destroyed object.
+        MarkerUnavailableHandler.onBatNotificationMessagenBatNotificationMessage += onBatNotificationMessagenBatNotificationMessage;
+    }
+
+    private void onBatNotificationMessagenBatNotificationMessage(string messageToShow)
+    {
+        ShowNotification(messageToShow);
+    }
+
+    public void ShowNotification(string someText)
+    {
+        // The text is set before the panel is shown, so the panel never appears with the previous
+        // message.
+        NotificationText.text = someText;
+        BatNotficationPanel.SetActive(true);
+    }
+
+    private void OnDestroy()
+    {
+        MarkerUnavailableHandler.onBatNotificationMessagenBatNotificationMessage -= onBatNotificationMessagenBatNotificationMessage;
+    }
+}

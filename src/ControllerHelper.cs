@@ -1,0 +1,136 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Shows the platform-specific hint panel and key icon for one action, then hides everything after
+/// 10 seconds.
+/// </summary>
+public class ControllerHelper : MonoBehaviour
+{
+    public string KeyToShow;
+
+    [Header("Panels")]
+    public GameObject KeyBoardPanel;
+    public GameObject XBoxPanel;
+    public GameObject PSPanel;
+    public GameObject SwitchPanel;
+
+    [Header("Map Key")]
+    public GameObject KeyBoardMapKey;
+    public GameObject XBoxMapKey;
+    public GameObject PSMapKey;
+    public GameObject SwitchMapKey;
+
+    [Header("Run Key")]
+    public GameObject KeyBoardRunKey;
+    public GameObject XBoxRunKey;
+    public GameObject PSRunKey;
+    public GameObject SwitchRunKey;
+
+    private GameObject KeyGameObject;
+    private GameObject PanelGameObject;
+
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+
+    /// <summary>
+    /// Only "M" (map) and "Shift" (run) are handled. Any other name leaves KeyGameObject as it was
+    /// from the last call, or null on the first call.
+    /// </summary>
+    public void ShowKey(string keyName) {
+        KeyToShow = keyName;
+
+        PanelGameObject = GetPanelGameObject();
+
+        switch (KeyToShow) { 
+
+            case "M":
+                KeyGameObject = GetMKeyGameObject();
+                break;
+
+            case "Shift":
+                KeyGameObject = GetShiftKeyGameObject();
+                break;
+
+        }
+        KeyGameObject.SetActive(true);
+        PanelGameObject.SetActive(true);
+        gameObject.SetActive(true);
+        // Each call starts its own hide timer, so an earlier timer can hide a hint that was shown
+        // later.
+        StartCoroutine(AutoHideEveryThing());
+    }
+
+    IEnumerator AutoHideEveryThing() {
+        yield return new WaitForSeconds(10.0f);
+        KeyToShow = "";
+        KeyGameObject.SetActive(false);
+        PanelGameObject.SetActive(false);
+        gameObject.SetActive(false);
+    }
+
+    /// <summary>
+    /// Platform codes: 0 and 1 use the keyboard objects, 2 Switch, 3 PlayStation, 4 Xbox.
+    /// </summary>
+    GameObject GetPanelGameObject() {
+        switch (PlatformManager.Platform)
+        {
+            case 0:
+                return KeyBoardPanel;
+            case 1:
+                return KeyBoardPanel;
+            case 2:
+                return SwitchPanel;
+            case 3:
+                return PSPanel;
+            case 4:
+                return XBoxPanel;
+            default:
+                return KeyBoardMapKey;
+        }
+    }
+
+    GameObject GetMKeyGameObject()
+    {
+        switch (PlatformManager.Platform)
+        {
+            case 0:
+                return KeyBoardMapKey;
+            case 1:
+                return KeyBoardMapKey;
+            case 2:
+                return SwitchMapKey;
+            case 3:
+                return PSMapKey;
+            case 4:
+                return XBoxMapKey;
+            default:
+                return KeyBoardMapKey;
+        }
+    }
+
+    GameObject GetShiftKeyGameObject()
+    {
+        switch (PlatformManager.Platform)
+        {
+            case 0:
+                return KeyBoardRunKey;
+            case 1:
+                return KeyBoardRunKey;
+            case 2:
+                return SwitchRunKey;
+            case 3:
+                return PSRunKey;
+            case 4:
+                return XBoxRunKey;
+            default:
+                return KeyBoardMapKey;
+        }
+    }
+}

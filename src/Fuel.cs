@@ -1,0 +1,11 @@
+using UnityEngine;
+
+
+[System.Serializable]
+public class Fuel
+{
+    public string FuelName;
+    public float FuelBurnTime;
+    public Sprite FuelSprite;
+    public bool isVisible;
+}

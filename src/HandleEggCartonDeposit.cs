@@ -1,0 +1,235 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Pays for egg cartons once each time the character leaves the day location, and advances tasks,
+/// quests and NPC quests by the running total.
+/// </summary>
+public class HandleEggCartonDeposit : MonoBehaviour
+{
+    public bool DEBUG_HandleSendingMoney;
+
+    private CharacterController characterController;
+
+    public DialogManager dialogManager;
+
+    public EggCartonStockPileCollection eggCartonStockPileCollection;
+
+    /// <summary>
+    /// Stays true while away so the payout runs once per departure, and resets when the character
+    /// returns.
+    /// </summary>
+    private bool hasHandledBoxSubmission = false;
+    private int numberOfTimesBoxesHaveBeenSubmitted = 0;
+    private void Start()
+    {
+        shouldCountMoreBoxes = true;
+        numberOfTimesBoxesHaveBeenSubmitted = 0;
+        characterController = GetComponent<CharacterController>();
+
+        StartCoroutine(CheckForCharacterController());
+    }
+
+    IEnumerator CheckForCharacterController()
+    {
+        yield return new WaitForSeconds(1f);
+        if (characterController.HasLeftDayLocation)
+        {
+            if (hasHandledBoxSubmission == false)
+            {
+                HandleSendingMoney();
+                hasHandledBoxSubmission = true;
+            }
+        }
+        else
+        {
+            hasHandledBoxSubmission = false;
+        }
+        StartCoroutine(CheckForCharacterController());
+    }
+
+
+    /// <summary>
+    /// Stores the running total back, then completes the task for its band; counts of 5, 16 and 36
+    /// fall in no band and leave TotalEggCartons untouched.
+    /// </summary>
+    private void handleTasks(int totalBoxSubmission)
+    {
+        eggCartonStockPileCollection.AlreadySubmitted = totalBoxSubmission;
+        // Adds any cartons still counted on top of the stored total.
+        int totalTaskSubmissions = eggCartonStockPileCollection.TotalEggCartons + eggCartonStockPileCollection.AlreadySubmitted;
+        Debug.Log("EGGDEPOSIT totalTaskSubmissions: " + totalTaskSubmissions);
+
+        FindObjectOfType<AchievementTracker>().HandleEggDeposit(totalTaskSubmissions);
+
+        if (totalTaskSubmissions > 0 && totalTaskSubmissions < 5)
+        {
+            FindObjectOfType<TaskManager>().CompleteTask("056");
+            eggCartonStockPileCollection.TotalEggCartons = 0;
+
+        }
+        else if (totalTaskSubmissions >= 6 && totalTaskSubmissions < 16)
+        {
+            FindObjectOfType<TaskManager>().CompleteTask("057");
+            eggCartonStockPileCollection.TotalEggCartons = 0;
+
+        }
+        else if (totalTaskSubmissions >= 17 && totalTaskSubmissions < 37)
+        {
+            FindObjectOfType<TaskManager>().CompleteTask("058");
+            eggCartonStockPileCollection.TotalEggCartons = 0;
+
+        }
+        else if (totalTaskSubmissions >= 37)
+        {
+            FindObjectOfType<TaskManager>().CompleteTask("059");
+            eggCartonStockPileCollection.TotalEggCartons = 0;
+
+        }
+
+    }
+    private bool shouldCountMoreBoxes = true;
+
+    void HandleSendingMoney()
+    {
+        // This local hides the field of the same name; the inspector value is never read here.
+        bool DEBUG_HandleSendingMoney = false;
+
+        // Starts from what was already submitted, so the total grows across days.
+        int totalBoxSubmission = eggCartonStockPileCollection.AlreadySubmitted;
+        int totalMoneyDeposit = 0;
+
+
+        if (eggCartonStockPileCollection.TotalEggCartons > 0)
+        {
+            totalBoxSubmission += eggCartonStockPileCollection.TotalEggCartons;
+            int moneyPerBox = 500;
+            // 500 per carton: 3 cartons pay 1500.
+            totalMoneyDeposit += (moneyPerBox * eggCartonStockPileCollection.TotalEggCartons);
+            eggCartonStockPileCollection.UseTimber();
+            var playerController = FindObjectOfType<PlayerController>();
+            if (playerController == null)
+            {
+                playerController = FindObjectOfType<PlayerControllerManager>().playerController;
+            }
+            playerController.AddMoney(totalMoneyDeposit);
+            DEBUG_HandleSendingMoney = true;
+
+            if (totalBoxSubmission > 0)
+            {
+                var localizeStringMoney = new UnityEngine.Localization.LocalizedString() { TableReference = "MainCityUI", TableEntryReference = "egg_money_confirmation" };
+                localizeStringMoney.Arguments = new object[] { new Dictionary<string, string> { { "totalMoney", totalMoneyDeposit.ToString() } } };
+                HandleBatNotification(localizeStringMoney.GetLocalizedString());
+                FindObjectOfType<AchievementTracker>().HandleMoneyEarned(totalMoneyDeposit);
+
+            }
+
+
+            // Read before handleTasks may zero TotalEggCartons, so this counts the new cartons
+            // twice: 2 already submitted plus 3 new gives 5 in totalBoxSubmission and 8 here.
+            int totalTaskSubmissions = eggCartonStockPileCollection.TotalEggCartons + totalBoxSubmission;
+            handleTasks(totalBoxSubmission);
+
+            if (totalTaskSubmissions > 0 && totalTaskSubmissions < 5)
+            {
+                dialogManager.CurrentQuestDialogNumber = 2;
+
+                StartCoroutine(ShowNewTaskMessage("062"));
+                
+
+            }
+            else if (totalTaskSubmissions >= 6 && totalTaskSubmissions < 16)
+            {
+                dialogManager.CurrentQuestDialogNumber = 3;
+                StartCoroutine(ShowNewTaskMessage("063"));
+                
+
+            }
+            else if (totalTaskSubmissions >= 17 && totalTaskSubmissions < 37)
+            {
+                dialogManager.CurrentQuestDialogNumber = 4;
+
+                StartCoroutine(ShowNewTaskMessage("065"));
+
+            }
+            else if (totalTaskSubmissions >= 37)
+            {
+                dialogManager.CurrentQuestDialogNumber = 5;
+
+                TaskManager taskManager = FindObjectOfType<TaskManager>();
+
+                // Only task 066 decides between a final quest dialog and showing that task.
+                foreach (var task in taskManager.singleTasks)
+                {
+                    if (task.id == "066")
+                    {
+                        if (task.isDone == true)
+                        {
+                            dialogManager.CurrentQuestDialogNumber = 6;
+                        }
+                        else
+                        {
+                            StartCoroutine(ShowNewTaskMessage("066"));
+                        }
+
+
+                    }
+                }
+                
+
+            }
+            
+            if(DEBUG_HandleSendingMoney && shouldCountMoreBoxes == true)
+            {
+                // numberOfTimesBoxesHaveBeenSubmitted is only ever set to 0 in Start, so neither
+                // branch can be reached as shown.
+                if(numberOfTimesBoxesHaveBeenSubmitted >= 20)
+                {
+
+                    shouldCountMoreBoxes = false;
+                    GetComponent<NPCHandler>().HandleNpcQuest("SUBMITTED_20_BATCH");
+                    // Returning here skips the money achievement call below.
+                    return;
+                }else if(numberOfTimesBoxesHaveBeenSubmitted >= 6)
+                {
+                    GetComponent<NPCHandler>().HandleNpcQuest("SUBMITTED_FIRST_BATCH");
+                    return;
+                }
+            }
+
+
+           
+        }
+
+
+
+        // Together with the call inside the block, an ordinary deposit reports the same money to
+        // AchievementTracker twice.
+        if (totalMoneyDeposit > 0)
+        {
+            FindObjectOfType<AchievementTracker>().HandleMoneyEarned(totalMoneyDeposit);
+
+        }
+
+
+    }
+    IEnumerator ShowNewTaskMessage(string taskID)
+    {
+        // The ten-second delay lets the money notification show first.
+        yield return new WaitForSeconds(10f);
+        FindObjectOfType<TaskManager>().ShowTask(taskID);
+        
+    }
+    void HandleBatNotification(string message)
+    {
+       FindObjectOfType<BatNotificationManager>().ShowNotification(message);
+    }
+    void HandleNotification(string message)
+    {
+        FindObjectOfType<ConsumtionNotificationManager>().ShowNotifications(message);
+    }
+
+    
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class ObjectToDialogChecker : MonoBehaviour
+{
+    public DialogManager dialogManager;
+    public int SuccessDialogNumber;
+    public int FailDialogNumber;
+
+    [Header("ItemInfo")]
+    public string ItemName;
+    public int ItemQuantity;
+
+    private void OnTriggerEnter2D(Collider2D collision)
+    {
+        if (collision.CompareTag("Player"))
+        {
+            PlayerController playerController = FindObjectOfType<PlayerController>();
+            ItemManager itemManager = playerController.GetComponent<ItemManager>();
+
+            // Success needs at least ItemQuantity of the named item; any shortfall picks the fail
+            // dialog.
+            if (itemManager.hasItem(ItemName) && itemManager.GetItemQuantity(ItemName) >= ItemQuantity)
+            {
+                dialogManager.CurrentQuestDialogNumber = SuccessDialogNumber;
+            }
+            else
+            {
+                dialogManager.CurrentQuestDialogNumber = FailDialogNumber;
+            }
+        }
+    }
+
+    
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Has no behaviour; Start and Update are empty.
+/// </summary>
+public class PhoneItemButtonManager : MonoBehaviour
+{
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}

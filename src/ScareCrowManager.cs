@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty behaviour with no fields or methods.
+/// </summary>
+public class ScareCrowManager : MonoBehaviour
+{
+
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+[System.Serializable]
+public class StudyTableProfile
+{
+    public float ResearchTime;
+    public string ItemName;
+}

@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class TutorialItemManager : MonoBehaviour
+{
+    public DialogManager BatDialogManager;
+    public List<PlayerTutorialHelperItem> playerTutorialHelperItems;
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    /// <summary>
+    /// Hands this manager to the player's PlayerTutorialHelper and switches the helper on. Expects
+    /// a PlayerController carrying that component.
+    /// </summary>
+    private void OnEnable()
+    {
+        PlayerTutorialHelper playerTutorialHelper =
+            FindObjectOfType<PlayerController>().GetComponent<PlayerTutorialHelper>();
+        playerTutorialHelper.enabled = true;
+        playerTutorialHelper.tutorialItemManager = this;
+    }
+
+    /// <summary>
+    /// Only items not yet done react. A normal item sets the dialog number, shows its indicator and
+    /// completes every item up to it. The last item completes only when a customer with a matching
+    /// OrderName exists. Otherwise nothing changes, so a later call can retry.
+    /// </summary>
+    public void HandleItem(string itemname)
+    {
+        Debug.Log("Handle Item called" + itemname);
+
+        int index = 0;
+        foreach(PlayerTutorialHelperItem j in playerTutorialHelperItems)
+        {
+            if (j.itemname == itemname && !j.isDone)
+            {
+                Debug.Log("item found at index: " + index);
+                if (!j.isLastItem)
+                {
+                    BatDialogManager.CurrentQuestDialogNumber = j.dialognum;
+                    j.TutorialIndicator.SetActive(true);
+                    SetDoneToPreviousItems(index);
+                }
+                else
+                {
+                    bool IsCustomerFound = false;
+                    BatTutorialIndicatorManager[] batTutorialIndicatorManagers =
+                        FindObjectsOfType<BatTutorialIndicatorManager>();
+                    foreach(BatTutorialIndicatorManager j2 in batTutorialIndicatorManagers)
+                    {
+                        // Each BatTutorialIndicatorManager must sit on an object that also has a
+                        // Customer.
+                        if (j2.GetComponent<Customer>().OrderName == itemname)
+                        {
+                            IsCustomerFound = true;
+                            j2.ShowTutorialIndicator();
+                        }
+                    }
+
+                    if (IsCustomerFound == true)
+                    {
+                        j.TutorialIndicator.SetActive(false);
+                        // Marker handling stops once the last tutorial step is reached.
+                        GetComponent<MarkerHandler>().enabled = false;
+                        SetDoneToPreviousItems(index);
+                    }
+                }
+            }
+            index++;
+        }
+    }
+
+    /// <summary>
+    /// Inclusive: index 2 completes items 0, 1 and 2, removes their blockers and hides their
+    /// previous indicators. Each item's own TutorialIndicator is left as is.
+    /// </summary>
+    private void SetDoneToPreviousItems(int index)
+    {
+        int index1 = 0;
+        foreach (PlayerTutorialHelperItem j in playerTutorialHelperItems)
+        {
+            if (index1 <= index)
+            {
+                j.PlayerBlocker.SetActive(false);
+                j.isDone = true;
+                foreach(GameObject j2 in j.PreviousTutorialIndicators)
+                {
+                    j2.SetActive(false);
+                }
+            }
+            index1++;
+        }
+    }
+}
+
+[Serializable]
+public class PlayerTutorialHelperItem
+{
+    public string itemname;
+    public int dialognum;
+    public bool isDone=false;
+    public GameObject PlayerBlocker;
+    public GameObject TutorialIndicator;
+    public List<GameObject> PreviousTutorialIndicators;
+    public bool isLastItem;
+}

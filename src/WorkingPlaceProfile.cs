@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable]
+public class WorkingPlaceProfile
+{
+    public string Name;
+    public bool isUnlocked;
+    public bool canWorkAgain;
+    public int TimesWorked;
+}
