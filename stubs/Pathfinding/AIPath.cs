@@ -1,0 +1,43 @@
+// Stand-in for the A* Pathfinding Project's AIPath (asset not available here): moves straight toward its destination, no graph.
+using UnityEngine;
+
+namespace Pathfinding
+{
+    public class AIPath : MonoBehaviour
+    {
+        const float endReachedDistance = 0.2f;
+
+        public float maxSpeed = 1f;
+        public bool canMove = true;
+        public Vector3 destination = new Vector3(float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity);
+        public Vector3 velocity { get; private set; }
+        public bool hasPath { get; private set; }
+
+        public float remainingDistance { get { return hasPath ? Vector3.Distance(transform.position, destination) : float.PositiveInfinity; } }
+        public bool reachedDestination { get { return hasPath && remainingDistance <= endReachedDistance; } }
+
+        // Takes the destination from an AIDestinationSetter with a target; a path exists while the destination is finite.
+        public void SearchPath()
+        {
+            var setter = GetComponent<AIDestinationSetter>();
+            if (setter != null && setter.target != null) destination = setter.target.position;
+            hasPath = !float.IsInfinity(destination.x) && !float.IsInfinity(destination.y);
+        }
+
+        public void Teleport(Vector3 position, bool clearPath = true)
+        {
+            transform.position = position;
+            velocity = Vector3.zero;
+            if (clearPath) hasPath = false;
+        }
+
+        void Update()
+        {
+            SearchPath();
+            if (!canMove || !hasPath || Time.deltaTime <= 0f) { velocity = Vector3.zero; return; }
+            Vector3 before = transform.position;
+            transform.position = Vector3.MoveTowards(before, destination, maxSpeed * Time.deltaTime);
+            velocity = (transform.position - before) / Time.deltaTime;
+        }
+    }
+}

@@ -1,0 +1,24 @@
+// Stand-in for the A* Pathfinding Project's AstarPath and GraphUpdateObject (asset not available here): no graph, updates are recorded.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Pathfinding
+{
+    public class GraphUpdateObject
+    {
+        public Bounds bounds;
+        public bool updatePhysics = true;
+        public GraphUpdateObject(Bounds b) { bounds = b; }
+    }
+}
+
+public class AstarPath : MonoBehaviour
+{
+    public static AstarPath active;
+    public readonly List<Pathfinding.GraphUpdateObject> graphUpdates = new List<Pathfinding.GraphUpdateObject>();
+
+    void Awake() { active = this; }
+    void OnDestroy() { if (active == this) active = null; }
+
+    public void UpdateGraphs(Pathfinding.GraphUpdateObject ob) { graphUpdates.Add(ob); }
+}

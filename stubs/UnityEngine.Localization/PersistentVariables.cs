@@ -1,0 +1,5 @@
+// Stand-in for Unity Localization's SmartFormat.PersistentVariables namespace (only imported by the scripts).
+namespace UnityEngine.Localization.SmartFormat.PersistentVariables
+{
+    internal static class NamespacePlaceholder { }
+}
