@@ -303,7 +303,7 @@ public class DayAndNightCycle : MonoBehaviour
     IEnumerator UpdateCharacterControllers(bool isDay)
     {
         yield return new WaitForSeconds(2.0f);
-        CharacterController[] characterControllers = FindObjectOfType<CharacterListManager>().characterControllers;
+        List<CharacterController> characterControllers = FindObjectOfType<CharacterListManager>().characterControllers;
         foreach (CharacterController characterController in characterControllers)
         {
             characterController.gameObject.SetActive(true);

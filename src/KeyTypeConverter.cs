@@ -49,28 +49,28 @@ public class KeyTypeConverter : MonoBehaviour
         spriteRenderer = GetComponent<SpriteRenderer>();
         switch (PlatformManager.Platform)
         {
-            case PlatformType.Standalone:// PC mouse/keys
+            case PlatformManager.Platforms.Windows:// PC mouse/keys
                 if (image != null) { image.sprite = PCKey; } // for sprites under UI panels
                 if (spriteRenderer != null) { spriteRenderer.sprite = PCKey; } // for sprite renderers when sprites are separately instantiated game objects instead of under UI
                 break;
             // Mac shares the PC key sprite; MacKey is not used by this switch.
-            case PlatformType.Mac:// PC mouse/keys
+            case PlatformManager.Platforms.Mac:// PC mouse/keys
                 if (image != null) { image.sprite = PCKey; }
                 if (spriteRenderer != null) { spriteRenderer.sprite = PCKey; }
                 break;
-            case PlatformType.Switch:// Nintendo Switch pro gamepad
+            case PlatformManager.Platforms.Switch:// Nintendo Switch pro gamepad
                 if (image != null) { image.sprite = NintendoSwitchKey; }
                 if (spriteRenderer != null) { spriteRenderer.sprite = NintendoSwitchKey; }
                 break;
-            case PlatformType.PlayStation://PS controller
+            case PlatformManager.Platforms.PlayStation://PS controller
                 if (image != null) { image.sprite = PSKey; }
                 if (spriteRenderer != null) { spriteRenderer.sprite = PSKey; }
                 break;
-            case PlatformType.Xbox: //Xbox controller
+            case PlatformManager.Platforms.Xbox: //Xbox controller
                 if (image != null) { image.sprite = XBoxKey; }
                 if (spriteRenderer != null) { spriteRenderer.sprite = XBoxKey; }
                 break;
-            case PlatformType.Touch://APK/IOS - Touch capability
+            case PlatformManager.Platforms.AndroidTouch://APK/IOS - Touch capability
                 if (image != null) { image.sprite = TouchKey; }
                 if (spriteRenderer != null) { spriteRenderer.sprite = TouchKey; }
                 break;

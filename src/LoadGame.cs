@@ -231,8 +231,8 @@ public class LoadGame : MonoBehaviour
     {
         // Entry 3 takes the same recipe list object as entry 0, so both tables share it
         // afterwards.
-        PlacementCollectionManager placementTable = placementTableSaveManagers[0].placementTable;
-        PlacementCollectionManager registeringTable = placementTableSaveManagers[3].placementTable;
+        PlacementTable placementTable = placementTableSaveManagers[0].placementTable;
+        PlacementTable registeringTable = placementTableSaveManagers[3].placementTable;
             // Runs right after UpdatePlacementTableItems is started, so it happens before any
             // saved buildings are placed.
             registeringTable.placementTableRecepies = placementTable.placementTableRecepies;

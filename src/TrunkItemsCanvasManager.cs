@@ -833,7 +833,7 @@ public class TrunkItemsCanvasManager : MonoBehaviour
 
         // On Switch the close button is rewired to HandleClose. Listeners are removed first so
         // repeated opens do not stack handlers.
-        if (PlatformManager.Platform == Platform.Switch)
+        if (PlatformManager.Platform == PlatformManager.Platforms.Switch)
         {
             CloseButton.onClick.RemoveAllListeners();
             CloseButton.onClick.AddListener(delegate { HandleClose(); });

@@ -8,5 +8,6 @@ namespace OBDEZA.Mumbler
     None,
     Up,
     Down,
+    UpDown = Up | Down,
   }
 }

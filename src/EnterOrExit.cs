@@ -1,0 +1,1 @@
+public enum EnterOrExit { Enter, Exit }

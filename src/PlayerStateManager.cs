@@ -1,0 +1,7 @@
+/// <summary>
+/// Process-wide player state kept across scene loads, like PlatformManager.
+/// </summary>
+public static class PlayerStateManager
+{
+    public static bool hasInitialized;
+}

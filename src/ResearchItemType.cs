@@ -1,0 +1,1 @@
+public enum ResearchItemType { Buy, Recepie, Both }

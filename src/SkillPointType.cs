@@ -1,0 +1,1 @@
+public enum SkillPointType { Blue, Red, Green }

@@ -1,0 +1,1 @@
+public enum TreePlacement { City, Ruins }

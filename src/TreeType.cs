@@ -1,0 +1,1 @@
+public enum TreeType { Green, Red, Blue }

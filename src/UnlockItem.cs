@@ -1,0 +1,6 @@
+[System.Serializable]
+public class UnlockItem
+{
+    public string NameToShow;
+    public bool isUnlocked;
+}
