@@ -1,0 +1,62 @@
+// The start: the engine's part. Registers the scenes, loads the first one and steps the player loop,
+// one input a line from stdin: `Map/Action` (press and release), `Map/Action x y` (a stick, held
+// until moved again), `Map/Action down|up` (hold or release a button), `wait SECONDS`.
+using System;
+using System.Globalization;
+using UnityEngine;
+using UnityEngine.InputSystem;
+using UnityEngine.SceneManagement;
+
+public static class Program
+{
+    const int FramesAfterInput = 5;
+    static int shownScene = -1;
+
+    public static int Main(string[] args)
+    {
+        if (args.Length > 0) Application.persistentDataPath = args[0];
+        Debug.Log("Saves and settings in " + Application.persistentDataPath);
+        Scenes.RegisterAll();
+        SceneManager.LoadScene(Scenes.SplashIndex);
+        Step(FramesAfterInput);
+        string line;
+        while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#")) continue;
+            Console.WriteLine("> " + line);
+            try { Input(line.Split(' ', StringSplitOptions.RemoveEmptyEntries)); }
+            catch (Exception e) when (e is ArgumentException || e is InvalidOperationException || e is FormatException) { Console.WriteLine(e.Message); }
+            catch (Exception e) { Debug.LogException(e); } // a script's input callback threw: Unity logs it and goes on
+            Step(FramesAfterInput);
+        }
+        if (!EngineHost.QuitRequested) Run(2f);
+        Console.WriteLine(EngineHost.QuitRequested ? "[quit]" : "[end of input]");
+        return 0;
+    }
+
+    static void Input(string[] w)
+    {
+        float F(int i) => float.Parse(w[i], CultureInfo.InvariantCulture);
+        if (w[0] == "wait") Run(F(1));
+        else if (w[0] == "dump") { var p = UnityEngine.Object.FindObjectOfType<PlayerController>(); if (p != null) Console.WriteLine($"  player {p.transform.position} H{p.Health} S{p.Stamina} ${p.Money} items {string.Join(",", p.GetComponent<ItemManager>().items.ConvertAll(i => i.name + "x" + i.quantity))}"); else foreach (var go in UnityEngine.Object.FindObjectsOfType<Transform>()) Console.WriteLine("  " + go.name); var d = UnityEngine.Object.FindObjectOfType<DayAndNightCycle>(); if (d != null) Console.WriteLine($"  day {d.NumberOfDays} isDay {d.isDay} reset {d.GetResetTimer()} clock {d.GetClockResetTimer()}"); }
+        else if (w.Length == 3) InputSystemDriver.Move(w[0], new Vector2(F(1), F(2)));
+        else if (w.Length == 2 && w[1] == "down") InputSystemDriver.Press(w[0]);
+        else if (w.Length == 2 && w[1] == "up") InputSystemDriver.Release(w[0]);
+        else if (w.Length == 1 && InputSystemDriver.Tap(w[0]) == 0) Console.WriteLine("(no enabled action took " + w[0] + ")");
+        else if (w.Length != 1) throw new FormatException("Expected `Map/Action`, `Map/Action x y`, `Map/Action down|up` or `wait SECONDS`");
+    }
+
+    static void Run(float seconds) => Step(Mathf.CeilToInt(seconds / EngineHost.FrameTime));
+
+    // Frame by frame, so a scene change is reported when it happens.
+    static void Step(int frames)
+    {
+        for (int i = 0; i < frames && !EngineHost.QuitRequested; i++)
+        {
+            EngineHost.Step(1);
+            Scene scene = SceneManager.GetActiveScene();
+            if (scene.buildIndex != shownScene) { shownScene = scene.buildIndex; Console.WriteLine($"[scene {scene.buildIndex} {scene.name}]"); }
+        }
+    }
+}

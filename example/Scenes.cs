@@ -1,0 +1,332 @@
+// The scenes, built in code: for each build index the objects that scene holds, public fields set
+// as the scene sets them, blank sprites and clips. Tests may call a builder inside EngineHost.Build.
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Experimental.Rendering.Universal;
+using UnityEngine.UI;
+using UnityEngine.Video;
+
+public static class Scenes
+{
+    public const int SplashIndex = 0, EntryIndex = 1, CityIndex = 2, CinematicIndex = 5;
+
+    public static void RegisterAll()
+    {
+        EngineHost.RegisterScene(SplashIndex, "SplashScreen", Splash);
+        EngineHost.RegisterScene(EntryIndex, "EntryScreen", EntryScreen);
+        EngineHost.RegisterScene(CityIndex, "MainCity", MainCity);
+        EngineHost.RegisterScene(CinematicIndex, "IntroCinematic", Cinematic);
+    }
+
+    // ---- small builders ----
+    public static GameObject Obj(string name, GameObject parent = null, bool active = true)
+    {
+        var go = new GameObject(name);
+        if (parent != null) go.transform.SetParent(parent.transform, false);
+        go.SetActive(active);
+        return go;
+    }
+    static T Add<T>(string name, GameObject parent = null, bool active = true) where T : Component => Obj(name, parent, active).AddComponent<T>();
+    static Image Img(string name, GameObject parent) => Add<Image>(name, parent);
+    static Text Txt(string name, GameObject parent) => Add<Text>(name, parent);
+    static Sprite[] Sprites(int n) { var s = new Sprite[n]; for (int i = 0; i < n; i++) s[i] = new Sprite(); return s; }
+    // A prefab: an object under an inactive root, so it is never live itself; Instantiate copies it live.
+    static GameObject prefabRoot;
+    static GameObject Prefab(string name)
+    {
+        if (prefabRoot == null) prefabRoot = Obj("Prefabs", null, false);
+        return Obj(name, prefabRoot);
+    }
+    // An animation clip that ends in an event: what the animator would send, after its length.
+    static void ClipEvent(GameObject go, string method, float seconds)
+    {
+        var e = go.AddComponent<AnimationEventHost>();
+        e.method = method; e.seconds = seconds;
+    }
+
+    /// <summary>What lives across scenes (DontDestroyOnLoad): Steam, prefs, achievements, analytics. Built once.</summary>
+    public static void Persistent()
+    {
+        if (Object.FindObjectOfType<PlayerPrefStorageManager>() != null) return;
+        var go = Obj("Managers");
+        go.AddComponent<DontDestroyOnLoadObjectManager>();
+        go.AddComponent<SteamManager>();
+        go.AddComponent<PlayerPrefStorageManager>();
+        go.AddComponent<AchievementTracker>().achievementSystem = AchievementSystem.Steam;
+        go.AddComponent<UnityAnalyticsManager>();
+    }
+
+    // ---- 0: splash video, logos, story pages ----
+    public static void Splash()
+    {
+        prefabRoot = null;
+        Persistent();
+        var video = Obj("SplashVideo");
+        video.AddComponent<VideoPlayer>().clip = new VideoClip { length = 6 };
+        video.AddComponent<AudioSource>().clip = new AudioClip();
+        var splash = video.AddComponent<SpashScreenManager>();
+        splash.ToDoOp = 1;
+
+        var intro = Obj("Intro", null, false);
+        splash.NextImage = intro;
+        var story = intro.AddComponent<StoryManager>();
+        story.DialogTimeout = 1f;
+        story.SkipButton = Img("SkipButton", intro);
+        story.Logo1 = Obj("Logo1", intro, false);
+        story.Logo2 = Obj("Logo2", intro, false);
+        story.Logo1.AddComponent<LogoManager>().storyManager = story;
+        story.Logo2.AddComponent<LogoManager>().storyManager = story;
+        ClipEvent(story.Logo1, "EndLogo1Animation", 2f);
+        ClipEvent(story.Logo2, "EndLogo2Animation", 2f);
+        story.DialogObjects = new List<GameObject>();
+        for (int i = 1; i <= 3; i++)
+        {
+            var page = Obj("StoryPage" + i, intro, false);
+            page.AddComponent<Text>();
+            story.DialogObjects.Add(page);
+        }
+        // The last object: the fade out to the entry screen, on any key or at the end of its clip.
+        var fade = Obj("FadeToEntryScreen", intro, false);
+        fade.AddComponent<SpashScreenManager>().ToDoOp = 2;
+        ClipEvent(fade, "GotoEntryScene", 3f);
+        story.DialogObjects.Add(fade);
+    }
+
+    // ---- 1: entry screen (menu, new-game confirmation, settings, credits) ----
+    public static void EntryScreen()
+    {
+        prefabRoot = null;
+        Persistent();
+        var music = Obj("Music");
+        var musicSource = music.AddComponent<AudioSource>();
+        musicSource.clip = new AudioClip(); musicSource.loop = true;
+        music.AddComponent<VolumeUpdater>().audioType = AudioType.MUSIC;
+
+        var canvas = Obj("Canvas");
+        var menu = Obj("MainMenu", canvas);
+        menu.AddComponent<AudioSource>().clip = new AudioClip();
+        var selector = menu.AddComponent<EntryScreenOptionsSelector>();
+        selector.TimeDelay = 0.25f;
+        selector.optionsGameObject = new List<GameObject>();
+        foreach (string option in new[] { "Continue", "NewGame", "Settings", "Credits", "Quit" })
+        {
+            var item = Obj(option, menu);
+            item.AddComponent<Text>().fontSize = 25;
+            item.AddComponent<EntryScreenMenuSelected>().images = new List<GameObject> { Obj("ArrowLeft", item, false), Obj("ArrowRight", item, false) };
+            selector.optionsGameObject.Add(item);
+        }
+        selector.NewGameConfirmPanel = Obj("NewGameConfirmPanel", canvas, false);
+
+        var credits = Obj("Credits", canvas, false);
+        credits.AddComponent<EntryScreenCreditsMenu>().SelectionPanel = menu;
+        selector.CreditsScreen = credits;
+
+        var settings = Obj("Settings", canvas, false);
+        settings.AddComponent<AudioSource>().clip = new AudioClip();
+        var settingsMenu = settings.AddComponent<EntryScreenSettingsMenu>();
+        settingsMenu.SelectionPanel = menu;
+        settingsMenu.TimeDelay = 0.25f;
+        settingsMenu.Music = musicSource;
+        settingsMenu.Scrollbars = new List<Scrollbar> { Add<Scrollbar>("MusicScrollbar", settings), Add<Scrollbar>("SFXScrollbar", settings) };
+        settingsMenu.InstructionPanels = new List<GameObject> { Obj("MusicInstructions", settings, false), Obj("SFXInstructions", settings, false), Obj("LanguageInstructions", settings, false) };
+        var dropdown = Add<Dropdown>("LanguageDropdown", settings);
+        settingsMenu.languageDropdown = dropdown;
+        var language = dropdown.gameObject.AddComponent<LanguageManager>();
+        language.dropdown = dropdown;
+        dropdown.onValueChanged.AddListener(i => language.GetDropDownValue());
+        selector.SettingsScreen = settings;
+    }
+
+    // ---- 5: intro cinematic, then the main city ----
+    public static void Cinematic()
+    {
+        prefabRoot = null;
+        Persistent();
+        var load = Obj("LoadMainCity", null, false);
+        load.AddComponent<LoadMainCity>();
+        var loading = Obj("LoadingScreen", load);
+        var bar = loading.AddComponent<LoadingScreenManager>();
+        bar.SceneNumberToLoad = CityIndex;
+        bar.ProgressBarImage = Img("ProgressBar", loading);
+        bar.loadingNumber = Txt("LoadingNumber", loading);
+
+        var video = Obj("Cinematic");
+        var player = video.AddComponent<VideoPlayer>();
+        player.clip = new VideoClip { length = 20 };
+        video.AddComponent<AudioSource>();
+        var handler = video.AddComponent<CinematicHandler>();
+        handler.videoPlayer = player;
+        handler.LoadMainCityObject = load;
+        handler.SkipButton = Img("SkipButton", video);
+        handler.PlayPauseButton = Img("PlayPauseButton", video);
+    }
+
+    // ---- 2: the main city ----
+    public static void MainCity()
+    {
+        prefabRoot = null;
+        Persistent();
+        Obj("Physics2D").AddComponent<Physics2DHost>();
+
+        var items = Obj("ItemsCollection").AddComponent<ItemsCollection>();
+        items.items = new List<Item>
+        {
+            new Item { name = "Apple", sprite = new Sprite(), SpaceRequired = 1, isEdible = true, HealthGainedAfterEating = 5, StaminaGainedAfterEating = 20 },
+            new Item { name = "Log", sprite = new Sprite(), SpaceRequired = 2 },
+            new Item { name = "Stone", sprite = new Sprite(), SpaceRequired = 2 },
+            new Item { name = "Axe", sprite = new Sprite(), SpaceRequired = 1, totalHealth = 20, healthPerUse = 1 },
+        };
+
+        // The player
+        var playerGo = Obj("Player");
+        playerGo.tag = "Player";
+        playerGo.AddComponent<Rigidbody2D>();
+        var capsule = playerGo.AddComponent<CapsuleCollider2D>();
+        var animator = playerGo.AddComponent<Animator>();
+        playerGo.AddComponent<AudioSource>();
+        playerGo.AddComponent<ImpactSoundManager>();
+        var player = playerGo.AddComponent<PlayerController>();
+        player.moveSpeed = 5; player.RunSpeed = 8; player.Health = 100; player.Stamina = 200; player.MaxStamina = 300;
+        player.Money = 50; player.AttackTimeOut = 0.5f; player.StaminaTimeout = 0.5f; player.LowStaminaTimeOut = 5;
+        player.rb = playerGo.GetComponent<Rigidbody2D>();
+        player.animator = animator;
+        player.capsuleCollider2Ds = new[] { capsule };
+        player.attackObj = Obj("Attack", playerGo, false);
+        player.attackAnimator = player.attackObj.AddComponent<Animator>();
+        var inventory = playerGo.AddComponent<ItemManager>();
+        inventory.isInPlayer = true; inventory.TotalSpace = 30;
+        inventory.items = new List<LightItem> { new LightItem { name = "Apple", quantity = 3 }, new LightItem { name = "Axe", quantity = 1, currentHealth = 20 } };
+        var sleepTracker = playerGo.AddComponent<PlayerSleepTracker>();
+        sleepTracker.MaxDays = 2;
+        sleepTracker.SleepIndicator = Obj("SleepIndicator", playerGo, false);
+        Obj("PlayerControllerManager").AddComponent<PlayerControllerManager>().playerController = player;
+
+        // HUD: stats, clock, tasks, notifications, skill points
+        var hud = Obj("HUD");
+        var stats = hud.AddComponent<StatsManager>();
+        stats.HealthSlider = Add<Slider>("HealthSlider", hud);
+        stats.StaminaSlider = Add<Slider>("StaminaSlider", hud);
+        stats.MoneyText = Txt("MoneyText", hud);
+        stats.clockManager = Add<ClockManager>("Clock", hud);
+        stats.HealthConsumptionPrefab = Prefab("HealthConsumption");
+        stats.HealthConsumptionPrefab.AddComponent<HealthConsumption>();
+        var staminaLoss = Prefab("StaminaLoss");
+        staminaLoss.AddComponent<StaminaLossManager>().text = staminaLoss.AddComponent<Text>();
+        ClipEvent(staminaLoss, "DoneWithAnimation", 1f);
+        stats.StaminaLossPrefab = staminaLoss;
+        var taskPanel = Add<TaskPanelManager>("TaskPanel", hud);
+        taskPanel.TextPrefab = Prefab("TaskText");
+        Txt("Text", taskPanel.TextPrefab);
+        Obj("TaskManager").AddComponent<TaskManager>();
+        var consumption = Add<ConsumtionNotificationManager>("ConsumptionNotifications", hud);
+        var panel = Prefab("ConsumptionPanel");
+        panel.AddComponent<ConsumptionPanel>().text = panel.AddComponent<Text>();
+        ClipEvent(panel, "ShowNextNotificationFromParent", 2f);
+        ClipEvent(panel, "HandleAnimationEnd", 2f);
+        consumption.ConsumptionNotificationPanelPrefab = panel;
+        var bat = Add<BatNotificationManager>("BatNotification", hud);
+        bat.BatNotficationPanel = Obj("BatPanel", bat.gameObject, false);
+        bat.NotificationText = Txt("BatText", bat.BatNotficationPanel);
+        var points = Add<PointsPanelManager>("PointsPanel", hud);
+        points.gameObject.AddComponent<AudioSource>();
+        points.GreenText = Txt("Green", points.gameObject); points.RedText = Txt("Red", points.gameObject); points.BlueText = Txt("Blue", points.gameObject);
+
+        // Screens opened from the player's buttons
+        var canvases = Obj("AllCanvas").AddComponent<AllCanvasManager>();
+        canvases.UnlockSystemCanvas = Obj("UnlockSystemCanvas", null, false);
+        canvases.UnlockSystemCanvas.AddComponent<UnlockSystemManager>();
+
+        var music = Obj("BackgroundMusic");
+        music.AddComponent<AudioSource>().clip = new AudioClip();
+        music.AddComponent<BackgroundMusic>();
+        music.AddComponent<VolumeUpdater>().audioType = AudioType.MUSIC;
+
+        // Day and night
+        var week = Obj("WeekManager").AddComponent<WeekManager>();
+        week.SelectedSprite = new Sprite(); week.DefaultSprite = new Sprite();
+        week.Days = new Image[7];
+        for (int i = 0; i < 7; i++) week.Days[i] = Img("Day" + i, week.gameObject);
+        var weekPanel = Add<WeekDayPanelManager>("WeekDayPanel", hud);
+        weekPanel.gameObject.AddComponent<Animator>();
+        weekPanel.DayText = Txt("DayText", weekPanel.gameObject);
+        weekPanel.WeekText = Txt("WeekText", weekPanel.gameObject);
+        weekPanel.WeekDays = new List<string> { "Monday", "Tuesday", "Wednesday", "Thursday", "Friday", "Saturday", "Sunday" };
+        var foodStall = Obj("FoodStall", null, false).AddComponent<FoodStallManager>();
+        Obj("FoodStallTracker").AddComponent<FoodStallTracker>().foodStallManager = foodStall;
+        var cycle = Obj("DayAndNightCycle").AddComponent<DayAndNightCycle>();
+        cycle.secondsToDayEnd = 120; cycle.SleepMultiplier = 50;
+        cycle.light2D = Add<Light2D>("GlobalLight");
+        cycle.SleepPanel = Obj("SleepPanel", hud, false);
+        cycle.weekDayPanelManager = weekPanel;
+        cycle.foodStallManager = foodStall;
+        Obj("CharacterList").AddComponent<CharacterListManager>();
+        var notifier = Add<NPCNotifier>("NPCNotifier", hud);
+        notifier.gameObject.AddComponent<AudioSource>();
+        notifier.image = Img("NPCImage", notifier.gameObject);
+        notifier.NotificationBackground = Obj("NotificationBackground", notifier.gameObject, false);
+        Obj("SermonStarter").AddComponent<SermonStarter>();
+
+        // What the save holds (SaveHandler and LoadGame find each of these)
+        var workResult = Obj("WorkResult", null, false).AddComponent<WorkResultManager>();
+        Obj("WorkManager").AddComponent<WorkManager>();
+        Obj("QuestTracker").AddComponent<QuestTracker>();
+        Obj("DialogManagerCollection").AddComponent<DialogManagerCollection>();
+        Obj("BoxStockPileCollection").AddComponent<BoxStockPileCollection>();
+        var timber = Obj("TimberStockPile");
+        timber.AddComponent<SpriteRenderer>(); timber.AddComponent<ItemManager>();
+        timber.AddComponent<TimberStockPileManager>().LogSprites = Sprites(31);
+        var stone = Obj("StoneStockPile");
+        stone.AddComponent<SpriteRenderer>(); stone.AddComponent<ItemManager>();
+        stone.AddComponent<StoneStockPileManager>().StoneSprites = Sprites(31);
+        var eggs = Obj("EggCartonStockPile");
+        eggs.AddComponent<SpriteRenderer>(); eggs.AddComponent<ItemManager>();
+        eggs.AddComponent<EggCartonStockPileCollection>().EggCartonSprites = Sprites(5);
+        var door = Obj("BasementDoor");
+        door.AddComponent<SpriteRenderer>(); door.AddComponent<BoxCollider2D>();
+        door.AddComponent<BasementDoorManager>().BasementDoorOpenSprite = new Sprite();
+        Obj("BookDepositTracker").AddComponent<BookDepositTracker>().booksDepositHandler = Obj("BookDeposit", null, false).AddComponent<BooksDepositHandler>();
+        var glassCase = Obj("SecretGlassCase");
+        glassCase.AddComponent<SpriteRenderer>(); glassCase.AddComponent<BoxCollider2D>();
+        var book = glassCase.AddComponent<BookPickUpManager>();
+        book.hasBook = true; book.SecretGlassCaseWithoutBookSprite = new Sprite();
+        Obj("GiftTable").AddComponent<GiftTableManager>();
+        var cat = Obj("Cat");
+        cat.AddComponent<AudioSource>(); cat.AddComponent<Animator>();
+        cat.AddComponent<MarkerHandler>().enabled = false;
+        var petting = cat.AddComponent<CatPetting>();
+        petting.TimeToFeed = 600; petting.InfoObject = Obj("CatInfo", cat, false); petting.HeartObject = Obj("CatHeart", cat, false);
+        Obj("HardwareShopTutorial").AddComponent<HardwareShopTutorialManager>().HardwareShopTutorialIndicator = Obj("HardwareShopIndicator", null, false);
+        var tableSaves = new PlacementTableSaveManager[4];
+        for (int i = 0; i < 4; i++)
+        {
+            var table = Obj("PlacementTable" + (i + 1), null, false).AddComponent<PlacementTable>();
+            table.PlacementTableId = i + 1;
+            tableSaves[i] = Add<PlacementTableSaveManager>("PlacementTableSaveManager" + (i + 1));
+            tableSaves[i].placementTable = table;
+        }
+        var load = Obj("LoadGame").AddComponent<LoadGame>();
+        load.workResultManager = workResult;
+        load.placementTableSaveManagers = tableSaves;
+        var pickable = Prefab("PickableItem");
+        pickable.AddComponent<SpriteRenderer>();
+        pickable.AddComponent<PickableItem>();
+        load.PickableItemPrefab = pickable;
+
+        // The bed: walk onto it, tap Marker/Interact; sleeping restores the player and saves.
+        var bed = Obj("Bed");
+        bed.transform.position = new Vector3(3, 0, 0);
+        bed.AddComponent<SpriteRenderer>().sprite = new Sprite();
+        bed.AddComponent<BoxCollider2D>().isTrigger = true;
+        var marker = bed.AddComponent<MarkerHandler>();
+        var sleep = Obj("Sleep", bed, false);
+        marker.GameObjectToBeEnabled = sleep;
+        var sleeper = sleep.AddComponent<SleepInitiator>();
+        sleeper.SleepingSprite = new Sprite();
+        sleeper.ParentSpriteRenderer = bed.GetComponent<SpriteRenderer>();
+        sleeper.WakeUpButton = Obj("WakeUpButton", hud, false);
+        var saver = sleep.AddComponent<SaveHandler>();
+        saver.SavePanel = Obj("SavePanel", hud, false);
+        saver.Player = player;
+        saver.workResultManager = workResult;
+    }
+}
