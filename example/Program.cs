@@ -1,6 +1,6 @@
 // The start: the engine's part. Registers the scenes, loads the first one and steps the player loop,
 // one input a line from stdin: `Map/Action` (press and release), `Map/Action x y` (a stick, held
-// until moved again), `Map/Action down|up` (hold or release a button), `wait SECONDS`.
+// until moved again), `Map/Action down|up` (hold or release a button), `wait SECONDS`, `show`.
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -12,9 +12,9 @@ public static class Program
     const int FramesAfterInput = 5;
     static int shownScene = -1;
 
-    public static int Main(string[] args)
+    public static int Main()
     {
-        if (args.Length > 0) Application.persistentDataPath = args[0];
+        // persistentDataPath: $GAME_DATA_PATH, else the stand-in's ./persistent.
         Debug.Log("Saves and settings in " + Application.persistentDataPath);
         Scenes.RegisterAll();
         SceneManager.LoadScene(Scenes.SplashIndex);
@@ -39,12 +39,22 @@ public static class Program
     {
         float F(int i) => float.Parse(w[i], CultureInfo.InvariantCulture);
         if (w[0] == "wait") Run(F(1));
-        else if (w[0] == "dump") { var p = UnityEngine.Object.FindObjectOfType<PlayerController>(); if (p != null) Console.WriteLine($"  player {p.transform.position} H{p.Health} S{p.Stamina} ${p.Money} items {string.Join(",", p.GetComponent<ItemManager>().items.ConvertAll(i => i.name + "x" + i.quantity))}"); else foreach (var go in UnityEngine.Object.FindObjectsOfType<Transform>()) Console.WriteLine("  " + go.name); var d = UnityEngine.Object.FindObjectOfType<DayAndNightCycle>(); if (d != null) Console.WriteLine($"  day {d.NumberOfDays} isDay {d.isDay} reset {d.GetResetTimer()} clock {d.GetClockResetTimer()}"); }
+        else if (w[0] == "show") Show();
         else if (w.Length == 3) InputSystemDriver.Move(w[0], new Vector2(F(1), F(2)));
         else if (w.Length == 2 && w[1] == "down") InputSystemDriver.Press(w[0]);
         else if (w.Length == 2 && w[1] == "up") InputSystemDriver.Release(w[0]);
         else if (w.Length == 1 && InputSystemDriver.Tap(w[0]) == 0) Console.WriteLine("(no enabled action took " + w[0] + ")");
-        else if (w.Length != 1) throw new FormatException("Expected `Map/Action`, `Map/Action x y`, `Map/Action down|up` or `wait SECONDS`");
+        else if (w.Length != 1) throw new FormatException("Expected `Map/Action`, `Map/Action x y`, `Map/Action down|up`, `wait SECONDS` or `show`");
+    }
+
+    // What the screen would show of the player and the clock (the console has only the log otherwise).
+    static void Show()
+    {
+        var p = UnityEngine.Object.FindObjectOfType<PlayerController>();
+        if (p != null) Console.WriteLine($"  player at {p.transform.position} health {p.Health} stamina {p.Stamina} money {p.Money} items "
+            + string.Join(", ", p.GetComponent<ItemManager>().items.ConvertAll(i => i.name + " x" + i.quantity)));
+        var d = UnityEngine.Object.FindObjectOfType<DayAndNightCycle>();
+        if (d != null) Console.WriteLine($"  day {d.NumberOfDays} {(d.isDay ? "daytime" : "night")}, {d.GetResetTimer()} s to the next change");
     }
 
     static void Run(float seconds) => Step(Mathf.CeilToInt(seconds / EngineHost.FrameTime));

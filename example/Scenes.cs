@@ -235,6 +235,7 @@ public static class Scenes
         var canvases = Obj("AllCanvas").AddComponent<AllCanvasManager>();
         canvases.UnlockSystemCanvas = Obj("UnlockSystemCanvas", null, false);
         canvases.UnlockSystemCanvas.AddComponent<UnlockSystemManager>();
+        canvases.InventoryCanvas = Inventory(inventory);
 
         var music = Obj("BackgroundMusic");
         music.AddComponent<AudioSource>().clip = new AudioClip();
@@ -328,5 +329,33 @@ public static class Scenes
         saver.SavePanel = Obj("SavePanel", hud, false);
         saver.Player = player;
         saver.workResultManager = workResult;
+    }
+
+    // The phone's inventory screen (inactive until Player/Inventory): tiles of items, hold to eat or drop.
+    static GameObject Inventory(ItemManager items)
+    {
+        var canvas = Obj("InventoryCanvas", null, false);
+        canvas.AddComponent<AudioSource>();
+        canvas.AddComponent<PhoneAudioManager>().CrunchClip = new AudioClip();
+        var phone = canvas.AddComponent<InventoryCanvasManager>();
+        phone.itemManager = items;
+        phone.PhoneObject = Obj("Phone", canvas);
+        phone.itemTileButtonPrefab = Prefab("ItemTile");
+        phone.itemTileButtonPrefab.AddComponent<Image>(); phone.itemTileButtonPrefab.AddComponent<Button>();
+        phone.itemImagePrefab = Prefab("ItemImage");
+        phone.itemImagePrefab.AddComponent<Image>();
+        phone.notificationPrefab = Prefab("QuantityBadge");
+        phone.quantityPrefab = Prefab("Quantity");
+        phone.quantityPrefab.AddComponent<Text>();
+        phone.UnselectedBG = new Sprite(); phone.SelectedBG = new Sprite();
+        phone.ItemStatsPanel = Obj("ItemStats", canvas);
+        foreach (var f in new[] { "DaysAwakeText", "ItemNameText", "ItemQuantityText", "ItemStaminaText", "ItemHealthText", "ItemSpaceText", "SpaceText" })
+            typeof(InventoryCanvasManager).GetField(f).SetValue(phone, Txt(f, phone.ItemStatsPanel));
+        phone.ItemImage = Img("ItemImage", phone.ItemStatsPanel);
+        phone.SpaceImage = Img("SpaceImage", canvas);
+        GameObject Key(string name) { var key = Obj(name, canvas); Img("Progress", key).gameObject.AddComponent<KeyProgressManager>(); return key; }
+        phone.Fire1Key = Key("EatKey"); phone.Fire2Key = Key("DropKey"); phone.Fire3Key = Key("SendKey");
+        phone.Fire1KeyText = Obj("EatKeyText", canvas); phone.Fire2KeyText = Obj("DropKeyText", canvas); phone.Fire3KeyText = Obj("SendKeyText", canvas);
+        return canvas;
     }
 }
