@@ -37,7 +37,7 @@ namespace UnityEngine
             map[source] = go; map[source.transform] = go.transform;
             Transform s = source.transform, t = go.transform;
             t.localPosition = s.localPosition; t.localRotation = s.localRotation; t.localScale = s.localScale;
-            if (s is RectTransform sr && t is RectTransform tr) { tr.sizeDelta = sr.sizeDelta; tr.pivot = sr.pivot; }
+            if (s is RectTransform sr && t is RectTransform tr) tr.sizeDelta = sr.sizeDelta;
             foreach (Component c in source.components.Where(c => !c.destroyed && !(c is Transform)))
                 map[c] = go.AddComponent(c.GetType());
             foreach (Transform child in s.children) CloneTree(child.gameObject, map).transform.SetParent(t, false);

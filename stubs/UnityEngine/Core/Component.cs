@@ -14,8 +14,6 @@ namespace UnityEngine
         public string tag { get => owner.tag; set => owner.tag = value; }
         public bool CompareTag(string t) => owner.CompareTag(t);
         public T GetComponent<T>() => owner.GetComponent<T>();
-        public Component GetComponent(Type type) => owner.GetComponent(type);
-        public bool TryGetComponent<T>(out T component) => owner.TryGetComponent(out component);
         public T[] GetComponents<T>() => owner.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => owner.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);
@@ -54,17 +52,7 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) => EngineHost.StopCoroutines(this, routine, null);
         public void StopCoroutine(IEnumerator routine) => EngineHost.StopCoroutines(this, null, routine);
         public void StopAllCoroutines() => EngineHost.StopCoroutines(this, null, null);
-        public void Invoke(string methodName, float time) => StartCoroutine(InvokeLater(methodName, time));
-        IEnumerator InvokeLater(string methodName, float time)
-        {
-            yield return new WaitForSeconds(time);
-            EngineHost.Call(this, methodName);
-        }
-        public static void print(object message) => Debug.Log(message);
     }
 
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject, new() => new T();
-    }
+    public class ScriptableObject : Object { }
 }

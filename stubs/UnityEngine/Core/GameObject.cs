@@ -53,8 +53,6 @@ namespace UnityEngine
 
         IEnumerable<Component> Live => components.Where(c => !c.destroyed);
         public T GetComponent<T>() => Live.OfType<T>().FirstOrDefault();
-        public Component GetComponent(Type type) => Live.FirstOrDefault(type.IsInstanceOfType);
-        public bool TryGetComponent<T>(out T component) => (component = GetComponent<T>()) != null;
         public T[] GetComponents<T>() => Live.OfType<T>().ToArray();
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)

@@ -24,7 +24,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !IsNull(o);
 
         public static void Destroy(Object obj, float t = 0f) { if (!IsNull(obj)) EngineHost.ScheduleDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) EngineHost.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -38,17 +37,12 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false, (position, rotation));
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
-        public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
-        public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
-        public static Object[] FindObjectsOfType(Type type)
+        public static T[] FindObjectsOfType<T>() where T : Object
         {
-            var found = new List<Object>();
+            var found = new List<T>();
             foreach (GameObject go in GameObject.all.ToArray())
-            {
-                if (go.destroyed || !go.activeInHierarchy) continue;
-                if (type.IsInstanceOfType(go)) found.Add(go);
-                foreach (Component c in go.components) if (!c.destroyed && type.IsInstanceOfType(c)) found.Add(c);
-            }
+                if (!go.destroyed && go.activeInHierarchy)
+                    found.AddRange(go.components.Where(c => !c.destroyed).OfType<T>());
             return found.ToArray();
         }
     }
