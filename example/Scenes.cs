@@ -142,13 +142,12 @@ public static class Scenes
     {
         prefabRoot = null;
         Persistent();
-        var load = Obj("LoadMainCity", null, false);
-        load.AddComponent<LoadMainCity>();
-        var loading = Obj("LoadingScreen", load);
-        var bar = loading.AddComponent<LoadingScreenManager>();
+        // The city loader the cinematic shows: a loading screen with its bar and percentage.
+        var load = Obj("LoadingScreen", null, false);
+        var bar = load.AddComponent<LoadingScreenManager>();
         bar.SceneNumberToLoad = CityIndex;
-        bar.ProgressBarImage = Img("ProgressBar", loading);
-        bar.loadingNumber = Txt("LoadingNumber", loading);
+        bar.ProgressBarImage = Img("ProgressBar", load);
+        bar.loadingNumber = Txt("LoadingNumber", load);
 
         var video = Obj("Cinematic");
         var player = video.AddComponent<VideoPlayer>();

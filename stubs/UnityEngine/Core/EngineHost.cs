@@ -23,9 +23,11 @@ namespace UnityEngine
 
         internal static bool Deferring => deferDepth > 0;
 
-        /// <summary>Clears every object, routine, scene registration and clock: a fresh engine.</summary>
+        /// <summary>Destroys every object (OnDisable/OnDestroy run), clears routines, scenes and clock: a fresh engine.</summary>
         public static void Reset()
         {
+            deferDepth = 0;
+            foreach (GameObject go in GameObject.all.ToArray()) if (go.transform.parent == null) DestroyNow(go);
             GameObject.all.Clear(); pending.Clear(); routines.Clear(); doomed.Clear(); scenes.Clear(); sceneOps.Clear();
             activeScene = loadingScene = -1; deferDepth = 0; QuitRequested = false;
             Time.Reset();
