@@ -206,9 +206,8 @@ public class ItemManager : MonoBehaviour
                 PlayerController playerController = GetComponent<PlayerController>();
 
 
-                // Stamina is checked against 100 here, not MaxStamina, and the gain is not capped,
-                // so a stat can rise above its limit.
-                if (playerController.Stamina < 100)
+                // The gain is not capped, so a stat can rise above its limit.
+                if (playerController.Stamina < playerController.MaxStamina)
                 {
                     playerController.AddStamina(item.StaminaGainedAfterEating);
                     startedEating = true;
