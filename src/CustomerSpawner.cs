@@ -51,6 +51,7 @@ public class CustomerSpawner : MonoBehaviour
     private List<int> ratings = new List<int>();
     private int customersServed;
     private int pricesAskedSinceLastRating;
+    private float moneyAtFirstPriceAsked;
     private float moneyAtStart;
 
     private void Awake()
@@ -205,8 +206,11 @@ public class CustomerSpawner : MonoBehaviour
         CharacterController characterController = customerObject.GetComponent<CharacterController>();
         characterController.multipleDayDestinations = new Transform[] { SpawnPoint, CustomerLocations[location] };
         characterController.multipleNightDestinations = new Transform[] { CustomerLocations[location], SpawnPoint };
-        characterController.selected = 0;
+        // Heading for the counter (day index 1) with a path searched now, so the customer walks
+        // there; with no target yet, CharacterController would teleport it onto the counter.
+        characterController.selected = 1;
         characterController.isGoingToWork = true;
+        characterController.aIDestinationSetter.target = CustomerLocations[location];
         customerObject.GetComponent<AIPath>().SearchPath();
         return customer;
     }
@@ -228,7 +232,10 @@ public class CustomerSpawner : MonoBehaviour
 
     public int GetPrice(string orderName)
     {
-        pricesAskedSinceLastRating++;
+        if (pricesAskedSinceLastRating++ == 0)
+        {
+            moneyAtFirstPriceAsked = PlayerMoney();
+        }
         for (int i = 0; i < OrderNames.Length; i++)
         {
             if (OrderNames[i] == orderName)
@@ -240,8 +247,9 @@ public class CustomerSpawner : MonoBehaviour
     }
 
     /// <summary>
-    /// A served customer asks the price (deposit, then maybe tips) in the same frame just before
-    /// rating; one that walked out rates without asking.
+    /// A served customer asks the price for the deposit, which pays it, then maybe for tips, in the
+    /// same frame just before rating; one that walked out asks only for tips (never paid at its
+    /// rating of 1) or not at all.
     /// </summary>
     public void SetRating(int rating)
     {
@@ -250,7 +258,7 @@ public class CustomerSpawner : MonoBehaviour
             return;
         }
         ratings.Add(rating);
-        if (pricesAskedSinceLastRating > 0)
+        if (pricesAskedSinceLastRating > 0 && PlayerMoney() > moneyAtFirstPriceAsked)
         {
             customersServed++;
         }
@@ -329,6 +337,12 @@ public class CustomerSpawner : MonoBehaviour
                 spawner.ShowNotification(new LocalizedString("MainCityUI", "WorkLowStaminaMessage").GetLocalizedString());
             }
         }
+    }
+
+    float PlayerMoney()
+    {
+        PlayerController playerController = FindObjectOfType<PlayerController>();
+        return playerController != null ? playerController.Money : 0;
     }
 
     WorkingPlace GetWorkingPlace()
