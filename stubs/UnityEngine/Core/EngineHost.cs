@@ -12,7 +12,7 @@ namespace UnityEngine
     {
         public static float FrameTime = 0.02f;
         public static bool QuitRequested { get; internal set; }
-        static int deferDepth;
+        static int deferDepth, frame;
         static readonly List<Component> pending = new List<Component>();
         static readonly List<Routine> routines = new List<Routine>();
         static readonly List<(Object obj, float due)> doomed = new List<(Object, float)>();
@@ -54,10 +54,11 @@ namespace UnityEngine
         static void Frame()
         {
             Time.Advance(FrameTime);
+            frame++;
             foreach (Component c in Live()) if (c.awoken && !c.started && Enabled(c)) { c.started = true; Call(c, "Start"); }
             if (Time.timeScale > 0) foreach (Component c in Live()) if (c.started && Enabled(c)) Call(c, "FixedUpdate");
             foreach (Component c in Live()) if (c.started && Enabled(c)) Call(c, "Update");
-            foreach (Routine r in routines.ToArray()) if (r.Ready()) r.Step();
+            foreach (Routine r in routines.ToArray()) if (r.stepped < frame && r.Ready()) r.Step();
             foreach (Component c in Live()) if (c.started && Enabled(c)) Call(c, "LateUpdate");
             foreach (var d in doomed.ToArray()) if (d.due <= Time.time) { doomed.Remove(d); DestroyNow(d.obj); }
             SceneManagement.SceneManager.Progress();
@@ -174,6 +175,7 @@ namespace UnityEngine
             public MonoBehaviour owner; public Coroutine handle; public IEnumerator root;
             public readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
             object wait; float until;
+            public int stepped;
             public bool Finish() { handle.done = true; return true; }
             public bool Ready() => wait switch
             {
@@ -186,6 +188,7 @@ namespace UnityEngine
             public void Step()
             {
                 wait = null;
+                stepped = frame;
                 while (stack.Count > 0)
                 {
                     IEnumerator top = stack.Peek();
