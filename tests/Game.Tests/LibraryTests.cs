@@ -1,12 +1,14 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using ExtMethods;
 using OBDEZA;
+using OBDEZA.Mumbler;
 using UnityEngine;
 using Xunit;
 
 // J56: the utility library, one short call a group.
-public class LibraryTests
+public class LibraryTests : EngineTest
 {
     public class Pojo { public string name; public int count; public List<int> values; }
 
@@ -51,5 +53,42 @@ public class LibraryTests
         var bits = new BitArray(new[] { true, false, true });
         Assert.Equal(-3, bits.GetInt32(0, 3));
         Assert.Equal(5u, bits.GetUInt32(0, 3));
+    }
+
+    [Fact]
+    public void MumblerIntonationAndMemento()
+    {
+        var ctx = new SpeakContext();
+        ctx.speaker.chanceStartToneUp = 1f; ctx.speaker.chanceMidToneChange = 1f;
+        var inton = new IntonCtrl();
+        inton.Calc(0, ctx, out EIntonFlag first);
+        inton.Calc(1, ctx, out EIntonFlag second);
+        inton.Calc(2, ctx, out EIntonFlag third);
+        Assert.Equal((EIntonFlag.Up, EIntonFlag.Down, EIntonFlag.None, EIntonFlag.UpDown), (first, second, third, inton.eFlag));
+
+        SpeakSeg seg = SpeakSeg.Alloc(ctx, SpeakSeg.EType.Text);
+        PropMem mem = PropMem.Alloc(ctx);
+        mem.pitch = ctx.curModPitch;
+        ctx.curModPitch = 1.5f;
+        ctx.curModVolume = 0.5f;
+        mem.Undo();
+        Assert.Equal((1f, 0.5f, 1f), (ctx.curModPitch, ctx.curModVolume, seg.basePitch));
+        seg.Release();
+        Assert.Same(seg, SpeakSeg.Alloc(ctx, SpeakSeg.EType.Empty));
+    }
+
+    [Fact]
+    public void DumperWritesJsonAndLevelsLoadByName()
+    {
+        string path = Path.Combine(DataPath, "pojo.dump");
+        Dumper.Dump(new Pojo { name = "dump", count = 2, values = new List<int> { 7 } }, path);
+        Assert.Equal(7, Json.ToObj<Pojo>(File.ReadAllText(path)).values[0]);
+
+        EngineHost.RegisterScene(0, "Entry", () => { });
+        EngineHost.RegisterScene(1, "Town", () => new GameObject("TownSquare"));
+        Levels.LoadLevel("Town");
+        EngineHost.Step();
+        Assert.Equal(("Town", 1, 2), (Levels.activeLevelName, Levels.activeLevel, Levels.levelCount));
+        Assert.Equal("TownSquare", Find<Transform>().name);
     }
 }
