@@ -8,13 +8,7 @@ static class SmallScene
 {
     static GameObject prefabs;
 
-    public static GameObject Obj(string name, GameObject parent = null, bool active = true)
-    {
-        var go = new GameObject(name);
-        if (parent != null) go.transform.SetParent(parent.transform, false);
-        go.SetActive(active);
-        return go;
-    }
+    public static GameObject Obj(string name, GameObject parent = null, bool active = true) => Scenes.Obj(name, parent, active);
     public static T Add<T>(string name, GameObject parent = null) where T : Component => Obj(name, parent).AddComponent<T>();
     public static Text Txt(string name, GameObject parent) => Add<Text>(name, parent);
 

@@ -25,13 +25,7 @@ public class WorkShiftTests : EngineTest
         public ConsumtionNotificationManager Consumption;
     }
 
-    static GameObject Go(string name, Transform parent = null, bool active = true)
-    {
-        var go = new GameObject(name);
-        if (parent != null) go.transform.SetParent(parent, false);
-        go.SetActive(active);
-        return go;
-    }
+    static GameObject Go(string name, Transform parent = null, bool active = true) => Scenes.Obj(name, parent?.gameObject, active);
 
     static Text TextUnder(Transform parent) => Go("Text", parent).AddComponent<Text>();
 
