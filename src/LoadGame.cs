@@ -460,12 +460,11 @@ public class LoadGame : MonoBehaviour
 
     private void UpdateFoodStallDoneState()
     {
-        // State is restored only when the stall was done for the day; otherwise NumTimesWorked is
-        // not restored either.
+        FoodStallManager foodStallManager = FindObjectOfType<FoodStallTracker>().foodStallManager;
+        foodStallManager.NumTimesWorked = SaveData.current.FoodStallNumTimesWorked;
+        // The done flag is restored only when set; otherwise the stall keeps its scene default.
         if (SaveData.current.FoodStallDoneForTheDay == true)
         {
-            FoodStallManager foodStallManager = FindObjectOfType<FoodStallTracker>().foodStallManager;
-            foodStallManager.NumTimesWorked = SaveData.current.FoodStallNumTimesWorked;
             foodStallManager.isDoneForTheDay = SaveData.current.FoodStallDoneForTheDay;
         }
     }

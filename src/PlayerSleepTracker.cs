@@ -16,7 +16,15 @@ public class PlayerSleepTracker : MonoBehaviour
     void Start()
     {
         SecondsToDayEnd = FindObjectOfType<DayAndNightCycle>().secondsToDayEnd;
-        StartCoroutine(HandleSleepCheck());
+    }
+
+    // Hiding the player (sleep, death, sermon) stops the check; it resumes when the player is shown.
+    void OnEnable()
+    {
+        if (!needsSleep)
+        {
+            StartCoroutine(HandleSleepCheck());
+        }
     }
 
     IEnumerator HandleSleepCheck()
@@ -44,8 +52,8 @@ public class PlayerSleepTracker : MonoBehaviour
         SleepIndicator.SetActive(false);
         GetComponent<PlayerController>().UpdateNeedsSleep(false);
 
-        // StartCoroutine fails on an inactive object, so it is guarded by enabled and wrapped.
-        if (enabled)
+        // StartCoroutine fails on an inactive object; a hidden player restarts the check in OnEnable.
+        if (isActiveAndEnabled)
         {
             try
             {
