@@ -416,8 +416,7 @@ public class AchievementTracker : MonoBehaviour
                     UnlockAchievment("BROCULA_COFFEE_SHOP_01");
                     if (TimesBroculaGot3StarRatingAtCoffeeShop == 1)
                     {
-                        // The coffee shop's first try unlocks the restaurant ID.
-                        UnlockAchievment("BROCULA_RESTAURANT_FIRST_TRY");
+                        UnlockAchievment("BROCULA_COFFEE_SHOP_FIRST_TRY");
                     }
                 }
                 break;

@@ -81,14 +81,12 @@ public class BirdFlyAway : MonoBehaviour
                 if (collision.gameObject.transform.position.x < transform.position.x) // right side
                 {
                     animator.SetFloat("Horizontal", 1);
-                    // The ternary binds to the whole sum, so the y offset is 2 or -2 depending on
-                    // y plus a random 0 to 9 being over 5.
-                    newLocation = new Vector2(parent.transform.position.x, parent.transform.position.y) + new Vector2(50, parent.transform.position.y + Random.Range(0, 10) > 5 ? 2f : -2f);
+                    newLocation = new Vector2(parent.transform.position.x, parent.transform.position.y) + new Vector2(50, Random.Range(0, 10) > 5 ? 2f : -2f);
                 }
                 else
                 {
                     animator.SetFloat("Horizontal", -1);
-                    newLocation = new Vector2(parent.transform.position.x, parent.transform.position.y) + new Vector2(-50, parent.transform.position.y + Random.Range(0, 10) > 5 ? 2f : -2f);
+                    newLocation = new Vector2(parent.transform.position.x, parent.transform.position.y) + new Vector2(-50, Random.Range(0, 10) > 5 ? 2f : -2f);
                 }
 
                 isMoving = true;

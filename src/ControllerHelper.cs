@@ -130,7 +130,7 @@ public class ControllerHelper : MonoBehaviour
             case 4:
                 return XBoxRunKey;
             default:
-                return KeyBoardMapKey;
+                return KeyBoardRunKey;
         }
     }
 }

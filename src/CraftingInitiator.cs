@@ -1082,7 +1082,7 @@ public class CraftingInitiator : MonoBehaviour
             }
             if (AnotherObject.CompareTag("StoneStockPile"))
             {
-                AnotherObject.GetComponent<StoneStockPileManager>().UseStone(1);
+                AnotherObject.GetComponent<StoneStockPileManager>().UseStone(1, false);
             }
         }
 

@@ -42,9 +42,7 @@ public class FishSpawner : MonoBehaviour
         FishSpwanerObject.SetActive(true);
         if (isOutOfScreen)
         {
-            // The int Range excludes its upper bound, so with four points only indices 0 to 2 can
-            // come up.
-            selected = Random.Range(0, FishSpawnPoints.Length - 1);
+            selected = Random.Range(0, FishSpawnPoints.Length);
             FishSpwanerObject.transform.localPosition = FishSpawnPoints[selected];
             hasReset = false;
             isOutOfScreen = false;

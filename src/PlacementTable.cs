@@ -235,7 +235,7 @@ public class PlacementTable : MonoBehaviour
             }
             else if (ri.ItemName == "Stone" && OtherObjectName == "StoneStockPile")
             {
-                FindObjectOfType<StoneStockPileManager>().UseStone(ri.ItemQuantity);
+                FindObjectOfType<StoneStockPileManager>().UseStone(ri.ItemQuantity, true);
             }
         }
     }

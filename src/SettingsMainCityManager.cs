@@ -86,9 +86,8 @@ public class SettingsMainCityManager : MonoBehaviour
         sfxVolume = GetComponent<AudioSource>();
         Volume = SystemPlayerDataForPrefs.current.SFXVolume;
         BirdsVolume = SystemPlayerDataForPrefs.current.BirdVolume;
-        // The stored difficulty is divided by 2 to fit the 0..1 scrollbar. Both operands are whole
-        // numbers if the field is an int, so 1 gives 0 here and 2 gives 1.
-        Difficulty = SystemPlayerDataForPrefs.current.Difficulty / 2;
+        // The stored difficulty is divided by 2 to fit the 0..1 scrollbar.
+        Difficulty = SystemPlayerDataForPrefs.current.Difficulty / 2f;
         RainVolume = SystemPlayerDataForPrefs.current.RainVolume;
 
         sfxVolume.volume = Volume;
@@ -181,7 +180,7 @@ public class SettingsMainCityManager : MonoBehaviour
             Time.timeScale = 1;
             playerController.HandleDialogHiding();
 
-            playerInputActions.PauseManager.Disable();
+            playerInputActions.SettingsScreen.Disable();
             InteractKey.fillAmount = 0;
             if (gameObject != null)
             {
@@ -412,7 +411,7 @@ public class SettingsMainCityManager : MonoBehaviour
 
         Volume = SystemPlayerDataForPrefs.current.SFXVolume;
         BirdsVolume = SystemPlayerDataForPrefs.current.BirdVolume;
-        Difficulty = SystemPlayerDataForPrefs.current.Difficulty / 2;
+        Difficulty = SystemPlayerDataForPrefs.current.Difficulty / 2f;
         RainVolume = SystemPlayerDataForPrefs.current.RainVolume;
 
         Scrollbars[0].value = Music.volume;

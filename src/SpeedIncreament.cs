@@ -6,7 +6,7 @@ public class SpeedIncreament : MonoBehaviour
     public Text text;
     public bool RESET;
     public bool IncreamentTime;
-    public int times =1;
+    public float times =1;
     public bool DecreamentTime;
     // Start is called before the first frame update
     void Start()
@@ -48,11 +48,7 @@ public class SpeedIncreament : MonoBehaviour
 
     public void Decreament()
     {
-        times *= 2;
-        if (times > 0)
-        {
-            times *= -1;
-        }
+        times /= 2;
         text.text = "x(" + times+")";
         Time.timeScale = times;
     }

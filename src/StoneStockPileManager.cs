@@ -35,14 +35,16 @@ public class StoneStockPileManager : MonoBehaviour
             spriteRenderer.sprite = StoneSprites[itemManager.GetItemQuantity("Stone")];
         }
     }
-    public void UseStone(int quantity)
+    public void UseStone(int quantity, bool removeFromItemManager)
     {
         // Requests larger than the stock are ignored without a message, so TotalStones never goes
         // negative.
         if(quantity<=TotalStones)
         {
-            // Only TotalStones changes here; the ItemManager's Stone quantity is not touched.
             TotalStones -= quantity;
+            // False when the caller has already taken the stones from the ItemManager.
+            if (removeFromItemManager)
+                GetComponent<ItemManager>().RemoveItems("Stone", quantity);
             spriteRenderer.sprite = StoneSprites[TotalStones];
             LocalizedString localizedString = new LocalizedString("MainCityUI", "stoneconsumemessage");
             localizedString.Arguments = new object[] { new Dictionary<string, string> { { "quantity", quantity.ToString() } } };

@@ -32,6 +32,7 @@ public class UpgradeManager : MonoBehaviour
         {
             LocalizedString localKey = new LocalizedString("MainCityUI", "MaxUpgradeLevelAchieved");
             HandleBatNotification(localKey.GetLocalizedString());
+            gameObject.SetActive(false);
             return;
         }
         isOpen = true;

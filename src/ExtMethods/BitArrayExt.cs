@@ -44,11 +44,8 @@ namespace ExtMethods
                         ret |= 1;
                 }
 
-                // Negative branch: the lower bits are inverted, then +1, then negated, e.g. low
-                // bits 1,0 invert to 01 = 1, +1 = 2... with sign set this yields -3 for 1,0,1.
+                // Negative branch: the lower bits are inverted, then +1, then negated: 1,0,1 gives -3.
                 ret += 1;
-                if (ret == (1 << (idxFrom -lastIdx)))
-                    ret = 0;
                 ret = -ret;
             }
             else

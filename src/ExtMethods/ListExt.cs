@@ -133,12 +133,11 @@ namespace ExtMethods
             lst.Clear();
             int incr = System.Math.Sign(to - from) ;
             int cur = from;
-            // Only the ascending case ends: with from > to nothing is added, and with from == to
-            // the step is 0 and the loop does not stop.
-            while (cur <= to)
+            lst.Add(cur);
+            while (cur != to)
             {
-                lst.Add(cur);
                 cur += incr;
+                lst.Add(cur);
             }
         }
 
@@ -544,9 +543,9 @@ namespace ExtMethods
             //从现在起就必须是全部cmp == cmpRet才可以了
             while(i < lst.Count -1)
             {
-                // XOR of two ints is non-negative exactly when their signs match, so any compare
-                // result with the same sign as cmpRet, or 0, passes.
-                bool bCurPass = (lst[i].CompareTo(lst[i+1]) ^ cmpRet) >= 0;
+                // Equal neighbours pass; otherwise the compare result's sign must match cmpRet's.
+                int cmp = lst[i].CompareTo(lst[i+1]);
+                bool bCurPass = cmp == 0 || (cmp ^ cmpRet) >= 0;
                 if(!bCurPass)
                 {
                     bSort = false;

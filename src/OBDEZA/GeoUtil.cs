@@ -149,9 +149,7 @@ public class GeoUtil {
 	}
 
 	public static bool IsParallel (Vector3 a, Vector3 b) {
-		// Tests only the xy and xz minors; if a.x and b.x are both 0, the yz relation is never
-		// checked.
-		return a.x * b.y - a.y * b.x == 0 && a.x * b.z - a.z * b.x == 0;
+		return a.x * b.y - a.y * b.x == 0 && a.x * b.z - a.z * b.x == 0 && a.y * b.z - a.z * b.y == 0;
 	}
 }
 

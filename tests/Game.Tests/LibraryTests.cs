@@ -38,6 +38,8 @@ public class LibraryTests : EngineTest
         Matrix4x4 m = Matrix4x4.TRS(new Vector3(1, 2, 3), Quaternion.Euler(0, 0, 90), Vector3.one);
         Assert.Equal(new Vector3(1, 2, 3), MtxUtil.GetPosition(ref m));
         Assert.True(GeoUtil.IsParallel(new Vector2(1, 2), new Vector2(2, 4)));
+        Assert.True(GeoUtil.IsParallel(new Vector3(0, 1, 2), new Vector3(0, 2, 4)));
+        Assert.False(GeoUtil.IsParallel(new Vector3(0, 1, 0), new Vector3(0, 0, 1)));
         Assert.Equal(1f, GeoUtil.DistPointToLine(new Vector3(0, 1, 0), Vector3.zero, Vector3.right), 3);
         Quaternion q = QUtil.LookAt(EAxisD.Z, EAxisD.Y, Vector3.right);
         Vector3 fwd = q * Vector3.forward;
@@ -50,8 +52,14 @@ public class LibraryTests : EngineTest
         var list = new List<int>();
         list.AddRangeValue(1, 4);
         Assert.Equal(new[] { 1, 2, 3, 4 }, list);
+        list.AddRangeValue(5, 5);
+        Assert.Equal(new[] { 5 }, list);
+        list.AddRangeValue(3, 1);
+        Assert.Equal(new[] { 3, 2, 1 }, list);
+        Assert.Equal((true, true, false), (new[] { 1, 2, 2 }.IsSorted(), new[] { 3, 3, 1 }.IsSorted(), new[] { 1, 2, 1 }.IsSorted()));
         var bits = new BitArray(new[] { true, false, true });
         Assert.Equal(-3, bits.GetInt32(0, 3));
+        Assert.Equal((-1, -4, -2), (new BitArray(new[] { true }).GetInt32(0, 1), new BitArray(new[] { false, false, true }).GetInt32(0, 3), new BitArray(new[] { -2 }).GetInt32(0, 32)));
         Assert.Equal(5u, bits.GetUInt32(0, 3));
     }
 
