@@ -33,7 +33,7 @@ public class FruitsAndVegetablesManager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        timeInThisStage = TimePerStage;
+        if (!inLoadMode) timeInThisStage = TimePerStage;
         spriteRenderer = GetComponent<SpriteRenderer>();
 
         // Start always shows the first sprite; a later load sets the right sprite through
@@ -111,8 +111,8 @@ public class FruitsAndVegetablesManager : MonoBehaviour
     private bool inLoadMode;
 
     /// <summary>
-    /// Called by the plowed land right after Instantiate, before Start, so Start resets
-    /// timeInThisStage to TimePerStage and the loaded remainder is not kept.
+    /// Called by the plowed land right after Instantiate, before Start; Start keeps the loaded
+    /// remainder.
     /// </summary>
     public void SetStageAndTime(int _stage, float _timeInThisStage)
     {

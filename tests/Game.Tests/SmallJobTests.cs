@@ -7,7 +7,7 @@ using Xunit;
 using static SmallScene;
 
 // Small jobs' rules, one test a job: fishing (J31), debug speed (J51), controller hints (J46),
-// achievements (J44), in-game settings (J05), stone pile (J24), birds (J30), upgrades (J28).
+// achievements (J44), in-game settings (J05), stone pile (J24), birds (J30), upgrades (J28), crops (J29).
 public class SmallJobTests : EngineTest
 {
     [Fact]
@@ -187,5 +187,36 @@ public class SmallJobTests : EngineTest
             upgrade.gameObject.SetActive(true);
             Assert.Equal("Maximum upgrade level reached.", bat.NotificationText.text);
         }
+    }
+
+    [Fact]
+    public void A_loaded_crop_keeps_its_remaining_stage_time()
+    {
+        PlowedLandManager land = null;
+        Sprite[] sprites = Enumerable.Range(0, 3).Select(i => new Sprite()).ToArray();
+        EngineHost.Build(() =>
+        {
+            Player(0);
+            Add<AllCanvasManager>("AllCanvas").GardenCanvas = Obj("GardenCanvas", null, false);
+            Find<AllCanvasManager>().GardenCanvas.AddComponent<GardeningCanvasManager>();
+            var crop = Prefab("Carrot");
+            crop.AddComponent<SpriteRenderer>();
+            var item = crop.AddComponent<CraftingItem>();
+            item.shouldIdentifyParent = true;
+            var grow = crop.AddComponent<FruitsAndVegetablesManager>();
+            grow.sprites = sprites;
+            grow.circleCollider2D = crop.AddComponent<CircleCollider2D>();
+            grow.circleCollider2DTrigger = crop.AddComponent<CircleCollider2D>();
+            grow.craftingItem = item;
+            land = Add<PlowedLandManager>("PlowedLand");
+            land.seedNames = new[] { "Carrot" };
+            land.seedPrefabs = new[] { crop };
+        });
+        // The save had the crop at stage 2 with 10 s left in it.
+        land.GrowItemFromLoad("Carrot", 2, 10);
+        EngineHost.Run(11);
+        FruitsAndVegetablesManager grown = land.GetComponentInChildren<FruitsAndVegetablesManager>();
+        Assert.Equal(3, grown.GetStage());
+        Assert.Same(sprites[2], grown.GetComponent<SpriteRenderer>().sprite);
     }
 }
