@@ -56,8 +56,6 @@ public class Placement : MonoBehaviour
 
     private GameObject CurrentInBuildObject;
 
-    public PlacementTable CallerPlacementTable;
-
     [Space(10)]
     [Header("Already available Objects")]
     public List<BuiltGameObject> builtGameObjects;
@@ -236,13 +234,14 @@ public class Placement : MonoBehaviour
                     HandleNotification(message);
 
                     // After the last object goes, delete mode ends and the table is told placement
-                    // finished. Close_performed would refuse to run with an empty list.
+                    // finished, as a cancel so nothing is charged. Close_performed would refuse to
+                    // run with an empty list.
                     if (builtGameObjects.Count == 0)
                     {
                         inDeleteMode = false;
                         Destroy(DeleteIndicator);
                         Debug.Log("this called");
-                        CallerPlacementTable.HandlePlacementComplete(false);
+                        placementTable.HandlePlacementComplete(true);
                     }
                     else
                     {
@@ -674,11 +673,10 @@ public class Placement : MonoBehaviour
                     Tiles[i][j].transform.parent = gameObject.transform;
 
 
-                    // Only filled tiles get their X/Y assigned.
+                    Tiles[i][j].GetComponent<PlacementTileBehaviour>().X = i;
+                    Tiles[i][j].GetComponent<PlacementTileBehaviour>().Y = j;
                     if (TotalPlacements[i][j] == true)
                     {
-                        Tiles[i][j].GetComponent<PlacementTileBehaviour>().X = i;
-                        Tiles[i][j].GetComponent<PlacementTileBehaviour>().Y = j;
                         Tiles[i][j].GetComponent<SpriteRenderer>().sprite = FilledSprite;
                     }
                     else
@@ -907,7 +905,7 @@ public class Placement : MonoBehaviour
         builtGameObject.itemIndex = _index;
         builtGameObjects.Add(builtGameObject);
 
-        CallerPlacementTable.HandlePlacementComplete(false);
+        placementTable.HandlePlacementComplete(false);
     }
 
     public void HandleGardenPlacementComplete(List<GameObject> gm, int X, int Y, int Width, int Height, int index, bool fromLoad)

@@ -371,7 +371,7 @@ public class PlacementObject : MonoBehaviour
     {
         if (!placementParent.IsGridEmptyForThisItem(gridX, gridY, PlacementObjectWidth, PlacementObjectHeight))
         {
-            PlayAvailableAudioClip();
+            PlayUnAvailableAudioClip();
             if (!isNotGarden)
             {
                 PlacementObjectTileObjs.GetComponent<PlacementTileBehaviour>().ShowFilledSprite();
@@ -386,7 +386,7 @@ public class PlacementObject : MonoBehaviour
         }
         else
         {
-            PlayUnAvailableAudioClip();
+            PlayAvailableAudioClip();
             if (!isNotGarden)
             {
                 PlacementObjectTileObjs.GetComponent<PlacementTileBehaviour>().ShowEmptySprite();

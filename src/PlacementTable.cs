@@ -170,12 +170,11 @@ public class PlacementTable : MonoBehaviour
 
 
     /// <summary>
-    /// CalledByCancel is not read, so a cancel consumes materials the same way a finished placement
-    /// does.
+    /// A cancel (or the delete mode ending) consumes no materials.
     /// </summary>
     public void HandlePlacementComplete(bool CalledByCancel)
     {
-        if (isInLoad == false)
+        if (isInLoad == false && !CalledByCancel)
         {
             // Consumption errors are logged, not thrown, so the tiles, the dialog and the marker
             // handler are still reset below.
@@ -226,14 +225,15 @@ public class PlacementTable : MonoBehaviour
 
         foreach (RecepieItem ri in ptr.recepieItems)
         {
-            // Items are always taken from the player's inventory. Logs and stone are also drawn
-            // from the matching stockpile when this table is linked to it.
-            itemManager.RemoveItems(ri.ItemName, ri.ItemQuantity);
+            // Logs for a table linked to the timber pile come from the pile alone. Other items are
+            // taken from the player's inventory; stone is also drawn from its linked stockpile.
             if (ri.ItemName == "Log" && OtherObjectName == "TimberStockPile")
             {
                 FindObjectOfType<TimberStockPileManager>().UseTimber(ri.ItemQuantity, true);
+                continue;
             }
-            else if (ri.ItemName == "Stone" && OtherObjectName == "StoneStockPile")
+            itemManager.RemoveItems(ri.ItemName, ri.ItemQuantity);
+            if (ri.ItemName == "Stone" && OtherObjectName == "StoneStockPile")
             {
                 FindObjectOfType<StoneStockPileManager>().UseStone(ri.ItemQuantity);
             }
@@ -454,10 +454,19 @@ public class PlacementTable : MonoBehaviour
             bool canBeCrafted = true;
 
 
-            // Flags accumulate across ingredients, but a stockpile with enough logs sets
-            // canBeCrafted back to true even after an earlier ingredient failed.
+            // Flags accumulate across ingredients. Logs for a table linked to the timber pile are
+            // counted from the pile alone.
             foreach (RecepieItem ri in ptr.recepieItems)
             {
+                if(OtherObjectName != "" && ri.ItemName == "Log" && OtherObjectName == "TimberStockPile")
+                {
+                    TimberStockPileManager temp = FindObjectOfType<TimberStockPileManager>();
+                    if (temp.TotalLogs < ri.ItemQuantity)
+                    {
+                        canBeCrafted = false;
+                    }
+                    continue;
+                }
                 if (itemManager.hasItem(ri.ItemName) == true)
                 {
                     if (itemManager.GetItemQuantity(ri.ItemName) < ri.ItemQuantity)
@@ -468,15 +477,6 @@ public class PlacementTable : MonoBehaviour
                 else
                 {
                     canBeCrafted = false;
-                }
-
-                if(OtherObjectName != "" && ri.ItemName == "Log" && OtherObjectName == "TimberStockPile")
-                {
-                    TimberStockPileManager temp = FindObjectOfType<TimberStockPileManager>();
-                    if (temp.TotalLogs >= ri.ItemQuantity)
-                    {
-                        canBeCrafted = true;
-                    }
                 }
             }
 
