@@ -56,6 +56,8 @@ public class Placement : MonoBehaviour
 
     private GameObject CurrentInBuildObject;
 
+    public PlacementTable CallerPlacementTable;
+
     [Space(10)]
     [Header("Already available Objects")]
     public List<BuiltGameObject> builtGameObjects;
