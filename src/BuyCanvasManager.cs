@@ -219,18 +219,8 @@ public class BuyCanvasManager : MonoBehaviour
      }
 
 
-     /// <summary>
-     /// OnDisable also runs after HandleClose disables the object, so it must not undo the
-     /// needsExtraction flag that HandleClose set.
-     /// </summary>
      private void OnDisable() 
      {
-          if(ParentMarkerHandler != null)
-          {
-               ParentMarkerHandler.needsExtraction = false;
-          }
-
-
           playerController.HandleDialogHiding();
 
           isOpen = false;
@@ -392,10 +382,10 @@ public class BuyCanvasManager : MonoBehaviour
           LocalizedString ls = new LocalizedString("ItemsCollection", "" +selectedItemFromCollection.name);
           ItemName.text = ls.GetLocalizedString();
 
-          // When the description is empty the box is hidden, and nothing here turns it back on for
-          // later items.
+          // When the description is empty the box is hidden.
           if(selectedItemFromCollection.Description != "")
           {
+               ItemDescriptionBox.gameObject.SetActive(true);
                ItemDescriptionBox.text = selectedItemFromCollection.Description;
           }
           else
@@ -526,8 +516,7 @@ public class BuyCanvasManager : MonoBehaviour
     
 
      /// <summary>
-     /// Closing by input marks the parent marker for extraction, whereas OnDisable clears that
-     /// flag.
+     /// Closing by input marks the parent marker for extraction, so Interact opens the menu again.
      /// </summary>
      void HandleClose()
      {

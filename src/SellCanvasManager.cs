@@ -313,7 +313,7 @@ public class SellCanvasManager : MonoBehaviour
         }
 
         // Paid before AmountToBePaid is cleared below.
-        playerController.Money = playerController.Money + AmountToBePaid;
+        playerController.AddMoney(AmountToBePaid);
 
         MoneyConsumedGM = Instantiate(MoneyConsumedPrefab, this.transform.position, Quaternion.identity);
         MoneyConsumedGM.transform.SetParent(PanelParent.transform, false);
