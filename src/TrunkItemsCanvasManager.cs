@@ -1122,7 +1122,7 @@ public class TrunkItemsCanvasManager : MonoBehaviour
                 MoveAllToTrunkButton.gameObject.SetActive(false);
 
 
-                if ((playerItems.TotalSpace - (it.SpaceRequired + SpaceInInventory)) > -1)
+                if ((SpaceInInventory - it.SpaceRequired) > -1)
                 {
                     MoveOneToInventoryButton.interactable = true;
                     MoveOneToInventoryButton.onClick.AddListener(delegate { StartCoroutine(HandleMoveToInventoryOrTrunk(isTrunk, item, false)); });
@@ -1132,7 +1132,7 @@ public class TrunkItemsCanvasManager : MonoBehaviour
                     MoveOneToInventoryButton.interactable = false;
                 }
 
-                if ((playerItems.TotalSpace - ((it.SpaceRequired * item.quantity) + SpaceInInventory)) > -1)
+                if ((SpaceInInventory - (it.SpaceRequired * item.quantity)) > -1)
                 {
                     MoveAllToInventoryButton.interactable = true;
                     MoveAllToInventoryButton.onClick.AddListener(delegate { StartCoroutine(HandleMoveToInventoryOrTrunk(isTrunk, item, true)); });
@@ -1295,7 +1295,7 @@ public class TrunkItemsCanvasManager : MonoBehaviour
     /// <summary>
     /// Brings both grids in line with the data after a move. A zero-quantity trunk entry at the
     /// selected index is removed. A grid is rebuilt when the item vanished from a list or the
-    /// toggle count no longer matches the item count; otherwise only the label of the selected
+    /// toggle count no longer matches the item count; otherwise only the label of the moved item's
     /// toggle is rewritten.
     /// </summary>
     void UpdateToggleQuantityForTrunk(string name, bool isTrunk)
@@ -1395,7 +1395,7 @@ public class TrunkItemsCanvasManager : MonoBehaviour
                     }
                     else
                     {
-                        TrunkItemToggles[LastTrunkSelectedItem].GetComponentInChildren<Text>().text = TrunkItems[LastTrunkSelectedItem].quantity.ToString();
+                        TrunkItemToggles[GetItem(name)].GetComponentInChildren<Text>().text = TrunkItems[GetItem(name)].quantity.ToString();
                     }
 
                 }
