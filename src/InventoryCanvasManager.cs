@@ -101,6 +101,7 @@ public class InventoryCanvasManager : MonoBehaviour
     {
         if (isOpen)
         {
+            ClearPhoneTiles();
             BuildPhoneTiles();
         }
     }
