@@ -253,9 +253,9 @@ public class CraftingInitiator : MonoBehaviour
             {
                 TriggerRecepie(RecepieNames[selected]);
 
-                // The shown count goes up by the recipe's output quantity, not by one. Example:
+                // The shown count goes up by the recipe's output quantity (one for a fuel). Example:
                 // queuing a recipe that gives 3 twice shows 6.
-                RecepieCount[selected] += recepies[selected].RecepieQuantity;
+                RecepieCount[selected] += isInFuelMode ? 1 : recepies.Find(r => "r:" + r.RecepieName == RecepieNames[selected]).RecepieQuantity;
 
                 PanelList[selected].GetComponent<CraftingRecepePanel>().UpdateCount(RecepieCount[selected]);
                 UpdateItemDesc();
