@@ -331,7 +331,7 @@ public static class Scenes
     }
 
     // The phone's inventory screen (inactive until Player/Inventory): tiles of items, hold to eat or drop.
-    static GameObject Inventory(ItemManager items)
+    public static GameObject Inventory(ItemManager items)
     {
         var canvas = Obj("InventoryCanvas", null, false);
         canvas.AddComponent<AudioSource>();

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -11,7 +13,7 @@ public abstract class EngineTest : IDisposable
 
     protected EngineTest()
     {
-        EngineHost.Reset();
+        Restart();
         Directory.CreateDirectory(DataPath);
         Application.persistentDataPath = DataPath;
     }
@@ -20,6 +22,17 @@ public abstract class EngineTest : IDisposable
     {
         EngineHost.Reset();
         Directory.Delete(DataPath, true);
+    }
+
+    // A restart of the game: a new engine and a new process's statics (events, current save and settings).
+    protected static void Restart()
+    {
+        EngineHost.Reset();
+        foreach (Type t in typeof(SaveData).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly) f.SetValue(null, null);
+        SaveData.current = new SaveData();
+        SystemPlayerDataForPrefs.current = null;
     }
 
     protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Experimental.Rendering.Universal;
 using UnityEngine.InputSystem;
@@ -26,7 +25,7 @@ public class InventoryScreenTests : EngineTest
             var cycle = Add<DayAndNightCycle>("DayAndNight");
             cycle.secondsToDayEnd = 300; cycle.light2D = Add<Light2D>("Light");
             Find<StatsManager>().clockManager = Add<ClockManager>("Clock");
-            var inventory = (GameObject)typeof(Scenes).GetMethod("Inventory", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { player.GetComponent<ItemManager>() });
+            var inventory = Scenes.Inventory(player.GetComponent<ItemManager>());
             Add<AllCanvasManager>("AllCanvas").InventoryCanvas = inventory;
             phone = inventory.GetComponent<InventoryCanvasManager>();
         });

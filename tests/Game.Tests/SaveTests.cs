@@ -13,24 +13,6 @@ using Xunit;
 // J12 sleep and autosave, J13 continue, and the settings file.
 public class SaveTests : EngineTest
 {
-    public SaveTests() { ClearStaticEvents(); SaveData.current = new SaveData(); }
-
-    // A restart of the game: a new engine and a new process's statics (events, current save); the data folder stays.
-    static void Restart()
-    {
-        EngineHost.Reset();
-        ClearStaticEvents();
-        SaveData.current = new SaveData();
-        SystemPlayerDataForPrefs.current = null;
-    }
-
-    static void ClearStaticEvents()
-    {
-        foreach (Type t in typeof(SaveHandler).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly) f.SetValue(null, null);
-    }
-
     string SaveFile => DataPath + "/saves/" + SteamUser.GetSteamID() + "-Save.save";
 
     static void Sleep(City c)
