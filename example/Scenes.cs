@@ -195,6 +195,8 @@ public static class Scenes
         var inventory = playerGo.AddComponent<ItemManager>();
         inventory.isInPlayer = true; inventory.TotalSpace = 30;
         inventory.items = new List<LightItem> { new LightItem { name = "Apple", quantity = 3 }, new LightItem { name = "Axe", quantity = 1, currentHealth = 20 } };
+        playerGo.AddComponent<PlayerTutorialHelper>().enabled = false; // idle tutorial helpers, which ItemManager reads
+        playerGo.AddComponent<PlayerItemChecker>().enabled = false;
         var sleepTracker = playerGo.AddComponent<PlayerSleepTracker>();
         sleepTracker.MaxDays = 2;
         sleepTracker.SleepIndicator = Obj("SleepIndicator", playerGo, false);

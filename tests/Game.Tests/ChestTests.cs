@@ -17,8 +17,6 @@ public class ChestTests : EngineTest
         EngineHost.Build(() =>
         {
             player = Player(0, inventory);
-            player.gameObject.AddComponent<PlayerTutorialHelper>().enabled = false;
-            player.gameObject.AddComponent<PlayerItemChecker>().enabled = false;
             var go = Obj("Chest");
             go.AddComponent<BoxCollider2D>();
             go.AddComponent<AudioSource>();

@@ -18,8 +18,6 @@ public class CraftTests : EngineTest
         EngineHost.Build(() =>
         {
             player = Player(0, inventory);
-            player.gameObject.AddComponent<PlayerTutorialHelper>().enabled = false;
-            player.gameObject.AddComponent<PlayerItemChecker>().enabled = false;
             var loss = Find<StatsManager>().StaminaLossPrefab = Prefab("StaminaLoss");
             loss.AddComponent<StaminaLossManager>().text = loss.AddComponent<Text>();
 

@@ -17,8 +17,6 @@ public class InventoryScreenTests : EngineTest
         EngineHost.Build(() =>
         {
             player = Player(0, new LightItem { name = "Cake", quantity = 2 }, new LightItem { name = "Brocula", quantity = 4 });
-            player.gameObject.AddComponent<PlayerTutorialHelper>().enabled = false;
-            player.gameObject.AddComponent<PlayerItemChecker>().enabled = false;
             player.Stamina = 100;
             var cake = Find<ItemsCollection>().items[0];
             cake.isEdible = true; cake.StaminaGainedAfterEating = 20;

@@ -19,8 +19,6 @@ public class ShopTests : EngineTest
         EngineHost.Build(() =>
         {
             player = Player(100, new LightItem { name = "Cake", quantity = 3 });
-            player.gameObject.AddComponent<PlayerTutorialHelper>().enabled = false; // the player's idle helpers
-            player.gameObject.AddComponent<PlayerItemChecker>().enabled = false;
             var items = Find<ItemsCollection>().items;
             items[0].Description = "Sweet.";
             keeper = Obj("Shopkeeper");

@@ -43,6 +43,8 @@ static class SmallScene
         var inventory = go.AddComponent<ItemManager>();
         inventory.isInPlayer = true; inventory.TotalSpace = 30;
         inventory.items = new List<LightItem>(items);
+        go.AddComponent<PlayerTutorialHelper>().enabled = false; // the player's idle tutorial helpers, which ItemManager reads
+        go.AddComponent<PlayerItemChecker>().enabled = false;
         Obj("PlayerControllerManager").AddComponent<PlayerControllerManager>().playerController = player;
 
         var hud = Obj("HUD");
