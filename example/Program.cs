@@ -55,6 +55,8 @@ public static class Program
             + string.Join(", ", p.GetComponent<ItemManager>().items.ConvertAll(i => i.name + " x" + i.quantity)));
         var d = UnityEngine.Object.FindObjectOfType<DayAndNightCycle>();
         if (d != null) Console.WriteLine($"  day {d.NumberOfDays} {(d.isDay ? "daytime" : "night")}, {d.GetResetTimer()} s to the next change");
+        CityShops.Show(); CityWork.Show(); CityPlayer.Show(); CityGuide.Show();
+        CityGather.Show(); CityFarm.Show(); CityLife.Show(); CityPlatform.Show();
     }
 
     static void Run(float seconds) => Step(Mathf.CeilToInt(seconds / EngineHost.FrameTime));

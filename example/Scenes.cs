@@ -26,19 +26,19 @@ public static class Scenes
         go.SetActive(active);
         return go;
     }
-    static T Add<T>(string name, GameObject parent = null, bool active = true) where T : Component => Obj(name, parent, active).AddComponent<T>();
-    static Image Img(string name, GameObject parent) => Add<Image>(name, parent);
-    static Text Txt(string name, GameObject parent) => Add<Text>(name, parent);
-    static Sprite[] Sprites(int n) { var s = new Sprite[n]; for (int i = 0; i < n; i++) s[i] = new Sprite(); return s; }
+    public static T Add<T>(string name, GameObject parent = null, bool active = true) where T : Component => Obj(name, parent, active).AddComponent<T>();
+    public static Image Img(string name, GameObject parent) => Add<Image>(name, parent);
+    public static Text Txt(string name, GameObject parent) => Add<Text>(name, parent);
+    public static Sprite[] Sprites(int n) { var s = new Sprite[n]; for (int i = 0; i < n; i++) s[i] = new Sprite(); return s; }
     // A prefab: an object under an inactive root, so it is never live itself; Instantiate copies it live.
     static GameObject prefabRoot;
-    static GameObject Prefab(string name)
+    public static GameObject Prefab(string name)
     {
         if (prefabRoot == null) prefabRoot = Obj("Prefabs", null, false);
         return Obj(name, prefabRoot);
     }
     // An animation clip that ends in an event: what the animator would send, after its length.
-    static void ClipEvent(GameObject go, string method, float seconds)
+    public static void ClipEvent(GameObject go, string method, float seconds)
     {
         var e = go.AddComponent<AnimationEventHost>();
         e.method = method; e.seconds = seconds;
@@ -160,15 +160,37 @@ public static class Scenes
         handler.PlayPauseButton = Img("PlayPauseButton", video);
     }
 
-    // ---- 2: the main city ----
+    // ---- 2: the main city: what every part finds, then the parts along the street (x positions in README) ----
     public static void MainCity()
+    {
+        CityCore();
+        CityShops.Build();
+        CityWork.Build();
+        CityPlayer.Build();
+        CityGuide.Build();
+        CityGather.Build();
+        CityFarm.Build();
+        CityLife.Build();
+        CityPlatform.Build();
+    }
+
+    // What the city's parts find and add to: the player, the HUD, the item definitions and the screens.
+    public static PlayerController Player;
+    public static GameObject Hud;
+    public static List<Item> Items;
+    public static AllCanvasManager Canvases;
+    // An item definition a part uses: one entry a name, the first kept.
+    public static void AddItem(Item item) { if (!Items.Exists(i => i.name == item.name)) Items.Add(item); }
+
+    // The player, HUD, clock, bed and what the save holds. A part's test builds this, then its part.
+    public static void CityCore()
     {
         prefabRoot = null;
         Persistent();
         Obj("Physics2D").AddComponent<Physics2DHost>();
 
         var items = Obj("ItemsCollection").AddComponent<ItemsCollection>();
-        items.items = new List<Item>
+        items.items = Items = new List<Item>
         {
             new Item { name = "Apple", sprite = new Sprite(), SpaceRequired = 1, isEdible = true, HealthGainedAfterEating = 5, StaminaGainedAfterEating = 20 },
             new Item { name = "Log", sprite = new Sprite(), SpaceRequired = 2 },
@@ -184,7 +206,7 @@ public static class Scenes
         var animator = playerGo.AddComponent<Animator>();
         playerGo.AddComponent<AudioSource>();
         playerGo.AddComponent<ImpactSoundManager>();
-        var player = playerGo.AddComponent<PlayerController>();
+        var player = Player = playerGo.AddComponent<PlayerController>();
         player.moveSpeed = 5; player.RunSpeed = 8; player.Health = 100; player.Stamina = 200; player.MaxStamina = 300;
         player.Money = 50; player.AttackTimeOut = 0.5f; player.StaminaTimeout = 0.5f; player.LowStaminaTimeOut = 5;
         player.rb = playerGo.GetComponent<Rigidbody2D>();
@@ -203,7 +225,7 @@ public static class Scenes
         Obj("PlayerControllerManager").AddComponent<PlayerControllerManager>().playerController = player;
 
         // HUD: stats, clock, tasks, notifications, skill points
-        var hud = Obj("HUD");
+        var hud = Hud = Obj("HUD");
         var stats = hud.AddComponent<StatsManager>();
         stats.HealthSlider = Add<Slider>("HealthSlider", hud);
         stats.StaminaSlider = Add<Slider>("StaminaSlider", hud);
@@ -233,7 +255,7 @@ public static class Scenes
         points.GreenText = Txt("Green", points.gameObject); points.RedText = Txt("Red", points.gameObject); points.BlueText = Txt("Blue", points.gameObject);
 
         // Screens opened from the player's buttons
-        var canvases = Obj("AllCanvas").AddComponent<AllCanvasManager>();
+        var canvases = Canvases = Obj("AllCanvas").AddComponent<AllCanvasManager>();
         canvases.UnlockSystemCanvas = Obj("UnlockSystemCanvas", null, false);
         canvases.UnlockSystemCanvas.AddComponent<UnlockSystemManager>();
         canvases.InventoryCanvas = Inventory(inventory);
