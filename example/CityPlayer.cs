@@ -1,14 +1,232 @@
 // A part of the main city: the player's screens and the day: settings (J05), walking, running and attacking (J06), dropped items and gems (J08), the map (J09), pause (J10), death (J11), day and night (J14).
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.Localization.Settings;
+using UnityEngine.UI;
+using static Scenes;
 
 public static class CityPlayer
 {
     public static void Build()
     {
+        PlayerController player = Player;
+        var music = Object.FindObjectOfType<BackgroundMusic>().GetComponent<AudioSource>();
+        var tasks = Object.FindObjectOfType<TaskManager>();
+
+        // J06: the attack swing (its clip ends in HandleAttackEnd), the HUD's attack prompt, the
+        // player's own sounds at the SFX volume.
+        player.attackObj.AddComponent<AttackHandler>();
+        ClipEvent(player.attackObj, "HandleAttackEnd", 0.3f);
+        var attackPanel = Add<AttackPanelManager>("AttackPanel", Hud);
+        attackPanel.AttackText = Obj("AttackText", attackPanel.gameObject, false);
+        attackPanel.AttackButton = Obj("AttackButton", attackPanel.gameObject, false);
+        player.gameObject.AddComponent<VolumeUpdater>().audioType = AudioType.SFX;
+        var stats = Hud.GetComponent<StatsManager>();
+        stats.HealthSlider.maxValue = 100; stats.HealthSlider.value = player.Health;
+        stats.StaminaSlider.maxValue = player.MaxStamina; stats.StaminaSlider.value = player.Stamina;
+        stats.MoneyText.text = "$" + player.Money;
+
+        // J08 (x 135-147): a dropped log, an anvil too big for the inventory, two skill gems.
+        AddItem(new Item { name = "Anvil", sprite = new Sprite(), SpaceRequired = 28 });
+        Dropped("Log", 135);
+        Dropped("Anvil", 140);
+        Gem(SkillPointType.Green, 145);
+        Gem(SkillPointType.Blue, 147);
+
+        // J09: the map screen (Player/Map) marks the zone the player last walked into: the square
+        // (x 130-150) or the old town (x 150-170); the map tutorial trigger at x 132.
+        var map = Canvases.MapCanvas = Obj("MapCanvas", null, false);
+        map.AddComponent<MapManager>();
+        var zones = Add<MapHelperManager>("MapZones");
+        zones.PlayerLocationsOnMap = new List<GameObject>();
+        foreach (var (zone, x) in new[] { ("TownSquare", 140), ("OldTown", 160) })
+        {
+            var helper = At(Add<MapHelper>(zone, zones.gameObject), x);
+            var area = helper.gameObject.AddComponent<BoxCollider2D>();
+            area.isTrigger = true; area.size = new Vector2(20, 10);
+            zones.PlayerLocationsOnMap.Add(helper.PlayerLocationOnMap = Obj("YouAreHere" + zone, map, false));
+        }
+        var mapHint = Obj("MapKeyHint", Hud, false).AddComponent<ControllerHelper>();
+        mapHint.KeyBoardPanel = Obj("KeyboardPanel", mapHint.gameObject, false);
+        mapHint.KeyBoardMapKey = Obj("MapKey", mapHint.gameObject, false);
+        mapHint.KeyBoardRunKey = Obj("RunKey", mapHint.gameObject, false);
+        var tutorial = At(Add<MapTutorialHelper>("MapTutorial"), 132);
+        tutorial.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+        tutorial.ClinicDoorTutorialIndicator = At(Obj("ClinicDoorIndicator"), 133);
+        tutorial.MayorOfficeBuildingIndicator = At(Obj("MayorOfficeIndicator", null, false), 134);
+        tutorial.MayorTableTutorialIndicator = At(Obj("MayorTableIndicator", null, false), 134);
+        var hint = tutorial.gameObject.AddComponent<ControllerManager>();
+        hint.enabled = false; hint.KeyToShow = "M"; hint.controllerHelper = mapHint;
+
+        // J10: the pause screen (Player/Back) lists the tasks that the doctor's first visit left:
+        // 001 done, 002 tracked, 003 open.
+        if (tasks.singleTasks == null || tasks.singleTasks.Count == 0)
+            tasks.singleTasks = new List<SingleTask>
+            {
+                new SingleTask { id = "001", isDone = true, isVisible = true },
+                new SingleTask { id = "002", isVisible = true, isTracked = true },
+                new SingleTask { id = "003", isVisible = true },
+            };
+        tasks.nPCTaskManagers ??= new List<NPCTaskManager>();
+        var pause = Canvases.PauseCanvas = Obj("PauseCanvas", null, false);
+        pause.AddComponent<AudioSource>();
+        var pauseMenu = pause.AddComponent<PauseManager>();
+        pauseMenu.SelectSound = new AudioClip(); pauseMenu.TaskToggleSound = new AudioClip();
+        pauseMenu.TutorialIndicatorObj = Obj("PauseTutorialIndicator", pause, false);
+        pauseMenu.scrollRect = Add<ScrollRect>("TaskScroll", pause);
+        pauseMenu.ContentBox = Obj("TaskRows", pauseMenu.scrollRect.gameObject);
+        pauseMenu.scrollRect.content = (RectTransform)pauseMenu.ContentBox.transform;
+        pauseMenu.scrollRect.viewport = (RectTransform)pauseMenu.scrollRect.transform;
+        var row = pauseMenu.TaskListPrefab = Prefab("TaskRow");
+        row.AddComponent<Image>();
+        Txt("TaskText", row);
+        var rowState = row.AddComponent<TaskListItemManager>();
+        rowState.SelectImage = Obj("TrackedMark", row, false);
+        rowState.DoneImage = Obj("DoneMark", row, false);
+
+        // J10: the townsfolk list (from the settings screen, SettingsScreen/SwitchLeft): each one's
+        // quest progress.
+        var people = Canvases.NPCListCanvas = Obj("NPCListCanvas", null, false);
+        var list = people.AddComponent<NPCListCanvasManager>();
+        list.MayorPanel = Townsfolk(people, tasks, "Mayor", "001", "002");
+        list.FarmerPanel = Townsfolk(people, tasks, "Farmer", "003");
+        list.LibrarianPanel = Townsfolk(people, tasks, "Librarian");
+        list.WitchPanel = Townsfolk(people, tasks, "Witch");
+
+        // J05: the settings screen (from the pause screen, PauseManager/SwitchLeft): rows 0 music,
+        // 1 SFX, 2 birds, 3 difficulty, 4 rain, 5 language; hold Interact to quit to the menu.
+        var settings = Canvases.SettingCanvas = Obj("SettingsCanvas", null, false);
+        settings.AddComponent<AudioSource>().clip = new AudioClip();
+        var menu = settings.AddComponent<SettingsMainCityManager>();
+        menu.TimeDelay = 0.25f;
+        menu.Music = music;
+        menu.BirdsSFX = Add<AudioSource>("BirdsPreview", settings, false);
+        menu.BirdsSFX.gameObject.AddComponent<VolumeUpdater>().audioType = AudioType.BIRD;
+        menu.Scrollbars = new[] { "Music", "SFX", "Birds", "Difficulty", "Rain" }.Select(r => Add<Scrollbar>(r + "Scrollbar", settings)).ToList();
+        menu.InstructionPanels = Enumerable.Range(0, 6).Select(i => Obj("Instructions" + i, settings, false)).ToList();
+        menu.InteractKey = Img("QuitKey", settings);
+        menu.LanguageDropdown = Add<Dropdown>("LanguageDropdown", settings);
+        var language = menu.LanguageDropdown.gameObject.AddComponent<LanguageManager>();
+        language.dropdown = menu.LanguageDropdown;
+        menu.LanguageDropdown.onValueChanged.AddListener(i => language.GetDropDownValue());
+
+        // J11: at zero health the death clip ends in HandleDeath: the death canvas; Interact moves
+        // the player to the coffin (x 165), where the bat's clip starts the sleep, which saves.
+        var coffin = At(Obj("Coffin"), 165);
+        coffin.AddComponent<SpriteRenderer>().sprite = new Sprite();
+        var rest = Obj("CoffinSleep", coffin, false);
+        var sleeper = rest.AddComponent<SleepInitiator>();
+        sleeper.SleepingSprite = new Sprite();
+        sleeper.ParentSpriteRenderer = coffin.GetComponent<SpriteRenderer>();
+        var saver = rest.AddComponent<SaveHandler>();
+        saver.SavePanel = Obj("CoffinSavePanel", Hud, false);
+        saver.Player = player;
+        saver.workResultManager = Object.FindObjectOfType<LoadGame>().workResultManager;
+        var bat = Obj("BatDeath", Hud, false);
+        bat.AddComponent<Animator>();
+        bat.AddComponent<DeathManager>().SleepInitiator = rest;
+        ClipEvent(bat, "StartSleep", 2f);
+        var death = player.gameObject.AddComponent<PlayerDeathManager>();
+        death.PlayerLocationAfterDeath = coffin.transform;
+        death.BatDeath = bat;
+        death.DeathCanvas = Obj("DeathCanvas", null, false);
+        Txt("DeathText", death.DeathCanvas).text = "You passed out. Press Interact.";
+        ClipEvent(player.gameObject, "HandleDeath", 1.5f, "Die", false);
+        var fade = Add<ScreenTransitionEffect>("ScreenTransition", Hud);
+        fade.gameObject.AddComponent<Animator>();
+        fade.gameObject.AddComponent<AudioSource>();
+        fade.Player = player;
+        fade.Image = Obj("FadeImage", fade.gameObject, false);
+        fade.Panel = Obj("MessagePanel", fade.gameObject, false);
+        fade.Text = Txt("MessageText", fade.Panel);
+        fade.ButtonFillImage = Img("ButtonFill", fade.Panel);
+        ClipEvent(fade.gameObject, "HandleCompleteStartEffect", 0.5f, "ShowScreenTransition");
+        ClipEvent(fade.gameObject, "HandleCompleteEndEffect", 0.5f, "EndScreenTransition");
+
+        // J14: rain (x 160) for 30 s after each 90 s dry spell; the weekday panel's clip hides it.
+        var weather = At(Add<WeatherManager>("Weather"), 160);
+        weather.ResetTimer = 90; weather.ResetOfWeatherToDefaultTimer = 30;
+        var rain = Enumerable.Range(1, 4).Select(i => Obj("RainEffect" + i, weather.gameObject, false)).ToArray();
+        (weather.RainEffect1, weather.RainEffect2, weather.RainEffect3, weather.RainEffect4) = (rain[0], rain[1], rain[2], rain[3]);
+        rain[0].AddComponent<AudioSource>();
+        rain[0].AddComponent<VolumeUpdater>().audioType = AudioType.RAIN;
+        var weekPanel = Object.FindObjectOfType<WeekDayPanelManager>().gameObject;
+        weekPanel.AddComponent<AudioSource>();
+        weekPanel.AddComponent<HideWeekDay>();
+        ClipEvent(weekPanel, "SoundNotify", 0.2f, "Show", false);
+        ClipEvent(weekPanel, "Hide", 3f, "Show");
+    }
+
+    static T At<T>(T c, float x) where T : Component { c.transform.position = new Vector3(x, 0, 0); return c; }
+    static GameObject At(GameObject go, float x) { go.transform.position = new Vector3(x, 0, 0); return go; }
+
+    static void Dropped(string item, float x)
+    {
+        var drop = At(Add<PickableItem>("Dropped" + item), x);
+        drop.gameObject.AddComponent<SpriteRenderer>();
+        drop.gameObject.AddComponent<CircleCollider2D>().isTrigger = true;
+        drop.item = new LightItem { name = item, quantity = 1 };
+        drop.Speed = 5;
+    }
+
+    static void Gem(SkillPointType type, float x)
+    {
+        var gem = At(Add<PickableSkillPoint>(type + "Gem"), x);
+        gem.gameObject.AddComponent<SpriteRenderer>();
+        gem.gameObject.AddComponent<CircleCollider2D>().isTrigger = true;
+        gem.skillPointType = type;
+        gem.GreenDiamond = new Sprite(); gem.RedDiamond = new Sprite(); gem.BlueDiamond = new Sprite();
+    }
+
+    static GameObject Townsfolk(GameObject canvas, TaskManager tasks, string name, params string[] taskIds)
+    {
+        var panel = Add<NPCTaskManager>(name + "Panel", canvas);
+        panel.nPCTasks = taskIds.Select(id => new NPCTasks { id = id }).ToList();
+        panel.FillImage = Img("Progress", panel.gameObject);
+        tasks.nPCTaskManagers.Add(panel);
+        return panel.gameObject;
     }
 
     // What the screen shows of this part, for `show`.
     public static void Show()
     {
+        var prefs = SerializationManager.Load(Application.persistentDataPath + "/" + Steamworks.SteamUser.GetSteamID() + "-SystemPlayerDataForPrefs.conf") as SystemPlayerDataForPrefs;
+        if (prefs != null) System.Console.WriteLine($"  settings file: music {prefs.MusicVolume:0.##} SFX {prefs.SFXVolume:0.##} birds {prefs.BirdVolume:0.##} rain {prefs.RainVolume:0.##} difficulty {prefs.Difficulty}; language {LocalizationSettings.SelectedLocale}");
+        var entry = Object.FindObjectOfType<EntryScreenSettingsMenu>();
+        if (entry != null) System.Console.WriteLine($"  settings screen: row {entry.SelectedOption}, music bar {entry.Scrollbars[0].value:0.##} SFX bar {entry.Scrollbars[1].value:0.##}, music playing at {entry.Music.volume:0.##}, language list [{string.Join(", ", entry.languageDropdown.options.Select(o => o.text))}] on {entry.languageDropdown.value}");
+        var stats = Object.FindObjectOfType<StatsManager>();
+        if (stats == null) return;
+        System.Console.WriteLine($"  HUD: health {stats.HealthSlider.value} stamina {stats.StaminaSlider.value} {stats.MoneyText.text}"
+            + string.Concat(Object.FindObjectsOfType<StaminaLossManager>().Select(s => " [" + s.text.text + "]"))
+            + (Player.attackObj.activeSelf ? " (attack swing)" : "") + (Object.FindObjectOfType<AttackPanelManager>()?.AttackButton.activeSelf == true ? " [Attack]" : ""));
+        foreach (var toast in Object.FindObjectsOfType<ConsumptionPanel>()) System.Console.WriteLine("  toast: " + toast.text.text);
+        var drops = Object.FindObjectsOfType<PickableItem>();
+        if (drops.Length > 0) System.Console.WriteLine("  dropped: " + string.Join(", ", drops.Select(d => d.item.name + " at " + d.transform.position.x)));
+        if (Object.FindObjectOfType<ControllerHelper>() != null) System.Console.WriteLine("  key hint: press " + Object.FindObjectOfType<ControllerHelper>().KeyToShow);
+        var points = Object.FindObjectOfType<PointsPanelManager>();
+        var week = Object.FindObjectOfType<WeekDayPanelManager>();
+        var rain = Object.FindObjectOfType<WeatherManager>();
+        var light = Object.FindObjectOfType<DayAndNightCycle>()?.light2D;
+        System.Console.WriteLine($"  gems green {points.GreenText.text} red {points.RedText.text} blue {points.BlueText.text}; clock hand at {stats.clockManager.transform.eulerAngles.z:0}°, light {light?.intensity:0.##}, "
+            + $"{(rain != null && rain.RainEffect1.activeSelf ? "raining" : "dry")}, week: {Object.FindObjectOfType<WeekManager>().CurrentDay} highlighted, panel \"{week.WeekText.text}\" \"{week.DayText.text}\"");
+        var screens = Object.FindObjectOfType<AllCanvasManager>();
+        if (screens.MapCanvas != null && screens.MapCanvas.activeSelf)
+            System.Console.WriteLine("  map screen, you are at: " + string.Join(", ", Object.FindObjectOfType<MapHelperManager>().PlayerLocationsOnMap.Where(m => m.activeSelf).Select(m => m.name.Substring(10))));
+        if (screens.PauseCanvas != null && screens.PauseCanvas.activeSelf)
+            foreach (Transform r in screens.PauseCanvas.GetComponentInChildren<ScrollRect>().content)
+            {
+                var item = r.GetComponent<TaskListItemManager>();
+                System.Console.WriteLine($"  task row {(r.GetComponent<Image>().color.a > 0 ? ">" : " ")} {r.GetComponentInChildren<Text>().text}{(item.SelectImage.activeSelf ? " [tracked]" : "")}{(item.DoneImage.activeSelf ? " [done]" : "")}");
+            }
+        if (screens.NPCListCanvas != null && screens.NPCListCanvas.activeSelf)
+            System.Console.WriteLine("  townsfolk: " + string.Join(", ", screens.NPCListCanvas.GetComponentsInChildren<NPCTaskManager>().Select(n => n.name.Replace("Panel", "") + " " + n.FillImage.fillAmount.ToString("0.##"))));
+        var city = screens.SettingCanvas != null && screens.SettingCanvas.activeSelf ? screens.SettingCanvas.GetComponent<SettingsMainCityManager>() : null;
+        if (city != null)
+            System.Console.WriteLine($"  settings screen: row {city.SelectedOption}, bars [{string.Join(", ", city.Scrollbars.Select(s => s.value.ToString("0.##")))}], quit key {city.InteractKey.fillAmount:0.##}, language list [{string.Join(", ", city.LanguageDropdown.options.Select(o => o.text))}] on {city.LanguageDropdown.value}; "
+                + $"playing: music {city.Music.volume:0.##}, player {Player.GetComponent<AudioSource>().volume:0.##}");
+        var dead = Object.FindObjectOfType<PlayerDeathManager>();
+        if (dead != null && dead.DeathCanvas.activeSelf) System.Console.WriteLine("  death screen: " + dead.DeathCanvas.GetComponentInChildren<Text>().text);
+        if (Time.timeScale != 1) System.Console.WriteLine("  time scale " + Time.timeScale);
     }
 }

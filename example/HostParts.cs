@@ -3,19 +3,29 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>An animation clip of the given length that sends its event (a method name) at the end.</summary>
+/// <summary>
+/// An animation clip of the given length that sends its event (a method name) at the end. It plays
+/// when the object is enabled, or, with a parameter, each time the Animator's trigger or bool of
+/// that name turns on (a trigger is used up by the transition).
+/// </summary>
 public class AnimationEventHost : MonoBehaviour
 {
     public string method;
     public float seconds;
+    public string parameter;
+    public bool isTrigger;
     float elapsed;
 
     void OnEnable() { elapsed = 0f; }
     void Update()
     {
+        if (parameter != null && !GetComponent<Animator>().GetBool(parameter)) { elapsed = 0f; return; }
         if (elapsed < 0f) return;
         elapsed += Time.deltaTime;
-        if (elapsed >= seconds) { elapsed = -1f; gameObject.SendMessage(method); }
+        if (elapsed < seconds) return;
+        elapsed = -1f;
+        if (isTrigger) GetComponent<Animator>().SetBool(parameter, false);
+        gameObject.SendMessage(method);
     }
 }
 

@@ -37,11 +37,12 @@ public static class Scenes
         if (prefabRoot == null) prefabRoot = Obj("Prefabs", null, false);
         return Obj(name, prefabRoot);
     }
-    // An animation clip that ends in an event: what the animator would send, after its length.
-    public static void ClipEvent(GameObject go, string method, float seconds)
+    // An animation clip that ends in an event: what the animator would send, after its length; with
+    // a parameter, the clip of the state that the Animator's trigger (or bool) of that name enters.
+    public static void ClipEvent(GameObject go, string method, float seconds, string parameter = null, bool isTrigger = true)
     {
         var e = go.AddComponent<AnimationEventHost>();
-        e.method = method; e.seconds = seconds;
+        e.method = method; e.seconds = seconds; e.parameter = parameter; e.isTrigger = parameter != null && isTrigger;
     }
 
     /// <summary>What lives across scenes (DontDestroyOnLoad): Steam, prefs, achievements, analytics. Built once.</summary>
@@ -188,6 +189,7 @@ public static class Scenes
         prefabRoot = null;
         Persistent();
         Obj("Physics2D").AddComponent<Physics2DHost>();
+        Add<Camera>("Main Camera").tag = "MainCamera";
 
         var items = Obj("ItemsCollection").AddComponent<ItemsCollection>();
         items.items = Items = new List<Item>

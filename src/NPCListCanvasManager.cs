@@ -23,6 +23,8 @@ public class NPCListCanvasManager : MonoBehaviour
     private void Close_performed(InputAction.CallbackContext obj)
     {
         Time.timeScale = 1;
+        // The pause screen that led here froze the player; closing the list gives control back.
+        FindObjectOfType<PlayerController>().HandleDialogHiding();
         playerInputActions.NPCListCanvas.Disable();
         gameObject.SetActive(false);
     }

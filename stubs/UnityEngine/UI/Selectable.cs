@@ -80,8 +80,10 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(v);
             }
         }
-        // Opening and closing the list is drawing only; the choice goes through value.
-        public void Show() { }
-        public void Hide() { }
+        // Opening and closing the list is drawing only; the choice goes through value. The host
+        // picks an option of the open list (Shown) as the UI navigation would.
+        public static Dropdown Shown { get; private set; }
+        public void Show() { Shown = this; }
+        public void Hide() { if (Shown == this) Shown = null; }
     }
 }
