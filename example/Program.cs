@@ -46,7 +46,7 @@ public static class Program
         else if (w.Length == 2 && w[1] == "down") InputSystemDriver.Press(w[0]);
         else if (w.Length == 2 && w[1] == "up") InputSystemDriver.Release(w[0]);
         else if (w.Length == 1 && InputSystemDriver.Tap(w[0]) == 0) Console.WriteLine("(no enabled action took " + w[0] + ")");
-        else if (w.Length != 1) throw new FormatException("Expected `Map/Action`, `Map/Action x y`, `Map/Action down|up`, `wait SECONDS` or `show`");
+        else if (w.Length != 1) throw new FormatException("Expected `Map/Action`, `Map/Action x y`, `Map/Action down|up`, `wait SECONDS`, `show` or `dropdown N`");
     }
 
     // What the screen would show of the player and the clock (the console has only the log otherwise).

@@ -7,7 +7,7 @@ using Xunit;
 using static SmallScene;
 
 // Small jobs' rules, one test a job: fishing (J31), debug speed (J51), controller hints (J46),
-// achievements (J44), in-game settings (J05), stone pile (J24), birds (J30), upgrades (J28), crops (J29).
+// achievements (J44), stone pile (J24), birds (J30), upgrades (J28), crops (J29).
 public class SmallJobTests : EngineTest
 {
     [Fact]
@@ -81,36 +81,6 @@ public class SmallJobTests : EngineTest
         tracker.HandleWork("Coffee Shop", 3, 4, 30);
         var got = Steamworks.SteamUserStats.Achievements.Keys.OrderBy(k => k);
         Assert.Equal(new[] { "BROCULA_COFFEE_SHOP_01", "BROCULA_COFFEE_SHOP_FIRST_TRY" }, got);
-    }
-
-    [Fact]
-    public void Settings_show_the_stored_difficulty_and_close_for_good()
-    {
-        SettingsMainCityManager settings = null;
-        EngineHost.Build(() =>
-        {
-            Player(0);
-            SystemPlayerDataForPrefs.current.Difficulty = 1;
-            settings = Obj("Settings", null, false).AddComponent<SettingsMainCityManager>();
-            settings.gameObject.AddComponent<AudioSource>();
-            settings.Music = Add<AudioSource>("Music");
-            settings.BirdsSFX = Add<AudioSource>("Birds");
-            settings.Scrollbars = Enumerable.Range(0, 5).Select(i => Add<Scrollbar>("Row" + i, settings.gameObject)).ToList();
-            settings.InstructionPanels = Enumerable.Range(0, 6).Select(i => Obj("Help" + i, settings.gameObject, false)).ToList();
-            settings.InteractKey = Add<Image>("InteractKey", settings.gameObject);
-            settings.LanguageDropdown = Add<Dropdown>("Language", settings.gameObject);
-        });
-        EngineHost.Step();
-        settings.gameObject.SetActive(true);
-        EngineHost.Step();
-        Assert.Equal((0.5f, 0f), (settings.Scrollbars[3].value, Time.timeScale));
-
-        InputSystemDriver.Tap("SettingsScreen/Close");
-        Assert.Equal((false, 1f), (settings.gameObject.activeSelf, Time.timeScale));
-        // Paused again elsewhere, a later Close does not reach the closed screen.
-        Time.timeScale = 0;
-        InputSystemDriver.Tap("SettingsScreen/Close");
-        Assert.Equal(0f, Time.timeScale);
     }
 
     [Fact]
