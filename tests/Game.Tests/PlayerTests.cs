@@ -77,15 +77,16 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
-    public void In_game_settings_turn_the_music_up_and_holding_Interact_quits_to_the_menu()
+    public void In_game_settings_turn_the_sounds_down_and_holding_Interact_quits_to_the_menu()
     {
         City();
         Tap("Player/Back");
         Tap("PauseManager/SwitchLeft");
         Stick("SettingsScreen/Select", 0, -1);
-        Stick("SettingsScreen/Select", 1, 0);
+        Stick("SettingsScreen/Select", 0, -1);
+        Stick("SettingsScreen/Select", -1, 0);
         EngineHost.Step();
-        Assert.Equal((0.55f, 0.55f), (Find<BackgroundMusic>().GetComponent<AudioSource>().volume, SettingsFile.MusicVolume));
+        Assert.Equal((0.45f, 0.45f), (player.GetComponent<AudioSource>().volume, SettingsFile.SFXVolume));
 
         InputSystemDriver.Press("SettingsScreen/Interact");
         EngineHost.Run(2.1f);
@@ -194,10 +195,11 @@ public class PlayerTests : EngineTest
         City();
         var cycle = Find<DayAndNightCycle>();
         var rain = Find<WeatherManager>().RainEffect1;
+        cycle.foodStallManager.isDoneForTheDay = true;
         var seen = new System.Collections.Generic.HashSet<bool>();
         for (int s = 0; s < 130; s++) { EngineHost.Run(1f); seen.Add(rain.activeSelf); }
         Assert.Equal(2, seen.Count);
-        Assert.Equal((false, 0.33f), (cycle.isDay, cycle.light2D.intensity));
+        Assert.Equal((false, 0.33f, false), (cycle.isDay, cycle.light2D.intensity, cycle.foodStallManager.isDoneForTheDay));
         EngineHost.Run(120f);
         Assert.Equal((true, 1, 1), (cycle.isDay, cycle.NumberOfDays, Find<WeekManager>().CurrentDay));
         Assert.Equal(("Tuesday", "Days awake: 2"), (cycle.weekDayPanelManager.WeekText.text, cycle.weekDayPanelManager.DayText.text));
