@@ -7,7 +7,7 @@ using Xunit;
 using static SmallScene;
 
 // Small jobs' rules, one test a job: fishing (J31), debug speed (J51), controller hints (J46),
-// achievements (J44), in-game settings (J05), stone pile (J24), birds (J30), upgrades (J28), crops (J29).
+// achievements (J44), in-game settings (J05), birds (J30), crops (J29).
 public class SmallJobTests : EngineTest
 {
     [Fact]
@@ -114,27 +114,6 @@ public class SmallJobTests : EngineTest
     }
 
     [Fact]
-    public void Stones_taken_from_the_pile_leave_its_items()
-    {
-        StoneStockPileManager pile = null;
-        EngineHost.Build(() =>
-        {
-            Player(0);
-            Find<ItemsCollection>().items.Add(new Item { name = "Stone", sprite = new Sprite(), SpaceRequired = 1 });
-            pile = Add<StoneStockPileManager>("StoneStockPile");
-            pile.gameObject.AddComponent<SpriteRenderer>();
-            pile.gameObject.AddComponent<ItemManager>().items = new List<LightItem>();
-            pile.StoneSprites = Enumerable.Range(0, 6).Select(i => new Sprite()).ToArray();
-        });
-        EngineHost.Step();
-        for (int i = 0; i < 3; i++) pile.AddStone();
-        pile.UseStone(2, true);
-        pile.ShowUpdatedSprite();
-        Assert.Equal(1, pile.GetComponent<ItemManager>().GetItemQuantity("Stone"));
-        Assert.Same(pile.StoneSprites[1], pile.GetComponent<SpriteRenderer>().sprite);
-    }
-
-    [Fact]
     public void Scared_birds_fly_off_up_or_down_at_random()
     {
         var birds = new List<BirdFlyAway>();
@@ -165,28 +144,6 @@ public class SmallJobTests : EngineTest
         var ends = birds.Select(b => b.parent.transform.position).ToList();
         Assert.All(ends, p => Assert.Equal(50f, p.x));
         Assert.Equal(new[] { 18f, 22f }, ends.Select(p => p.y).Distinct().OrderBy(y => y));
-    }
-
-    [Fact]
-    public void The_max_level_notice_shows_on_every_visit()
-    {
-        UpgradeManager upgrade = null;
-        BatNotificationManager bat = null;
-        EngineHost.Build(() =>
-        {
-            Player(0);
-            upgrade = Obj("CastleUpgrade", null, false).AddComponent<UpgradeManager>();
-            upgrade.upgradeItems = new List<UpgradeItem> { new UpgradeItem() };
-            upgrade.UpgradeLevel = 1;
-        });
-        EngineHost.Step();
-        bat = Find<BatNotificationManager>();
-        for (int visit = 0; visit < 2; visit++)
-        {
-            bat.NotificationText.text = "";
-            upgrade.gameObject.SetActive(true);
-            Assert.Equal("Maximum upgrade level reached.", bat.NotificationText.text);
-        }
     }
 
     [Fact]

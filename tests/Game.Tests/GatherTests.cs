@@ -1,0 +1,177 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.InputSystem;
+using Xunit;
+
+// The street's gathering part, built as the city builds it: harvesting (J22), extractors (J23),
+// stockpiles (J24), the study table (J25), upgrades and the castle/church stages (J28).
+public class GatherTests : EngineTest
+{
+    ItemManager bag;
+
+    // The city's core and this part, the player standing at x with some more items.
+    void Build(float x, params LightItem[] items)
+    {
+        SystemPlayerDataForPrefs.current = new SystemPlayerDataForPrefs { LoadFromSave = 1 };
+        EngineHost.Build(() => { Scenes.CityCore(); CityGather.Build(); });
+        bag = Scenes.Player.GetComponent<ItemManager>();
+        bag.items.AddRange(items);
+        WalkTo(x);
+    }
+
+    static void WalkTo(float x)
+    {
+        Scenes.Player.transform.position = new Vector3(x, 0, 0);
+        EngineHost.Step(3);
+    }
+
+    static void Hold(string action, float seconds)
+    {
+        InputSystemDriver.Press(action);
+        EngineHost.Run(seconds);
+        InputSystemDriver.Release(action);
+    }
+
+    static void Step(Vector2 stick, string action = "Player/Movement")
+    {
+        InputSystemDriver.Move(action, stick);
+        EngineHost.Step(5);
+        InputSystemDriver.Move(action, Vector2.zero);
+    }
+
+    static string Bat => Find<BatNotificationManager>().NotificationText.text;
+
+    [Fact]
+    public void A_tree_chopped_with_the_axe_drops_a_log_and_a_gem_and_grows_back()
+    {
+        Build(244, new LightItem { name = "Stone Axe", quantity = 1 });
+        Hold("CraftingItem/Interact", 6);
+        EngineHost.Run(1);
+        Assert.Equal(7, bag.items.Find(i => i.name == "Stone Axe").currentHealth);
+        Assert.False(CityGather.Tree.child.activeSelf);
+        Assert.Single(Object.FindObjectsOfType<CarryableItem>(), c => c.ItemName == "Log");
+        Assert.Equal(1, Find<PointsPanelManager>().GreenPoints);
+        EngineHost.Run(10);
+        Assert.True(CityGather.Tree.child.activeSelf);
+        Assert.Equal(3, CityGather.Tree.GetChildHealth());
+    }
+
+    [Fact]
+    public void Without_its_tool_the_rock_only_says_what_it_needs()
+    {
+        Build(252);
+        InputSystemDriver.Tap("CraftingItem/Interact");
+        EngineHost.Run(1);
+        Assert.Contains("You need Pick Axe.", SmallScene.Notifications());
+        Assert.Equal(2, CityGather.Rock.GetChildHealth());
+    }
+
+    [Fact]
+    public void The_dumpster_gives_an_item_once_a_day()
+    {
+        Build(284);
+        int Search()
+        {
+            InputSystemDriver.Tap("Marker/Interact");
+            EngineHost.Run(2.5f);
+            WalkTo(282);
+            WalkTo(284);
+            return bag.GetItemQuantity("Old Manual");
+        }
+        Assert.Equal(1, Search());
+        Assert.Equal(1, Search());
+        EngineHost.Run(240);
+        Assert.Equal(1, Find<DayAndNightCycle>().NumberOfDays);
+        Assert.Equal(2, Search());
+    }
+
+    [Fact]
+    public void A_carton_carried_and_thrown_onto_the_pile_is_stored()
+    {
+        Build(267);
+        InputSystemDriver.Tap("CarryableItem/Carry");
+        EngineHost.Run(0.6f);
+        Step(new Vector2(-1, 0));
+        InputSystemDriver.Tap("CarryableItem/Carry");
+        EngineHost.Run(1.5f);
+        var pile = Find<EggCartonStockPileCollection>();
+        Assert.Equal(1, pile.TotalEggCartons);
+        Assert.Same(pile.EggCartonSprites[1], pile.GetComponent<SpriteRenderer>().sprite);
+        Assert.Contains("Egg Carton stored.", SmallScene.Notifications());
+        Assert.DoesNotContain(Object.FindObjectsOfType<CarryableItem>(), c => c.ItemName == "Egg Carton");
+    }
+
+    [Fact]
+    public void Stones_taken_from_the_pile_leave_its_items()
+    {
+        Build(0);
+        var pile = Find<StoneStockPileManager>();
+        for (int i = 0; i < 3; i++) pile.AddStone();
+        pile.UseStone(2, true);
+        pile.ShowUpdatedSprite();
+        Assert.Equal(1, pile.GetComponent<ItemManager>().GetItemQuantity("Stone"));
+        Assert.Same(pile.StoneSprites[1], pile.GetComponent<SpriteRenderer>().sprite);
+    }
+
+    [Fact]
+    public void Researching_a_manual_unlocks_its_items_and_drops_blue_gems()
+    {
+        Build(288, new LightItem { name = "Old Manual", quantity = 1 });
+        InputSystemDriver.Tap("Marker/Interact");
+        EngineHost.Run(0.5f);
+        for (int i = 0; i < 2; i++) { Step(new Vector2(1, 0), "StudyTable/Select"); EngineHost.Run(0.5f); } // Apple, Axe, Old Manual
+        Assert.Equal("Old Manual", CityGather.StudyTable.ItemNameText.text);
+        Hold("StudyTable/Interact", 0.5f);
+        Hold("StudyTable/Research", 31);
+        EngineHost.Run(1);
+        Assert.False(bag.hasItem("Old Manual"));
+        Assert.All(new[] { "Old Manual", "Stone Axe", "Pick Axe" }, n => Assert.True(Scenes.Items.Find(i => i.name == n).hasBeenResearched));
+        Assert.Equal(2, Find<PointsPanelManager>().BluePoints);
+        Assert.InRange(Scenes.Player.Stamina, 130, 150);
+    }
+
+    [Fact]
+    public void Holding_upgrade_at_the_pillar_spends_an_apple_and_raises_the_castle()
+    {
+        Build(292);
+        InputSystemDriver.Tap("Marker/Interact");
+        EngineHost.Run(0.3f);
+        Assert.Equal("3 / 1", Find<UpgradeItemDescPanelManager>().ItemQuantity.text);
+        Hold("Upgrade/UpgradeItem", 1.1f);
+        Assert.Equal(2, bag.GetItemQuantity("Apple"));
+        Assert.Equal(1, CityGather.Pillar.UpgradeLevel);
+        Assert.Same(CityGather.Pillar.upgradeItems[0].upgradeSprite, CityGather.Pillar.GetComponentInParent<SpriteRenderer>().sprite);
+        Assert.Equal(1, CityGather.Castle.CastleSelectedState);
+        Assert.True(CityGather.Castle.BatNPC[0].activeSelf);
+        Assert.Equal("The castle is upgraded to stage 1!", Bat);
+    }
+
+    [Fact]
+    public void The_altar_waits_for_the_castle_at_its_last_level()
+    {
+        Build(298);
+        CityGather.Altar.UpgradeLevel = 3;
+        InputSystemDriver.Tap("Marker/Interact");
+        EngineHost.Run(0.3f);
+        Hold("Upgrade/UpgradeItem", 1.1f);
+        Assert.Equal("The altar can be upgraded once the castle is fully upgraded.", Bat);
+        Assert.Equal((3, 3), (bag.GetItemQuantity("Apple"), CityGather.Altar.UpgradeLevel));
+        Assert.False(CityGather.UpgradeCanvas.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void The_max_level_notice_shows_on_every_visit()
+    {
+        Build(0);
+        CityGather.Pillar.UpgradeLevel = 3;
+        for (int visit = 0; visit < 2; visit++)
+        {
+            Find<BatNotificationManager>().NotificationText.text = "";
+            WalkTo(292);
+            InputSystemDriver.Tap("Marker/Interact");
+            EngineHost.Step(2);
+            Assert.Equal("Maximum upgrade level reached.", Bat);
+            WalkTo(0);
+        }
+    }
+}
