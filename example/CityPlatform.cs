@@ -1,14 +1,191 @@
 // A part of the main city: achievements (J44), devices (J46), the Steam overlay (J47), music (J48), the ending (J49), the demo (J50), dev mode (J51), swimming (J52), the cameras (J53), scene changes (J54), the blueprint (J55).
+using System.Collections.Generic;
+using System.Linq;
+using Cinemachine;
 using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using static Scenes;
 
 public static class CityPlatform
 {
+    public const int OutskirtsIndex = 6, HarborIndex = 7;
+
+    // A place on the street: a trigger the player walks into.
+    static GameObject Place(string name, float x, float width = 1f)
+    {
+        var go = Obj(name);
+        go.transform.position = new Vector3(x, 0, 0);
+        go.AddComponent<BoxCollider2D>().isTrigger = true;
+        go.GetComponent<BoxCollider2D>().size = new Vector2(width, 1f);
+        return go;
+    }
+    // A place whose marker (Marker/Interact) enables its target.
+    static MarkerHandler Marked(string name, float x, GameObject target)
+    {
+        var marker = Place(name, x).AddComponent<MarkerHandler>();
+        marker.GameObjectToBeEnabled = target;
+        return marker;
+    }
+
     public static void Build()
     {
+        // Screens other parts fill; placeholders when they don't (the overlay and the forest path open them).
+        if (Canvases.PauseCanvas == null) Canvases.PauseCanvas = Obj("PauseCanvas", null, false);
+        if (Canvases.MapCanvas == null) Canvases.MapCanvas = Obj("MapCanvas", null, false);
+
+        // J46: devices. The detector follows plugged controllers; icons, hints and touch UI follow the platform.
+        var touch = Add<HideOrShowTouchManager>("TouchUI", Hud);
+        touch.hideOrShowOnTouches = new List<HideOrShowOnTouch>();
+        foreach (var (name, onTouch) in new[] { ("TouchJoystick", true), ("KeyboardHints", false) })
+        {
+            var t = Add<HideOrShowOnTouch>(name, touch.gameObject, onTouch == false);
+            t.ShowOnTouch = onTouch;
+            touch.hideOrShowOnTouches.Add(t);
+        }
+        var detector = Add<PlatformDetector>("PlatformDetector");
+        detector.canDetectOnStart = true;
+        detector.TouchCanvas = touch.hideOrShowOnTouches[0].gameObject;
+        Add<HideOnTouch>("MouseCursorHint", Hud);
+        Add<DeviceCanvasDisplay>("XboxButtonGuide", Hud).showOnPlatform = PlatformManager.Platforms.Xbox;
+        var sign = Place("ControllerSign", 470);
+        var icon = sign.AddComponent<KeyTypeConverter>();
+        sign.AddComponent<SpriteRenderer>();
+        icon.KeyName = "Interact";
+        icon.PCKey = new Sprite { name = "E key" }; icon.MacKey = icon.PCKey; icon.NintendoSwitchKey = new Sprite { name = "A button" };
+        icon.XBoxKey = new Sprite { name = "Xbox A" }; icon.PSKey = new Sprite { name = "PS cross" }; icon.TouchKey = new Sprite { name = "touch tap" };
+        var helper = Add<ControllerHelper>("ControllerHelper", Hud, false);
+        GameObject Key(string name) => Obj(name, helper.gameObject, false);
+        helper.KeyBoardPanel = Key("KeyboardPanel"); helper.XBoxPanel = Key("XboxPanel"); helper.PSPanel = Key("PSPanel"); helper.SwitchPanel = Key("SwitchPanel");
+        helper.KeyBoardMapKey = Key("M key"); helper.XBoxMapKey = Key("Xbox View"); helper.PSMapKey = Key("PS touchpad"); helper.SwitchMapKey = Key("Switch minus");
+        helper.KeyBoardRunKey = Key("Shift key"); helper.XBoxRunKey = Key("Xbox B"); helper.PSRunKey = Key("PS circle"); helper.SwitchRunKey = Key("Switch B");
+        var runHint = Add<ControllerManager>("RunHint", null, false);
+        runHint.KeyToShow = "Shift"; runHint.controllerHelper = helper;
+        var hintZone = Place("RunHintZone", 471, 4).AddComponent<MarkerHandler>();
+        hintZone.autoEnableGameObject = true; hintZone.GameObjectToBeEnabled = runHint.gameObject;
+
+        // J47: the Steam overlay opens the pause screen.
+        Obj("SteamOverlayListener").AddComponent<SteamOverlayListener>();
+
+        // J52: the pond at x 484-488.
+        Place("Pond", 486, 4).AddComponent<SwimManager>();
+
+        // J48 (with J35's gate scripts): the forest path switches the music; back to the city switches it back.
+        Place("ForestPath", 500).AddComponent<SendToForest>();
+        Place("BackToCity", 506).AddComponent<SentToCity>();
+
+        // J53: the camera follows the player; the virtual camera frames lower while farming.
+        var cam = Camera.main;
+        if (cam == null) { cam = Add<Camera>("Main Camera"); cam.tag = "MainCamera"; cam.transform.position = new Vector3(0, 0, -10); }
+        cam.gameObject.AddComponent<CameraFollower>();
+        var vcam = Add<CinemachineVirtualCamera>("CM vcam");
+        vcam.gameObject.AddComponent<CinemachineFramingTransposer>();
+        vcam.gameObject.AddComponent<CMManager>();
+        vcam.gameObject.AddComponent<FarmingCameraManager>();
+
+        // J55: the blueprint board.
+        var blueprint = Add<BluePrintOpener>("BluePrint", null, false);
+        blueprint.BluePrintCanvas = Obj("BluePrintCanvas", null, false);
+        blueprint.BluePrintPanel = Obj("BluePrintPanel", blueprint.BluePrintCanvas, false);
+        Marked("BlueprintBoard", 476, blueprint.gameObject);
+
+        // J49: the mayor's notice ends the game; the bed then plays the ending.
+        var bed = Object.FindObjectsOfType<MarkerHandler>().First(m => m.name == "Bed").GameObjectToBeEnabled.GetComponent<SleepInitiator>();
+        var sleepForever = Add<StartSleepingForever>("SleepForever", null, false);
+        sleepForever.sleepInitiator = bed;
+        sleepForever.characterControllers = Object.FindObjectsOfType<CharacterController>().ToList();
+        sleepForever.EndGameCanvas = Obj("EndGameCanvas", Hud, false);
+        Txt("TheEnd", sleepForever.EndGameCanvas).text = "The End";
+        bed.EndingNPCGameObject = Obj("EndingMayor", bed.transform.parent.gameObject, false);
+        var mayor = Add<DialogManager>("MayorDialog", bed.EndingNPCGameObject, false);
+        mayor.NPCName = "Mayor";
+        mayor.DialogPanel = Obj("MayorDialogPanel", Hud, false);
+        mayor.DialogText = Txt("MayorDialogText", mayor.DialogPanel);
+        mayor.CharacterDialogs = new[] { new Dialog { text = new[] { "You kept the town alive.", "Rest now, for good." }, GMToEnable = sleepForever.gameObject } };
+        bed.MayorDialog = mayor.gameObject;
+        var notice = Place("MayorsNotice", 480);
+        var ending = Add<GameEndNotifier>("GameEndNotifier", null, false);
+        ending.sleepInitiator = bed;
+        ending.GameEndNotifierCanvas = Obj("GameEndNotice", Hud, false);
+        Txt("GameEndText", ending.GameEndNotifierCanvas).text = "The town's last night: sleep in your bed to end the game.";
+        ending.MarkerParent = notice;
+        ending.markerHandler = notice.AddComponent<MarkerHandler>();
+        ending.markerHandler.GameObjectToBeEnabled = ending.gameObject;
+
+        // J51: the controller combination shows the dev panel with the debug speed.
+        var dev = Add<DevModeEnabler>("DevModeEnabler");
+        dev.ResetTime = 30;
+        dev.DevObject = Obj("DevPanel", Hud, false);
+        var speed = dev.DevObject.AddComponent<SpeedIncreament>();
+        speed.text = Txt("SpeedText", dev.DevObject);
+        speed.text.text = "x1";
+
+        // J54: the outskirts (6) and the harbor (7) load on top of the city; each rescans its grid.
+        if (Object.FindObjectOfType<AstarPath>() == null) Obj("Pathfinder").AddComponent<AstarPath>();
+        Obj("SceneHandler").AddComponent<SceneHandlerDynamic>();
+        var toTitle = Add<Button>("ReturnToTitle", sleepForever.EndGameCanvas);
+        toTitle.onClick.AddListener(toTitle.gameObject.AddComponent<SceneChanger>().GoToForest);
+
+        // J50: the demo's banner, the full game's sign; in the demo its setup and countdown.
+        Add<ShowInDemo>("DemoBanner", Hud).isDemo = Demo;
+        Add<HideInDemo>("FullGameSign", Hud).isDemo = Demo;
+        if (Demo) BuildDemo();
     }
+
+    static void BuildDemo()
+    {
+        var demo = Obj("Demo", null, false).AddComponent<DemoHandler>();
+        demo.Player = Player.gameObject;
+        demo.PlayerSpawnLocation = Obj("DemoSpawn").transform;
+        demo.PlayerSpawnLocation.position = Vector3.zero;
+        demo.weekManager = Object.FindObjectOfType<WeekManager>();
+        demo.DoctorNPC = Obj("Doctor", null, false);
+        demo.BaristaNPC = Obj("Barista", null, false);
+        demo.BaristaStartLocation = Obj("BaristaStart").transform;
+        demo.CoffeeShopCustomerSpawner = Object.FindObjectOfType<CustomerSpawner>() ?? Add<CustomerSpawner>("CoffeeShopCustomers", null, false);
+        demo.TotalShiftTime = 120;
+        demo.workManager = Object.FindObjectOfType<WorkManager>();
+        if (demo.workManager.workingPlace.Count == 0) demo.workManager.workingPlace.Add(new WorkingPlace { Name = "Coffee Shop" });
+        demo.lightItems = new List<LightItem> { new LightItem { name = "Apple", quantity = 5 } };
+        demo.giftTableManager = Object.FindObjectOfType<GiftTableManager>();
+        demo.pillarInfos = new List<PillarInfo>();
+        demo.UnBuiltChickenCoop = Obj("UnbuiltCoop"); demo.BuiltChickenCoop = Obj("BuiltCoop", null, false);
+        demo.taskToDisable = Add<ShowTask>("CoopTask");
+        demo.placements = new Placement[0];
+        demo.placementProfiles = new List<PlacementProfile>();
+        demo.gameObject.SetActive(true);
+        var clock = Add<DemoTimeManager>("DemoTime", Hud);
+        clock.TotalMinutes = 5;
+        clock.HourText = Txt("DemoTimeText", clock.gameObject);
+        clock.DemoEndMessage = Obj("DemoEndMessage", Hud, false);
+        Txt("DemoEndText", clock.DemoEndMessage).text = "Thanks for playing the demo!";
+    }
+
+    // The additive scenes: a stretch of street with its own walls, whose grid is rescanned on load.
+    public static void Outskirts() => Wall("OutskirtsWall", 516);
+    public static void Harbor() => Wall("HarborWall", 520);
+    static void Wall(string name, float x) => Obj(name).AddComponent<GridRecalcTrigger>().gameObject.AddComponent<BoxCollider2D>().transform.position = new Vector3(x, 0, 0);
 
     // What the screen shows of this part, for `show`.
     public static void Show()
     {
+        string On(GameObject go) => go != null && go.activeInHierarchy ? "shown" : "hidden";
+        GameObject Find(string name) => Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name == name);
+        var icon = Object.FindObjectOfType<KeyTypeConverter>();
+        var hint = Object.FindObjectOfType<ControllerHelper>();
+        var shown = hint == null ? "" : string.Join(", ", hint.GetComponentsInChildren<Transform>().Where(t => t != hint.transform && t.gameObject.activeInHierarchy && t.parent == hint.transform).Select(t => t.name));
+        System.Console.WriteLine($"  platform {PlatformManager.Platform}, interact icon {icon?.GetComponent<SpriteRenderer>().sprite?.name}, "
+            + $"touch joystick {On(Find("TouchJoystick"))}, keyboard hints {On(Find("KeyboardHints"))}, Xbox guide {On(Find("XboxButtonGuide"))}, hint: {(shown == "" ? "none" : shown)}");
+        var music = Object.FindObjectOfType<BackgroundMusic>();
+        if (music != null) System.Console.WriteLine($"  music {music.GetComponent<AudioSource>().clip?.name} ({music.MusicType}) volume {music.GetComponent<AudioSource>().volume:0.00}");
+        var player = Object.FindObjectOfType<PlayerController>();
+        System.Console.WriteLine($"  pause screen {On(Canvases?.PauseCanvas)}, swimming {(player != null && player.animator.GetBool("Swim"))}, camera at {Camera.main?.transform.position}, "
+            + $"follows {Object.FindObjectOfType<CinemachineVirtualCamera>()?.m_Follow?.name}");
+        System.Console.WriteLine($"  blueprint {On(Find("BluePrintPanel"))}, end notice {On(Find("GameEndNotice"))}, mayor {Find("MayorDialogText")?.GetComponent<Text>().text}, "
+            + $"end screen {On(Find("EndGameCanvas"))}, dev panel {On(Find("DevPanel"))} {Find("SpeedText")?.GetComponent<Text>().text}");
+        var demoTime = Find("DemoTimeText");
+        System.Console.WriteLine($"  demo banner {On(Find("DemoBanner"))}, full game sign {On(Find("FullGameSign"))}"
+            + (demoTime != null ? $", demo time left {demoTime.GetComponent<Text>().text}, end message {On(Find("DemoEndMessage"))}" : ""));
+        System.Console.WriteLine($"  achievements: {string.Join(", ", Steamworks.SteamUserStats.Achievements.Keys)}; walls {string.Join(", ", Object.FindObjectsOfType<GridRecalcTrigger>().Select(g => g.name))}");
     }
 }

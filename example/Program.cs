@@ -1,6 +1,8 @@
 // The start: the engine's part. Registers the scenes, loads the first one and steps the player loop,
 // one input a line from stdin: `Map/Action` (press and release), `Map/Action x y` (a stick, held
-// until moved again), `Map/Action down|up` (hold or release a button), `wait SECONDS`, `show`.
+// until moved again), `Map/Action down|up` (hold or release a button), `wait SECONDS`, `show`;
+// and the engine events that have no input: `device add|remove NAME` (a controller plugged in or
+// out), `overlay open|close` (the Steam overlay). The argument `demo` builds the demo's scenes.
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -12,8 +14,9 @@ public static class Program
     const int FramesAfterInput = 5;
     static int shownScene = -1;
 
-    public static int Main()
+    public static int Main(string[] args)
     {
+        Scenes.Demo = Array.IndexOf(args, "demo") >= 0;
         // persistentDataPath: $GAME_DATA_PATH, else the stand-in's ./persistent.
         Debug.Log("Saves and settings in " + Application.persistentDataPath);
         Scenes.RegisterAll();
@@ -40,11 +43,22 @@ public static class Program
         float F(int i) => float.Parse(w[i], CultureInfo.InvariantCulture);
         if (w[0] == "wait") Run(F(1));
         else if (w[0] == "show") Show();
+        else if (w[0] == "device" && w.Length > 2) Device(w[1], string.Join(" ", w, 2, w.Length - 2));
+        else if (w[0] == "overlay" && w.Length == 2) Steamworks.Callback<Steamworks.GameOverlayActivated_t>.Raise(new Steamworks.GameOverlayActivated_t { m_bActive = (byte)(w[1] == "open" ? 1 : 0) });
         else if (w.Length == 3) InputSystemDriver.Move(w[0], new Vector2(F(1), F(2)));
         else if (w.Length == 2 && w[1] == "down") InputSystemDriver.Press(w[0]);
         else if (w.Length == 2 && w[1] == "up") InputSystemDriver.Release(w[0]);
         else if (w.Length == 1 && InputSystemDriver.Tap(w[0]) == 0) Console.WriteLine("(no enabled action took " + w[0] + ")");
-        else if (w.Length != 1) throw new FormatException("Expected `Map/Action`, `Map/Action x y`, `Map/Action down|up`, `wait SECONDS` or `show`");
+        else if (w.Length != 1) throw new FormatException("Expected `Map/Action`, `Map/Action x y`, `Map/Action down|up`, `wait SECONDS`, `show`, `device add|remove NAME` or `overlay open|close`");
+    }
+
+    // A device plugged in or out, as the Input System reports it.
+    static void Device(string change, string name)
+    {
+        if (change == "add") { InputSystemDriver.AddDevice(name); return; }
+        foreach (InputDevice d in InputSystem.devices)
+            if (d.name == name) { InputSystemDriver.RemoveDevice(d); return; }
+        Console.WriteLine("(no device " + name + ")");
     }
 
     // What the screen would show of the player and the clock (the console has only the log otherwise).

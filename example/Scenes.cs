@@ -9,6 +9,8 @@ using UnityEngine.Video;
 public static class Scenes
 {
     public const int SplashIndex = 0, EntryIndex = 1, CityIndex = 2, CinematicIndex = 5;
+    // The demo build (the example's `demo` argument): the scenes set their isDemo flags.
+    public static bool Demo;
 
     public static void RegisterAll()
     {
@@ -16,6 +18,8 @@ public static class Scenes
         EngineHost.RegisterScene(EntryIndex, "EntryScreen", EntryScreen);
         EngineHost.RegisterScene(CityIndex, "MainCity", MainCity);
         EngineHost.RegisterScene(CinematicIndex, "IntroCinematic", Cinematic);
+        EngineHost.RegisterScene(CityPlatform.OutskirtsIndex, "CityOutskirts", CityPlatform.Outskirts);
+        EngineHost.RegisterScene(CityPlatform.HarborIndex, "CityHarbor", CityPlatform.Harbor);
     }
 
     // ---- small builders ----
@@ -52,7 +56,8 @@ public static class Scenes
         go.AddComponent<DontDestroyOnLoadObjectManager>();
         go.AddComponent<SteamManager>();
         go.AddComponent<PlayerPrefStorageManager>();
-        go.AddComponent<AchievementTracker>().achievementSystem = AchievementSystem.Steam;
+        var achievements = go.AddComponent<AchievementTracker>();
+        achievements.achievementSystem = AchievementSystem.Steam; achievements.isDemo = Demo;
         go.AddComponent<UnityAnalyticsManager>();
     }
 
@@ -106,7 +111,7 @@ public static class Scenes
         var menu = Obj("MainMenu", canvas);
         menu.AddComponent<AudioSource>().clip = new AudioClip();
         var selector = menu.AddComponent<EntryScreenOptionsSelector>();
-        selector.TimeDelay = 0.25f;
+        selector.TimeDelay = 0.25f; selector.isDemo = Demo;
         selector.optionsGameObject = new List<GameObject>();
         foreach (string option in new[] { "Continue", "NewGame", "Settings", "Credits", "Quit" })
         {
@@ -261,8 +266,12 @@ public static class Scenes
         canvases.InventoryCanvas = Inventory(inventory);
 
         var music = Obj("BackgroundMusic");
-        music.AddComponent<AudioSource>().clip = new AudioClip();
-        music.AddComponent<BackgroundMusic>();
+        var musicSource = music.AddComponent<AudioSource>();
+        musicSource.clip = new AudioClip { name = "city theme" }; musicSource.loop = true;
+        var background = music.AddComponent<BackgroundMusic>();
+        background.backgroundAudioClip = musicSource.clip;
+        background.workAudioClip = new AudioClip { name = "work theme" };
+        background.dungeonAudioClip = new AudioClip { name = "forest theme" };
         music.AddComponent<VolumeUpdater>().audioType = AudioType.MUSIC;
 
         // Day and night
