@@ -76,7 +76,7 @@ public class ControllerHelper : MonoBehaviour
     }
 
     /// <summary>
-    /// Platform codes: 0 and 1 use the keyboard objects, 2 Switch, 3 PlayStation, 4 Xbox.
+    /// Platform codes: 2 Switch, 3 PlayStation, 4 Xbox; 0, 1 and any other (touch) use the keyboard objects.
     /// </summary>
     GameObject GetPanelGameObject() {
         switch (PlatformManager.Platform)
@@ -92,7 +92,7 @@ public class ControllerHelper : MonoBehaviour
             case 4:
                 return XBoxPanel;
             default:
-                return KeyBoardMapKey;
+                return KeyBoardPanel;
         }
     }
 

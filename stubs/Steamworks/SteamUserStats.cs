@@ -18,6 +18,7 @@ namespace Steamworks
         public static bool SetAchievement(string name)
         {
             Achievements[name] = true;
+            UnityEngine.Debug.Log("Steam achievement set: " + name);
             return true;
         }
 
@@ -30,6 +31,7 @@ namespace Steamworks
         public static bool StoreStats()
         {
             StoreCount++;
+            UnityEngine.Debug.Log("Steam stats stored");
             return true;
         }
     }

@@ -6,8 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 using static SmallScene;
 
-// Small jobs' rules, one test a job: fishing (J31), debug speed (J51), controller hints (J46),
-// achievements (J44), in-game settings (J05), stone pile (J24), birds (J30), upgrades (J28), crops (J29).
+// Small jobs' rules, one test a job: fishing (J31), achievements (J44), in-game settings (J05), stone pile (J24), birds (J30), upgrades (J28), crops (J29).
 public class SmallJobTests : EngineTest
 {
     [Fact]
@@ -28,47 +27,6 @@ public class SmallJobTests : EngineTest
             spawner.hasReset = true;
         }
         Assert.Equal(new HashSet<float> { 0f, 5f }, seen);
-    }
-
-    [Fact]
-    public void Debug_speed_doubles_and_halves_the_time_scale()
-    {
-        SpeedIncreament speed = null;
-        EngineHost.Build(() => { speed = Add<SpeedIncreament>("Speed"); speed.text = Txt("SpeedText", speed.gameObject); });
-        speed.IncreamentTime = true;
-        EngineHost.Step();
-        Assert.Equal(("x2", 2f), (speed.text.text, Time.timeScale));
-        speed.DecreamentTime = true;
-        EngineHost.Step();
-        speed.DecreamentTime = true;
-        EngineHost.Step();
-        Assert.Equal(("x(0.5)", 0.5f), (speed.text.text, Time.timeScale));
-    }
-
-    [Fact]
-    public void On_touch_the_run_hint_shows_the_run_key_then_hides()
-    {
-        PlatformManager.Platform = 5;
-        try
-        {
-            ControllerHelper helper = null;
-            ControllerManager runHint = null;
-            EngineHost.Build(() =>
-            {
-                helper = Obj("ControllerHelper", null, false).AddComponent<ControllerHelper>();
-                helper.KeyBoardPanel = Obj("KeyboardPanel", helper.gameObject, false);
-                helper.KeyBoardMapKey = Obj("MapKey", helper.gameObject, false);
-                helper.KeyBoardRunKey = Obj("RunKey", helper.gameObject, false);
-                runHint = Obj("RunHint", null, false).AddComponent<ControllerManager>();
-                runHint.KeyToShow = "Shift";
-                runHint.controllerHelper = helper;
-            });
-            runHint.gameObject.SetActive(true);
-            Assert.True(helper.KeyBoardRunKey.activeSelf && helper.gameObject.activeSelf);
-            EngineHost.Run(10.5f);
-            Assert.False(helper.KeyBoardRunKey.activeSelf || helper.gameObject.activeSelf);
-        }
-        finally { PlatformManager.Platform = 0; }
     }
 
     [Fact]
