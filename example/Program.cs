@@ -43,8 +43,8 @@ public static class Program
         float F(int i) => float.Parse(w[i], CultureInfo.InvariantCulture);
         if (w[0] == "wait") Run(F(1));
         else if (w[0] == "show") Show();
-        else if (w[0] == "device" && w.Length > 2) Device(w[1], string.Join(" ", w, 2, w.Length - 2));
-        else if (w[0] == "overlay" && w.Length == 2) Steamworks.Callback<Steamworks.GameOverlayActivated_t>.Raise(new Steamworks.GameOverlayActivated_t { m_bActive = (byte)(w[1] == "open" ? 1 : 0) });
+        else if (w[0] == "device" && w.Length > 2 && (w[1] == "add" || w[1] == "remove")) Device(w[1], string.Join(" ", w, 2, w.Length - 2));
+        else if (w[0] == "overlay" && w.Length == 2 && (w[1] == "open" || w[1] == "close")) Steamworks.Callback<Steamworks.GameOverlayActivated_t>.Raise(new Steamworks.GameOverlayActivated_t { m_bActive = (byte)(w[1] == "open" ? 1 : 0) });
         else if (w.Length == 3) InputSystemDriver.Move(w[0], new Vector2(F(1), F(2)));
         else if (w.Length == 2 && w[1] == "down") InputSystemDriver.Press(w[0]);
         else if (w.Length == 2 && w[1] == "up") InputSystemDriver.Release(w[0]);

@@ -189,12 +189,13 @@ public class PlatformDetector : MonoBehaviour
             {
                 AllCanvasManager.GetPauseCanvas().SetActive(true);
             }
-            // A nonzero defaultSelected (5 on mobile) restores that platform. Otherwise keyboard
-            // is chosen if any device name contains "keyboard". With no keyboard, Platform is left
-            // unchanged.
+            // A nonzero defaultSelected (5 on mobile) restores that platform, and Selected with it
+            // so that the next controller swaps the UI again. Otherwise keyboard is chosen if any
+            // device name contains "keyboard". With no keyboard, Platform is left unchanged.
             if (defaultSelected != 0)
             {
                 PlatformManager.Platform = defaultSelected;
+                Selected = defaultSelected;
                 HandleKeyTypeConvertors(false);
                 if (TouchCanvas != null)
                 {

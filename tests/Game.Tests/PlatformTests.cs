@@ -58,13 +58,16 @@ public class PlatformTests : EngineTest
     }
 
     [Fact]
-    public void On_a_phone_the_touch_controls_replace_the_keyboard_hints()
+    public void On_a_phone_the_touch_controls_give_way_to_a_controller_each_time_it_is_plugged()
     {
         Application.platform = RuntimePlatform.Android;
         try
         {
             Build();
             Assert.Equal((5, true, false), (PlatformManager.Platform, Shown("TouchJoystick"), Shown("KeyboardHints")));
+            InputSystemDriver.RemoveDevice(InputSystemDriver.AddDevice("Xbox Wireless Controller"));
+            InputSystemDriver.AddDevice("Xbox Wireless Controller");
+            Assert.Equal((4, false, true), (PlatformManager.Platform, Shown("TouchJoystick"), Shown("KeyboardHints")));
         }
         finally { Application.platform = RuntimePlatform.WindowsPlayer; PlatformManager.Platform = 0; }
     }
