@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cinemachine;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using static Scenes;
 
@@ -157,6 +156,7 @@ public static class CityPlatform
         var clock = Add<DemoTimeManager>("DemoTime", Hud);
         clock.TotalMinutes = 5;
         clock.HourText = Txt("DemoTimeText", clock.gameObject);
+        clock.HourText.text = "00 : 05"; // as the canvas reads before the first tick
         clock.DemoEndMessage = Obj("DemoEndMessage", Hud, false);
         Txt("DemoEndText", clock.DemoEndMessage).text = "Thanks for playing the demo!";
     }
