@@ -21,22 +21,38 @@ public class AnimationEventHost : MonoBehaviour
 
 /// <summary>
 /// Trigger contacts: a collider on an object with a Rigidbody2D overlapping a trigger collider gets
-/// OnTriggerEnter2D on both objects, and OnTriggerExit2D when they part or one goes inactive.
+/// OnTriggerEnter2D on both objects, and OnTriggerExit2D when they part or one goes inactive; two solid
+/// colliders, one on a body, get OnCollisionEnter2D/Exit2D the same way (a body's own children excepted).
 /// </summary>
 public class Physics2DHost : MonoBehaviour
 {
     readonly HashSet<(Collider2D trigger, Collider2D body)> touching = new HashSet<(Collider2D, Collider2D)>();
+    readonly HashSet<(Collider2D, Collider2D)> colliding = new HashSet<(Collider2D, Collider2D)>();
 
     void FixedUpdate()
     {
         var live = FindObjectsOfType<Collider2D>();
         var now = new HashSet<(Collider2D, Collider2D)>();
+        var solid = new HashSet<(Collider2D, Collider2D)>();
         foreach (Collider2D body in live)
         {
             if (!body.enabled || body.isTrigger || body.GetComponent<Rigidbody2D>() == null) continue;
-            foreach (Collider2D trigger in live)
-                if (trigger != body && trigger.enabled && trigger.isTrigger && Overlap(trigger.bounds, body.bounds)) now.Add((trigger, body));
+            foreach (Collider2D other in live)
+                if (other != body && other.enabled && Overlap(other.bounds, body.bounds))
+                {
+                    if (other.isTrigger) now.Add((other, body));
+                    else if (!Within(other.transform, body.transform) && !solid.Contains((body, other))) solid.Add((other, body));
+                }
         }
+        foreach (var pair in solid)
+            if (colliding.Add(pair)) { pair.Item1.SendMessage("OnCollisionEnter2D", new Collision2D(pair.Item2.gameObject)); pair.Item2.SendMessage("OnCollisionEnter2D", new Collision2D(pair.Item1.gameObject)); }
+        colliding.RemoveWhere(pair =>
+        {
+            if (solid.Contains(pair)) return false;
+            if (pair.Item1 && pair.Item1.gameObject.activeInHierarchy) pair.Item1.SendMessage("OnCollisionExit2D", new Collision2D(pair.Item2.gameObject));
+            if (pair.Item2 && pair.Item2.gameObject.activeInHierarchy) pair.Item2.SendMessage("OnCollisionExit2D", new Collision2D(pair.Item1.gameObject));
+            return true;
+        });
         foreach (var pair in now)
             if (touching.Add(pair)) { pair.Item1.SendMessage("OnTriggerEnter2D", pair.Item2); pair.Item2.SendMessage("OnTriggerEnter2D", pair.Item1); }
         touching.RemoveWhere(pair =>
@@ -48,5 +64,6 @@ public class Physics2DHost : MonoBehaviour
         });
     }
 
+    static bool Within(Transform t, Transform root) { for (; t != null; t = t.parent) if (t == root) return true; return false; }
     static bool Overlap(Bounds a, Bounds b) => a.min.x <= b.max.x && b.min.x <= a.max.x && a.min.y <= b.max.y && b.min.y <= a.max.y;
 }

@@ -314,11 +314,18 @@ public static class Scenes
         var book = glassCase.AddComponent<BookPickUpManager>();
         book.hasBook = true; book.SecretGlassCaseWithoutBookSprite = new Sprite();
         Obj("GiftTable").AddComponent<GiftTableManager>();
+        // The cat (J33, on the street at x 370): meows when hungry; its marker then feeds it a Fish Fillet.
         var cat = Obj("Cat");
+        cat.transform.position = new Vector3(370, 0, 0);
         cat.AddComponent<AudioSource>(); cat.AddComponent<Animator>();
-        cat.AddComponent<MarkerHandler>().enabled = false;
+        cat.AddComponent<BoxCollider2D>().isTrigger = true;
+        var catMarker = cat.AddComponent<MarkerHandler>();
+        catMarker.enabled = false;
         var petting = cat.AddComponent<CatPetting>();
-        petting.TimeToFeed = 600; petting.InfoObject = Obj("CatInfo", cat, false); petting.HeartObject = Obj("CatHeart", cat, false);
+        petting.TimeToFeed = 90; petting.InfoObject = Obj("CatInfo", cat, false); petting.HeartObject = Obj("CatHeart", cat, false);
+        petting.tutorialIndicator = Obj("CatTutorialIndicator", cat);
+        catMarker.GameObjectToBeEnabled = Obj("CatDeposit", cat, false);
+        catMarker.GameObjectToBeEnabled.AddComponent<CatDepositManager>().catPetting = petting;
         Obj("HardwareShopTutorial").AddComponent<HardwareShopTutorialManager>().HardwareShopTutorialIndicator = Obj("HardwareShopIndicator", null, false);
         var tableSaves = new PlacementTableSaveManager[4];
         for (int i = 0; i < 4; i++)

@@ -120,8 +120,8 @@ public class AttackBirdManager : MonoBehaviour
                             }
                             else
                             {
-                                // ObjectToBeAttacked may still hold the rejected crop, which makes
-                                // later cycles think a target exists.
+                                // ObjectToBeAttacked may still hold the rejected crop here; it is
+                                // cleared below when no crop is chosen.
                                 foundObjectToAttack = false;
                                 hasScare = false;
                             }
@@ -146,6 +146,7 @@ public class AttackBirdManager : MonoBehaviour
                 else
                 {
                     //If no valid objects for attack, wait for more timeout
+                    ObjectToBeAttacked = null;
                     StartCoroutine(GetObjectToBeAttacked());
                 }
             }

@@ -25,6 +25,8 @@ public class MeatDepositManager : MonoBehaviour
         }else{
             HandleNoMeat();
         }
+        // Disabled again, as the cat's deposit does, so the marker's next enable is a new attempt.
+        gameObject.SetActive(false);
     }
 
     void HandleNoMeat(){
