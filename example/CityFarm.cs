@@ -95,10 +95,10 @@ public static class CityFarm
         var flock = At("BirdFlock", Flock);
         flock.AddComponent<SpriteRenderer>();
         flock.AddComponent<BirdCollectionNotifier>();
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < 6; i++)
         {
             var parent = Obj("Bird" + (i + 1), flock);
-            parent.transform.localPosition = new Vector3(i - 1, 0.5f, 0);
+            parent.transform.localPosition = new Vector3(i % 3 - 1, i < 3 ? 0.5f : -0.5f, 0);
             var body = Obj("Body", parent);
             body.AddComponent<SpriteRenderer>(); body.AddComponent<Animator>(); body.AddComponent<AudioSource>();
             Trigger(body.AddComponent<BoxCollider2D>(), 2, 2);
@@ -190,7 +190,7 @@ public static class CityFarm
         }
         var garden = Object.FindObjectOfType<GardeningCanvasManager>();
         if (garden != null)
-            shown.Add($"seed picker: {string.Join(", ", garden.TilesPanelContainer.GetComponentsInChildren<Text>().Select(t => t.text))} tiles, selected {garden.ItemName.text} ({garden.DaysText.text})");
+            shown.Add($"seed picker: tiles of [{string.Join(", ", garden.TilesPanelContainer.GetComponentsInChildren<Text>().Select(t => t.text))}], selected {garden.ItemName.text} ({garden.DaysText.text})");
         var birds = Object.FindObjectsOfType<BirdFlyAway>().Select(b => b.parent.transform.position.x.ToString("0.#"));
         shown.Add("birds at x " + string.Join(", ", birds));
         var fishing = Object.FindObjectOfType<FishingCanvasManager>();

@@ -1,0 +1,198 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.InputSystem;
+using Xunit;
+
+// The farm, pond, cat, butcher and forest zone of the city (CityFarm): J29 farming, J30 birds, J31 fishing,
+// J33 the cat, J34 the meat deposit, J35 the forest's slimes.
+public class FarmingTests : EngineTest
+{
+    static ItemManager Inventory => Scenes.Player.GetComponent<ItemManager>();
+
+    static void Build(params LightItem[] items)
+    {
+        SystemPlayerDataForPrefs.current = new SystemPlayerDataForPrefs { LoadFromSave = 1 }; // a new game
+        EngineHost.Build(() => { Scenes.CityCore(); CityFarm.Build(); });
+        Inventory.items.AddRange(items);
+        EngineHost.Step();
+    }
+
+    // The player stands at x on the street; the host's physics sends the trigger contacts.
+    static void Go(float x)
+    {
+        Scenes.Player.transform.position = new Vector3(x, 0, 0);
+        EngineHost.Run(0.2f);
+    }
+
+    static void Sow(float plot)
+    {
+        Go(plot);
+        InputSystemDriver.Tap("PlowedLand/Interact");
+        EngineHost.Step();
+        InputSystemDriver.Tap("Gardening/Interact");
+        EngineHost.Step();
+    }
+
+    static FruitsAndVegetablesManager Crop(float plot) => Object.FindObjectsOfType<PlowedLandManager>()
+        .First(p => p.transform.position.x == plot).GetComponentInChildren<FruitsAndVegetablesManager>();
+
+    static string Bat => Find<BatNotificationManager>().NotificationText.text;
+
+    [Fact]
+    public void A_permit_opens_the_farm_and_a_sown_carrot_grows_to_a_harvest()
+    {
+        Build();
+        Go(CityFarm.Gate);
+        Assert.Equal("You need a Farming Permit to farm here.", Bat);
+        Go(CityFarm.Gate + 4);
+        Go(CityFarm.Gate + 6);
+        Go(CityFarm.Gate);
+        Assert.False(Find<FarminUnblocker>() != null);
+
+        Sow(CityFarm.PlotA);
+        Assert.Equal((1, 2), (Crop(CityFarm.PlotA).GetStage(), Inventory.GetItemQuantity("Carrot Seeds")));
+        EngineHost.Run(85);
+        Assert.Equal(3, Crop(CityFarm.PlotA).GetStage());
+        InputSystemDriver.Tap("CraftingItem/Harvest");
+        EngineHost.Run(0.5f);
+        Assert.Equal(1, Inventory.GetItemQuantity("Carrot"));
+        Assert.Null(Crop(CityFarm.PlotA));
+    }
+
+    [Fact]
+    public void Birds_rejecting_a_guarded_crop_still_go_for_an_unguarded_one_and_eat_it()
+    {
+        Build(new LightItem { name = "Carrot Seeds", quantity = 2 });
+        Sow(CityFarm.PlotA); // by a scarecrow: the first look finds only this crop and rejects it
+        EngineHost.Run(36);
+        Sow(CityFarm.PlotB);
+        Go(CityFarm.Gate);
+        EngineHost.Run(60);
+        Assert.All(Object.FindObjectsOfType<BirdFlyAway>(), b => Assert.InRange(b.parent.transform.position.x, CityFarm.PlotB - 1, CityFarm.PlotB + 1));
+        EngineHost.Run(15);
+        Assert.Null(Crop(CityFarm.PlotB));
+        Assert.NotNull(Crop(CityFarm.PlotA));
+        Assert.Equal("Birds are destroying your crops!", Bat);
+    }
+
+    [Fact]
+    public void Scared_birds_fly_off_up_or_down_at_random()
+    {
+        Build();
+        Collider2D player = Scenes.Player.GetComponent<Collider2D>();
+        player.transform.position = new Vector3(CityFarm.Flock - 5, 0, 0);
+        var ys = new HashSet<float>();
+        for (int round = 0; round < 3; round++)
+        {
+            var birds = Object.FindObjectsOfType<BirdFlyAway>();
+            var homes = birds.Select(b => b.parent.transform.position).ToList();
+            foreach (BirdFlyAway bird in birds) bird.SendMessage("OnTriggerEnter2D", player);
+            EngineHost.Run(3);
+            for (int i = 0; i < birds.Length; i++)
+            {
+                Vector3 end = birds[i].parent.transform.position;
+                Assert.Equal(homes[i].x + 50, end.x, 3);
+                ys.Add((float)System.Math.Round(end.y - homes[i].y));
+            }
+            EngineHost.Run(9); // off screen, they come back home
+        }
+        Assert.Equal(new HashSet<float> { -2f, 2f }, ys);
+    }
+
+    [Fact]
+    public void A_loaded_crop_keeps_its_remaining_stage_time()
+    {
+        Build();
+        var land = Object.FindObjectsOfType<PlowedLandManager>().First();
+        // The save had the crop at stage 2 with 10 s left in it.
+        land.GrowItemFromLoad("Carrot Seeds", 2, 10);
+        EngineHost.Run(11);
+        FruitsAndVegetablesManager grown = land.GetComponentInChildren<FruitsAndVegetablesManager>();
+        Assert.Equal(3, grown.GetStage());
+        Assert.Same(grown.sprites[2], grown.GetComponent<SpriteRenderer>().sprite);
+    }
+
+    [Fact]
+    public void A_timed_cast_and_pull_land_a_fish()
+    {
+        Build(new LightItem { name = "Fishing Pole", quantity = 1 });
+        Go(CityFarm.Pond);
+        EngineHost.Run(1);
+        InputSystemDriver.Tap("FishingStarter/Interact");
+        EngineHost.Run(1.1f);
+        InputSystemDriver.Tap("FishingMeterSlider/Interact");
+        EngineHost.Run(1.1f);
+        InputSystemDriver.Tap("FishingMeterSlider/Interact");
+        EngineHost.Run(0.5f);
+        Assert.Equal(1, Inventory.GetItemQuantity("Sardine"));
+        Assert.Equal(9, Inventory.items.First(i => i.name == "Fishing Pole").currentHealth);
+        Assert.True(Find<FishingCanvasManager>().StartFishingPanel.activeSelf);
+    }
+
+    [Fact]
+    public void The_fish_comes_up_at_every_spawn_point()
+    {
+        Build();
+        var spawner = Find<FishSpawner>();
+        var seen = new HashSet<float>();
+        for (int i = 0; i < 30; i++)
+        {
+            EngineHost.Run(1.1f);
+            seen.Add(spawner.FishSpwanerObject.transform.localPosition.x);
+            spawner.hasReset = true;
+        }
+        Assert.Equal(new HashSet<float> { -1f, 0f, 1f }, seen);
+    }
+
+    [Fact]
+    public void A_meowing_cat_takes_a_fish_fillet()
+    {
+        Build(new LightItem { name = "Fish Fillet", quantity = 1 });
+        var cat = Find<CatPetting>();
+        EngineHost.Run(91);
+        Assert.True(cat.InfoObject.activeSelf);
+        Go(cat.transform.position.x);
+        InputSystemDriver.Tap("Marker/Interact");
+        EngineHost.Step(2);
+        Assert.Equal((0, 1, true, false), (Inventory.GetItemQuantity("Fish Fillet"), cat.TimesAlreadyFed, cat.HeartObject.activeSelf, cat.InfoObject.activeSelf));
+    }
+
+    [Fact]
+    public void The_butcher_pays_500_for_five_slime_meat_on_every_visit()
+    {
+        Build(new LightItem { name = "Slime Meat", quantity = 10 });
+        for (int visit = 0; visit < 2; visit++)
+        {
+            Go(CityFarm.Butcher - 5);
+            Go(CityFarm.Butcher);
+            InputSystemDriver.Tap("Marker/Interact");
+            EngineHost.Step(2);
+        }
+        Assert.Equal((1050f, 0), (Scenes.Player.Money, Inventory.GetItemQuantity("Slime Meat")));
+    }
+
+    [Fact]
+    public void Slimes_in_the_forest_chase_bite_are_knocked_back_and_die_leaving_meat()
+    {
+        Build();
+        Go(CityFarm.ForestEdge);
+        var prompt = Find<AttackPanelManager>().AttackText;
+        Assert.True(prompt.activeSelf);
+        Go(CityFarm.Slimes + 0.2f);
+        EngineHost.Run(1.2f);
+        var slimes = Object.FindObjectsOfType<Enemy>();
+        float[] before = slimes.Select(e => e.transform.position.x).ToArray();
+        InputSystemDriver.Tap("Player/Attack");
+        EngineHost.Run(0.5f);
+        // The swing hits the slimes it touches, and one that was not on the player is pushed away from it.
+        Assert.Contains(slimes, e => e.Health == 10 && e.transform.position.x > before[System.Array.IndexOf(slimes, e)] && before[System.Array.IndexOf(slimes, e)] > CityFarm.Slimes + 0.2f);
+        EngineHost.Run(4);
+        Assert.Equal(95, Scenes.Player.Health);
+        for (int swing = 0; swing < 2; swing++) { InputSystemDriver.Tap("Player/Attack"); EngineHost.Run(2); }
+        Assert.Empty(Object.FindObjectsOfType<Enemy>());
+        Assert.Equal(5, Inventory.GetItemQuantity("Slime Meat"));
+        Go(CityFarm.CityEdge);
+        Assert.False(prompt.activeSelf);
+    }
+}
