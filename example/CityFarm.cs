@@ -134,8 +134,9 @@ public static class CityFarm
         }
         fishing.fishingMeterSliders = new[] { Meter(canvas.FishingPanel, fishing.SelectedPowerInFishing), Meter(canvas.FishingPullPanel, fishing.SelectedPowerInPulling) };
 
-        // J33: a Fish Fillet for the cat (CityCore's, at x 370).
+        // J33: a Fish Fillet for the cat (CityCore's, at x 370); its tenth feeding moves the mayor's dialog, if the city has him.
         Pickable("Fish Fillet", 1, At("FishFillet", 366));
+        Object.FindObjectOfType<CatPetting>().MayorDialogManager = Object.FindObjectsOfType<DialogManager>().FirstOrDefault(d => d.NPCName == "Mayor");
 
         // J34: the butcher takes 5 Slime Meat for $500.
         var butcher = At("Butcher", Butcher);
