@@ -31,25 +31,38 @@ public class AnimationEventHost : MonoBehaviour
 
 /// <summary>
 /// Trigger contacts: a collider on an object with a Rigidbody2D overlapping a trigger collider gets
-/// OnTriggerEnter2D on both objects, and OnTriggerExit2D when they part or one goes inactive.
-/// Collisions: two solid colliders, one of them with a Rigidbody2D, get OnCollisionEnter2D/Exit2D
-/// alike (they overlap; nothing pushes them apart).
+/// OnTriggerEnter2D on both objects, and OnTriggerExit2D when they part or one goes inactive; two solid
+/// colliders, one on a body, get OnCollisionEnter2D/Exit2D the same way (a body's own children excepted).
 /// </summary>
 public class Physics2DHost : MonoBehaviour
 {
     readonly HashSet<(Collider2D trigger, Collider2D body)> touching = new HashSet<(Collider2D, Collider2D)>();
-    readonly HashSet<(Collider2D, Collider2D)> hitting = new HashSet<(Collider2D, Collider2D)>();
+    readonly HashSet<(Collider2D, Collider2D)> colliding = new HashSet<(Collider2D, Collider2D)>();
 
     void FixedUpdate()
     {
         var live = FindObjectsOfType<Collider2D>();
         var now = new HashSet<(Collider2D, Collider2D)>();
+        var solid = new HashSet<(Collider2D, Collider2D)>();
         foreach (Collider2D body in live)
         {
             if (!body.enabled || body.isTrigger || body.GetComponent<Rigidbody2D>() == null) continue;
-            foreach (Collider2D trigger in live)
-                if (trigger != body && trigger.enabled && trigger.isTrigger && Overlap(trigger.bounds, body.bounds)) now.Add((trigger, body));
+            foreach (Collider2D other in live)
+                if (other != body && other.enabled && Overlap(other.bounds, body.bounds))
+                {
+                    if (other.isTrigger) now.Add((other, body));
+                    else if (!Within(other.transform, body.transform) && !solid.Contains((body, other))) solid.Add((other, body));
+                }
         }
+        foreach (var pair in solid)
+            if (colliding.Add(pair)) { pair.Item1.SendMessage("OnCollisionEnter2D", new Collision2D(pair.Item2.gameObject)); pair.Item2.SendMessage("OnCollisionEnter2D", new Collision2D(pair.Item1.gameObject)); }
+        colliding.RemoveWhere(pair =>
+        {
+            if (solid.Contains(pair)) return false;
+            if (pair.Item1 && pair.Item1.gameObject.activeInHierarchy) pair.Item1.SendMessage("OnCollisionExit2D", new Collision2D(pair.Item2.gameObject));
+            if (pair.Item2 && pair.Item2.gameObject.activeInHierarchy) pair.Item2.SendMessage("OnCollisionExit2D", new Collision2D(pair.Item1.gameObject));
+            return true;
+        });
         foreach (var pair in now)
             if (touching.Add(pair)) { pair.Item1.SendMessage("OnTriggerEnter2D", pair.Item2); pair.Item2.SendMessage("OnTriggerEnter2D", pair.Item1); }
         touching.RemoveWhere(pair =>
@@ -59,31 +72,9 @@ public class Physics2DHost : MonoBehaviour
             if (pair.body && pair.body.gameObject.activeInHierarchy) pair.body.SendMessage("OnTriggerExit2D", pair.trigger);
             return true;
         });
-        Collisions(live);
     }
 
-    void Collisions(Collider2D[] live)
-    {
-        var solid = System.Array.FindAll(live, c => c.enabled && !c.isTrigger);
-        var now = new HashSet<(Collider2D, Collider2D)>();
-        for (int i = 0; i < solid.Length; i++)
-            for (int j = i + 1; j < solid.Length; j++)
-            {
-                Collider2D a = solid[i], b = solid[j];
-                if (a.gameObject != b.gameObject && (a.GetComponent<Rigidbody2D>() != null || b.GetComponent<Rigidbody2D>() != null) && Overlap(a.bounds, b.bounds)) now.Add((a, b));
-            }
-        foreach (var (a, b) in now)
-            if (hitting.Add((a, b))) { a.SendMessage("OnCollisionEnter2D", new Collision2D(b.gameObject)); b.SendMessage("OnCollisionEnter2D", new Collision2D(a.gameObject)); }
-        hitting.RemoveWhere(pair =>
-        {
-            if (now.Contains(pair)) return false;
-            var (a, b) = pair;
-            if (a && b && a.gameObject.activeInHierarchy) a.SendMessage("OnCollisionExit2D", new Collision2D(b.gameObject));
-            if (a && b && b.gameObject.activeInHierarchy) b.SendMessage("OnCollisionExit2D", new Collision2D(a.gameObject));
-            return true;
-        });
-    }
-
+    static bool Within(Transform t, Transform root) { for (; t != null; t = t.parent) if (t == root) return true; return false; }
     static bool Overlap(Bounds a, Bounds b) => a.min.x <= b.max.x && b.min.x <= a.max.x && a.min.y <= b.max.y && b.min.y <= a.max.y;
 }
 
