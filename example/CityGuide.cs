@@ -1,14 +1,245 @@
 // A part of the main city: prompts (J15), notifications (J16), tasks and quests (J18), the tutorials (J19).
+// x 185 notice board (tap: a modal message), x 192 task board (hold: a new task), x 200 locked shed
+// ("not available" until the guide is done), x 210 Bat the guide (tap: the first day's guided steps),
+// x 222 the feather Bat asks for (shown once the guide starts), x 228 Bat's roost. The HUD gets the
+// button prompt, the quest panel, the slides, the guide's dialog box and the indicator sound.
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
+using static Scenes;
 
 public static class CityGuide
 {
+    // What `show` reads and the part's tests look at.
+    public static MarkerManager Prompt;
+    public static QuestManager Quest;
+    public static GameObject Slides, DialogPanel, Tip, Bat, ShedOpen, PathBlocker, Welcome;
+    static readonly List<GameObject> indicators = new List<GameObject>();
+    static readonly Dictionary<GameObject, GameObject> holdPanels = new Dictionary<GameObject, GameObject>();
+
     public static void Build()
     {
+        indicators.Clear(); holdPanels.Clear();
+        var player = Player.gameObject;
+        if (Camera.main == null) Add<Camera>("Main Camera").tag = "MainCamera";
+        Prompt = BuildPrompt();
+        var q = Obj("QuestPanel", Hud);
+        q.AddComponent<AudioSource>().clip = new AudioClip();
+        Quest = q.AddComponent<QuestManager>();
+        Quest.text = Txt("QuestText", q);
+        Quest.text.text = "Explore the town";
+        Quest.PanelObject = q;
+        q.AddComponent<Animator>();
+        var sound = Obj("TutorialIndicatorSound", Hud);
+        sound.AddComponent<AudioSource>().clip = new AudioClip();
+        sound.AddComponent<TutorialIndicatorSoundManager>().TimeToNextSound = 3;
+        sound.AddComponent<TutorialIndicatorSoundManager1>();
+        AddItem(new Item { name = "Feather", sprite = new Sprite(), SpaceRequired = 1 });
+        var tasks = Object.FindObjectOfType<TaskManager>();
+        tasks.singleTasks.Add(new SingleTask { id = "G01" });
+        tasks.singleTasks.Add(new SingleTask { id = "G02" });
+
+        // x 185: the notice board; its canvas's show clip hands the message to NotificationManager,
+        // Interact hides it (the hide clip ends it).
+        var board = Place("NoticeBoard", 185);
+        var notice = Obj("NoticeCanvas", null, false);
+        notice.AddComponent<Animator>();
+        var modal = notice.AddComponent<NotificationManager>();
+        var message = Prefab("NoticeMessage");
+        Txt("Text", message).text = "Welcome to town! Bat the guide waits by the road.";
+        Clip(notice, "UpdateMessage", 0f, null, message);
+        Clip(notice, "HandleHideNotificationComplete", 0.5f, "HideNotification");
+        board.AddComponent<MarkerHandler>().GameObjectToBeEnabled = notice;
+
+        // x 192: the task board, held for a second, pins the first task.
+        var taskBoard = Place("TaskBoard", 192);
+        var hold = taskBoard.AddComponent<MarkerHandler>();
+        hold.isHold = true;
+        hold.GameObjectToBeEnabled = Obj("TaskNote", taskBoard, false);
+        hold.GameObjectToBeEnabled.AddComponent<ShowTask>().TaskId = "G01";
+
+        // x 200: the shed, locked (marker off) until the guide is done.
+        var shed = Place("Shed", 200);
+        var shedMarker = shed.AddComponent<MarkerHandler>();
+        shedMarker.GameObjectToBeEnabled = ShedOpen = Obj("ShedOpen", shed, false);
+        shed.AddComponent<MarkerUnavailableHandler>().MessageName = "ShedLockedMessage";
+        shedMarker.enabled = false;
+
+        // x 210: Bat and its dialogs; each dialog's end enables the next step.
+        var bat = Bat = Place("Bat", 210);
+        var batMarker = bat.AddComponent<MarkerHandler>();
+        bat.AddComponent<MarkerUnavailableHandler>().MessageName = "BatRestingMessage";
+        var talk = Obj("BatDialog", bat, false).AddComponent<DialogManager>();
+        batMarker.GameObjectToBeEnabled = talk.gameObject;
+        DialogPanel = Obj("GuideDialogPanel", Hud, false);
+        talk.NPCName = "Bat";
+        talk.DialogPanel = DialogPanel;
+        talk.NPCNameText = Txt("Name", DialogPanel);
+        talk.DialogText = Txt("Text", DialogPanel);
+        var batIndicator = Indicator("BatIndicator", bat, false);
+        var root = Obj("Guide");
+        var step1 = Obj("GuideStep1", root, false);
+        var found = Obj("FeatherFound", root, false);
+        var step3 = Obj("GuideStep3", root, false);
+        talk.CharacterDialogs = new[]
+        {
+            new Dialog { text = new[] { "Hello! I'm Bat, the town's guide.", "Read my guide board, then find the feather I dropped." }, GMToEnable = step1 },
+            new Dialog { text = new[] { "My feather fell east of here." } },
+            new Dialog { text = new[] { "My feather! Thank you.", "The clock runs again. Sleep in your bed at night: it saves the day." }, GMToEnable = step3 },
+        };
+
+        // Step 1: the clock stops, the tasks move on, the slides open, the feather and its indicator show.
+        step1.AddComponent<TutorialClockManager>().StopTime = true;
+        step1.AddComponent<CompleteTask>().TaskId = "G01";
+        step1.AddComponent<ShowTask>().TaskId = "G02";
+        step1.AddComponent<TutorialForSawHorse>().dialogManager = talk;
+        var featherIndicator = Indicator("FeatherIndicator", step1, true, 222);
+        var blocker = PathBlocker = Obj("PathBlocker", step1);
+        blocker.transform.position = new Vector3(226, 0, 0);
+        var items = step1.AddComponent<TutorialItemManager>();
+        items.BatDialogManager = talk;
+        items.playerTutorialHelperItems = new List<PlayerTutorialHelperItem> { new PlayerTutorialHelperItem
+            { itemname = "Feather", dialognum = 2, PlayerBlocker = blocker, TutorialIndicator = batIndicator, PreviousTutorialIndicators = new List<GameObject> { featherIndicator } } };
+        var checker = step1.AddComponent<PlayerItemCheckerEnabler>();
+        checker.ItemName = "Feather"; checker.ItemQuantity = 1; checker.ObjectToEnable = found;
+        found.AddComponent<CompleteTask>().TaskId = "G02";
+        var toast = Obj("TaskNotification", step1).AddComponent<TaskNotificationCanvasManager>();
+        toast.NotificationText = Txt("Text", toast.gameObject);
+        toast.NotificationText.text = "Your task list changed";
+        var guideBoard = Place("GuideSlides", 210, step1);
+        Slides = Obj("SlidesCanvas", Hud, false);
+        var slide = Slides.AddComponent<TutorialUpdater>();
+        slide.TutorialImage = Img("Image", Slides); slide.TutorialText = Txt("Text", Slides);
+        var manager = guideBoard.AddComponent<TutorialManager>();
+        manager.TutorialCanvas = Slides;
+        manager.tutorialItems = new[] { "Walk with the stick, run with Run.", "Tap Interact at a prompt; hold it when the ring shows.", "Your tasks are listed at the top of the screen." }
+            .Select(t => new TutorialItem { sprite = new Sprite(), text = t }).ToList();
+        guideBoard.AddComponent<UpdateTutorialOnDestroy>().destroyMessage = "Find Bat's feather";
+        var feather = Place("Feather", 222, step1);
+        var pick = feather.AddComponent<PickableItem>();
+        pick.item = new LightItem { name = "Feather", quantity = 1 };
+        pick.Speed = 5; pick.Player = player;
+
+        // Step 3: the clock runs again, a tip shows and hides with Bat's indicator, Bat flies to its
+        // roost and rests (its marker off for 30 s), the shed opens.
+        step3.AddComponent<TutorialClockManager>().StopTime = false;
+        Tip = Obj("GuideTip", step3);
+        Txt("Text", Tip).text = "Tip: the shed by the road is open now.";
+        var hide = Tip.AddComponent<TutorialAutoHide>();
+        hide.TimeToHide = 4; hide.TutorialBackgroundPanel = batIndicator;
+        var roost = Obj("BatRoost", step3);
+        roost.transform.position = new Vector3(228, 0, 0);
+        roost.AddComponent<TutorialMayorPosition>().MayorNPC = bat;
+        var rest = step3.AddComponent<MarkerDisabler>();
+        rest.markerHandler = batMarker; rest.ShouldAutoEnable = true; rest.AutoEnableTimer = 30;
+        step3.AddComponent<MarkerEnabler>().markerHandler = shedMarker;
+
+        // A continued game: Bat greets the player a second after the city loads.
+        var welcome = Welcome = Obj("WelcomeBackBat", Hud, false);
+        Txt("Text", welcome).text = "Welcome back! Bat missed you.";
+        var welcomeHide = welcome.AddComponent<TutorialAutoHide>();
+        welcomeHide.TimeToHide = 4; welcomeHide.TutorialBackgroundPanel = Obj("WelcomeBackground", Hud, false);
+        Obj("BatOnLoad").AddComponent<BatOnLoadEnabler>().BatOnLoad = welcome;
+    }
+
+    // A place on the street with a trigger a player walks into.
+    static GameObject Place(string name, float x, GameObject parent = null)
+    {
+        var go = Obj(name, parent);
+        go.transform.position = new Vector3(x, 0, 0);
+        go.AddComponent<SpriteRenderer>().sprite = new Sprite();
+        var box = go.AddComponent<BoxCollider2D>();
+        box.isTrigger = true; box.size = new Vector2(2, 2);
+        return go;
+    }
+
+    static GameObject Indicator(string name, GameObject parent, bool active, float x = 0)
+    {
+        var go = Obj(name, parent, active);
+        if (x != 0) go.transform.position = new Vector3(x, 1, 0);
+        go.AddComponent<TutorialIndicatorNotifier>();
+        indicators.Add(go);
+        return go;
+    }
+
+    // The HUD's button prompt: one canvas a platform, four buttons (A, B, X, Y) with fill rings.
+    static MarkerManager BuildPrompt()
+    {
+        var m = Add<MarkerManager>("ButtonPrompt", Hud);
+        m.isDefault = true; m.SelectedKey = new[] { "", "", "A" }; m.holdTimeout = 1;
+        m.UnselectedItemsOpacity = m.UnselectedItemsOpacityTouch = 0.4f; m.offset = new Vector3(0, 60, 0);
+        var f = typeof(MarkerManager);
+        foreach (var (canvas, holdPanel, images, fills) in new[] {
+            ("PCSwitchCanvas", "HoldPanelPC", "buttonImagesPC", "PCFillImages"),
+            ("XBoxSwitchCanvas", "HoldPanelXBox", "buttonImagesXBox", "XBoxFillImages"),
+            ("PSSwitchCanvas", "HoldPanelPS", "buttonImagesPS", "PSFillImages"),
+            ("NintendoSwitchCanvas", "HoldPanelSwitch", "buttonImages", "switchFillImages"),
+            ("TouchCanvas", "HoldPanelTouch", "buttonImagesTouch", "TouchFillImages") })
+        {
+            var c = Obj(canvas, m.gameObject, false);
+            f.GetField(canvas).SetValue(m, c);
+            f.GetField(holdPanel).SetValue(m, holdPanels[c] = Obj("HoldPanel", c, false));
+            f.GetField(images).SetValue(m, new[] { "A", "B", "X", "Y" }.Select(k => Img(k, c)).ToArray());
+            f.GetField(fills).SetValue(m, new[] { "A", "B", "X", "Y" }.Select(k => Img(k + "Ring", c)).ToArray());
+        }
+        m.ButtonATouch = Add<Button>("ATouch", m.TouchCanvas); m.ButtonBTouch = Add<Button>("BTouch", m.TouchCanvas);
+        m.ButtonXTouch = Add<Button>("XTouch", m.TouchCanvas); m.ButtonYTouch = Add<Button>("YTouch", m.TouchCanvas);
+        return m;
+    }
+
+    static void Clip(GameObject go, string method, float seconds, string trigger, Object arg = null)
+    {
+        var c = go.AddComponent<TriggeredClip>();
+        c.method = method; c.seconds = seconds; c.trigger = trigger; c.arg = arg;
     }
 
     // What the screen shows of this part, for `show`.
     public static void Show()
     {
+        if (Prompt == null) return;
+        var canvas = new[] { Prompt.PCSwitchCanvas, Prompt.XBoxSwitchCanvas, Prompt.PSSwitchCanvas, Prompt.NintendoSwitchCanvas, Prompt.TouchCanvas }.FirstOrDefault(c => c.activeSelf);
+        if (canvas != null)
+        {
+            var ring = canvas.GetComponentsInChildren<Image>().First(i => i.name == "ARing");
+            var hold = holdPanels[canvas].activeSelf;
+            System.Console.WriteLine($"  prompt [{Prompt.SelectedKey[2]}] on {canvas.name}{(hold ? $", hold ring {ring.fillAmount:0.00}" : "")}");
+        }
+        var bat = Object.FindObjectOfType<BatNotificationManager>();
+        if (bat != null && bat.BatNotficationPanel.activeInHierarchy) System.Console.WriteLine("  bat: " + bat.NotificationText.text);
+        foreach (ConsumptionPanel p in Object.FindObjectsOfType<ConsumptionPanel>()) System.Console.WriteLine("  toast: " + p.text.text);
+        var modal = Object.FindObjectOfType<NotificationManager>();
+        if (modal != null) foreach (Text t in modal.GetComponentsInChildren<Text>()) System.Console.WriteLine("  message: " + t.text);
+        foreach (TaskNotificationCanvasManager t in Object.FindObjectsOfType<TaskNotificationCanvasManager>()) System.Console.WriteLine("  task notice: " + t.NotificationText.text);
+        var list = Object.FindObjectOfType<TaskPanelManager>();
+        if (list != null) foreach (Text t in list.GetComponentsInChildren<Text>()) System.Console.WriteLine("  task: " + t.text);
+        System.Console.WriteLine("  quest: " + Quest.text.text);
+        if (DialogPanel.activeSelf) System.Console.WriteLine("  " + string.Join(": ", DialogPanel.GetComponentsInChildren<Text>().Select(t => t.text)));
+        if (Slides.activeSelf) System.Console.WriteLine("  slide: " + Slides.GetComponent<TutorialUpdater>().TutorialText.text);
+        if (Tip != null && Tip.activeInHierarchy) System.Console.WriteLine("  " + Tip.GetComponentInChildren<Text>().text);
+        System.Console.WriteLine($"  Bat at x {Bat.transform.position.x}{(ShedOpen.activeSelf ? ", the shed is open" : "")}{(PathBlocker != null && PathBlocker.activeInHierarchy ? ", the path east is blocked" : "")}");
+        if (Welcome.activeSelf) System.Console.WriteLine("  " + Welcome.GetComponentInChildren<Text>().text);
+        var shown = indicators.Where(i => i != null && i.activeInHierarchy).Select(i => i.name).ToList();
+        if (shown.Count > 0) System.Console.WriteLine("  indicators: " + string.Join(", ", shown));
+    }
+}
+
+/// <summary>The host's animator: a clip that starts when the object is enabled, or when its trigger is
+/// set (the transition consumes it), and sends its event (with an object argument, if any) at the end.</summary>
+public class TriggeredClip : MonoBehaviour
+{
+    public string method, trigger;
+    public float seconds;
+    public Object arg;
+    float elapsed = -1f;
+
+    void OnEnable() { elapsed = trigger == null ? 0f : -1f; }
+    void Update()
+    {
+        var animator = GetComponent<Animator>();
+        if (trigger != null && animator.GetBool(trigger)) { animator.SetBool(trigger, false); elapsed = 0f; }
+        if (elapsed < 0f) return;
+        elapsed += Time.deltaTime;
+        if (elapsed >= seconds) { elapsed = -1f; SendMessage(method, arg); }
     }
 }

@@ -1,6 +1,7 @@
 // The start: the engine's part. Registers the scenes, loads the first one and steps the player loop,
 // one input a line from stdin: `Map/Action` (press and release), `Map/Action x y` (a stick, held
-// until moved again), `Map/Action down|up` (hold or release a button), `wait SECONDS`, `show`.
+// until moved again), `Map/Action down|up` (hold or release a button), `wait SECONDS`, `show`,
+// `button NAME` (a legacy input button, pressed and released).
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -40,6 +41,7 @@ public static class Program
         float F(int i) => float.Parse(w[i], CultureInfo.InvariantCulture);
         if (w[0] == "wait") Run(F(1));
         else if (w[0] == "show") Show();
+        else if (w.Length == 2 && w[0] == "button") UnityEngine.Input.ReleaseButton(w[1]);
         else if (w.Length == 3) InputSystemDriver.Move(w[0], new Vector2(F(1), F(2)));
         else if (w.Length == 2 && w[1] == "down") InputSystemDriver.Press(w[0]);
         else if (w.Length == 2 && w[1] == "up") InputSystemDriver.Release(w[0]);

@@ -250,6 +250,8 @@ public static class Scenes
         var bat = Add<BatNotificationManager>("BatNotification", hud);
         bat.BatNotficationPanel = Obj("BatPanel", bat.gameObject, false);
         bat.NotificationText = Txt("BatText", bat.BatNotficationPanel);
+        bat.BatNotficationPanel.AddComponent<BatNotificationPanelManager>();
+        ClipEvent(bat.BatNotficationPanel, "HandleClose", 3f);
         var points = Add<PointsPanelManager>("PointsPanel", hud);
         points.gameObject.AddComponent<AudioSource>();
         points.GreenText = Txt("Green", points.gameObject); points.RedText = Txt("Red", points.gameObject); points.BlueText = Txt("Blue", points.gameObject);
@@ -319,7 +321,9 @@ public static class Scenes
         cat.AddComponent<MarkerHandler>().enabled = false;
         var petting = cat.AddComponent<CatPetting>();
         petting.TimeToFeed = 600; petting.InfoObject = Obj("CatInfo", cat, false); petting.HeartObject = Obj("CatHeart", cat, false);
-        Obj("HardwareShopTutorial").AddComponent<HardwareShopTutorialManager>().HardwareShopTutorialIndicator = Obj("HardwareShopIndicator", null, false);
+        var hardware = Obj("HardwareShopTutorial");
+        hardware.AddComponent<Target>().enabled = false; // the quest arrow to the hardware shop
+        hardware.AddComponent<HardwareShopTutorialManager>().HardwareShopTutorialIndicator = Obj("HardwareShopIndicator", null, false);
         var tableSaves = new PlacementTableSaveManager[4];
         for (int i = 0; i < 4; i++)
         {

@@ -284,10 +284,9 @@ public class MarkerManager : MonoBehaviour
                 selectedButtonImages = buttonImagesXBox;
                 selectedPanel = XBoxSwitchCanvas;
                 break;
-            // Touch leaves selectedButtonImages as it was, so opacity updates afterwards still act
-            // on the last non-touch image set.
             case PlatformManager.Platforms.AndroidTouch:
                 HandleTouchDisplay();
+                selectedButtonImages = buttonImagesTouch;
                 selectedPanel = TouchCanvas;
                 break;
         }

@@ -43,8 +43,9 @@ public class TaskPanelManager : MonoBehaviour
     IEnumerator LoadNewTasks()
     {
         // Destroy takes effect at the end of the frame, so waiting one frame lets the old rows go
-        // before new ones are added.
+        // before new ones are added; rows a second update added this frame go too.
         yield return null;
+        RemoveOldTasks();
         var count = 0;
         foreach (var task in FindObjectOfType<TaskManager>().singleTasks)
         {
