@@ -1,0 +1,167 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.InputSystem;
+using UnityEngine.UI;
+using Xunit;
+
+// J15 prompts, J16 notifications, J18 tasks and quests, J19 the first day's guide: the city's guide part.
+public class GuideTests : EngineTest
+{
+    public GuideTests()
+    {
+        SystemPlayerDataForPrefs.current = new SystemPlayerDataForPrefs { LoadFromSave = 1 };
+        EngineHost.Build(() => { Scenes.CityCore(); CityGuide.Build(); });
+        EngineHost.Step(2);
+    }
+
+    static void Walk(float x) { Scenes.Player.transform.position = new Vector3(x, 0, 0); EngineHost.Step(3); }
+    static void Tap(string action) { InputSystemDriver.Tap(action); EngineHost.Step(3); }
+    static string Bat => Find<BatNotificationManager>().NotificationText.text;
+    static string[] TaskRows => Find<TaskPanelManager>().GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
+
+    [Fact]
+    public void A_prompt_shows_its_key_and_ring_and_tap_or_hold_opens_its_object()
+    {
+        Walk(192);
+        var m = CityGuide.Prompt;
+        Assert.True(m.PCSwitchCanvas.activeSelf && m.HoldPanelPC.activeSelf);
+        Assert.Equal((1f, 0.4f), (m.buttonImagesPC[0].color.a, m.buttonImagesPC[1].color.a));
+        InputSystemDriver.Press("MarkerManager/Interact");
+        InputSystemDriver.Press("Marker/Interact");
+        EngineHost.Run(0.5f);
+        Assert.InRange(m.PCFillImages[0].fillAmount, 0.4f, 0.6f);
+        Assert.Null(Find<ShowTask>());
+        EngineHost.Run(0.8f);
+        Assert.NotNull(Find<ShowTask>()); // held past a second (20 ticks of 0.05 s): the task note is out
+
+        InputSystemDriver.Release("Marker/Interact");
+        Walk(185);
+        Tap("Marker/Interact");
+        Assert.True(Find<NotificationManager>() != null);
+        Walk(200);
+        Assert.Equal("The shed is locked. Bat has the key.", Bat);
+    }
+
+    [Fact]
+    public void On_touch_the_prompt_dims_the_other_buttons()
+    {
+        PlatformManager.Platform = PlatformManager.Platforms.AndroidTouch;
+        try
+        {
+            Restart();
+            SystemPlayerDataForPrefs.current = new SystemPlayerDataForPrefs { LoadFromSave = 1 };
+            EngineHost.Build(() => { Scenes.CityCore(); CityGuide.Build(); });
+            EngineHost.Step(2);
+            Walk(185);
+            var m = CityGuide.Prompt;
+            Assert.True(m.TouchCanvas.activeSelf && m.ButtonATouch.gameObject.activeSelf && !m.ButtonBTouch.gameObject.activeSelf);
+            Assert.Equal((1f, 0.4f), (m.buttonImagesTouch[0].color.a, m.buttonImagesTouch[1].color.a));
+        }
+        finally { PlatformManager.Platform = 0; }
+    }
+
+    [Fact]
+    public void The_bat_pops_up_toasts_queue_and_the_modal_message_closes_on_Interact()
+    {
+        Walk(200);
+        Assert.Equal("The shed is locked. Bat has the key.", Bat);
+        EngineHost.Run(3.1f);
+        Assert.False(Find<BatNotificationManager>().BatNotficationPanel.activeSelf);
+
+        var toasts = Find<ConsumtionNotificationManager>();
+        toasts.ShowNotifications("one");
+        toasts.ShowNotifications("two");
+        EngineHost.Step();
+        Assert.Equal(new[] { "one" }, Object.FindObjectsOfType<ConsumptionPanel>().Select(p => p.text.text));
+        EngineHost.Run(2.1f);
+        Assert.Equal(new[] { "two" }, Object.FindObjectsOfType<ConsumptionPanel>().Select(p => p.text.text));
+
+        Walk(185);
+        Tap("Marker/Interact");
+        var modal = Find<NotificationManager>();
+        Assert.Equal("Welcome to town! Bat the guide waits by the road.", modal.GetComponentInChildren<Text>().text);
+        Assert.Equal(0, InputSystemDriver.Tap("Player/Run"));
+        Tap("NotificationManager/Interact");
+        EngineHost.Run(0.6f);
+        Assert.Null(Find<NotificationManager>());
+        Assert.NotEqual(0, InputSystemDriver.Tap("Player/Run"));
+    }
+
+    [Fact]
+    public void A_new_task_is_announced_and_listed_and_a_done_one_leaves_the_list()
+    {
+        Walk(192);
+        InputSystemDriver.Press("Marker/Interact");
+        EngineHost.Run(1.2f);
+        InputSystemDriver.Release("Marker/Interact");
+        EngineHost.Step(3);
+        Assert.Equal("New task: Talk to Bat at the guide post", Bat);
+        Assert.Equal(new[] { "Talk to Bat at the guide post" }, TaskRows);
+
+        // Bat's first dialog completes that task and shows the next in the same frame: one row.
+        Walk(210);
+        Tap("Marker/Interact");
+        Tap("Dialog/Interact");
+        Tap("Dialog/Interact");
+        var tasks = Find<TaskManager>();
+        Assert.True(tasks.IsTaskDone("G01"));
+        Assert.Equal(new[] { "Find Bat's feather" }, TaskRows);
+    }
+
+    [Fact]
+    public void Bats_guide_stops_the_clock_runs_the_slides_and_moves_on_with_the_feather()
+    {
+        var clock = Find<DayAndNightCycle>();
+        Walk(210);
+        Tap("Marker/Interact");
+        Assert.Equal("Hello! I'm Bat, the town's guide.", CityGuide.DialogPanel.GetComponentsInChildren<Text>()[1].text);
+        Tap("Dialog/Interact");
+        Tap("Dialog/Interact");
+        var talk = CityGuide.Bat.GetComponentInChildren<DialogManager>(true);
+        Assert.Equal(1, talk.CurrentQuestDialogNumber);
+        float left = clock.GetResetTimer();
+        EngineHost.Run(2);
+        Assert.Equal(left, clock.GetResetTimer());
+        Assert.Equal("Walk with the stick, run with Run.", CityGuide.Slides.GetComponent<TutorialUpdater>().TutorialText.text);
+        Assert.Equal(0, InputSystemDriver.Tap("Player/Run")); // the slides hold the player
+        for (int i = 0; i < 3; i++) { Input.ReleaseButton("Fire1"); EngineHost.Step(2); }
+        Assert.False(CityGuide.Slides.activeSelf);
+        Assert.Equal("Find Bat's feather", CityGuide.Quest.text.text);
+
+        Walk(222);
+        EngineHost.Run(1);
+        Assert.Equal(2, talk.CurrentQuestDialogNumber);
+        Assert.False(CityGuide.PathBlocker.activeSelf);
+        Assert.True(Find<TaskManager>().IsTaskDone("G02"));
+        var batIndicator = CityGuide.Bat.GetComponentInChildren<TutorialIndicatorNotifier>();
+        Assert.NotNull(batIndicator);
+
+        Walk(210);
+        Tap("Marker/Interact");
+        Tap("Dialog/Interact");
+        Tap("Dialog/Interact");
+        EngineHost.Run(2);
+        Assert.True(clock.GetResetTimer() < left - 1);
+        Assert.Equal(228, CityGuide.Bat.transform.position.x);
+        EngineHost.Run(3);
+        Assert.False(batIndicator.gameObject.activeSelf || CityGuide.Tip.activeSelf);
+        Walk(200);
+        Tap("Marker/Interact");
+        Assert.True(CityGuide.ShedOpen.activeSelf);
+    }
+
+    [Fact]
+    public void The_first_broken_stone_axe_points_to_the_hardware_shop_once()
+    {
+        Scenes.AddItem(new Item { name = "Stone Axe", sprite = new Sprite(), SpaceRequired = 1, totalHealth = 1, healthPerUse = 1 });
+        var items = Scenes.Player.GetComponent<ItemManager>();
+        items.items.Add(new LightItem { name = "Stone Axe", quantity = 2 });
+        var tutorial = Find<HardwareShopTutorialManager>();
+        items.UseItem("Stone Axe", "");
+        EngineHost.Step(2);
+        Assert.True(tutorial.HardwareShopTutorialIndicator.activeSelf && tutorial.GetComponent<Target>().enabled);
+        tutorial.HardwareShopTutorialIndicator.SetActive(false);
+        items.UseItem("Stone Axe", "");
+        Assert.False(tutorial.HardwareShopTutorialIndicator.activeSelf);
+    }
+}
