@@ -120,6 +120,7 @@ public static class CityGuide
         var pick = feather.AddComponent<PickableItem>();
         pick.item = new LightItem { name = "Feather", quantity = 1 };
         pick.Speed = 5; pick.Player = player;
+        feather.AddComponent<UpdateTutorialOnDestroy>().destroyMessage = "Bring the feather to Bat";
 
         // Step 3: the clock runs again, a tip shows and hides with Bat's indicator, Bat flies to its
         // roost and rests (its marker off for 30 s), the shed opens.

@@ -130,7 +130,7 @@ public class GuideTests : EngineTest
 
         Walk(222);
         EngineHost.Run(1);
-        Assert.Equal(2, talk.CurrentQuestDialogNumber);
+        Assert.Equal((2, "Bring the feather to Bat"), (talk.CurrentQuestDialogNumber, CityGuide.Quest.text.text));
         Assert.False(CityGuide.PathBlocker.activeSelf);
         Assert.True(Find<TaskManager>().IsTaskDone("G02"));
         var batIndicator = CityGuide.Bat.GetComponentInChildren<TutorialIndicatorNotifier>();
