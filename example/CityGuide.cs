@@ -45,7 +45,7 @@ public static class CityGuide
         var board = Place("NoticeBoard", 185);
         var notice = Obj("NoticeCanvas", null, false);
         notice.AddComponent<Animator>();
-        var modal = notice.AddComponent<NotificationManager>();
+        notice.AddComponent<NotificationManager>();
         var message = Prefab("NoticeMessage");
         Txt("Text", message).text = "Welcome to town! Bat the guide waits by the road.";
         Clip(notice, "UpdateMessage", 0f, null, message);
