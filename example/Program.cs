@@ -1,9 +1,9 @@
 // The start: the engine's part. Registers the scenes, loads the first one and steps the player loop,
 // one input a line from stdin: `Map/Action` (press and release), `Map/Action x y` (a stick, held
 // until moved again), `Map/Action down|up` (hold or release a button), `wait SECONDS`, `show`,
-// `dropdown N` (pick option N of the open dropdown list); and the engine events that have no input:
-// `device add|remove NAME` (a controller plugged in or out), `overlay open|close` (the Steam overlay).
-// The argument `demo` builds the demo's scenes.
+// `dropdown N` (pick option N of the open dropdown list), `button NAME` (a legacy input button, pressed
+// and released); and the engine events that have no input: `device add|remove NAME` (a controller plugged
+// in or out), `overlay open|close` (the Steam overlay). The argument `demo` builds the demo's scenes.
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -47,11 +47,12 @@ public static class Program
         else if (w[0] == "dropdown") PickInOpenList((int)F(1));
         else if (w[0] == "device" && w.Length > 2 && (w[1] == "add" || w[1] == "remove")) Device(w[1], string.Join(" ", w, 2, w.Length - 2));
         else if (w[0] == "overlay" && w.Length == 2 && (w[1] == "open" || w[1] == "close")) Steamworks.Callback<Steamworks.GameOverlayActivated_t>.Raise(new Steamworks.GameOverlayActivated_t { m_bActive = (byte)(w[1] == "open" ? 1 : 0) });
+        else if (w.Length == 2 && w[0] == "button") UnityEngine.Input.ReleaseButton(w[1]);
         else if (w.Length == 3) InputSystemDriver.Move(w[0], new Vector2(F(1), F(2)));
         else if (w.Length == 2 && w[1] == "down") InputSystemDriver.Press(w[0]);
         else if (w.Length == 2 && w[1] == "up") InputSystemDriver.Release(w[0]);
         else if (w.Length == 1 && InputSystemDriver.Tap(w[0]) == 0) Console.WriteLine("(no enabled action took " + w[0] + ")");
-        else if (w.Length != 1) throw new FormatException("Expected `Map/Action`, `Map/Action x y`, `Map/Action down|up`, `wait SECONDS`, `show`, `dropdown N`, `device add|remove NAME` or `overlay open|close`");
+        else if (w.Length != 1) throw new FormatException("Expected `Map/Action`, `Map/Action x y`, `Map/Action down|up`, `wait SECONDS`, `show`, `dropdown N`, `button NAME`, `device add|remove NAME` or `overlay open|close`");
     }
 
     // A device plugged in or out, as the Input System reports it.
