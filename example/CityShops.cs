@@ -1,14 +1,362 @@
 // A part of the main city: the NPC with dialogs and a quest with its arrow (J17, J18), the shop (J20), a crafting station (J21), a chest (J26), a placement table (J27), the unlock screen (J45).
+using System.Collections.Generic;
+using System.Linq;
+using Cinemachine;
 using UnityEngine;
+using UnityEngine.UI;
+using static Scenes;
 
 public static class CityShops
 {
+    // What the tests and `show` read.
+    public static GameObject DialogPanel;
+    public static Text DialogPage, DialogName;
+    public static Button DialogNext;
+    public static DialogManager MayorDialog, GrocerDialog;
+    public static NPCHandler Mayor;
+    public static Target QuestArrow;
+    public static BuySellTalkManager ShopMenu;
+    public static BuyCanvasManager Buy;
+    public static SellCanvasManager Sell;
+    public static CraftingInitiator Stove;
+    public static TrunkItemsCanvasManager Chest;
+    public static PlacementTable Table;
+    public static Placement Grid;
+    public static UnlockSystemManager Unlocks;
+    public static UnlockCategorySelector Categories;
+
     public static void Build()
     {
+        AddItem(new Item { name = "Bread", sprite = new Sprite(), SpaceRequired = 1, isEdible = true, StaminaGainedAfterEating = 30, Description = "Fresh from the oven." });
+        AddItem(new Item { name = "Toast", sprite = new Sprite(), SpaceRequired = 1, isEdible = true, StaminaGainedAfterEating = 40 });
+        if (Camera.main == null) Add<Camera>("Main Camera").tag = "MainCamera";
+        DialogCanvas();
+        MayorNpc(10);
+        Shop(20);
+        StoveStation(30);
+        ChestBox(40);
+        Workbench(50);
+        UnlockBoard(60);
+        var next = Add<DialogCanvasEventHandler>("DialogButtons", DialogPanel);
+        next.dialogManagers = new[] { MayorDialog, GrocerDialog };
+        DialogNext.onClick.AddListener(next.NextButtonClick);
     }
+
+    // An object on the street at x: a sprite, a trigger the player walks into, and its prompt.
+    static MarkerHandler Place(string name, float x, GameObject parent = null)
+    {
+        var go = Obj(name, parent);
+        go.transform.position = new Vector3(x, 0, 0);
+        go.AddComponent<SpriteRenderer>().sprite = new Sprite();
+        var trigger = go.AddComponent<BoxCollider2D>();
+        trigger.isTrigger = true; trigger.size = new Vector2(3, 2);
+        return go.AddComponent<MarkerHandler>();
+    }
+
+    public static Dialog Pages(params string[] text) => new Dialog { text = text };
+
+    // The dialog box every townsperson talks through: name, page, and the touch Next button.
+    static void DialogCanvas()
+    {
+        DialogPanel = Obj("DialogCanvas", Hud, false);
+        DialogName = Txt("Name", DialogPanel);
+        DialogPage = Txt("Page", DialogPanel);
+        DialogNext = Add<Button>("Next", DialogPanel);
+    }
+
+    static DialogManager Talk(GameObject npc, string name, params Dialog[] dialogs)
+    {
+        var dialog = Add<DialogManager>(name + "Dialog", npc, false);
+        dialog.NPCName = name; dialog.CharacterDialogs = dialogs;
+        dialog.DialogPanel = DialogPanel; dialog.DialogText = DialogPage; dialog.NPCNameText = DialogName;
+        Object.FindObjectOfType<DialogManagerCollection>().dialogManagers.Add(dialog);
+        return dialog;
+    }
+
+    // J17, J18: the mayor asks for 2 logs (the store sells them); with them, the quest dialog's last
+    // page takes them; its quest arrow hides and the mayor moves on to his next dialog.
+    public static void MayorNpc(float x)
+    {
+        var marker = Place("Mayor", x);
+        var npc = marker.gameObject;
+        var quest = new Dialog { text = new[] { "Two logs! Just what the town hall needed.", "Thank you." }, hasQuest = true, questString = "BRING_LOGS" };
+        MayorDialog = Talk(npc, "Mayor", Pages("Welcome to town!", "Could you bring me 2 logs? The store sells them."), quest, Pages("Enjoy the town."));
+        marker.GameObjectToBeEnabled = MayorDialog.gameObject;
+        Mayor = npc.AddComponent<NPCHandler>();
+        Mayor.dialogManager = MayorDialog;
+        Mayor.nPCQuestManagers = new List<NPCQuestManager> { new NPCQuestManager { QuestName = "BRING_LOGS", DialogNum = 1, isNotDoneByNPCManager = true,
+            hasQuestItems = true, questItems = new List<QuestItems> { new QuestItems { ItemName = "Log", ItemQuantity = 2 } } } };
+        var checker = npc.AddComponent<ObjectToDialogChecker>();
+        checker.dialogManager = MayorDialog; checker.ItemName = "Log"; checker.ItemQuantity = 2;
+        checker.SuccessDialogNumber = 1; checker.FailDialogNumber = 0;
+
+        QuestArrow = Add<Target>("QuestArrow", npc);
+        quest.GMToEnable = Obj("LogsQuestDone", npc, false);
+        quest.GMToEnable.AddComponent<PillarTutorialEnd>().dialogManager = MayorDialog;
+        quest.GMToEnable.AddComponent<ShowTarget>().TargetToHide = QuestArrow;
+        var tracker = Object.FindObjectOfType<QuestTracker>();
+        tracker.GameObjects.Add(quest.GMToEnable);
+        tracker.markerHandlers.Add(marker);
+        tracker.arrowTargets.Add(new TargetObjects { target = QuestArrow, isEnabled = true });
+    }
+
+    // J20: the general store: Interact opens Buy / Talk / Sell; Buy and Sell hold BuyManager/Buy.
+    public static void Shop(float x)
+    {
+        var marker = Place("GeneralStore", x);
+        var keeper = marker.gameObject;
+        var menu = ShopMenu = Add<BuySellTalkManager>("Menu", keeper, false);
+        marker.GameObjectToBeEnabled = menu.gameObject;
+        menu.markerHandler = marker;
+        menu.ShowBuy = menu.ShowSell = menu.ShowTalk = true;
+        menu.BuySellTalkCanvas = Obj("ShopMenuCanvas", null, false);
+        menu.BuySellTalkPanel = Obj("Panel", menu.BuySellTalkCanvas);
+        foreach (var f in new[] { "BuyPanel", "SellPanel", "TalkPanel", "BuyArrow", "SellArrow", "TalkArrow" })
+            typeof(BuySellTalkManager).GetField(f).SetValue(menu, Obj(f, menu.BuySellTalkPanel));
+        menu.PersonNameText = Txt("Name", menu.BuySellTalkPanel);
+        menu.PersonName = "Grocer";
+        GrocerDialog = Talk(keeper, "Grocer", Pages("Fresh bread every morning.", "Logs and stones too, for builders."));
+        menu.dialogOpener = GrocerDialog.gameObject;
+
+        var row = Prefab("ShopRow");
+        row.AddComponent<Image>();
+        var li = row.AddComponent<BuyListItem>();
+        li.ItemImage = Img("Icon", row); li.PlusImage = Img("Plus", row);
+        li.ItemName = Txt("ItemName", row); li.ItemQuantity = Txt("Quantity", row); li.Price = Txt("Price", row);
+        var money = Prefab("MoneyConsumed");
+        money.AddComponent<Text>();
+
+        var b = Obj("Buy", keeper, false);
+        b.AddComponent<AudioSource>();
+        var buy = Buy = b.AddComponent<BuyCanvasManager>();
+        buy.buyItems = new List<BuyItem> { new BuyItem { ItemName = "Bread", Price = 10 }, new BuyItem { ItemName = "Log", Price = 4 }, new BuyItem { ItemName = "Stone", Price = 4 } };
+        buy.ItemsPerColumn = 5; buy.StoreName = "General store";
+        buy.BuyCanvas = Obj("BuyCanvas", null, false);
+        buy.PanelParent = Obj("Panels", b); buy.ItemPanel = Obj("Items", buy.PanelParent); // rows are built while BuyCanvas is off
+        buy.StoreText = Txt("Store", buy.BuyCanvas); buy.TotalPrice = Txt("Total", buy.BuyCanvas);
+        buy.ItemName = Txt("ItemName", buy.BuyCanvas); buy.ItemDescriptionBox = Txt("Description", buy.BuyCanvas);
+        buy.ItemStatsBox = Txt("Stats", buy.BuyCanvas);
+        buy.BuySlider = Add<Slider>("Slider", buy.BuyCanvas); buy.SliderFill = Obj("Fill", buy.BuyCanvas, false);
+        buy.BuyListItemPanelPrefab = row; buy.MoneyConsumedPrefab = money;
+        buy.scrollRect = Add<ScrollRect>("Scroll", buy.BuyCanvas);
+        buy.scrollRect.content = (RectTransform)buy.ItemPanel.transform; buy.scrollRect.viewport = (RectTransform)buy.PanelParent.transform;
+        menu.buyManagerOpener = b;
+
+        var sell = Sell = Add<SellCanvasManager>("Sell", keeper, false);
+        sell.buyItems = new List<BuyItem> { new BuyItem { ItemName = "Apple", Price = 5 }, new BuyItem { ItemName = "Toast", Price = 15 } };
+        sell.ItemsPerColumn = 5;
+        sell.BuyCanvas = Obj("SellCanvas", null, false);
+        sell.PanelParent = Obj("Panels", sell.gameObject);
+        sell.StoreText = Txt("Store", sell.BuyCanvas); sell.TotalPrice = Txt("Total", sell.BuyCanvas); sell.StoreName = buy.StoreName;
+        sell.ItemDescriptionBox = Txt("Description", sell.BuyCanvas); sell.ItemStatsBox = Txt("Stats", sell.BuyCanvas);
+        sell.BuySlider = Add<Slider>("Slider", sell.BuyCanvas); sell.SliderFill = Obj("Fill", sell.BuyCanvas, false);
+        sell.BuyListItemPanelPrefab = row; sell.MoneyConsumedPrefab = money;
+        menu.sellManagerOpener = sell.gameObject;
+    }
+
+    // The crafting canvas every station shows (its references are copied from the original).
+    public static CraftingInitiator CraftingUI()
+    {
+        var found = Object.FindObjectOfType<CraftingInitiatorOriginal>();
+        if (found != null) return found.GetComponent<CraftingInitiator>();
+        var ui = Obj("CraftingUI");
+        ui.AddComponent<CraftingInitiatorOriginal>();
+        var shared = ui.AddComponent<CraftingInitiator>();
+        shared.isOriginal = true;
+        shared.CraftingCanvas = Obj("CraftingCanvas", null, false);
+        shared.CraftingCanvasName = Txt("Title", shared.CraftingCanvas);
+        shared.contentArea = Obj("Recipes", shared.CraftingCanvas);
+        shared.ProgressBarCanvas = Obj("ProgressBars");
+        shared.scroll = Add<ScrollRect>("Scroll", shared.CraftingCanvas);
+        shared.scroll.content = (RectTransform)shared.contentArea.transform;
+        shared.PageNumPanel = Obj("Pages", shared.CraftingCanvas); shared.PageNumText = Txt("PageNum", shared.PageNumPanel);
+        var desc = shared.craftinngItemListPanelManager = Add<CraftinngItemListPanelManager>("Desc", shared.CraftingCanvas);
+        desc.ItemName = Txt("ItemName", desc.gameObject); desc.ItemImage = Img("ItemImage", desc.gameObject);
+        desc.ContentArea = Obj("Ingredients", desc.gameObject);
+        var line = desc.CraftingDescPanelPrefab = Prefab("Ingredient");
+        line.AddComponent<Image>();
+        var dp = line.AddComponent<CraftingDescPanel>();
+        dp.ItemImage = Img("Icon", line); dp.ItemName = Txt("Name", line); dp.ItemQuantity = Txt("Quantity", line);
+        return shared;
+    }
+
+    // J21: a stove that cooks by itself while its fuel burns: tap Interact for the recipes, hold
+    // Interact at its fire box (x + 3) for the fuels; Crafting/AddToCraft adds the selected row.
+    public static void StoveStation(float x)
+    {
+        CraftingUI();
+        var marker = Place("Stove", x);
+        var station = marker.gameObject;
+        station.AddComponent<CraftingParent>();
+        var crafter = Obj("Crafter", station);
+        crafter.AddComponent<AudioSource>();
+        var stove = Stove = crafter.AddComponent<CraftingInitiator>();
+        stove.CraftingInitiatorName = "Stove";
+        var panel = stove.RecepiePanelPrefab = Prefab("RecipePanel");
+        var rp = panel.AddComponent<CraftingRecepePanel>();
+        rp.recepieImage = Img("Icon", panel); rp.CraftingItemBackground = Img("Background", panel);
+        rp.recepieText = Txt("Name", panel); rp.countText = Txt("Count", panel); rp.addButton = Obj("Add", panel, false);
+        var bar = stove.ProgressBarSliderPrefab = Prefab("ProgressBar");
+        var progress = bar.AddComponent<CraftingProgress>();
+        progress.slider = Add<Slider>("Slider", bar); progress.image = Img("Image", bar);
+        stove.ProgressBarSliderLocation = crafter.transform;
+        var toast = Prefab("Toast");
+        toast.AddComponent<SpriteRenderer>();
+        toast.AddComponent<PickableItem>().item = new LightItem { name = "Toast", quantity = 1 };
+        stove.recepies = new List<Recepie>
+        {
+            new Recepie { RecepieName = "Pie", TimeToCook = 1, recepieItems = new[] { new RecepieItem { ItemName = "Apple", ItemQuantity = 5 } }, extractedSkillPoints = new List<ExtractedSkillPoints>() },
+            new Recepie { RecepieName = "Toast", TimeToCook = 1, RecepieQuantity = 3, RecepiePrefab = toast, recepieItems = new[] { new RecepieItem { ItemName = "Bread", ItemQuantity = 2 } }, extractedSkillPoints = new List<ExtractedSkillPoints>() },
+        };
+        var preinit = Obj("Preinit", station, false);
+        preinit.AddComponent<CraftingPreinit>().CraftingInitorObject = stove;
+        stove.CraftingPreinitObject = preinit;
+        marker.GameObjectToBeEnabled = preinit;
+
+        stove.doesNeedFuel = stove.isAutonomous = true;
+        stove.fuels = new List<Fuel> { new Fuel { FuelName = "Log", FuelBurnTime = 10 }, new Fuel { FuelName = "Apple", FuelBurnTime = 5 } };
+        stove.FireProgressBarSliderPrefab = bar; stove.FireProgressBarSliderLocation = crafter.transform;
+        stove.SpriteRenderOfObject = crafter.AddComponent<SpriteRenderer>();
+        var fireBox = Place("FireBox", x + 3, station);
+        fireBox.isHold = true;
+        fireBox.GameObjectToBeEnabled = Obj("Fuel", fireBox.gameObject, false);
+        fireBox.GameObjectToBeEnabled.AddComponent<FuelManager>().craftingInitiator = stove;
+    }
+
+    // J26: a chest: Interact opens it; Trunk/TransferOne, TransferAll, Switch (sides), Close.
+    public static void ChestBox(float x)
+    {
+        var marker = Place("Chest", x);
+        var go = marker.gameObject;
+        go.AddComponent<AudioSource>();
+        go.AddComponent<TrunkSoundManager>();
+        var chest = Chest = go.AddComponent<TrunkItemsCanvasManager>();
+        chest.isOriginal = true; chest.MaxSpaceInTrunk = 20;
+        chest.TrunkItems = new List<LightItem> { new LightItem { name = "Bread", quantity = 5 }, new LightItem { name = "Log", quantity = 2 } };
+        var opener = Obj("Opener", go, false);
+        opener.AddComponent<TrunkOpener>().TrunkItemsCanvasManagerObject = chest;
+        marker.GameObjectToBeEnabled = opener;
+
+        var canvas = chest.TrunkCanvas = Obj("TrunkCanvas", null, false);
+        chest.TrunkPanel = Obj("TrunkHighlight", canvas, false); chest.PlayerPanel = Obj("PlayerHighlight", canvas, false);
+        chest.TrunkContentArea = Obj("TrunkContent", canvas); chest.InventoryContentArea = Obj("InventoryContent", canvas);
+        chest.TabImage = Obj("Tab", canvas);
+        chest.ThreeTogglePanelPrefab = Prefab("Row");
+        var toggle = chest.TogglePrefab = Prefab("Toggle");
+        toggle.AddComponent<Toggle>();
+        Img("Icon", toggle).gameObject.AddComponent<ItemImageManager>();
+        Txt("Quantity", toggle);
+        Button Btn(string name) { var b = Add<Button>(name, canvas); Img("Progress", b.gameObject).gameObject.AddComponent<KeyProgressManager>(); return b; }
+        chest.MoveOneToInventoryButton = Btn("OneToInventory"); chest.MoveAllToInventoryButton = Btn("AllToInventory");
+        chest.MoveOneToTrunkButton = Btn("OneToTrunk"); chest.MoveAllToTrunkButton = Btn("AllToTrunk");
+        chest.SpaceInTrunkImage = Img("TrunkSpace", canvas); chest.SPaceInInventoryImage = Img("InventorySpace", canvas);
+        chest.SpaceInTrunkText = Txt("TrunkSpaceText", canvas); chest.SpaceInInventoryText = Txt("InventorySpaceText", canvas);
+        foreach (var side in new[] { "Trunk", "Player" })
+            foreach (var f in new[] { "NameText", "QuantityText", "StaminaText", "HealthText", "SpaceText" })
+                typeof(TrunkItemsCanvasManager).GetField(side + "Item" + f).SetValue(chest, Txt(side + f, canvas));
+        chest.TrunkItemImage = Img("TrunkItemImage", canvas); chest.PlayerItemImage = Img("PlayerItemImage", canvas);
+    }
+
+    // J27: a workbench opening placement table 1 (of the city's four): one recipe, a 2x1 bench
+    // (1 Stone, 2 Log), built on the 8x6 grid beside it (cells of 0.5 from x + 1); its middle cell is (4,3).
+    public static void Workbench(float x)
+    {
+        if (Object.FindObjectOfType<FarmingCameraManager>() == null)
+        {
+            var cam = Obj("FarmingCamera");
+            cam.AddComponent<CinemachineVirtualCamera>(); cam.AddComponent<CinemachineFramingTransposer>();
+            cam.AddComponent<FarmingCameraManager>();
+        }
+        var tile = Prefab("Tile");
+        tile.AddComponent<SpriteRenderer>();
+        tile.AddComponent<PlacementTileBehaviour>();
+        var bench = Prefab("BenchCursor");
+        bench.AddComponent<AudioSource>();
+        var cursor = bench.AddComponent<PlacementObject>();
+        cursor.PlacementObjectName = "Bench"; cursor.isNotGarden = true;
+        cursor.PlacementObjectWidth = 2; cursor.PlacementObjectHeight = 1;
+        cursor.PlacementObjectTilePrefab = tile;
+        cursor.PlacementObjectPrefabs = new List<GameObject> { Prefab("Bench") };
+        cursor.RotationIndicator = Prefab("Rotate"); cursor.PlacementIndicator = Prefab("Place"); cursor.MoveIndicator = Prefab("Move");
+        cursor.AvailablePlacementAudioClip = new AudioClip(); cursor.UnAvailablePlacementAudioClip = new AudioClip();
+        var grid = Grid = Add<Placement>("Grid");
+        grid.transform.position = new Vector3(x + 1, 1, 0);
+        grid.TotalX = 8; grid.TotalY = 6; grid.TilePrefab = tile;
+        grid.PlacementObjects = new[] { bench };
+        grid.builtGameObjects = new List<BuiltGameObject>();
+        grid.DeleteIndicatorPrefab = Prefab("DeleteIndicator"); grid.PuffSmokePrefab = Prefab("Puff");
+
+        var marker = Place("Workbench", x);
+        var table = Table = Object.FindObjectsOfType<PlacementTableSaveManager>().First(s => s.placementTable.PlacementTableId == 1).placementTable;
+        table.transform.SetParent(marker.transform, false);
+        marker.GameObjectToBeEnabled = table.gameObject;
+        table.gameObject.AddComponent<AudioSource>();
+        table.placement = grid.gameObject; table.OtherObjectName = "";
+        table.UnsufficientSprite = new Sprite();
+        table.placementTableRecepies = new List<PlacementTableRecepie> { new PlacementTableRecepie
+        {
+            RecepieName = "Bench", Description = "A bench.", isVisible = true,
+            recepieItems = new List<RecepieItem> { new RecepieItem { ItemName = "Stone", ItemQuantity = 1 }, new RecepieItem { ItemName = "Log", ItemQuantity = 2 } },
+        } };
+        table.PlacementCanvas = Obj("PlacementCanvas", null, false);
+        table.ContentContainer = Obj("Content", table.PlacementCanvas);
+        table.ContentDescConstainer = Obj("Desc", table.PlacementCanvas);
+        table.DescriptionText = Txt("Description", table.PlacementCanvas);
+        table.ItemImage = Img("ItemImage", table.PlacementCanvas);
+        var row = Prefab("PlacementRow");
+        row.AddComponent<Image>();
+        var panel = row.AddComponent<PlacementItemPanel>();
+        panel.ItemText = Txt("Name", row); panel.ArrowImage = Obj("Arrow", row, false);
+        panel.placementItemContainers = new List<PlacementItemContainer>();
+        for (int i = 0; i < 3; i++) panel.placementItemContainers.Add(new PlacementItemContainer { itemImage = Img("Icon", row), QuantityText = Txt("Qty", row) });
+        table.ItemPanelPrefab = row;
+        var desc = Prefab("DescRow");
+        desc.AddComponent<Image>();
+        var d = desc.AddComponent<CraftingDescPanel>();
+        d.ItemImage = Img("Icon", desc); d.ItemName = Txt("Name", desc); d.ItemQuantity = Txt("Qty", desc);
+        table.ItemDescPrefab = desc;
+    }
+
+    // J45: the unlock board opens the unlock screen; UnlockItem/Select changes the category.
+    public static void UnlockBoard(float x)
+    {
+        var canvas = Canvases.UnlockSystemCanvas;
+        var unlocks = Unlocks = canvas.GetComponent<UnlockSystemManager>();
+        unlocks.unlockItemLists = new List<UnlockItemList>
+        {
+            new UnlockItemList { UnlockItemCollectionName = "Tools", unlockItems = new List<UnlockItem> { new UnlockItem { NameToShow = "Axe", isUnlocked = true }, new UnlockItem { NameToShow = "Pickaxe" } } },
+            new UnlockItemList { UnlockItemCollectionName = "Recipes", unlockItems = new List<UnlockItem> { new UnlockItem { NameToShow = "Toast", isUnlocked = true } } },
+        };
+        unlocks.ContentContainer = Obj("Content", canvas);
+        unlocks.CategoryNameText = Txt("Category", canvas);
+        unlocks.LockedSprite = new Sprite();
+        var row = Prefab("UnlockRow");
+        row.AddComponent<Image>();
+        Txt("Name", row);
+        unlocks.UnlockItemPanelPrefab = row;
+        var selector = Categories = Add<UnlockCategorySelector>("Categories", canvas);
+        selector.CategoryImages = new List<Image> { Img("ToolsTab", selector.gameObject), Img("RecipesTab", selector.gameObject) };
+        selector.CategoryImages.ForEach(i => i.gameObject.SetActive(false));
+        selector.unlockSystemManager = unlocks;
+        Place("UnlockBoard", x).GameObjectToBeEnabled = canvas;
+    }
+
+    static string Texts(GameObject area) => string.Join(" | ", area.GetComponentsInChildren<Text>().Select(t => t.text).Where(t => t != ""));
 
     // What the screen shows of this part, for `show`.
     public static void Show()
     {
+        if (Mayor == null) return;
+        System.Console.WriteLine($"  quest arrow to the mayor {(QuestArrow.enabled ? "on" : "off")}, logs quest {(Mayor.nPCQuestManagers[0].isDone ? "done" : "open")}");
+        if (DialogPanel.activeInHierarchy) System.Console.WriteLine($"  dialog: {DialogName.text}: {DialogPage.text}");
+        if (ShopMenu.BuySellTalkCanvas.activeSelf) System.Console.WriteLine("  shop menu: " + (ShopMenu.BuyArrow.activeSelf ? "Buy" : ShopMenu.SellArrow.activeSelf ? "Sell" : "Talk") + " selected");
+        foreach (var screen in new (string, GameObject, Text)[] { ("buy", Buy.BuyCanvas, Buy.TotalPrice), ("sell", Sell.BuyCanvas, Sell.TotalPrice) })
+            if (screen.Item2.activeSelf) System.Console.WriteLine($"  {screen.Item1}: {Texts((screen.Item1 == "buy" ? Buy.PanelParent : Sell.PanelParent))}; total {screen.Item3.text}");
+        if (Stove.CraftingCanvas.activeSelf) System.Console.WriteLine($"  {Stove.CraftingCanvasName.text}: {Texts(Stove.contentArea)}");
+        System.Console.WriteLine($"  stove fuel {Stove.fuelTime:0.#} s, toast made {Object.FindObjectsOfType<PickableItem>().Count(p => p.name == "Toast(Clone)")}");
+        if (Chest.TrunkCanvas.activeSelf) System.Console.WriteLine($"  chest: {Texts(Chest.TrunkContentArea)} ({Chest.SpaceInTrunkText.text}); you: {Texts(Chest.InventoryContentArea)} ({Chest.SpaceInInventoryText.text})");
+        if (Table.PlacementCanvas.activeSelf) System.Console.WriteLine($"  workbench: {Texts(Table.ContentContainer)}");
+        System.Console.WriteLine($"  benches built {Grid.builtGameObjects.Count}");
+        if (Unlocks.gameObject.activeSelf) System.Console.WriteLine($"  unlocks {Unlocks.CategoryNameText.text}: {Texts(Unlocks.ContentContainer)}");
     }
 }

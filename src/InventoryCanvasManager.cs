@@ -152,7 +152,7 @@ public class InventoryCanvasManager : MonoBehaviour
     private void Consume_canceled(InputAction.CallbackContext obj)
     {
         isConsumePressed = false;
-        Fire1Key.GetComponentInChildren<KeyProgressManager>().SetProgress(0f);
+        Fire1Key.GetComponentInChildren<KeyProgressManager>(true).SetProgress(0f);
         consumptionKeyTimer=1;
     }
 

@@ -1,46 +1,55 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Experimental.Rendering.Universal;
 using UnityEngine.InputSystem;
 using UnityEngine.UI;
 using Xunit;
-using static SmallScene;
 
-// J07 the phone's inventory screen, built as the city scene builds it.
+// J07 the phone's inventory screen in the city: hold to eat or drop the selected item.
 public class InventoryScreenTests : EngineTest
 {
+    InventoryCanvasManager phone;
+
+    void Open()
+    {
+        Street.Build();
+        phone = Scenes.Canvases.InventoryCanvas.GetComponent<InventoryCanvasManager>();
+        InputSystemDriver.Tap("Player/Inventory");
+        EngineHost.Step(2);
+    }
+
+    static void Hold(string action)
+    {
+        InputSystemDriver.Press(action);
+        EngineHost.Run(1.05f);
+        InputSystemDriver.Release(action);
+        EngineHost.Step();
+    }
+
     [Fact]
     public void EatingFromTheInventoryScreen()
     {
-        PlayerController player = null;
-        InventoryCanvasManager phone = null;
-        EngineHost.Build(() =>
-        {
-            player = Player(0, new LightItem { name = "Cake", quantity = 2 }, new LightItem { name = "Brocula", quantity = 4 });
-            player.Stamina = 100;
-            var cake = Find<ItemsCollection>().items[0];
-            cake.isEdible = true; cake.StaminaGainedAfterEating = 20;
-            var cycle = Add<DayAndNightCycle>("DayAndNight");
-            cycle.secondsToDayEnd = 300; cycle.light2D = Add<Light2D>("Light");
-            Find<StatsManager>().clockManager = Add<ClockManager>("Clock");
-            var inventory = Scenes.Inventory(player.GetComponent<ItemManager>());
-            Add<AllCanvasManager>("AllCanvas").InventoryCanvas = inventory;
-            phone = inventory.GetComponent<InventoryCanvasManager>();
-        });
-        EngineHost.Step();
-
-        InputSystemDriver.Tap("Player/Inventory");
-        EngineHost.Step(2);
+        Open();
         string[] Tiles() => phone.PhoneObject.GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
-        Assert.Equal(new[] { "2", "4" }, Tiles());
-        Assert.Equal("6 / 30", phone.SpaceText.text);
+        Assert.Equal(new[] { "3", "1" }, Tiles());
+        Assert.Equal("4 / 30", phone.SpaceText.text);
 
-        InputSystemDriver.Press("Inventory/Consume"); // hold to eat the selected cake
-        EngineHost.Run(1.05f);
-        InputSystemDriver.Release("Inventory/Consume");
+        Hold("Inventory/Consume"); // the selected apple
+        Assert.Equal(220, Scenes.Player.Stamina);
+        Assert.Equal(new[] { "2", "1" }, Tiles());
+        Assert.Equal("3 / 30", phone.SpaceText.text);
+    }
+
+    // The axe is not edible (its eat key is hidden): a hold on Consume does nothing, one on Drop drops it.
+    [Fact]
+    public void ConsumeOnTheAxeDoesNothingDropDropsIt()
+    {
+        Open();
+        InputSystemDriver.Move("Inventory/Select", new Vector2(1, 0));
         EngineHost.Step();
-        Assert.Equal(120, player.Stamina);
-        Assert.Equal(new[] { "1", "4" }, Tiles());
-        Assert.Equal("5 / 30", phone.SpaceText.text);
+        InputSystemDriver.Move("Inventory/Select", Vector2.zero);
+        Hold("Inventory/Consume");
+        Assert.Equal(1, Street.Items.GetItemQuantity("Axe"));
+        Hold("Inventory/Drop");
+        Assert.Equal(0, Street.Items.GetItemQuantity("Axe"));
     }
 }

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+// The city's street as the game builds it (the player, the HUD, then the shops' part), and the
+// player stepping into a place there: the host's physics sends the trigger contacts.
+static class Street
+{
+    public static void Build()
+    {
+        EngineHost.Build(() => { Scenes.CityCore(); CityShops.Build(); });
+        EngineHost.Step();
+    }
+
+    public static void WalkTo(float x)
+    {
+        Scenes.Player.transform.position = new Vector3(x, 0, 0);
+        EngineHost.Step(2);
+    }
+
+    public static ItemManager Items => Scenes.Player.GetComponent<ItemManager>();
+    public static void Give(params LightItem[] items) => Items.items = new System.Collections.Generic.List<LightItem>(items);
+}
