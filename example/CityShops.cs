@@ -202,6 +202,7 @@ public static class CityShops
         stove.ProgressBarSliderLocation = crafter.transform;
         var toast = Prefab("Toast");
         toast.AddComponent<SpriteRenderer>();
+        toast.AddComponent<BoxCollider2D>().isTrigger = true; // picked up where it drops, beside the player
         toast.AddComponent<PickableItem>().item = new LightItem { name = "Toast", quantity = 1 };
         stove.recepies = new List<Recepie>
         {
@@ -353,7 +354,7 @@ public static class CityShops
         foreach (var screen in new (string, GameObject, Text)[] { ("buy", Buy.BuyCanvas, Buy.TotalPrice), ("sell", Sell.BuyCanvas, Sell.TotalPrice) })
             if (screen.Item2.activeSelf) System.Console.WriteLine($"  {screen.Item1}: {Texts((screen.Item1 == "buy" ? Buy.PanelParent : Sell.PanelParent))}; total {screen.Item3.text}");
         if (Stove.CraftingCanvas.activeSelf) System.Console.WriteLine($"  {Stove.CraftingCanvasName.text}: {Texts(Stove.contentArea)}");
-        System.Console.WriteLine($"  stove fuel {Stove.fuelTime:0.#} s, toast made {Object.FindObjectsOfType<PickableItem>().Count(p => p.name == "Toast(Clone)")}");
+        System.Console.WriteLine($"  stove fuel {System.Math.Max(0f, Stove.fuelTime):0.#} s, toast lying there {Object.FindObjectsOfType<PickableItem>().Count(p => p.name == "Toast(Clone)")}");
         if (Chest.TrunkCanvas.activeSelf) System.Console.WriteLine($"  chest: {Texts(Chest.TrunkContentArea)} ({Chest.SpaceInTrunkText.text}); you: {Texts(Chest.InventoryContentArea)} ({Chest.SpaceInInventoryText.text})");
         if (Table.PlacementCanvas.activeSelf) System.Console.WriteLine($"  workbench: {Texts(Table.ContentContainer)}");
         System.Console.WriteLine($"  benches built {Grid.builtGameObjects.Count}");

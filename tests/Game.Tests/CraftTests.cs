@@ -7,8 +7,6 @@ using static CityShops;
 // J21 the stove (x 30): recipes from its marker, fuels from its fire box's hold (x 33).
 public class CraftTests : EngineTest
 {
-    static int Spawned(string name) => Object.FindObjectsOfType<PickableItem>().Count(p => p.name == name + "(Clone)");
-
     [Fact]
     public void CraftsAQueuedRecipeWhileTheKeyIsHeld()
     {
@@ -31,8 +29,8 @@ public class CraftTests : EngineTest
         InputSystemDriver.Press("Crafting/Craft");
         EngineHost.Run(1.1f);
         InputSystemDriver.Release("Crafting/Craft");
-        EngineHost.Run(0.5f);
-        Assert.Equal(3, Spawned("Toast"));
+        EngineHost.Run(1f);
+        Assert.Equal(3, Street.Items.GetItemQuantity("Toast")); // dropped beside the player, picked up
         Assert.True(Scenes.Player.Stamina < 200);
     }
 
