@@ -351,8 +351,8 @@ public static class CityShops
         System.Console.WriteLine($"  quest arrow to the mayor {(QuestArrow.enabled ? "on" : "off")}, logs quest {(Mayor.nPCQuestManagers[0].isDone ? "done" : "open")}");
         if (DialogPanel.activeInHierarchy) System.Console.WriteLine($"  dialog: {DialogName.text}: {DialogPage.text}");
         if (ShopMenu.BuySellTalkCanvas.activeSelf) System.Console.WriteLine("  shop menu: " + (ShopMenu.BuyArrow.activeSelf ? "Buy" : ShopMenu.SellArrow.activeSelf ? "Sell" : "Talk") + " selected");
-        foreach (var screen in new (string, GameObject, Text)[] { ("buy", Buy.BuyCanvas, Buy.TotalPrice), ("sell", Sell.BuyCanvas, Sell.TotalPrice) })
-            if (screen.Item2.activeSelf) System.Console.WriteLine($"  {screen.Item1}: {Texts((screen.Item1 == "buy" ? Buy.PanelParent : Sell.PanelParent))}; total {screen.Item3.text}");
+        foreach (var (name, canvas, rows, total) in new[] { ("buy", Buy.BuyCanvas, Buy.PanelParent, Buy.TotalPrice), ("sell", Sell.BuyCanvas, Sell.PanelParent, Sell.TotalPrice) })
+            if (canvas.activeSelf) System.Console.WriteLine($"  {name}: {Texts(rows)}; total {total.text}");
         if (Stove.CraftingCanvas.activeSelf) System.Console.WriteLine($"  {Stove.CraftingCanvasName.text}: {Texts(Stove.contentArea)}");
         System.Console.WriteLine($"  stove fuel {System.Math.Max(0f, Stove.fuelTime):0.#} s, toast lying there {Object.FindObjectsOfType<PickableItem>().Count(p => p.name == "Toast(Clone)")}");
         if (Chest.TrunkCanvas.activeSelf) System.Console.WriteLine($"  chest: {Texts(Chest.TrunkContentArea)} ({Chest.SpaceInTrunkText.text}); you: {Texts(Chest.InventoryContentArea)} ({Chest.SpaceInInventoryText.text})");
