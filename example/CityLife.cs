@@ -1,14 +1,238 @@
 // A part of the main city: the library (J39), box and egg-carton payouts (J40), buildings' doors (J42), the NPCs' routines (J43).
+// The street at y 0; the library's inside at y 100 (its door teleports there and back).
+using System.Collections.Generic;
+using Pathfinding;
 using UnityEngine;
+using UnityEngine.UI;
+using static Scenes;
 
 public static class CityLife
 {
+    public static ScreenTransitionEffect Transition;
+    public static ExitAndEnterManager LibraryDoor, LibraryExit;
+    public static CharacterController Librarian, Farmer;
+    public static MarkerHandler Desk;
+    public static BoxStockPileManager CratePile;
+    public static GameObject BirdParent;
+
+    static GameObject At(string name, float x, float y, GameObject parent = null)
+    {
+        var go = Obj(name, parent);
+        go.transform.position = new Vector3(x, y, 0);
+        return go;
+    }
+    static T Trigger<T>(GameObject go) where T : Collider2D { var c = go.AddComponent<T>(); c.isTrigger = true; return c; }
+
     public static void Build()
     {
+        AddItem(new Item { name = "Book Seller's Permit", sprite = new Sprite(), SpaceRequired = 0 });
+        AddItem(new Item { name = "Old Book", sprite = new Sprite(), SpaceRequired = 1 });
+        AddItem(new Item { name = "Book of Seals", sprite = new Sprite(), SpaceRequired = 1 });
+        AddItem(new Item { name = "Egg Carton", sprite = new Sprite(), SpaceRequired = 1 });
+        if (Camera.main == null) Add<Camera>("Main Camera").tag = "MainCamera";
+
+        // J42: the screen transition (fade in 0.5 s → HandleCompleteStartEffect, fade out 0.5 s → HandleCompleteEndEffect).
+        var t = Transition = TransitionScreen(Player, Hud);
+        AnimatorEvent(t.gameObject, "ShowScreenTransition", "HandleCompleteStartEffect", 0.5f);
+        AnimatorEvent(t.gameObject, "EndScreenTransition", "HandleCompleteEndEffect", 0.5f);
+
+        // J42: the library's street door (x 418) and its inside exit (418, 100); leaving puts the player at x 420.
+        LibraryDoor = Door("LibraryDoor", 418, 0, EnterOrExit.Enter);
+        LibraryExit = Door("LibraryExit", 418, 100, EnterOrExit.Exit);
+        LibraryDoor.isInside = true;
+        LibraryDoor.ExitPoint = LibraryExit.transform;
+        LibraryExit.ExitPoint = At("LibraryOutside", 420, 0).transform;
+
+        // J39: what the player brings: the permit (x 412) and two old books (x 414) on the street.
+        Pickable("Book Seller's Permit", 1, At("PermitOnTheStreet", 412, 0));
+        Pickable("Old Book", 2, At("BooksOnTheStreet", 414, 0));
+
+        // J39: the deposit desk (422, 100): Marker/Interact opens the request panel, BookDeposit/Interact delivers.
+        var deskGo = At("BookDepositDesk", 422, 100);
+        Trigger<BoxCollider2D>(deskGo);
+        Desk = deskGo.AddComponent<MarkerHandler>();
+        var deposit = Object.FindObjectOfType<BookDepositTracker>().booksDepositHandler;
+        Desk.GameObjectToBeEnabled = deposit.gameObject;
+        var depositManager = deskGo.AddComponent<BookDepositManager>();
+        depositManager.booksDepositHandler = deposit;
+        depositManager.CheckTimer = 1;
+        depositManager.TutorialIndicator = Obj("MeetLibrarianIndicator", deskGo, false);
+        depositManager.BookDepositTutorialIndicator = Obj("BookDepositIndicator", deskGo);
+        deposit.gameObject.AddComponent<AudioSource>();
+        deposit.booksDepositMarkerHanndler = Desk;
+        deposit.libraryRequestedItems = new List<LibraryRequestedItems>
+        {
+            new LibraryRequestedItems { items = new List<LightItem> { new LightItem { name = "Old Book", quantity = 2 } }, MoneySent = 120, CurrentQuestDialogNum = 1 },
+        };
+        var canvas = deposit.BookDepositCanvas = Obj("BookDepositCanvas", null, false);
+        deposit.ContentContainer = Obj("Rows", canvas);
+        deposit.UnavailableSprite = new Sprite();
+        var row = deposit.ItemDescPanelPrefab = Prefab("BookRequestRow");
+        row.AddComponent<Image>();
+        var rowPanel = row.AddComponent<UpgradeItemDescPanelManager>();
+        rowPanel.ItemName = Txt("Name", row); rowPanel.ItemImage = Img("Icon", row); rowPanel.ItemQuantity = Txt("Quantity", row);
+        deposit.LibrarianDialogManager = Dialogs("LibrarianDialog", "Librarian", 3);
+        // The request done: the basement opens and the librarian's arrivals are announced from now on.
+        var done = Obj("LibraryRequestDone", deskGo, false);
+        done.AddComponent<BasementUpdater>();
+        done.AddComponent<NPCNotifierEnabler>().saveId = 1;
+        deposit.completedRequests = new List<GameObject> { done };
+
+        // J39: the basement door (415, 100), locked until the request is paid; the glass case behind it (412, 100).
+        var door = Object.FindObjectOfType<BasementDoorManager>().gameObject;
+        door.transform.position = new Vector3(415, 100, 0);
+        Trigger<BoxCollider2D>(door); // the "locked" message's trigger, beside the solid collider that opening disables
+        var glass = Object.FindObjectOfType<BookPickUpManager>();
+        glass.transform.position = new Vector3(412, 100, 0);
+        glass.GetComponent<BoxCollider2D>().isTrigger = true;
+        glass.BookPickUpCanvas = Obj("BookPickUpCanvas", Hud, false);
+        glass.ButtonFillImage = Img("HoldFill", glass.BookPickUpCanvas);
+        glass.LibraryBasementTutorialIndicator = Obj("BasementIndicator", glass.gameObject);
+        glass.Offset = new Vector3(0, -0.3f, 0);
+        glass.BookOfSealsPrefab = Prefab("BookOfSeals");
+        glass.BookOfSealsPrefab.AddComponent<SpriteRenderer>();
+        Trigger<BoxCollider2D>(glass.BookOfSealsPrefab);
+        var seals = glass.BookOfSealsPrefab.AddComponent<PickableItem>();
+        seals.item = new LightItem { name = "Book of Seals", quantity = 1 }; seals.Speed = 5;
+
+        // J43: the librarian walks from home (x 450) through the library door to the desk, and back at night.
+        var home = At("LibrarianHome", 450, 0).transform;
+        var behindDesk = At("BehindTheDesk", 422, 101).transform;
+        Librarian = Npc("Librarian", 1, home.position, new[] { home, LibraryDoor.transform, behindDesk }, new[] { behindDesk, LibraryExit.transform, home });
+        LibraryDoor.HasExitPoint = LibraryExit.HasExitPoint = true;
+        deposit.LibrarianCharacterController = Librarian;
+
+        // J43 + J40: the farmer walks from the farmhouse (x 458) to the field (x 445); leaving it at night he pays
+        // for the crates in his pile (x 446) and the cartons in the egg pile.
+        var farmhouse = At("Farmhouse", 458, 0).transform;
+        var field = At("Field", 445, 0).transform;
+        Farmer = Npc("Farmer", 2, farmhouse.position, new[] { farmhouse, field }, new[] { field, farmhouse });
+        var farmerDialog = Dialogs("FarmerDialog", "Farmer", 8);
+        var quests = Farmer.gameObject.AddComponent<NPCHandler>();
+        quests.dialogManager = farmerDialog; quests.NPC = Farmer;
+        quests.nPCQuestManagers = new List<NPCQuestManager> { new NPCQuestManager { QuestName = "SUBMITTED_FIRST_BATCH", DialogNum = 6 }, new NPCQuestManager { QuestName = "SUBMITTED_20_BATCH", DialogNum = 7 } };
+        var pileGo = At("CratePile", 446, 0);
+        pileGo.AddComponent<SpriteRenderer>();
+        pileGo.AddComponent<ShowTask>().enabled = false;
+        CratePile = pileGo.AddComponent<BoxStockPileManager>();
+        CratePile.id = 41; CratePile.BoxStockPileSprites = Sprites(3);
+        CratePile.hasBox = true; CratePile.BoxType = 1; CratePile.Price = 200; // a crate the player delivered (J24 carries more)
+        var boxes = Object.FindObjectOfType<BoxStockPileCollection>();
+        boxes.boxStockPileManagers.Add(CratePile);
+        boxes.TotalAvailable = 1; // the farmer's first order: one crate
+        var crates = Farmer.gameObject.AddComponent<HandleBoxSubmission>();
+        crates.boxStockPileManagers = new List<BoxStockPileManager> { CratePile };
+        crates.dialogManager = farmerDialog;
+        crates.boxStockPileCollection = boxes;
+        var eggs = Farmer.gameObject.AddComponent<HandleEggCartonDeposit>();
+        eggs.dialogManager = farmerDialog;
+        eggs.eggCartonStockPileCollection = Object.FindObjectOfType<EggCartonStockPileCollection>();
+        eggs.eggCartonStockPileCollection.TotalEggCartons = 2; // two cartons the player's hens filled (J24 carries more)
+        eggs.eggCartonStockPileCollection.GetComponent<ItemManager>().items.Add(new LightItem { name = "Egg Carton", quantity = 2 });
+
+        // J43: the arrival pop-up's pictures: the farmer's from the start, the librarian's once the request is done.
+        var notifier = Object.FindObjectOfType<NPCNotifier>();
+        notifier.nPCPics.Add(new NPCPic { NPCSprite = new Sprite { name = "Librarian" }, saveId = 1 });
+        notifier.nPCPics.Add(new NPCPic { NPCSprite = new Sprite { name = "Farmer" }, saveId = 2, isVisible = true });
+
+        // J43: a crow that flies off the library roof when the city loads.
+        BirdParent = At("Crow", 420, 3);
+        var crow = Obj("CrowFlight", BirdParent).AddComponent<CharacterMover>();
+        crow.GMParent = BirdParent; crow.speed = 4;
+        crow.BirdAnimator = crow.gameObject.AddComponent<Animator>();
+        crow.StartLocation = BirdParent.transform;
+        crow.Destination = At("CrowPerch", 440, 8).transform;
+        crow.shouldNotDisappear = true;
+    }
+
+    // The fade and the door prompt (its text and hold ring), over the HUD.
+    public static ScreenTransitionEffect TransitionScreen(PlayerController player, GameObject parent)
+    {
+        var t = Add<ScreenTransitionEffect>("ScreenTransition", parent);
+        t.gameObject.AddComponent<Animator>();
+        t.gameObject.AddComponent<AudioSource>();
+        t.Player = player;
+        t.Image = Obj("FadeImage", t.gameObject, false);
+        t.Panel = Obj("DoorPrompt", t.gameObject, false);
+        t.Text = Txt("DoorPromptText", t.Panel);
+        t.ButtonFillImage = Img("DoorPromptFill", t.Panel);
+        return t;
+    }
+
+    static void AnimatorEvent(GameObject go, string trigger, string method, float seconds)
+    {
+        var e = go.AddComponent<AnimatorTriggerEventHost>();
+        e.trigger = trigger; e.method = method; e.seconds = seconds;
+    }
+
+    static ExitAndEnterManager Door(string name, float x, float y, EnterOrExit side)
+    {
+        var go = At(name, x, y);
+        Trigger<BoxCollider2D>(go);
+        var door = go.AddComponent<ExitAndEnterManager>();
+        door.enterOrExit = side; door.PlaceName = "Library"; door.screenTransitionEffect = Transition;
+        return door;
+    }
+
+    static void Pickable(string item, int quantity, GameObject go)
+    {
+        go.AddComponent<SpriteRenderer>();
+        Trigger<BoxCollider2D>(go);
+        var p = go.AddComponent<PickableItem>();
+        p.item = new LightItem { name = item, quantity = quantity }; p.Speed = 5;
+    }
+
+    static DialogManager Dialogs(string name, string npc, int count)
+    {
+        var d = Add<DialogManager>(name, null, false);
+        d.NPCName = npc;
+        d.CharacterDialogs = new Dialog[count];
+        for (int i = 0; i < count; i++) d.CharacterDialogs[i] = new Dialog { textID = npc + i, text = new string[0] };
+        Object.FindObjectOfType<DialogManagerCollection>().dialogManagers.Add(d);
+        return d;
+    }
+
+    // A townsperson at its first day destination, on the way to work, in the list that day and night move.
+    static CharacterController Npc(string name, int saveId, Vector3 at, Transform[] day, Transform[] night)
+    {
+        var go = Obj(name);
+        go.transform.position = at;
+        var path = go.AddComponent<AIPath>();
+        path.maxSpeed = 2;
+        var npc = go.AddComponent<CharacterController>();
+        npc.aIPath = path;
+        npc.aIDestinationSetter = go.AddComponent<AIDestinationSetter>();
+        npc.animator = go.AddComponent<Animator>();
+        npc.multipleDayDestinations = day; npc.multipleNightDestinations = night;
+        npc.isGoingToWork = true;
+        go.AddComponent<CharacterDataManager>().SaveId = saveId;
+        Object.FindObjectOfType<CharacterListManager>().characterControllers.Add(npc);
+        return npc;
     }
 
     // What the screen shows of this part, for `show`.
     public static void Show()
     {
+        if (Transition == null) return;
+        var bat = Object.FindObjectOfType<BatNotificationManager>();
+        if (bat.BatNotficationPanel.activeSelf) System.Console.WriteLine("  bat: " + bat.NotificationText.text);
+        foreach (var toast in Object.FindObjectsOfType<ConsumptionPanel>()) System.Console.WriteLine("  toast: " + toast.text.text);
+        if (Transition.Panel.activeSelf) System.Console.WriteLine("  door prompt: " + Transition.Text.text);
+        if (Transition.Image.activeSelf) System.Console.WriteLine("  (the screen fades)");
+        var deposit = Desk.GameObjectToBeEnabled.GetComponent<BooksDepositHandler>();
+        if (deposit.BookDepositCanvas.activeSelf)
+            foreach (var r in deposit.ContentContainer.GetComponentsInChildren<UpgradeItemDescPanelManager>())
+                System.Console.WriteLine($"  library request: {r.ItemName.text} {r.ItemQuantity.text}");
+        var door = Object.FindObjectOfType<BasementDoorManager>();
+        var glass = Object.FindObjectOfType<BookPickUpManager>();
+        System.Console.WriteLine($"  library: basement {(door.isOpen ? "open" : "locked")}, glass case {(glass.hasBook ? "holds the Book of Seals" : "empty")}"
+            + (glass.BookPickUpCanvas.activeSelf ? $", hold Interact {glass.ButtonFillImage.fillAmount:0.00}" : ""));
+        foreach (var npc in new[] { Librarian, Farmer })
+            System.Console.WriteLine($"  {npc.name} at {npc.transform.position}" + (npc.aIPath.velocity != Vector3.zero ? " (walking)" : npc.isAtDayLocation ? " (at work)" : npc.isAtNightLocation ? " (at home)" : ""));
+        var eggs = Object.FindObjectOfType<EggCartonStockPileCollection>();
+        System.Console.WriteLine($"  farmer's crate pile {(CratePile.hasBox ? "holds a crate ($" + CratePile.Price + ")" : "empty")}, egg pile {eggs.TotalEggCartons} cartons ({eggs.AlreadySubmitted} delivered)");
+        var notifier = Object.FindObjectOfType<NPCNotifier>();
+        if (notifier.NotificationBackground.activeSelf) System.Console.WriteLine("  arrival pop-up: " + notifier.image.sprite.name);
+        if (BirdParent) System.Console.WriteLine("  crow at " + BirdParent.transform.position);
     }
 }

@@ -50,3 +50,18 @@ public class Physics2DHost : MonoBehaviour
 
     static bool Overlap(Bounds a, Bounds b) => a.min.x <= b.max.x && b.min.x <= a.max.x && a.min.y <= b.max.y && b.min.y <= a.max.y;
 }
+
+/// <summary>An animator state entered by a trigger, whose clip ends in an event: the event is sent the clip's length after the trigger.</summary>
+public class AnimatorTriggerEventHost : MonoBehaviour
+{
+    public string trigger, method;
+    public float seconds;
+    float elapsed = -1f;
+
+    void Update()
+    {
+        var animator = GetComponent<Animator>();
+        if (animator.GetBool(trigger)) { animator.SetBool(trigger, false); elapsed = 0f; }
+        else if (elapsed >= 0f && (elapsed += Time.deltaTime) >= seconds) { elapsed = -1f; gameObject.SendMessage(method); }
+    }
+}

@@ -52,8 +52,7 @@ public class HandleEggCartonDeposit : MonoBehaviour
 
 
     /// <summary>
-    /// Stores the running total back, then completes the task for its band; counts of 5, 16 and 36
-    /// fall in no band and leave TotalEggCartons untouched.
+    /// Stores the running total back, then completes the task for its band: 1-4, 5-15, 16-36, 37 on.
     /// </summary>
     private void handleTasks(int totalBoxSubmission)
     {
@@ -70,13 +69,13 @@ public class HandleEggCartonDeposit : MonoBehaviour
             eggCartonStockPileCollection.TotalEggCartons = 0;
 
         }
-        else if (totalTaskSubmissions >= 6 && totalTaskSubmissions < 16)
+        else if (totalTaskSubmissions >= 5 && totalTaskSubmissions < 16)
         {
             FindObjectOfType<TaskManager>().CompleteTask("057");
             eggCartonStockPileCollection.TotalEggCartons = 0;
 
         }
-        else if (totalTaskSubmissions >= 17 && totalTaskSubmissions < 37)
+        else if (totalTaskSubmissions >= 16 && totalTaskSubmissions < 37)
         {
             FindObjectOfType<TaskManager>().CompleteTask("058");
             eggCartonStockPileCollection.TotalEggCartons = 0;
@@ -108,6 +107,7 @@ public class HandleEggCartonDeposit : MonoBehaviour
             int moneyPerBox = 500;
             // 500 per carton: 3 cartons pay 1500.
             totalMoneyDeposit += (moneyPerBox * eggCartonStockPileCollection.TotalEggCartons);
+            numberOfTimesBoxesHaveBeenSubmitted += eggCartonStockPileCollection.TotalEggCartons;
             eggCartonStockPileCollection.UseTimber();
             var playerController = FindObjectOfType<PlayerController>();
             if (playerController == null)
@@ -127,8 +127,7 @@ public class HandleEggCartonDeposit : MonoBehaviour
             }
 
 
-            // Read before handleTasks may zero TotalEggCartons, so this counts the new cartons
-            // twice: 2 already submitted plus 3 new gives 5 in totalBoxSubmission and 8 here.
+            // UseTimber has already emptied the pile, so this is the running total.
             int totalTaskSubmissions = eggCartonStockPileCollection.TotalEggCartons + totalBoxSubmission;
             handleTasks(totalBoxSubmission);
 
@@ -140,14 +139,14 @@ public class HandleEggCartonDeposit : MonoBehaviour
                 
 
             }
-            else if (totalTaskSubmissions >= 6 && totalTaskSubmissions < 16)
+            else if (totalTaskSubmissions >= 5 && totalTaskSubmissions < 16)
             {
                 dialogManager.CurrentQuestDialogNumber = 3;
                 StartCoroutine(ShowNewTaskMessage("063"));
                 
 
             }
-            else if (totalTaskSubmissions >= 17 && totalTaskSubmissions < 37)
+            else if (totalTaskSubmissions >= 16 && totalTaskSubmissions < 37)
             {
                 dialogManager.CurrentQuestDialogNumber = 4;
 
@@ -183,14 +182,12 @@ public class HandleEggCartonDeposit : MonoBehaviour
             
             if(DEBUG_HandleSendingMoney && shouldCountMoreBoxes == true)
             {
-                // numberOfTimesBoxesHaveBeenSubmitted is only ever set to 0 in Start, so neither
-                // branch can be reached as shown.
+                // Counts the cartons paid in this component's lifetime.
                 if(numberOfTimesBoxesHaveBeenSubmitted >= 20)
                 {
 
                     shouldCountMoreBoxes = false;
                     GetComponent<NPCHandler>().HandleNpcQuest("SUBMITTED_20_BATCH");
-                    // Returning here skips the money achievement call below.
                     return;
                 }else if(numberOfTimesBoxesHaveBeenSubmitted >= 6)
                 {
@@ -205,13 +202,6 @@ public class HandleEggCartonDeposit : MonoBehaviour
 
 
 
-        // Together with the call inside the block, an ordinary deposit reports the same money to
-        // AchievementTracker twice.
-        if (totalMoneyDeposit > 0)
-        {
-            FindObjectOfType<AchievementTracker>().HandleMoneyEarned(totalMoneyDeposit);
-
-        }
 
 
     }

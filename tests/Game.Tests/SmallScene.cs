@@ -64,18 +64,7 @@ static class SmallScene
         return player;
     }
 
-    public static ScreenTransitionEffect Transition(PlayerController player)
-    {
-        var t = Add<ScreenTransitionEffect>("ScreenTransition");
-        t.gameObject.AddComponent<Animator>();
-        t.gameObject.AddComponent<AudioSource>();
-        t.Player = player;
-        t.Image = Obj("Image", t.gameObject, false);
-        t.Panel = Obj("Panel", t.gameObject, false);
-        t.Text = Txt("Text", t.Panel);
-        t.ButtonFillImage = Add<Image>("Fill", t.Panel);
-        return t;
-    }
+    public static ScreenTransitionEffect Transition(PlayerController player) => CityLife.TransitionScreen(player, null);
 
     // The texts the consumption notifications showed, oldest first.
     public static List<string> Notifications()

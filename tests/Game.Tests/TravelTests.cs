@@ -3,7 +3,7 @@ using UnityEngine.InputSystem;
 using Xunit;
 using static SmallScene;
 
-// J41 bus travel, J18 quest arrows hidden inside buildings (ExitAndEnterManager, ShowTarget, QuestTracker).
+// J41 bus travel.
 public class TravelTests : EngineTest
 {
     static ExitAndEnterManager Door(string name, Vector3 at, ScreenTransitionEffect transition)
@@ -73,58 +73,5 @@ public class TravelTests : EngineTest
         transition.SendMessage("HandleCompleteStartEffect"); // the fade's animation event
         Assert.Equal(new Vector3(100, 0, 0), player.transform.position);
         Assert.Equal(1, tickets.CurrentLocation);
-    }
-
-    [Fact]
-    public void QuestArrowHidesInsideBuildingsAndReturnsOutside()
-    {
-        PlayerController player = null;
-        ScreenTransitionEffect transition = null;
-        Target arrow = null, offArrow = null;
-        GameObject questStep = null;
-        ExitAndEnterManager shopDoor = null, shopExit = null;
-        EngineHost.Build(() =>
-        {
-            player = Player(0);
-            transition = Transition(player);
-            arrow = Add<Target>("QuestArrow");
-            arrow.enabled = false;
-            offArrow = Add<Target>("OtherArrow");
-            offArrow.enabled = false;
-            Add<QuestTracker>("QuestTracker").arrowTargets.AddRange(new[] { new TargetObjects { target = arrow }, new TargetObjects { target = offArrow } });
-            questStep = Obj("QuestStep", null, false);
-            questStep.AddComponent<ShowTarget>().TargetToShow = arrow;
-
-            shopDoor = Door("ShopDoor", new Vector3(5, 0, 0), transition);
-            shopDoor.enterOrExit = EnterOrExit.Enter; shopDoor.isInside = true;
-            shopExit = Door("ShopExit", new Vector3(50, 0, 0), transition);
-            shopExit.enterOrExit = EnterOrExit.Exit;
-            shopDoor.ExitPoint = shopExit.transform;
-            shopExit.ExitPoint = Obj("OutsideShop").transform;
-            shopExit.ExitPoint.position = new Vector3(5, -1, 0);
-        });
-        EngineHost.Step();
-        questStep.SetActive(true);
-        Assert.True(arrow.enabled);
-
-        void UseDoor(ExitAndEnterManager door)
-        {
-            door.SendMessage("OnTriggerEnter2D", player.GetComponent<Collider2D>());
-            EngineHost.Step();
-            Assert.True(transition.Panel.activeSelf);
-            InputSystemDriver.Tap("Exit/Interact");
-            transition.SendMessage("HandleCompleteStartEffect");
-            door.SendMessage("OnTriggerExit2D", player.GetComponent<Collider2D>());
-            EngineHost.Run(1.1f);
-        }
-
-        UseDoor(shopDoor);
-        Assert.Equal(shopExit.transform.position, player.transform.position);
-        Assert.False(arrow.enabled);
-
-        UseDoor(shopExit);
-        Assert.Equal(new Vector3(5, -1, 0), player.transform.position);
-        Assert.True(arrow.enabled);
-        Assert.False(offArrow.enabled); // arrows come back as they were
     }
 }

@@ -1,0 +1,150 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.InputSystem;
+using Xunit;
+
+// J39 the library, J40 box and egg-carton payouts, J42 entering and leaving buildings (and the quest
+// arrows inside), J43 NPC routines and arrival pop-ups: the city's CityLife part.
+public class TownTests : EngineTest
+{
+    PlayerController player;
+    DayAndNightCycle clock;
+
+    void Build(float secondsToDayEnd = 120)
+    {
+        EngineHost.Build(() => { Scenes.CityCore(); CityLife.Build(); });
+        player = Scenes.Player;
+        clock = Find<DayAndNightCycle>();
+        clock.secondsToDayEnd = secondsToDayEnd;
+        EngineHost.Step(2);
+    }
+
+    // The player steps there; the physics host sends the trigger contacts.
+    void Walk(float x, float y)
+    {
+        player.transform.position = new Vector3(x, y, 0);
+        EngineHost.Run(0.3f);
+    }
+
+    [Fact]
+    public void LibraryTakesTheBooksPaysOpensTheBasementAndGivesTheBookOfSeals()
+    {
+        Build();
+        var bag = player.GetComponent<ItemManager>();
+        Walk(412, 0); Walk(414, 0); // the permit and two old books lie on the street
+        Walk(422, 100);
+        InputSystemDriver.Tap("Marker/Interact");
+        EngineHost.Step(2);
+        Assert.Equal("2 / 2", Find<UpgradeItemDescPanelManager>().ItemQuantity.text);
+        InputSystemDriver.Tap("BookDeposit/Interact");
+        Assert.False(bag.hasItem("Old Book"));
+        var door = Find<BasementDoorManager>();
+        Assert.False(door.isOpen);
+
+        EngineHost.Run(25); // the librarian comes to her desk, and the library pays
+        Assert.Equal(50 + 120, player.Money);
+        Assert.True(door.isOpen);
+        Assert.False(door.GetComponent<BoxCollider2D>().enabled);
+
+        Walk(412, 100);
+        InputSystemDriver.Press("BookPickupManager/Interact");
+        EngineHost.Run(1.1f);
+        InputSystemDriver.Release("BookPickupManager/Interact");
+        EngineHost.Run(0.5f);
+        Assert.Equal(1, bag.GetItemQuantity("Book of Seals"));
+        Assert.False(Find<BookPickUpManager>().hasBook);
+    }
+
+    [Fact]
+    public void FarmerLeavingAtNightPaysForTheCrateAndTheEggCartonsOnce()
+    {
+        Build(30);
+        int earned = Find<AchievementTracker>().TotalMoneyEarned;
+        var eggs = Find<EggCartonStockPileCollection>();
+        EngineHost.Run(45); // night falls at 30 s; the farmer walks home
+        Assert.Equal(50 + 200 + 2 * 500, player.Money);
+        Assert.Equal(1200, Find<AchievementTracker>().TotalMoneyEarned - earned);
+        Assert.False(CityLife.CratePile.hasBox);
+        Assert.Equal((0, 2), (eggs.TotalEggCartons, eggs.AlreadySubmitted));
+        Assert.Equal("You earned $1000 for the egg cartons.", Find<BatNotificationManager>().NotificationText.text);
+    }
+
+    [Fact]
+    public void LibraryDoorTakesThePlayerInAndOutAndHidesTheQuestArrowsInside()
+    {
+        Build();
+        var arrow = Scenes.Add<Target>("QuestArrow");
+        var offArrow = Scenes.Add<Target>("OtherArrow");
+        offArrow.enabled = false;
+        Find<QuestTracker>().arrowTargets.AddRange(new[] { new TargetObjects { target = arrow }, new TargetObjects { target = offArrow } });
+
+        Walk(418, 0);
+        Assert.Equal("Enter Library", CityLife.Transition.Text.text);
+        InputSystemDriver.Tap("Exit/Interact");
+        EngineHost.Run(1.5f);
+        Assert.Equal(new Vector3(418, 100, 0), player.transform.position);
+        Assert.False(arrow.enabled);
+        Assert.Equal("Exit Library", CityLife.Transition.Text.text);
+
+        InputSystemDriver.Tap("Exit/Interact");
+        EngineHost.Run(1.5f);
+        Assert.Equal(new Vector3(420, 0, 0), player.transform.position);
+        Assert.False(CityLife.Transition.Image.activeSelf);
+        Assert.True(arrow.enabled);
+        Assert.False(offArrow.enabled); // arrows come back as they were
+    }
+
+    [Fact]
+    public void NpcsWalkToWorkAndHomeAndTheArrivalPopUpShowsOnceADay()
+    {
+        Build(30);
+        var notifier = Find<NPCNotifier>();
+        EngineHost.Run(7);
+        Assert.Equal(new Vector3(445, 0, 0), CityLife.Farmer.transform.position);
+        Assert.Equal("Farmer", notifier.image.sprite.name);
+        Assert.True(notifier.NotificationBackground.activeSelf);
+        CityLife.Farmer.HandleResetDestination(true); // sent to work again the same day
+        EngineHost.Run(3);
+        Assert.True(CityLife.Farmer.isAtDayLocation);
+        Assert.False(notifier.NotificationBackground.activeSelf);
+        EngineHost.Run(15);
+        Assert.Equal(new Vector3(422, 101, 0), CityLife.Librarian.transform.position); // through the library door
+        Assert.False(notifier.NotificationBackground.activeSelf); // not known yet
+
+        EngineHost.Run(30); // night
+        Assert.Equal(new Vector3(458, 0, 0), CityLife.Farmer.transform.position);
+        Assert.Equal(new Vector3(450, 0, 0), CityLife.Librarian.transform.position);
+        Assert.True(CityLife.Librarian.isAtNightLocation);
+        while (!CityLife.Farmer.isAtDayLocation) EngineHost.Step(); // the next morning
+        Assert.Equal(1, clock.NumberOfDays);
+        Assert.Equal("Farmer", notifier.image.sprite.name);
+        Assert.True(notifier.NotificationBackground.activeSelf);
+    }
+
+    [Fact]
+    public void EggCartonTotalOfFiveReachesTheSecondBandAndSixCartonsStartTheBatchQuest()
+    {
+        Build();
+        var farmer = CityLife.Farmer;
+        var pile = Find<EggCartonStockPileCollection>();
+        var dialog = farmer.GetComponent<NPCHandler>().dialogManager;
+        var tasks = Find<TaskManager>();
+        tasks.singleTasks.AddRange(new[] { "056", "057" }.Select(id => new SingleTask { id = id }));
+        void Leave(int cartons)
+        {
+            for (int i = 0; i < cartons; i++) pile.AddTimber(); // thrown in (J24)
+            farmer.HasLeftDayLocation = true;
+            EngineHost.Run(1.1f);
+            farmer.HasLeftDayLocation = false;
+            EngineHost.Run(1.1f);
+        }
+        Leave(0); // the two cartons the scene starts with
+        Assert.Equal(2, dialog.CurrentQuestDialogNumber);
+        Leave(3);
+        Assert.Equal(5, pile.AlreadySubmitted);
+        Assert.True(tasks.IsTaskDone("057"));
+        Assert.Equal(3, dialog.CurrentQuestDialogNumber);
+        Leave(1);
+        Assert.Equal(6, dialog.CurrentQuestDialogNumber); // SUBMITTED_FIRST_BATCH
+    }
+}
