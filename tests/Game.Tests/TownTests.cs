@@ -56,6 +56,30 @@ public class TownTests : EngineTest
     }
 
     [Fact]
+    public void LibraryDeskNeedsThePermitAndTakesNothingUntilTheWholeRequestIsThere()
+    {
+        Build();
+        var bag = player.GetComponent<ItemManager>();
+        var canvas = Find<BookDepositTracker>().booksDepositHandler.BookDepositCanvas;
+        Walk(422, 100);
+        InputSystemDriver.Tap("Marker/Interact");
+        EngineHost.Step(2);
+        Assert.False(canvas.activeSelf);
+        Assert.Equal("You need a Book Seller's Permit to deliver books here.", Find<BatNotificationManager>().NotificationText.text);
+
+        Walk(412, 0); Walk(414, 0); Walk(422, 100);
+        bag.RemoveItems("Old Book", 1); // one of the two asked for
+        InputSystemDriver.Tap("Marker/Interact");
+        EngineHost.Step(2);
+        Assert.True(canvas.activeSelf);
+        InputSystemDriver.Tap("BookDeposit/Interact");
+        Assert.Equal(1, bag.GetItemQuantity("Old Book"));
+        InputSystemDriver.Tap("BookDeposit/Close");
+        Assert.False(canvas.activeSelf);
+        Assert.True(InputSystemDriver.Tap("Player/Inventory") > 0); // the player moves again
+    }
+
+    [Fact]
     public void FarmerLeavingAtNightPaysForTheCrateAndTheEggCartonsOnce()
     {
         Build(30);
