@@ -21,7 +21,7 @@ public static class CityLife
         go.transform.position = new Vector3(x, y, 0);
         return go;
     }
-    static T Trigger<T>(GameObject go) where T : Collider2D { var c = go.AddComponent<T>(); c.isTrigger = true; return c; }
+    static void Trigger(GameObject go) => go.AddComponent<BoxCollider2D>().isTrigger = true;
 
     public static void Build()
     {
@@ -49,7 +49,7 @@ public static class CityLife
 
         // J39: the deposit desk (422, 100): Marker/Interact opens the request panel, BookDeposit/Interact delivers.
         var deskGo = At("BookDepositDesk", 422, 100);
-        Trigger<BoxCollider2D>(deskGo);
+        Trigger(deskGo);
         Desk = deskGo.AddComponent<MarkerHandler>();
         var deposit = Object.FindObjectOfType<BookDepositTracker>().booksDepositHandler;
         Desk.GameObjectToBeEnabled = deposit.gameObject;
@@ -81,7 +81,7 @@ public static class CityLife
         // J39: the basement door (415, 100), locked until the request is paid; the glass case behind it (412, 100).
         var door = Object.FindObjectOfType<BasementDoorManager>().gameObject;
         door.transform.position = new Vector3(415, 100, 0);
-        Trigger<BoxCollider2D>(door); // the "locked" message's trigger, beside the solid collider that opening disables
+        Trigger(door); // the "locked" message's trigger, beside the solid collider that opening disables
         var glass = Object.FindObjectOfType<BookPickUpManager>();
         glass.transform.position = new Vector3(412, 100, 0);
         glass.GetComponent<BoxCollider2D>().isTrigger = true;
@@ -91,7 +91,7 @@ public static class CityLife
         glass.Offset = new Vector3(0, -0.3f, 0);
         glass.BookOfSealsPrefab = Prefab("BookOfSeals");
         glass.BookOfSealsPrefab.AddComponent<SpriteRenderer>();
-        Trigger<BoxCollider2D>(glass.BookOfSealsPrefab);
+        Trigger(glass.BookOfSealsPrefab);
         var seals = glass.BookOfSealsPrefab.AddComponent<PickableItem>();
         seals.item = new LightItem { name = "Book of Seals", quantity = 1 }; seals.Speed = 5;
 
@@ -168,7 +168,7 @@ public static class CityLife
     static ExitAndEnterManager Door(string name, float x, float y, EnterOrExit side)
     {
         var go = At(name, x, y);
-        Trigger<BoxCollider2D>(go);
+        Trigger(go);
         var door = go.AddComponent<ExitAndEnterManager>();
         door.enterOrExit = side; door.PlaceName = "Library"; door.screenTransitionEffect = Transition;
         return door;
@@ -177,7 +177,7 @@ public static class CityLife
     static void Pickable(string item, int quantity, GameObject go)
     {
         go.AddComponent<SpriteRenderer>();
-        Trigger<BoxCollider2D>(go);
+        Trigger(go);
         var p = go.AddComponent<PickableItem>();
         p.item = new LightItem { name = item, quantity = quantity }; p.Speed = 5;
     }
