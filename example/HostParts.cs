@@ -3,11 +3,13 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>An animation clip of the given length that sends its event (a method name) at the end.</summary>
+/// <summary>An animation clip of the given length that sends its event (a method name) at the end,
+/// to target when the animated object is a child of the one holding the script.</summary>
 public class AnimationEventHost : MonoBehaviour
 {
     public string method;
     public float seconds;
+    public GameObject target;
     float elapsed;
 
     void OnEnable() { elapsed = 0f; }
@@ -15,7 +17,7 @@ public class AnimationEventHost : MonoBehaviour
     {
         if (elapsed < 0f) return;
         elapsed += Time.deltaTime;
-        if (elapsed >= seconds) { elapsed = -1f; gameObject.SendMessage(method); }
+        if (elapsed >= seconds) { elapsed = -1f; (target != null ? target : gameObject).SendMessage(method); }
     }
 }
 

@@ -291,7 +291,7 @@ public static class Scenes
         Obj("SermonStarter").AddComponent<SermonStarter>();
 
         // What the save holds (SaveHandler and LoadGame find each of these)
-        var workResult = Obj("WorkResult", null, false).AddComponent<WorkResultManager>();
+        var workResult = Obj("WorkResult").AddComponent<WorkResultManager>();
         Obj("WorkManager").AddComponent<WorkManager>();
         Obj("QuestTracker").AddComponent<QuestTracker>();
         Obj("DialogManagerCollection").AddComponent<DialogManagerCollection>();

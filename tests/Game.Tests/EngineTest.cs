@@ -36,4 +36,7 @@ public abstract class EngineTest : IDisposable
     }
 
     protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
+
+    // The texts of the consumption notifications on screen.
+    protected static string[] Shown() => UnityEngine.Object.FindObjectsOfType<ConsumptionPanel>().Select(p => p.text.text).ToArray();
 }

@@ -1,61 +1,24 @@
 using System.Linq;
-using Pathfinding;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using Xunit;
-using static SmallScene;
 
-// J38: gifts on the church table draw believers to the sermon, who donate when it ends.
+// J38: gifts on the church table draw believers to the sermon, who donate when it ends (CityWork).
 public class SermonTests : EngineTest
 {
     [Fact]
     public void CakesOnTheGiftTableDrawBelieversWhoDonate()
     {
-        PlayerController player = null;
-        GiftTableManager table = null;
-        GameObject peopleSpawner = null;
-        EngineHost.Build(() =>
-        {
-            player = Player(0, new LightItem { name = "Cake", quantity = 2 });
-            table = Add<GiftTableManager>("GiftTable");
-            table.GiftTableCanvas = Obj("GiftTableCanvas", null, false);
-            table.SelectionIndicators = new() { Obj("CakeRow", table.GiftTableCanvas), Obj("JuiceRow", table.GiftTableCanvas) };
-            table.CakeText = Txt("Cakes", table.GiftTableCanvas);
-            table.JuiceText = Txt("Juice", table.GiftTableCanvas);
-            table.CakeObjects = Enumerable.Range(0, 3).Select(i => Obj("Cake" + i, table.gameObject, false)).ToArray();
-            table.JuiceObjects = new[] { Obj("Juice0", table.gameObject, false) };
-
-            var odds = Add<ChurchProbabilityTracker>("ChurchProbability");
-            odds.PeopleToSpawn = 2; odds.MaxPeopleToSpawn = 10;
-            var church = Add<CastleUpdater>("Church");
-            church.gameObject.AddComponent<SpriteRenderer>();
-            var entry = Add<ExitAndEnterManager>("ChurchEntry");
-            entry.transform.position = new Vector3(0, 2, 0);
-            entry.HasExitPoint = true;
-            entry.ExitPoint = Obj("ChurchInside").transform;
-            entry.ExitPoint.position = new Vector3(30, 0, 0);
-
-            var believer = Prefab("Believer");
-            believer.AddComponent<BoxCollider2D>();
-            var walker = believer.AddComponent<CharacterController>();
-            walker.animator = believer.AddComponent<Animator>();
-            walker.aIPath = believer.AddComponent<AIPath>();
-            walker.aIDestinationSetter = believer.AddComponent<AIDestinationSetter>();
-            believer.AddComponent<SermonBeliever>().animator = walker.animator;
-
-            peopleSpawner = Obj("PeopleSpawner", null, false);
-            var spawner = peopleSpawner.AddComponent<SermonPeopleSpawner>();
-            spawner.PeoplePrefabs = new[] { believer };
-            spawner.TimeToWaitForEachSpawn = 1;
-            spawner.Destination = Obj("Seats").transform;
-            spawner.Destination.position = new Vector3(30, 6, 0);
-            spawner.churchEntry = entry;
-            spawner.ChurchUpdater = church;
-        });
+        EngineHost.Build(() => { Scenes.CityCore(); CityWork.Build(); });
         EngineHost.Step();
+        PlayerController player = Scenes.Player;
+        player.Money = 0;
+        GiftTableManager table = Find<GiftTableManager>();
 
-        table.GiftTableCanvas.SetActive(true); // the table's marker
+        player.transform.position = table.transform.position; // at the table's marker
         EngineHost.Step();
+        InputSystemDriver.Tap("Marker/Interact");
+        EngineHost.Step(2);
         InputSystemDriver.Tap("GiftTableManager/Interact");
         InputSystemDriver.Tap("GiftTableManager/Interact");
         InputSystemDriver.Tap("GiftTableManager/Close");
@@ -64,16 +27,20 @@ public class SermonTests : EngineTest
         Assert.False(player.GetComponent<ItemManager>().hasItem("Cake"));
         Assert.False(table.GiftTableCanvas.activeSelf);
 
-        peopleSpawner.SetActive(true); // SermonStarter starts the sermon
-        EngineHost.Run(25f);
+        // On the sermon's day, holding Interact at the pulpit starts it; the preacher ends it after 20 s.
+        player.transform.position = Find<SermonStarter>().transform.position;
+        EngineHost.Step();
+        InputSystemDriver.Press("SermonStarter/Interact");
+        EngineHost.Run(1.1f);
+        InputSystemDriver.Release("SermonStarter/Interact");
+        EngineHost.Run(15f);
         // 2 base believers, and 2 to 5 for each cake.
         Assert.InRange(Object.FindObjectsOfType<SermonBeliever>().Length, 6, 12);
 
-        peopleSpawner.GetComponent<SermonPeopleSpawner>().StopSermon();
-        EngineHost.Run(9f);
+        EngineHost.Run(5f + 9f);
         Assert.True(player.Money > 0);
         Assert.Equal("$" + player.Money, Find<StatsManager>().MoneyText.text);
-        Assert.StartsWith("You received $", Notifications()[0]);
+        Assert.StartsWith("You received $", Shown()[0]);
 
         EngineHost.Run(2f);
         Assert.Equal("0", table.CakeText.text);
