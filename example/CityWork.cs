@@ -163,8 +163,13 @@ public static class CityWork
         stall.EmptyFoodStallSprite = new Sprite(); stall.FoodStallSpriteWithBrocula = new Sprite();
         stall.screenTransitionEffect = Transition();
         stall.NPCsToShow = new List<GameObject> { At(Obj("StallCustomer", null, false), at.x + 1, at.y) };
+        // The stone drops by the stall and flies to the player when it is back.
+        AddItem(new Item { name = "Planetary Stone", sprite = new Sprite(), SpaceRequired = 1 });
         stall.PlanetaryStonePrefab = Prefab("PlanetaryStone");
         stall.PlanetaryStonePrefab.AddComponent<SpriteRenderer>();
+        Trigger(stall.PlanetaryStonePrefab, 1);
+        var stone = stall.PlanetaryStonePrefab.AddComponent<PickableItem>();
+        stone.item = new LightItem { name = "Planetary Stone", quantity = 1 }; stone.Speed = 3;
         return stall;
     }
 
@@ -286,7 +291,6 @@ public static class CityWork
         var stall = Object.FindObjectOfType<FoodStallTracker>()?.foodStallManager;
         if (stall != null && stall.MeteorCratorDepositCanvas != null && stall.MeteorCratorDepositCanvas.activeSelf)
             System.Console.WriteLine("  food stall: " + string.Join(", ", stall.ContentContainer.GetComponentsInChildren<UpgradeItemDescPanelManager>().Select(d => d.ItemName.text + " " + d.ItemQuantity.text)));
-        if (Object.FindObjectsOfType<Transform>().Any(t => t.name == "PlanetaryStone(Clone)")) System.Console.WriteLine("  food stall: a Planetary Stone lies by it");
         var table = Object.FindObjectOfType<GiftTableManager>();
         if (table != null && table.CakeText != null) System.Console.WriteLine($"  gift table: {table.TotalCakes} cakes, {table.TotalJuice} juice{(table.GiftTableCanvas.activeSelf ? " (open)" : "")}");
         var believers = Object.FindObjectsOfType<SermonBeliever>().Length;

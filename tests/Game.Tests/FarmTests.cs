@@ -42,10 +42,21 @@ public class FarmTests : EngineTest
         Assert.False(player.gameObject.activeSelf);
 
         EngineHost.Run(22f);
-        Assert.Contains(Object.FindObjectsOfType<Transform>(), t => t.name == "PlanetaryStone(Clone)");
+        Assert.Equal(1, player.GetComponent<ItemManager>().GetItemQuantity("Planetary Stone")); // dropped, picked up
         Assert.True(player.gameObject.activeSelf);
         Assert.False(npc.activeSelf);
         Assert.False(stall.gameObject.activeSelf);
         Assert.Equal(1, stall.NumTimesWorked);
+
+        // Once a day: walking back onto its marker the same day, it stays closed.
+        player.transform.position = Vector3.zero;
+        EngineHost.Step();
+        player.transform.position = stall.transform.position;
+        EngineHost.Step();
+        InputSystemDriver.Tap("Marker/Interact");
+        EngineHost.Step(2);
+        Assert.False(stall.gameObject.activeSelf);
+        Assert.Equal("The food stall is done for today.", Find<BatNotificationManager>().NotificationText.text);
+        Assert.False(player.isShowingDialog);
     }
 }

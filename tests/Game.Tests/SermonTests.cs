@@ -46,4 +46,22 @@ public class SermonTests : EngineTest
         Assert.Equal("0", table.CakeText.text);
         Assert.Equal(0, table.CakeObjects.Count(c => c.activeSelf));
     }
+
+    [Fact]
+    public void TheSermonStartsOnlyOnItsDay()
+    {
+        EngineHost.Build(() => { Scenes.CityCore(); CityWork.Build(); });
+        EngineHost.Step();
+        Find<WeekManager>().CurrentDay = 3;
+        SermonStarter pulpit = Find<SermonStarter>();
+        Scenes.Player.transform.position = pulpit.transform.position;
+        EngineHost.Step();
+        InputSystemDriver.Press("SermonStarter/Interact");
+        EngineHost.Run(1.5f);
+
+        Assert.Equal("Sermons can only be held on the sermon day.", Find<BatNotificationManager>().NotificationText.text);
+        Assert.False(pulpit.SermonStarterPanel.activeSelf);
+        Assert.False(pulpit.PeopleSpawner.activeSelf);
+        Assert.True(Scenes.Player.gameObject.activeSelf);
+    }
 }
