@@ -229,6 +229,7 @@ public static class Scenes
         var stats = hud.AddComponent<StatsManager>();
         stats.HealthSlider = Add<Slider>("HealthSlider", hud);
         stats.StaminaSlider = Add<Slider>("StaminaSlider", hud);
+        stats.HealthSlider.maxValue = 100; stats.StaminaSlider.maxValue = 300;
         stats.MoneyText = Txt("MoneyText", hud);
         stats.clockManager = Add<ClockManager>("Clock", hud);
         stats.HealthConsumptionPrefab = Prefab("HealthConsumption");

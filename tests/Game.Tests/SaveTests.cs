@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using Steamworks;
 using UnityEngine;
-using UnityEngine.Experimental.Rendering.Universal;
 using UnityEngine.InputSystem;
 using UnityEngine.UI;
 using Xunit;
@@ -34,7 +33,7 @@ public class SaveTests : EngineTest
         c.Items.items[0].hasBeenResearched = true;
         c.Mayor.CurrentQuestDialogNumber = 3;
         c.Work.workingPlace[0].isUnlocked = true; c.Work.workingPlace[0].TimesWorked = 2;
-        c.Eggs.SpawnChicken(3, true); c.Eggs.EggCount = 4;
+        c.Eggs.SpawnChicken(1, true); c.Eggs.EggCount = 4; // with the coop's two
         c.Timber.TotalLogs = 3; c.Timber.GetComponent<ItemManager>().items.Add(new LightItem { name = "Log", quantity = 3 });
         c.Points.BluePoints = 4;
         c.Gifts.TotalCakes = 2;
@@ -149,7 +148,8 @@ public class SaveTests : EngineTest
     }
 }
 
-// The main city as far as saving and loading reach: every object SaveHandler and LoadGame find, fields set as the scene sets them.
+// The main city (Scenes.MainCity) at this test's pace, with what a day's play reaches that the city's
+// parts do not hold yet: the Mayor's dialog, a quest object, a tree.
 class City
 {
     public PlayerController Player; public ItemsCollection Items; public StatsManager Stats; public DayAndNightCycle Clock;
@@ -157,140 +157,46 @@ class City
     public DialogManager Mayor; public WorkManager Work; public EggSpawner Eggs; public TimberStockPileManager Timber;
     public PointsPanelManager Points; public GiftTableManager Gifts; public FoodStallManager Stall; public PropManager Tree;
 
-    public static GameObject Obj(string name, GameObject parent = null, bool active = true)
-    {
-        var go = new GameObject(name);
-        if (parent != null) go.transform.SetParent(parent.transform);
-        go.SetActive(active);
-        return go;
-    }
     public static T Add<T>(string name, params Type[] more) where T : Component
     {
-        GameObject go = Obj(name);
+        GameObject go = Scenes.Obj(name);
         foreach (Type t in more) go.AddComponent(t);
         return go.AddComponent<T>();
     }
-    static T Hidden<T>(string name) where T : Component => Obj(name, null, false).AddComponent<T>();
-    static Text Txt() => Obj("Text").AddComponent<Text>();
-    static Sprite[] Sprites(int n) => Enumerable.Range(0, n).Select(_ => new Sprite()).ToArray();
-    static ItemManager Pile<T>(string name, out T pile) where T : Component
-    {
-        pile = Add<T>(name, typeof(SpriteRenderer));
-        ItemManager items = pile.gameObject.AddComponent<ItemManager>();
-        items.items = new List<LightItem>();
-        return items;
-    }
+    static T Get<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
 
     public static City Build()
     {
         var c = new City();
-        EngineHost.Build(() => c.Make());
+        var settings = SystemPlayerDataForPrefs.current; // as the entry screen left them, read by the prefs manager that lives on
+        EngineHost.Build(() => { Scenes.MainCity(); c.Make(); });
+        SystemPlayerDataForPrefs.current = settings;
         return c;
     }
 
     void Make()
     {
-        GameObject prefabs = Obj("Prefabs", null, false);
-        Items = Add<ItemsCollection>("ItemsCollection");
-        Items.items = new[] { "Apple", "Log", "Stone" }.Select(n => new Item { name = n, SpaceRequired = 1 }).ToList();
-
-        GameObject p = Obj("Player");
-        p.tag = "Player";
-        p.AddComponent<Rigidbody2D>(); p.AddComponent<BoxCollider2D>();
-        ItemManager bag = p.AddComponent<ItemManager>();
-        bag.isInPlayer = true; bag.TotalSpace = 50; bag.items = new List<LightItem> { new LightItem { name = "Apple", quantity = 2 } };
-        PlayerSleepTracker tracker = p.AddComponent<PlayerSleepTracker>();
-        tracker.MaxDays = 1; tracker.SleepIndicator = Obj("SleepIndicator", p, false);
-        Player = p.AddComponent<PlayerController>();
-        Player.animator = p.AddComponent<Animator>();
-        Player.Health = 100; Player.Stamina = 300;
-        Add<PlayerControllerManager>("PlayerControllerManager").playerController = Player;
-        Add<BackgroundMusic>("Music", typeof(AudioSource));
-        Add<TaskManager>("TaskManager").singleTasks = new List<SingleTask>();
-        Add<TaskPanelManager>("TaskPanel");
-
-        Stats = Add<StatsManager>("Stats");
-        Stats.clockManager = Add<ClockManager>("Clock");
-        Stats.HealthSlider = Add<Slider>("Health"); Stats.StaminaSlider = Add<Slider>("Stamina"); Stats.MoneyText = Txt();
-        Stats.HealthSlider.maxValue = 100; Stats.StaminaSlider.maxValue = 300;
-        Week = Add<WeekManager>("Week");
-        Week.Days = Enumerable.Range(0, 7).Select(_ => Obj("Day").AddComponent<Image>()).ToArray();
-        Week.SelectedSprite = new Sprite(); Week.DefaultSprite = new Sprite();
-        WeekPanel = Add<WeekDayPanelManager>("WeekDayPanel", typeof(Animator));
-        WeekPanel.DayText = Txt(); WeekPanel.WeekText = Txt();
-        WeekPanel.WeekDays = new List<string> { "Monday", "Tuesday", "Wednesday", "Thursday", "Friday", "Saturday", "Sunday" };
-        Stall = Hidden<FoodStallManager>("FoodStall");
-        Add<FoodStallTracker>("FoodStallTracker").foodStallManager = Stall;
-        Clock = Add<DayAndNightCycle>("DayAndNight");
+        Player = Scenes.Player; Items = Get<ItemsCollection>(); Stats = Get<StatsManager>(); Clock = Get<DayAndNightCycle>();
+        Week = Get<WeekManager>(); WeekPanel = Get<WeekDayPanelManager>(); Work = Get<WorkManager>(); Eggs = Get<EggSpawner>();
+        Timber = Get<TimberStockPileManager>(); Points = Get<PointsPanelManager>(); Gifts = Get<GiftTableManager>();
+        Stall = Get<FoodStallTracker>().foodStallManager;
+        MarkerHandler bed = UnityEngine.Object.FindObjectsOfType<MarkerHandler>().Single(m => m.name == "Bed");
+        BedMarker = bed.gameObject; Sleeper = bed.GameObjectToBeEnabled;
+        // A 60 s day, sleep 5 times as fast, tired after one day; rested, no money, two apples.
         Clock.secondsToDayEnd = 60; Clock.SleepMultiplier = 5;
-        Clock.light2D = Add<Light2D>("GlobalLight"); Clock.SleepPanel = Obj("SleepPanel", null, false);
-        Clock.weekDayPanelManager = WeekPanel; Clock.foodStallManager = Stall;
-        NPCNotifier notifier = Add<NPCNotifier>("NPCNotifier", typeof(AudioSource));
-        notifier.nPCPics = new List<NPCPic> { new NPCPic { saveId = 1 } };
-        Add<AchievementTracker>("Achievements");
-        Add<SermonStarter>("Sermon");
-        Add<UnityAnalyticsManager>("Analytics");
-        Add<CharacterListManager>("Characters").characterControllers = new List<CharacterController>();
+        Player.GetComponent<PlayerSleepTracker>().MaxDays = 1;
+        Player.Stamina = 300; Player.Money = 0;
+        Player.GetComponent<ItemManager>().items = new List<LightItem> { new LightItem { name = "Apple", quantity = 2 } };
 
-        Work = Add<WorkManager>("Work");
-        Work.workingPlace = new[] { "Garage", "Coffee Shop", "Restaurant" }.Select(n => new WorkingPlace { Name = n }).ToList();
-        var dialogs = Add<DialogManagerCollection>("Dialogs");
-        Mayor = Hidden<DialogManager>("MayorDialog"); Mayor.NPCName = "Mayor";
-        dialogs.dialogManagers = new List<DialogManager> { Mayor };
-        Pile("EggCartons", out EggCartonStockPileCollection cartons);
-        cartons.EggCartonSprites = Sprites(5);
-        Pile("Timber", out Timber); Timber.LogSprites = Sprites(6);
-        Pile("Stones", out StoneStockPileManager stones); stones.StoneSprites = Sprites(6);
-        Add<BoxStockPileCollection>("Boxes").boxStockPileManagers = new List<BoxStockPileManager>();
-        Points = Add<PointsPanelManager>("Points", typeof(AudioSource));
-        Points.BlueText = Txt(); Points.RedText = Txt(); Points.GreenText = Txt();
-        Gifts = Add<GiftTableManager>("GiftTable"); Gifts.CakeText = Txt(); Gifts.JuiceText = Txt();
-        Add<CatPetting>("Cat").TimeToFeed = 1000;
-        Add<BookPickUpManager>("SecretGlassCase", typeof(SpriteRenderer), typeof(BoxCollider2D)).hasBook = true;
-        Add<BasementDoorManager>("BasementDoor", typeof(SpriteRenderer), typeof(BoxCollider2D));
-        Add<BookDepositTracker>("BookDeposit").booksDepositHandler = Hidden<BooksDepositHandler>("BooksDepositHandler");
-        Add<HardwareShopTutorialManager>("HardwareShopTutorial").HardwareShopTutorialIndicator = Obj("Indicator", null, false);
-        UnlockSystemManager unlocks = Hidden<UnlockSystemManager>("UnlockSystemCanvas");
-        unlocks.unlockItemLists = new List<UnlockItemList> { new UnlockItemList { UnlockItemCollectionName = "Tools", unlockItems = new List<UnlockItem> { new UnlockItem { NameToShow = "Axe" } } } };
-        Add<AllCanvasManager>("AllCanvas").UnlockSystemCanvas = unlocks.gameObject;
-        Quest = Obj("QuestObject");
-        Add<QuestTracker>("QuestTracker").GameObjects = new List<GameObject> { Quest };
-
-        GameObject chicken = Obj("Chicken", prefabs);
-        chicken.AddComponent<Animator>(); chicken.AddComponent<CarryableItem>();
-        chicken.AddComponent<ChickenManager>().TimeToLayEggs = 1000;
-        Eggs = Add<EggSpawner>("Coop");
-        Eggs.ChickenPrefab = chicken;
-
+        Mayor = Scenes.Obj("MayorDialog", null, false).AddComponent<DialogManager>();
+        Mayor.NPCName = "Mayor";
+        Get<DialogManagerCollection>().dialogManagers.Add(Mayor);
+        Quest = Scenes.Obj("QuestObject");
+        Get<QuestTracker>().GameObjects.Add(Quest);
         Tree = Add<PropManager>("Tree");
         Tree.SaveId = 7; Tree.respawnTime = 100;
-        Tree.child = Obj("TreeTop", Tree.gameObject);
+        Tree.child = Scenes.Obj("TreeTop", Tree.gameObject);
         Tree.child.AddComponent<CraftingItem>().Health = 5;
         Add<GameLoaderForTrees>("TreeLoader");
-
-        var tables = Enumerable.Range(1, 4).Select(i =>
-        {
-            PlacementTableSaveManager m = Add<PlacementTableSaveManager>("PlacementTable" + i);
-            m.placementTable = Obj("Table", m.gameObject, false).AddComponent<PlacementTable>();
-            m.placementTable.PlacementTableId = i;
-            m.placementTable.placementTableRecepies = new List<PlacementTableRecepie>();
-            return m;
-        }).ToArray();
-
-        WorkResultManager results = Hidden<WorkResultManager>("WorkResult");
-        GameObject bed = Obj("Bed");
-        bed.AddComponent<BoxCollider2D>();
-        SpriteRenderer bedSprite = bed.AddComponent<SpriteRenderer>();
-        bedSprite.sprite = new Sprite();
-        Sleeper = Obj("Sleep", bed, false);
-        SleepInitiator sleep = Sleeper.AddComponent<SleepInitiator>();
-        sleep.ParentSpriteRenderer = bedSprite; sleep.SleepingSprite = new Sprite();
-        SaveHandler save = Sleeper.AddComponent<SaveHandler>();
-        save.SavePanel = Obj("SavePanel", null, false); save.workResultManager = results;
-        bed.AddComponent<MarkerHandler>().GameObjectToBeEnabled = Sleeper;
-        BedMarker = bed;
-
-        LoadGame load = Add<LoadGame>("LoadGame");
-        load.workResultManager = results; load.placementTableSaveManagers = tables;
     }
 }
