@@ -50,10 +50,14 @@ public static class CityWork
     }
     static GameObject At(GameObject go, float x, float y = 0) { go.transform.position = new Vector3(x, y, 0); return go; }
 
-    // The fade between places; its clip ends in the teleport (1 s), then hides itself (1 s more).
+    // The camera that customers' order panels and the fade read (Camera.main).
+    static void MainCamera() => One<Camera>("Main Camera").tag = "MainCamera";
+
+    // The fade between places (one, whichever part builds it first); its clip ends in the teleport
+    // (1 s), then hides itself (1 s more).
     public static ScreenTransitionEffect Transition()
     {
-        One<Camera>("Main Camera").tag = "MainCamera";
+        MainCamera();
         var t = Object.FindObjectOfType<ScreenTransitionEffect>();
         if (t != null) return t;
         t = Add<ScreenTransitionEffect>("ScreenTransition");
@@ -127,7 +131,7 @@ public static class CityWork
 
         var spawner = At(Obj(place), at.x, at.y).AddComponent<CustomerSpawner>();
         Trigger(spawner.gameObject);
-        Transition();
+        MainCamera();
         spawner.WorkPlaceName = place;
         spawner.TotalWorkTimeInSeconds = 40;
         spawner.MinTimeBetweenCustomers = spawner.MaxTimeBetweenCustomers = 3;
