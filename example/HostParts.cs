@@ -4,9 +4,10 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// An animation clip of the given length that sends its event (a method name) at the end. It plays
-/// when the object is enabled, or, with a parameter, each time the Animator's trigger or bool of
-/// that name turns on (a trigger is used up by the transition).
+/// An animation clip of the given length that sends its event (a method name) at the end, to target
+/// when the animated object is a child of the one holding the script. It plays when the object is
+/// enabled, or, with a parameter, each time the Animator's trigger or bool of that name turns on (a
+/// trigger is used up by the transition).
 /// </summary>
 public class AnimationEventHost : MonoBehaviour
 {
@@ -14,6 +15,7 @@ public class AnimationEventHost : MonoBehaviour
     public float seconds;
     public string parameter;
     public bool isTrigger;
+    public GameObject target;
     float elapsed;
 
     void OnEnable() { elapsed = 0f; }
@@ -25,7 +27,7 @@ public class AnimationEventHost : MonoBehaviour
         if (elapsed < seconds) return;
         elapsed = -1f;
         if (isTrigger) GetComponent<Animator>().SetBool(parameter, false);
-        gameObject.SendMessage(method);
+        (target != null ? target : gameObject).SendMessage(method);
     }
 }
 

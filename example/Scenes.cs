@@ -236,6 +236,7 @@ public static class Scenes
         var stats = hud.AddComponent<StatsManager>();
         stats.HealthSlider = Add<Slider>("HealthSlider", hud);
         stats.StaminaSlider = Add<Slider>("StaminaSlider", hud);
+        stats.HealthSlider.maxValue = 100; stats.StaminaSlider.maxValue = 300;
         stats.MoneyText = Txt("MoneyText", hud);
         stats.clockManager = Add<ClockManager>("Clock", hud);
         stats.HealthConsumptionPrefab = Prefab("HealthConsumption");
@@ -304,7 +305,7 @@ public static class Scenes
         Obj("SermonStarter").AddComponent<SermonStarter>();
 
         // What the save holds (SaveHandler and LoadGame find each of these)
-        var workResult = Obj("WorkResult", null, false).AddComponent<WorkResultManager>();
+        var workResult = Obj("WorkResult").AddComponent<WorkResultManager>();
         Obj("WorkManager").AddComponent<WorkManager>();
         Obj("QuestTracker").AddComponent<QuestTracker>();
         Obj("DialogManagerCollection").AddComponent<DialogManagerCollection>();
