@@ -31,11 +31,7 @@ public static class CityGather
 
         // The player's tool clips, each ending in the event that finishes the extraction.
         foreach (string tool in new[] { "Chop", "PickAxe", "Shovel" })
-        {
-            var clip = Player.gameObject.AddComponent<TriggerClip>();
-            clip.trigger = tool; clip.method = "End" + tool; clip.seconds = 0.6f;
-        }
-        if (Camera.main == null) Add<Camera>("Main Camera").tag = "MainCamera";
+            ClipEvent(Player.gameObject, "End" + tool, 0.6f, tool);
 
         // J22 x 240: the tools lie on the ground; x 244 a tree (hold Interact), x 248 an oak sapling, x 252 a rock (tap Interact).
         Pickable("Stone Axe", 240, null); Pickable("Pick Axe", 241, null);

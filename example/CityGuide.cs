@@ -22,7 +22,6 @@ public static class CityGuide
     {
         indicators.Clear(); holdPanels.Clear();
         var player = Player.gameObject;
-        if (Camera.main == null) Add<Camera>("Main Camera").tag = "MainCamera";
         Prompt = BuildPrompt();
         var q = Obj("QuestPanel", Hud);
         q.AddComponent<AudioSource>().clip = new AudioClip();
@@ -48,8 +47,8 @@ public static class CityGuide
         notice.AddComponent<NotificationManager>();
         var message = Prefab("NoticeMessage");
         Txt("Text", message).text = "Welcome to town! Bat the guide waits by the road.";
-        Clip(notice, "UpdateMessage", 0f, null, message);
-        Clip(notice, "HandleHideNotificationComplete", 0.5f, "HideNotification");
+        ClipEvent(notice, "UpdateMessage", 0f, arg: message);
+        ClipEvent(notice, "HandleHideNotificationComplete", 0.5f, "HideNotification");
         board.AddComponent<MarkerHandler>().GameObjectToBeEnabled = notice;
 
         // x 192: the task board, held for a second, pins the first task.
@@ -189,12 +188,6 @@ public static class CityGuide
         return m;
     }
 
-    static void Clip(GameObject go, string method, float seconds, string trigger, Object arg = null)
-    {
-        var c = go.AddComponent<TriggeredClip>();
-        c.method = method; c.seconds = seconds; c.trigger = trigger; c.arg = arg;
-    }
-
     // What the screen shows of this part, for `show`.
     public static void Show()
     {
@@ -222,25 +215,5 @@ public static class CityGuide
         if (Welcome.activeSelf) System.Console.WriteLine("  " + Welcome.GetComponentInChildren<Text>().text);
         var shown = indicators.Where(i => i != null && i.activeInHierarchy).Select(i => i.name).ToList();
         if (shown.Count > 0) System.Console.WriteLine("  indicators: " + string.Join(", ", shown));
-    }
-}
-
-/// <summary>The host's animator: a clip that starts when the object is enabled, or when its trigger is
-/// set (the transition consumes it), and sends its event (with an object argument, if any) at the end.</summary>
-public class TriggeredClip : MonoBehaviour
-{
-    public string method, trigger;
-    public float seconds;
-    public Object arg;
-    float elapsed = -1f;
-
-    void OnEnable() { elapsed = trigger == null ? 0f : -1f; }
-    void Update()
-    {
-        var animator = GetComponent<Animator>();
-        if (trigger != null && animator.GetBool(trigger)) { animator.SetBool(trigger, false); elapsed = 0f; }
-        if (elapsed < 0f) return;
-        elapsed += Time.deltaTime;
-        if (elapsed >= seconds) { elapsed = -1f; SendMessage(method, arg); }
     }
 }

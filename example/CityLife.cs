@@ -8,7 +8,6 @@ using static Scenes;
 
 public static class CityLife
 {
-    public static ScreenTransitionEffect Transition;
     public static ExitAndEnterManager LibraryDoor, LibraryExit;
     public static CharacterController Librarian, Farmer;
     public static MarkerHandler Desk;
@@ -29,12 +28,6 @@ public static class CityLife
         AddItem(new Item { name = "Old Book", sprite = new Sprite(), SpaceRequired = 1 });
         AddItem(new Item { name = "Book of Seals", sprite = new Sprite(), SpaceRequired = 1 });
         AddItem(new Item { name = "Egg Carton", sprite = new Sprite(), SpaceRequired = 1 });
-        if (Camera.main == null) Add<Camera>("Main Camera").tag = "MainCamera";
-
-        // J42: the screen transition (fade in 0.5 s → HandleCompleteStartEffect, fade out 0.5 s → HandleCompleteEndEffect).
-        var t = Transition = TransitionScreen(Player, Hud);
-        AnimatorEvent(t.gameObject, "ShowScreenTransition", "HandleCompleteStartEffect", 0.5f);
-        AnimatorEvent(t.gameObject, "EndScreenTransition", "HandleCompleteEndEffect", 0.5f);
 
         // J42: the library's street door (x 418) and its inside exit (418, 100); leaving puts the player at x 420.
         LibraryDoor = Door("LibraryDoor", 418, 0, EnterOrExit.Enter);
@@ -143,26 +136,6 @@ public static class CityLife
         crow.StartLocation = BirdParent.transform;
         crow.Destination = At("CrowPerch", 440, 8).transform;
         crow.shouldNotDisappear = true;
-    }
-
-    // The fade and the door prompt (its text and hold ring), over the HUD.
-    public static ScreenTransitionEffect TransitionScreen(PlayerController player, GameObject parent)
-    {
-        var t = Add<ScreenTransitionEffect>("ScreenTransition", parent);
-        t.gameObject.AddComponent<Animator>();
-        t.gameObject.AddComponent<AudioSource>();
-        t.Player = player;
-        t.Image = Obj("FadeImage", t.gameObject, false);
-        t.Panel = Obj("DoorPrompt", t.gameObject, false);
-        t.Text = Txt("DoorPromptText", t.Panel);
-        t.ButtonFillImage = Img("DoorPromptFill", t.Panel);
-        return t;
-    }
-
-    static void AnimatorEvent(GameObject go, string trigger, string method, float seconds)
-    {
-        var e = go.AddComponent<AnimatorTriggerEventHost>();
-        e.trigger = trigger; e.method = method; e.seconds = seconds;
     }
 
     static ExitAndEnterManager Door(string name, float x, float y, EnterOrExit side)

@@ -74,13 +74,8 @@ public static class CityPlatform
         Place("BackToCity", 506).AddComponent<SentToCity>();
 
         // J53: the camera follows the player; the virtual camera frames lower while farming.
-        var cam = Camera.main;
-        if (cam == null) { cam = Add<Camera>("Main Camera"); cam.tag = "MainCamera"; cam.transform.position = new Vector3(0, 0, -10); }
-        cam.gameObject.AddComponent<CameraFollower>();
-        var vcam = Add<CinemachineVirtualCamera>("CM vcam");
-        vcam.gameObject.AddComponent<CinemachineFramingTransposer>();
-        vcam.gameObject.AddComponent<CMManager>();
-        vcam.gameObject.AddComponent<FarmingCameraManager>();
+        Camera.main.gameObject.AddComponent<CameraFollower>();
+        Object.FindObjectOfType<CinemachineVirtualCamera>().gameObject.AddComponent<CMManager>();
 
         // J55: the blueprint board.
         var blueprint = Add<BluePrintOpener>("BluePrint", null, false);

@@ -133,16 +133,6 @@ public static class CityPlayer
         death.DeathCanvas = Obj("DeathCanvas", null, false);
         Txt("DeathText", death.DeathCanvas).text = "You passed out. Press Interact.";
         ClipEvent(player.gameObject, "HandleDeath", 1.5f, "Die", false);
-        var fade = Add<ScreenTransitionEffect>("ScreenTransition", Hud);
-        fade.gameObject.AddComponent<Animator>();
-        fade.gameObject.AddComponent<AudioSource>();
-        fade.Player = player;
-        fade.Image = Obj("FadeImage", fade.gameObject, false);
-        fade.Panel = Obj("MessagePanel", fade.gameObject, false);
-        fade.Text = Txt("MessageText", fade.Panel);
-        fade.ButtonFillImage = Img("ButtonFill", fade.Panel);
-        ClipEvent(fade.gameObject, "HandleCompleteStartEffect", 0.5f, "ShowScreenTransition");
-        ClipEvent(fade.gameObject, "HandleCompleteEndEffect", 0.5f, "EndScreenTransition");
 
         // J14: rain (x 160) for 30 s after each 90 s dry spell; the weekday panel's clip hides it.
         var weather = At(Add<WeatherManager>("Weather"), 160);

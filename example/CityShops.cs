@@ -29,7 +29,6 @@ public static class CityShops
     {
         AddItem(new Item { name = "Bread", sprite = new Sprite(), SpaceRequired = 1, isEdible = true, StaminaGainedAfterEating = 30, Description = "Fresh from the oven." });
         AddItem(new Item { name = "Toast", sprite = new Sprite(), SpaceRequired = 1, isEdible = true, StaminaGainedAfterEating = 40 });
-        if (Camera.main == null) Add<Camera>("Main Camera").tag = "MainCamera";
         DialogCanvas();
         MayorNpc(10);
         Shop(20);
@@ -262,12 +261,6 @@ public static class CityShops
     // (1 Stone, 2 Log), built on the 8x6 grid beside it (cells of 0.5 from x + 1); its middle cell is (4,3).
     public static void Workbench(float x)
     {
-        if (Object.FindObjectOfType<FarmingCameraManager>() == null)
-        {
-            var cam = Obj("FarmingCamera");
-            cam.AddComponent<CinemachineVirtualCamera>(); cam.AddComponent<CinemachineFramingTransposer>();
-            cam.AddComponent<FarmingCameraManager>();
-        }
         var tile = Prefab("Tile");
         tile.AddComponent<SpriteRenderer>();
         tile.AddComponent<PlacementTileBehaviour>();

@@ -29,11 +29,6 @@ public static class CityWork
         BusStop(new Vector3(BusStopX, 0, 0));
     }
 
-    static T One<T>(string name) where T : Component
-    {
-        T found = Object.FindObjectOfType<T>();
-        return found != null ? found : Add<T>(name);
-    }
     static BoxCollider2D Trigger(GameObject go, float size = 2)
     {
         var c = go.AddComponent<BoxCollider2D>();
@@ -49,32 +44,6 @@ public static class CityWork
         return marker;
     }
     static GameObject At(GameObject go, float x, float y = 0) { go.transform.position = new Vector3(x, y, 0); return go; }
-
-    // The camera that customers' order panels and the fade read (Camera.main).
-    static void MainCamera() => One<Camera>("Main Camera").tag = "MainCamera";
-
-    // The fade between places (one, whichever part builds it first); its clip ends in the teleport
-    // (1 s), then hides itself (1 s more).
-    public static ScreenTransitionEffect Transition()
-    {
-        MainCamera();
-        var t = Object.FindObjectOfType<ScreenTransitionEffect>();
-        if (t != null) return t;
-        t = Add<ScreenTransitionEffect>("ScreenTransition");
-        t.gameObject.AddComponent<Animator>();
-        t.gameObject.AddComponent<AudioSource>();
-        t.Player = Player;
-        t.Image = Obj("Image", t.gameObject, false);
-        t.Panel = Obj("Panel", t.gameObject, false);
-        t.Text = Txt("Text", t.Panel);
-        t.ButtonFillImage = Img("Fill", t.Panel);
-        foreach (var (method, seconds) in new[] { ("HandleCompleteStartEffect", 1f), ("HandleCompleteEndEffect", 2f) })
-        {
-            var clip = t.Image.AddComponent<AnimationEventHost>();
-            clip.method = method; clip.seconds = seconds; clip.target = t.gameObject;
-        }
-        return t;
-    }
 
     // J32: the coop; its spawner lets two chickens out, each lays an egg a minute.
     public static EggSpawner Coop(Vector3 at)
@@ -131,7 +100,6 @@ public static class CityWork
 
         var spawner = At(Obj(place), at.x, at.y).AddComponent<CustomerSpawner>();
         Trigger(spawner.gameObject);
-        MainCamera();
         spawner.WorkPlaceName = place;
         spawner.TotalWorkTimeInSeconds = 40;
         spawner.MinTimeBetweenCustomers = spawner.MaxTimeBetweenCustomers = 3;
@@ -165,7 +133,7 @@ public static class CityWork
         stall.UnavailableSprite = new Sprite();
         stall.spriteRenderer = stall.gameObject.AddComponent<SpriteRenderer>();
         stall.EmptyFoodStallSprite = new Sprite(); stall.FoodStallSpriteWithBrocula = new Sprite();
-        stall.screenTransitionEffect = Transition();
+        stall.screenTransitionEffect = Transition;
         stall.NPCsToShow = new List<GameObject> { At(Obj("StallCustomer", null, false), at.x + 1, at.y) };
         // The stone drops by the stall and flies to the player when it is back.
         AddItem(new Item { name = "Planetary Stone", sprite = new Sprite(), SpaceRequired = 1 });
@@ -200,7 +168,7 @@ public static class CityWork
         var entry = At(Obj("ChurchEntry"), ChurchX, 1).AddComponent<ExitAndEnterManager>();
         entry.HasExitPoint = true;
         entry.ExitPoint = At(Obj("ChurchDoorStep"), ChurchX).transform;
-        entry.screenTransitionEffect = Transition();
+        entry.screenTransitionEffect = Transition;
 
         var believer = Prefab("Believer");
         believer.AddComponent<BoxCollider2D>();
@@ -240,7 +208,7 @@ public static class CityWork
     // leaves for 2 s, then the fade takes the player to the chosen stop. The mines' stop has a sign too.
     public static BusTicketCanvasManager BusStop(Vector3 at)
     {
-        var transition = Transition();
+        var transition = Transition;
         ExitAndEnterManager Stop(string name, float x, float y)
         {
             var stop = At(Obj(name), x, y).AddComponent<ExitAndEnterManager>();

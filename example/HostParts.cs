@@ -4,9 +4,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// An animation clip of the given length that sends its event (a method name) at the end, to target
-/// when the animated object is a child of the one holding the script. It plays when the object is
-/// enabled, or, with a parameter, each time the Animator's trigger or bool of that name turns on (a
+/// An animation clip of the given length that sends its event (a method name, with its object argument
+/// if any) at the end. It plays
+/// when the object is enabled, or, with a parameter, each time the Animator's trigger or bool of that name turns on (a
 /// trigger is used up by the transition).
 /// </summary>
 public class AnimationEventHost : MonoBehaviour
@@ -15,7 +15,7 @@ public class AnimationEventHost : MonoBehaviour
     public float seconds;
     public string parameter;
     public bool isTrigger;
-    public GameObject target;
+    public Object arg;
     float elapsed;
 
     void OnEnable() { elapsed = 0f; }
@@ -27,7 +27,7 @@ public class AnimationEventHost : MonoBehaviour
         if (elapsed < seconds) return;
         elapsed = -1f;
         if (isTrigger) GetComponent<Animator>().SetBool(parameter, false);
-        (target != null ? target : gameObject).SendMessage(method);
+        gameObject.SendMessage(method, arg);
     }
 }
 
@@ -78,34 +78,4 @@ public class Physics2DHost : MonoBehaviour
 
     static bool Within(Transform t, Transform root) { for (; t != null; t = t.parent) if (t == root) return true; return false; }
     static bool Overlap(Bounds a, Bounds b) => a.min.x <= b.max.x && b.min.x <= a.max.x && a.min.y <= b.max.y && b.min.y <= a.max.y;
-}
-
-/// <summary>An animator state that a trigger starts and whose clip ends in an event: the trigger is taken and the method sent after the clip's length.</summary>
-public class TriggerClip : MonoBehaviour
-{
-    public string trigger, method;
-    public float seconds;
-    float elapsed = -1f;
-
-    void Update()
-    {
-        var animator = GetComponent<Animator>();
-        if (animator.GetBool(trigger)) { animator.SetBool(trigger, false); elapsed = 0f; }
-        else if (elapsed >= 0f && (elapsed += Time.deltaTime) >= seconds) { elapsed = -1f; gameObject.SendMessage(method); }
-    }
-}
-
-/// <summary>An animator state entered by a trigger, whose clip ends in an event: the event is sent the clip's length after the trigger.</summary>
-public class AnimatorTriggerEventHost : MonoBehaviour
-{
-    public string trigger, method;
-    public float seconds;
-    float elapsed = -1f;
-
-    void Update()
-    {
-        var animator = GetComponent<Animator>();
-        if (animator.GetBool(trigger)) { animator.SetBool(trigger, false); elapsed = 0f; }
-        else if (elapsed >= 0f && (elapsed += Time.deltaTime) >= seconds) { elapsed = -1f; gameObject.SendMessage(method); }
-    }
 }

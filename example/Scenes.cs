@@ -1,6 +1,7 @@
 // The scenes, built in code: for each build index the objects that scene holds, public fields set
 // as the scene sets them, blank sprites and clips. Tests may call a builder inside EngineHost.Build.
 using System.Collections.Generic;
+using Cinemachine;
 using UnityEngine;
 using UnityEngine.Experimental.Rendering.Universal;
 using UnityEngine.UI;
@@ -43,10 +44,10 @@ public static class Scenes
     }
     // An animation clip that ends in an event: what the animator would send, after its length; with
     // a parameter, the clip of the state that the Animator's trigger (or bool) of that name enters.
-    public static void ClipEvent(GameObject go, string method, float seconds, string parameter = null, bool isTrigger = true)
+    public static void ClipEvent(GameObject go, string method, float seconds, string parameter = null, bool isTrigger = true, Object arg = null)
     {
         var e = go.AddComponent<AnimationEventHost>();
-        e.method = method; e.seconds = seconds; e.parameter = parameter; e.isTrigger = parameter != null && isTrigger;
+        e.method = method; e.seconds = seconds; e.parameter = parameter; e.isTrigger = parameter != null && isTrigger; e.arg = arg;
     }
 
     /// <summary>What lives across scenes (DontDestroyOnLoad): Steam, prefs, achievements, analytics. Built once.</summary>
@@ -185,6 +186,7 @@ public static class Scenes
     public static GameObject Hud;
     public static List<Item> Items;
     public static AllCanvasManager Canvases;
+    public static ScreenTransitionEffect Transition;
     // An item definition a part uses: one entry a name, the first kept.
     public static void AddItem(Item item) { if (!Items.Exists(i => i.name == item.name)) Items.Add(item); }
 
@@ -194,7 +196,12 @@ public static class Scenes
         prefabRoot = null;
         Persistent();
         Obj("Physics2D").AddComponent<Physics2DHost>();
-        Add<Camera>("Main Camera").tag = "MainCamera";
+        var camera = Add<Camera>("Main Camera");
+        camera.tag = "MainCamera"; camera.transform.position = new Vector3(0, 0, -10);
+        // The virtual camera that frames lower while farming or building.
+        var vcam = Add<CinemachineVirtualCamera>("CM vcam");
+        vcam.gameObject.AddComponent<CinemachineFramingTransposer>();
+        vcam.gameObject.AddComponent<FarmingCameraManager>();
 
         var items = Obj("ItemsCollection").AddComponent<ItemsCollection>();
         items.items = Items = new List<Item>
@@ -263,6 +270,19 @@ public static class Scenes
         var points = Add<PointsPanelManager>("PointsPanel", hud);
         points.gameObject.AddComponent<AudioSource>();
         points.GreenText = Txt("Green", points.gameObject); points.RedText = Txt("Red", points.gameObject); points.BlueText = Txt("Blue", points.gameObject);
+
+        // The fade between places, with the door prompt (its text and hold ring): fading in (0.5 s) ends
+        // in HandleCompleteStartEffect, fading out (0.5 s) in HandleCompleteEndEffect.
+        var fade = Transition = Add<ScreenTransitionEffect>("ScreenTransition", hud);
+        fade.gameObject.AddComponent<Animator>();
+        fade.gameObject.AddComponent<AudioSource>();
+        fade.Player = player;
+        fade.Image = Obj("FadeImage", fade.gameObject, false);
+        fade.Panel = Obj("MessagePanel", fade.gameObject, false);
+        fade.Text = Txt("MessageText", fade.Panel);
+        fade.ButtonFillImage = Img("ButtonFill", fade.Panel);
+        ClipEvent(fade.gameObject, "HandleCompleteStartEffect", 0.5f, "ShowScreenTransition");
+        ClipEvent(fade.gameObject, "HandleCompleteEndEffect", 0.5f, "EndScreenTransition");
 
         // Screens opened from the player's buttons
         var canvases = Canvases = Obj("AllCanvas").AddComponent<AllCanvasManager>();

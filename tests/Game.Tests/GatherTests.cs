@@ -62,7 +62,7 @@ public class GatherTests : EngineTest
         Build(252);
         InputSystemDriver.Tap("CraftingItem/Interact");
         EngineHost.Run(1);
-        Assert.Contains("You need Pick Axe.", SmallScene.Notifications());
+        Assert.Contains("You need Pick Axe.", Shown());
         Assert.Equal(2, CityGather.Rock.GetChildHealth());
     }
 
@@ -97,7 +97,7 @@ public class GatherTests : EngineTest
         var pile = Find<EggCartonStockPileCollection>();
         Assert.Equal(1, pile.TotalEggCartons);
         Assert.Same(pile.EggCartonSprites[1], pile.GetComponent<SpriteRenderer>().sprite);
-        Assert.Contains("Egg Carton stored.", SmallScene.Notifications());
+        Assert.Contains("Egg Carton stored.", Shown());
         Assert.DoesNotContain(Object.FindObjectsOfType<CarryableItem>(), c => c.ItemName == "Egg Carton");
     }
 

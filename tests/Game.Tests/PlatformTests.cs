@@ -150,7 +150,7 @@ public class PlatformTests : EngineTest
     [Fact]
     public void Past_its_date_the_publisher_build_quits()
     {
-        EngineHost.Build(() => SmallScene.Add<PublisherEnabler>("Publisher").date = DateTime.Now.AddDays(-2).ToString("yyyy-MM-dd"));
+        EngineHost.Build(() => Scenes.Add<PublisherEnabler>("Publisher").date = DateTime.Now.AddDays(-2).ToString("yyyy-MM-dd"));
         EngineHost.Run(10.1f);
         Assert.True(EngineHost.QuitRequested);
     }

@@ -103,17 +103,17 @@ public class TownTests : EngineTest
         Find<QuestTracker>().arrowTargets.AddRange(new[] { new TargetObjects { target = arrow }, new TargetObjects { target = offArrow } });
 
         Walk(418, 0);
-        Assert.Equal("Enter Library", CityLife.Transition.Text.text);
+        Assert.Equal("Enter Library", Scenes.Transition.Text.text);
         InputSystemDriver.Tap("Exit/Interact");
         EngineHost.Run(1.5f);
         Assert.Equal(new Vector3(418, 100, 0), player.transform.position);
         Assert.False(arrow.enabled);
-        Assert.Equal("Exit Library", CityLife.Transition.Text.text);
+        Assert.Equal("Exit Library", Scenes.Transition.Text.text);
 
         InputSystemDriver.Tap("Exit/Interact");
         EngineHost.Run(1.5f);
         Assert.Equal(new Vector3(420, 0, 0), player.transform.position);
-        Assert.False(CityLife.Transition.Image.activeSelf);
+        Assert.False(Scenes.Transition.Image.activeSelf);
         Assert.True(arrow.enabled);
         Assert.False(offArrow.enabled); // arrows come back as they were
     }
