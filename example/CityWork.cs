@@ -246,28 +246,36 @@ public static class CityWork
         return tickets;
     }
 
-    // What the screen shows of this part, for `show`.
+    // What the screen shows of this part, for `show`: the places on one line, an open screen of theirs on a second.
     public static void Show()
     {
+        var places = new List<string>();
         var coop = Object.FindObjectOfType<EggSpawner>();
-        if (coop != null) System.Console.WriteLine($"  coop: {Object.FindObjectsOfType<ChickenManager>().Length} chickens, {coop.EggCount} eggs");
+        if (coop != null) places.Add($"coop {Object.FindObjectsOfType<ChickenManager>().Length} chickens, {coop.EggCount} eggs");
         foreach (var shop in Object.FindObjectsOfType<CustomerSpawner>())
         {
-            string orders = string.Join(", ", shop.CustomerDepositCanvas.GetComponentsInChildren<CustomerOrderInfoManager>().Select(o => o.ItemName + (o.Fire1Key.activeSelf ? " (hold Customer/Interact)" : "")));
-            if (shop.WorkStarterPanel.activeSelf) System.Console.WriteLine($"  {shop.WorkPlaceName}: WorkStarter/Interact starts a shift");
-            if (shop.GetComponentsInChildren<Customer>().Length > 0) System.Console.WriteLine($"  {shop.WorkPlaceName}: shift {shop.WorkTimeText.text}, {shop.GetComponentsInChildren<Customer>().Length} customers, orders: {orders}");
+            var waiting = shop.CustomerDepositCanvas.GetComponentsInChildren<CustomerOrderInfoManager>();
+            if (shop.WorkStarterPanel.activeSelf) places.Add($"{shop.WorkPlaceName}: WorkStarter/Interact starts a shift");
+            if (shop.GetComponentsInChildren<Customer>().Length > 0)
+                places.Add($"{shop.WorkPlaceName} shift {shop.WorkTimeText.text}, orders: " + string.Join(", ", waiting.Select(o => o.ItemName + (o.Fire1Key.activeSelf ? " (hold Customer/Interact)" : ""))));
         }
+        var table = Object.FindObjectOfType<GiftTableManager>();
+        if (table != null && table.CakeText != null && (table.TotalCakes + table.TotalJuice > 0 || table.GiftTableCanvas.activeSelf))
+            places.Add($"gift table {table.TotalCakes} cakes, {table.TotalJuice} juice");
+        int believers = Object.FindObjectsOfType<SermonBeliever>().Length;
+        if (believers > 0) places.Add($"church {believers} believers");
+        if (places.Count > 0) System.Console.WriteLine("  " + string.Join("; ", places));
+
+        var screens = new List<string>();
         var results = Object.FindObjectOfType<WorkResultManager>();
         if (results != null && results.ResultPanel != null && results.ResultPanel.activeSelf)
-            System.Console.WriteLine($"  work result: {results.PlaceNameText.text}, {results.CustomersServedText.text} served, ${results.MoneyEarnedText.text}, {results.Stars.Count(s => s.activeSelf)} stars");
+            screens.Add($"work result: {results.PlaceNameText.text}, {results.CustomersServedText.text} served, ${results.MoneyEarnedText.text}, {results.Stars.Count(s => s.activeSelf)} stars");
         var stall = Object.FindObjectOfType<FoodStallTracker>()?.foodStallManager;
         if (stall != null && stall.MeteorCratorDepositCanvas != null && stall.MeteorCratorDepositCanvas.activeSelf)
-            System.Console.WriteLine("  food stall: " + string.Join(", ", stall.ContentContainer.GetComponentsInChildren<UpgradeItemDescPanelManager>().Select(d => d.ItemName.text + " " + d.ItemQuantity.text)));
-        var table = Object.FindObjectOfType<GiftTableManager>();
-        if (table != null && table.CakeText != null) System.Console.WriteLine($"  gift table: {table.TotalCakes} cakes, {table.TotalJuice} juice{(table.GiftTableCanvas.activeSelf ? " (open)" : "")}");
-        var believers = Object.FindObjectsOfType<SermonBeliever>().Length;
-        if (believers > 0) System.Console.WriteLine($"  church: {believers} believers");
+            screens.Add("food stall wants " + string.Join(", ", stall.ContentContainer.GetComponentsInChildren<UpgradeItemDescPanelManager>().Select(d => d.ItemName.text + " " + d.ItemQuantity.text)));
+        if (table != null && table.GiftTableCanvas != null && table.GiftTableCanvas.activeSelf) screens.Add("gift table open");
         var tickets = Object.FindObjectOfType<BusTicketCanvasManager>();
-        if (tickets != null) System.Console.WriteLine($"  bus tickets: {tickets.LocationNameText.text} {tickets.priceText.text}");
+        if (tickets != null) screens.Add($"bus tickets: {tickets.LocationNameText.text} {tickets.priceText.text}");
+        if (screens.Count > 0) System.Console.WriteLine("  " + string.Join("; ", screens));
     }
 }
