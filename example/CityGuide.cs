@@ -188,32 +188,32 @@ public static class CityGuide
         return m;
     }
 
-    // What the screen shows of this part, for `show`.
+    // What the screen shows of this part, for `show`: the pop-ups (prompt, bat, toasts, message,
+    // task notice), then the tasks, the quest and the guide.
     public static void Show()
     {
         if (Prompt == null) return;
+        var pops = new List<string>();
         var canvas = new[] { Prompt.PCSwitchCanvas, Prompt.XBoxSwitchCanvas, Prompt.PSSwitchCanvas, Prompt.NintendoSwitchCanvas, Prompt.TouchCanvas }.FirstOrDefault(c => c.activeSelf);
         if (canvas != null)
-        {
-            var ring = canvas.GetComponentsInChildren<Image>().First(i => i.name == "ARing");
-            var hold = holdPanels[canvas].activeSelf;
-            System.Console.WriteLine($"  prompt [{Prompt.SelectedKey[2]}] on {canvas.name}{(hold ? $", hold ring {ring.fillAmount:0.00}" : "")}");
-        }
+            pops.Add($"prompt [{Prompt.SelectedKey[2]}] on {canvas.name}" + (holdPanels[canvas].activeSelf ? $", hold ring {canvas.GetComponentsInChildren<Image>().First(i => i.name == "ARing").fillAmount:0.00}" : ""));
         var bat = Object.FindObjectOfType<BatNotificationManager>();
-        if (bat != null && bat.BatNotficationPanel.activeInHierarchy) System.Console.WriteLine("  bat: " + bat.NotificationText.text);
-        foreach (ConsumptionPanel p in Object.FindObjectsOfType<ConsumptionPanel>()) System.Console.WriteLine("  toast: " + p.text.text);
+        if (bat != null && bat.BatNotficationPanel.activeInHierarchy) pops.Add("bat: " + bat.NotificationText.text);
+        pops.AddRange(Object.FindObjectsOfType<ConsumptionPanel>().Select(p => "toast: " + p.text.text));
         var modal = Object.FindObjectOfType<NotificationManager>();
-        if (modal != null) foreach (Text t in modal.GetComponentsInChildren<Text>()) System.Console.WriteLine("  message: " + t.text);
-        foreach (TaskNotificationCanvasManager t in Object.FindObjectsOfType<TaskNotificationCanvasManager>()) System.Console.WriteLine("  task notice: " + t.NotificationText.text);
+        if (modal != null) pops.AddRange(modal.GetComponentsInChildren<Text>().Select(t => "message: " + t.text));
+        pops.AddRange(Object.FindObjectsOfType<TaskNotificationCanvasManager>().Select(t => "task notice: " + t.NotificationText.text));
+        if (pops.Count > 0) System.Console.WriteLine("  " + string.Join(" | ", pops));
         var list = Object.FindObjectOfType<TaskPanelManager>();
-        if (list != null) foreach (Text t in list.GetComponentsInChildren<Text>()) System.Console.WriteLine("  task: " + t.text);
-        System.Console.WriteLine("  quest: " + Quest.text.text);
-        if (DialogPanel.activeSelf) System.Console.WriteLine("  " + string.Join(": ", DialogPanel.GetComponentsInChildren<Text>().Select(t => t.text)));
-        if (Slides.activeSelf) System.Console.WriteLine("  slide: " + Slides.GetComponent<TutorialUpdater>().TutorialText.text);
-        if (Tip != null && Tip.activeInHierarchy) System.Console.WriteLine("  " + Tip.GetComponentInChildren<Text>().text);
-        System.Console.WriteLine($"  Bat at x {Bat.transform.position.x}{(ShedOpen.activeSelf ? ", the shed is open" : "")}{(PathBlocker != null && PathBlocker.activeInHierarchy ? ", the path east is blocked" : "")}");
-        if (Welcome.activeSelf) System.Console.WriteLine("  " + Welcome.GetComponentInChildren<Text>().text);
+        var tasks = list == null ? "" : string.Join(", ", list.GetComponentsInChildren<Text>().Select(t => t.text));
+        var guide = new List<string> { $"tasks [{tasks}]", "quest: " + Quest.text.text };
+        if (DialogPanel.activeSelf) guide.Add(string.Join(": ", DialogPanel.GetComponentsInChildren<Text>().Select(t => t.text)));
+        if (Slides.activeSelf) guide.Add("slide: " + Slides.GetComponent<TutorialUpdater>().TutorialText.text);
+        if (Tip != null && Tip.activeInHierarchy) guide.Add(Tip.GetComponentInChildren<Text>().text);
+        if (Welcome.activeSelf) guide.Add(Welcome.GetComponentInChildren<Text>().text);
+        guide.Add($"Bat at x {Bat.transform.position.x}{(ShedOpen.activeSelf ? ", the shed is open" : "")}{(PathBlocker != null && PathBlocker.activeInHierarchy ? ", the path east is blocked" : "")}");
         var shown = indicators.Where(i => i != null && i.activeInHierarchy).Select(i => i.name).ToList();
-        if (shown.Count > 0) System.Console.WriteLine("  indicators: " + string.Join(", ", shown));
+        if (shown.Count > 0) guide.Add("indicators: " + string.Join(", ", shown));
+        System.Console.WriteLine("  " + string.Join(" | ", guide));
     }
 }
