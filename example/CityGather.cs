@@ -18,6 +18,7 @@ public static class CityGather
     public static UpgradeManager Pillar, Altar;
     public static CastleUpdater Castle, Church;
     public static UpgradeCanvasManager UpgradeCanvas;
+    static GameObject ResearchBars;
 
     public static void Build()
     {
@@ -95,7 +96,7 @@ public static class CityGather
         ui.ItemsPrefab.AddComponent<Image>();
         ui.ItemsPrefab.AddComponent<StudyTableItemPanel>().itemImage = Img("Icon", ui.ItemsPrefab);
         ui.SelectedSprite = new Sprite(); ui.NormalSprite = new Sprite();
-        ui.ProgressBarCanvas = Obj("ProgressBarCanvas");
+        ui.ProgressBarCanvas = ResearchBars = Obj("ProgressBarCanvas");
         ui.ProgressBarSliderPrefab = Prefab("ResearchProgress");
         var progress = ui.ProgressBarSliderPrefab.AddComponent<CraftingProgress>();
         progress.slider = Add<Slider>("Slider", ui.ProgressBarSliderPrefab); progress.image = Img("Icon", ui.ProgressBarSliderPrefab);
@@ -248,30 +249,23 @@ public static class CityGather
     public static void Show()
     {
         if (Tree == null || !Tree) return;
-        string Prop(PropManager p) => p.child.activeSelf ? $"standing, health {p.GetChildHealth()}" : $"gone, back in {p.GetRespawnTimeRemaining()} s";
-        var tools = Player.GetComponent<ItemManager>().items.Where(i => i.name.EndsWith(" Axe") && i.currentHealth != 0).Select(i => $", {i.name} health {i.currentHealth}");
-        Console.WriteLine($"  tree {Prop(Tree)}; rock {Prop(Rock)}; oak sapling stage {Array.IndexOf(Sapling.sprites, Sapling.spriteRenderer.sprite) + 1}{string.Concat(tools)}");
+        string Prop(PropManager p) => p.child.activeSelf ? $"up ({p.GetChildHealth()} hits)" : $"back in {p.GetRespawnTimeRemaining()} s";
+        var tools = Player.GetComponent<ItemManager>().items.Where(i => i.name.EndsWith(" Axe") && i.currentHealth != 0).Select(i => $", {i.name} {i.currentHealth}");
         var timber = Object.FindObjectOfType<TimberStockPileManager>();
         var stone = Object.FindObjectOfType<StoneStockPileManager>();
         var eggs = Object.FindObjectOfType<EggCartonStockPileCollection>();
         var slot = Object.FindObjectOfType<BoxStockPileCollection>().boxStockPileManagers[0];
-        Console.WriteLine($"  piles: logs {timber.TotalLogs} (sprite {Index(timber.LogSprites, timber.gameObject)}), stones {stone.TotalStones} (sprite {Index(stone.StoneSprites, stone.gameObject)}), "
-            + $"egg cartons {eggs.TotalEggCartons} (sprite {Index(eggs.EggCartonSprites, eggs.gameObject)}), box slot {(slot.hasBox ? "box type " + slot.BoxType + " $" + slot.Price : "empty")}");
-        Console.WriteLine($"  berry bush {(Bush.HasBerries ? "has berries" : "bare")}; dumpster {(Dumpster.gameObject.activeSelf ? "open" : "shut")}, last searched on day {Dumpster.LastDay}");
-        var research = StudyTable.researchCanvas;
-        if (research != null && research.activeSelf) Console.WriteLine($"  study table open: {StudyTable.ItemNameText.text}: {StudyTable.ItemDescriptionBox.text}");
-        var bar = Object.FindObjectOfType<CraftingProgress>();
-        if (StudyTable.getItemName() != "" && StudyTable.getItemName() != null) Console.WriteLine($"  researching {StudyTable.getItemName()}, {StudyTable.getResearchTime():0.0} s left{(bar ? $", bar {bar.slider.value:0.00}" : "")}");
-        Console.WriteLine($"  researched: " + string.Join(", ", Items.Where(i => i.hasBeenResearched).Select(i => i.name)));
-        Console.WriteLine($"  pillar level {Pillar.UpgradeLevel}, altar level {Altar.UpgradeLevel}, castle stage {Castle.CastleSelectedState}, church stage {Church.CastleSelectedState}, "
-            + $"bat helpers {Castle.BatNPC.Count(b => b.activeSelf)}");
+        Console.WriteLine($"  tree {Prop(Tree)}, rock {Prop(Rock)}, oak stage {Array.IndexOf(Sapling.sprites, Sapling.spriteRenderer.sprite) + 1}{string.Concat(tools)}; piles: logs {timber.TotalLogs}/{Index(timber.LogSprites, timber.gameObject)}, "
+            + $"stones {stone.TotalStones}/{Index(stone.StoneSprites, stone.gameObject)}, cartons {eggs.TotalEggCartons}/{Index(eggs.EggCartonSprites, eggs.gameObject)}, box slot {(slot.hasBox ? "type " + slot.BoxType + " $" + slot.Price : "empty")} (count/sprite)");
+        var line = $"  berries {(Bush.HasBerries ? "on" : "picked")}, dumpster searched day {Dumpster.LastDay}";
+        if (StudyTable.researchCanvas != null && StudyTable.researchCanvas.activeSelf) line += $"; study table: {StudyTable.ItemNameText.text}";
+        var bar = ResearchBars.GetComponentInChildren<CraftingProgress>();
+        if (!string.IsNullOrEmpty(StudyTable.getItemName())) line += $"; researching {StudyTable.getItemName()}, {StudyTable.getResearchTime():0} s left{(bar ? $", bar {bar.slider.value:0.00}" : "")}";
+        line += "; researched: " + string.Join(", ", Items.Where(i => i.hasBeenResearched).Select(i => i.name));
+        line += $"; pillar {Pillar.UpgradeLevel}, altar {Altar.UpgradeLevel}, castle {Castle.CastleSelectedState}, church {Church.CastleSelectedState}, bats {Castle.BatNPC.Count(b => b.activeSelf)}";
         if (UpgradeCanvas.gameObject.activeSelf)
-            Console.WriteLine($"  upgrade panel: {UpgradeCanvas.UpgradeText.text}: " + string.Join(", ", UpgradeCanvas.ContentContainer.GetComponentsInChildren<UpgradeItemDescPanelManager>().Select(r => r.ItemName.text + " " + r.ItemQuantity.text))
-                + $", hold {UpgradeCanvas.HoldKey.fillAmount:0.00}");
-        var bat = Object.FindObjectOfType<BatNotificationManager>();
-        if (bat != null && bat.BatNotficationPanel.activeSelf) Console.WriteLine($"  bat: {bat.NotificationText.text}");
-        foreach (var toast in Object.FindObjectsOfType<ConsumptionPanel>()) Console.WriteLine($"  toast: {toast.text.text}");
-        var points = Object.FindObjectOfType<PointsPanelManager>();
-        Console.WriteLine($"  skill points green {points.GreenPoints} red {points.RedPoints} blue {points.BluePoints}");
+            line += $"; upgrade: {UpgradeCanvas.UpgradeText.text}: " + string.Join(", ", UpgradeCanvas.ContentContainer.GetComponentsInChildren<UpgradeItemDescPanelManager>().Select(r => r.ItemName.text + " " + r.ItemQuantity.text))
+                + $", hold {UpgradeCanvas.HoldKey.fillAmount:0.00}";
+        Console.WriteLine(line);
     }
 }
