@@ -178,45 +178,50 @@ public static class CityPlayer
         return panel.gameObject;
     }
 
-    // What the screen shows of this part, for `show`.
+    // What the screen shows of this part, for `show`: the HUD, then the screen open (with the settings file).
     public static void Show()
     {
-        var prefs = SerializationManager.Load(Application.persistentDataPath + "/" + Steamworks.SteamUser.GetSteamID() + "-SystemPlayerDataForPrefs.conf") as SystemPlayerDataForPrefs;
-        if (prefs != null) System.Console.WriteLine($"  settings file: music {prefs.MusicVolume:0.##} SFX {prefs.SFXVolume:0.##} birds {prefs.BirdVolume:0.##} rain {prefs.RainVolume:0.##} difficulty {prefs.Difficulty}; language {LocalizationSettings.SelectedLocale}");
-        var entry = Object.FindObjectOfType<EntryScreenSettingsMenu>();
-        if (entry != null) System.Console.WriteLine($"  settings screen: row {entry.SelectedOption}, music bar {entry.Scrollbars[0].value:0.##} SFX bar {entry.Scrollbars[1].value:0.##}, music playing at {entry.Music.volume:0.##}, language list [{string.Join(", ", entry.languageDropdown.options.Select(o => o.text))}] on {entry.languageDropdown.value}");
+        string Join<T>(IEnumerable<T> xs, System.Func<T, string> f) => string.Join(", ", xs.Select(f));
         var stats = Object.FindObjectOfType<StatsManager>();
-        if (stats == null) return;
-        System.Console.WriteLine($"  HUD: health {stats.HealthSlider.value} stamina {stats.StaminaSlider.value} {stats.MoneyText.text}"
-            + string.Concat(Object.FindObjectsOfType<StaminaLossManager>().Select(s => " [" + s.text.text + "]"))
-            + (Player.attackObj.activeSelf ? " (attack swing)" : "") + (Object.FindObjectOfType<AttackPanelManager>()?.AttackButton.activeSelf == true ? " [Attack]" : ""));
-        foreach (var toast in Object.FindObjectsOfType<ConsumptionPanel>()) System.Console.WriteLine("  toast: " + toast.text.text);
-        var drops = Object.FindObjectsOfType<PickableItem>();
-        if (drops.Length > 0) System.Console.WriteLine("  dropped: " + string.Join(", ", drops.Select(d => d.item.name + " at " + d.transform.position.x)));
-        if (Object.FindObjectOfType<ControllerHelper>() != null) System.Console.WriteLine("  key hint: press " + Object.FindObjectOfType<ControllerHelper>().KeyToShow);
-        var points = Object.FindObjectOfType<PointsPanelManager>();
-        var week = Object.FindObjectOfType<WeekDayPanelManager>();
-        var rain = Object.FindObjectOfType<WeatherManager>();
-        var light = Object.FindObjectOfType<DayAndNightCycle>()?.light2D;
-        System.Console.WriteLine($"  gems green {points.GreenText.text} red {points.RedText.text} blue {points.BlueText.text}; clock hand at {stats.clockManager.transform.eulerAngles.z:0}°, light {light?.intensity:0.##}, "
-            + $"{(rain != null && rain.RainEffect1.activeSelf ? "raining" : "dry")}, week: {Object.FindObjectOfType<WeekManager>().CurrentDay} highlighted, panel \"{week.WeekText.text}\" \"{week.DayText.text}\"");
+        if (stats != null)
+        {
+            var points = Object.FindObjectOfType<PointsPanelManager>();
+            var week = Object.FindObjectOfType<WeekDayPanelManager>();
+            var rain = Object.FindObjectOfType<WeatherManager>();
+            var hint = Object.FindObjectOfType<ControllerHelper>();
+            var lying = Object.FindObjectsOfType<PickableItem>().Where(d => d.transform.position.x >= 130 && d.transform.position.x <= 170);
+            System.Console.WriteLine($"  HUD: health {stats.HealthSlider.value} stamina {stats.StaminaSlider.value} {stats.MoneyText.text}"
+                + string.Concat(Object.FindObjectsOfType<StaminaLossManager>().Select(s => " [" + s.text.text + "]"))
+                + (Player.attackObj.activeSelf ? " (attack swing)" : "") + (Object.FindObjectOfType<AttackPanelManager>()?.AttackButton.activeSelf == true ? " [Attack]" : "")
+                + $", gems green {points.GreenText.text} red {points.RedText.text} blue {points.BlueText.text}, clock hand {stats.clockManager.transform.eulerAngles.z:0}°, light {Object.FindObjectOfType<DayAndNightCycle>()?.light2D.intensity:0.##}, "
+                + $"{(rain != null && rain.RainEffect1.activeSelf ? "raining" : "dry")}, weekday {Object.FindObjectOfType<WeekManager>().CurrentDay} lit, panel \"{week.WeekText.text}\" \"{week.DayText.text}\""
+                + string.Concat(Object.FindObjectsOfType<ConsumptionPanel>().Select(t => "; toast: " + t.text.text))
+                + (hint != null ? "; key hint " + hint.KeyToShow : "") + (lying.Any() ? "; lying: " + Join(lying, d => d.item.name + " at " + d.transform.position.x) : ""));
+        }
+        var screen = new List<string>();
+        var entry = Object.FindObjectOfType<EntryScreenSettingsMenu>();
+        if (entry != null) screen.Add($"settings screen: row {entry.SelectedOption}, music bar {entry.Scrollbars[0].value:0.##} SFX bar {entry.Scrollbars[1].value:0.##}, music playing at {entry.Music.volume:0.##}, language list [{Join(entry.languageDropdown.options, o => o.text)}] on {entry.languageDropdown.value}");
         var screens = Object.FindObjectOfType<AllCanvasManager>();
-        if (screens.MapCanvas != null && screens.MapCanvas.activeSelf)
-            System.Console.WriteLine("  map screen, you are at: " + string.Join(", ", Object.FindObjectOfType<MapHelperManager>().PlayerLocationsOnMap.Where(m => m.activeSelf).Select(m => m.name.Substring(10))));
-        if (screens.PauseCanvas != null && screens.PauseCanvas.activeSelf)
-            foreach (Transform r in screens.PauseCanvas.GetComponentInChildren<ScrollRect>().content)
-            {
-                var item = r.GetComponent<TaskListItemManager>();
-                System.Console.WriteLine($"  task row {(r.GetComponent<Image>().color.a > 0 ? ">" : " ")} {r.GetComponentInChildren<Text>().text}{(item.SelectImage.activeSelf ? " [tracked]" : "")}{(item.DoneImage.activeSelf ? " [done]" : "")}");
-            }
-        if (screens.NPCListCanvas != null && screens.NPCListCanvas.activeSelf)
-            System.Console.WriteLine("  townsfolk: " + string.Join(", ", screens.NPCListCanvas.GetComponentsInChildren<NPCTaskManager>().Select(n => n.name.Replace("Panel", "") + " " + n.FillImage.fillAmount.ToString("0.##"))));
-        var city = screens.SettingCanvas != null && screens.SettingCanvas.activeSelf ? screens.SettingCanvas.GetComponent<SettingsMainCityManager>() : null;
-        if (city != null)
-            System.Console.WriteLine($"  settings screen: row {city.SelectedOption}, bars [{string.Join(", ", city.Scrollbars.Select(s => s.value.ToString("0.##")))}], quit key {city.InteractKey.fillAmount:0.##}, language list [{string.Join(", ", city.LanguageDropdown.options.Select(o => o.text))}] on {city.LanguageDropdown.value}; "
+        bool Open(GameObject canvas) => canvas != null && canvas.activeSelf;
+        if (Open(screens?.MapCanvas))
+            screen.Add("map screen, you are at: " + Join(Object.FindObjectOfType<MapHelperManager>().PlayerLocationsOnMap.Where(m => m.activeSelf), m => m.name.Substring(10)));
+        if (Open(screens?.PauseCanvas))
+            screen.Add("pause, tasks: " + Join(screens.PauseCanvas.GetComponentsInChildren<TaskListItemManager>(), r =>
+                (r.GetComponent<Image>().color.a > 0 ? "> " : "") + r.GetComponentInChildren<Text>().text + (r.SelectImage.activeSelf ? " [tracked]" : "") + (r.DoneImage.activeSelf ? " [done]" : "")));
+        if (Open(screens?.NPCListCanvas))
+            screen.Add("townsfolk: " + Join(screens.NPCListCanvas.GetComponentsInChildren<NPCTaskManager>(), n => n.name.Replace("Panel", "") + " " + n.FillImage.fillAmount.ToString("0.##")));
+        if (Open(screens?.SettingCanvas))
+        {
+            var city = screens.SettingCanvas.GetComponent<SettingsMainCityManager>();
+            screen.Add($"settings screen: row {city.SelectedOption}, bars [{Join(city.Scrollbars, s => s.value.ToString("0.##"))}], quit key {city.InteractKey.fillAmount:0.##}, language list [{Join(city.LanguageDropdown.options, o => o.text)}] on {city.LanguageDropdown.value}; "
                 + $"playing: music {city.Music.volume:0.##}, player {Player.GetComponent<AudioSource>().volume:0.##}");
+        }
+        if ((entry != null || Open(screens?.SettingCanvas))
+            && SerializationManager.Load(Application.persistentDataPath + "/" + Steamworks.SteamUser.GetSteamID() + "-SystemPlayerDataForPrefs.conf") is SystemPlayerDataForPrefs prefs)
+            screen.Add($"settings file: music {prefs.MusicVolume:0.##} SFX {prefs.SFXVolume:0.##} birds {prefs.BirdVolume:0.##} rain {prefs.RainVolume:0.##} difficulty {prefs.Difficulty}; language {LocalizationSettings.SelectedLocale}");
         var dead = Object.FindObjectOfType<PlayerDeathManager>();
-        if (dead != null && dead.DeathCanvas.activeSelf) System.Console.WriteLine("  death screen: " + dead.DeathCanvas.GetComponentInChildren<Text>().text);
-        if (Time.timeScale != 1) System.Console.WriteLine("  time scale " + Time.timeScale);
+        if (dead != null && dead.DeathCanvas.activeSelf) screen.Add("death screen: " + dead.DeathCanvas.GetComponentInChildren<Text>().text);
+        if (Time.timeScale != 1) screen.Add("time scale " + Time.timeScale);
+        if (screen.Count > 0) System.Console.WriteLine("  " + string.Join("; ", screen));
     }
 }
