@@ -1,4 +1,4 @@
-// A part of the main city: achievements (J44), devices (J46), the Steam overlay (J47), music (J48), the ending (J49), the demo (J50), dev mode (J51), swimming (J52), the cameras (J53), scene changes (J54), the blueprint (J55).
+// A part of the main city: achievements (J44), devices (J46), the Steam overlay (J47), music (J48, at the forest zone's gates, CityFarm), the ending (J49), the demo (J50), dev mode (J51), swimming (J52), the cameras (J53), scene changes (J54), the blueprint (J55).
 using System.Collections.Generic;
 using System.Linq;
 using Cinemachine;
@@ -29,9 +29,8 @@ public static class CityPlatform
 
     public static void Build()
     {
-        // Screens other parts fill; placeholders when they don't (the overlay and the forest path open them).
+        // The pause screen CityPlayer fills; a placeholder when it doesn't (the overlay and an unplugged controller open it).
         if (Canvases.PauseCanvas == null) Canvases.PauseCanvas = Obj("PauseCanvas", null, false);
-        if (Canvases.MapCanvas == null) Canvases.MapCanvas = Obj("MapCanvas", null, false);
 
         // J46: devices. The detector follows plugged controllers; icons, hints and touch UI follow the platform.
         var touch = Add<HideOrShowTouchManager>("TouchUI", Hud);
@@ -68,10 +67,6 @@ public static class CityPlatform
 
         // J52: the pond at x 484-488.
         Place("Pond", 486, 4).AddComponent<SwimManager>();
-
-        // J48 (with J35's gate scripts): the forest path switches the music; back to the city switches it back.
-        Place("ForestPath", 500).AddComponent<SendToForest>();
-        Place("BackToCity", 506).AddComponent<SentToCity>();
 
         // J53: the camera follows the player; the virtual camera frames lower while farming.
         Camera.main.gameObject.AddComponent<CameraFollower>();
@@ -164,23 +159,17 @@ public static class CityPlatform
     // What the screen shows of this part, for `show`.
     public static void Show()
     {
-        string On(GameObject go) => go != null && go.activeInHierarchy ? "shown" : "hidden";
-        GameObject Find(string name) => Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name == name);
-        var icon = Object.FindObjectOfType<KeyTypeConverter>();
-        var hint = Object.FindObjectOfType<ControllerHelper>();
-        var shown = hint == null ? "" : string.Join(", ", hint.GetComponentsInChildren<Transform>().Where(t => t != hint.transform && t.gameObject.activeInHierarchy && t.parent == hint.transform).Select(t => t.name));
-        System.Console.WriteLine($"  platform {PlatformManager.Platform}, interact icon {icon?.GetComponent<SpriteRenderer>().sprite?.name}, "
-            + $"touch joystick {On(Find("TouchJoystick"))}, keyboard hints {On(Find("KeyboardHints"))}, Xbox guide {On(Find("XboxButtonGuide"))}, hint: {(shown == "" ? "none" : shown)}");
-        var music = Object.FindObjectOfType<BackgroundMusic>();
-        if (music != null) System.Console.WriteLine($"  music {music.GetComponent<AudioSource>().clip?.name} ({music.MusicType}) volume {music.GetComponent<AudioSource>().volume:0.00}");
-        var player = Object.FindObjectOfType<PlayerController>();
-        System.Console.WriteLine($"  pause screen {On(Canvases?.PauseCanvas)}, swimming {(player != null && player.animator.GetBool("Swim"))}, camera at {Camera.main?.transform.position}, "
-            + $"follows {Object.FindObjectOfType<CinemachineVirtualCamera>()?.m_Follow?.name}");
-        System.Console.WriteLine($"  blueprint {On(Find("BluePrintPanel"))}, end notice {On(Find("GameEndNotice"))}, mayor {Find("MayorDialogText")?.GetComponent<Text>().text}, "
-            + $"end screen {On(Find("EndGameCanvas"))}, dev panel {On(Find("DevPanel"))} {Find("SpeedText")?.GetComponent<Text>().text}");
-        var demoTime = Find("DemoTimeText");
-        System.Console.WriteLine($"  demo banner {On(Find("DemoBanner"))}, full game sign {On(Find("FullGameSign"))}"
-            + (demoTime != null ? $", demo time left {demoTime.GetComponent<Text>().text}, end message {On(Find("DemoEndMessage"))}" : ""));
-        System.Console.WriteLine($"  achievements: {string.Join(", ", Steamworks.SteamUserStats.Achievements.Keys)}; walls {string.Join(", ", Object.FindObjectsOfType<GridRecalcTrigger>().Select(g => g.name))}");
+        GameObject Find(string name) => Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+        string Text(string name) => Find(name)?.GetComponentInChildren<Text>()?.text;
+        var shown = new[] { "BluePrintPanel", "GameEndNotice", "EndGameCanvas", "DevPanel", "DemoBanner", "FullGameSign", "DemoEndMessage" }.Where(n => Find(n) != null).ToList();
+        if (Canvases?.PauseCanvas != null && Canvases.PauseCanvas.activeInHierarchy) shown.Insert(0, "pause screen");
+        if (Find("MayorDialogText") != null) shown.Add($"mayor \"{Text("MayorDialogText")}\"");
+        if (Find("DemoTimeText") != null) shown.Add("demo time " + Text("DemoTimeText"));
+        var music = Object.FindObjectOfType<BackgroundMusic>()?.GetComponent<AudioSource>();
+        var helper = Find("ControllerHelper")?.transform;
+        var hint = helper == null ? "none" : string.Join(" ", helper.GetComponentsInChildren<Transform>().Where(t => t.parent == helper && t.gameObject.activeInHierarchy).Select(t => t.name));
+        System.Console.WriteLine($"  platform {PlatformManager.Platform}, interact icon {Object.FindObjectOfType<KeyTypeConverter>()?.GetComponent<SpriteRenderer>().sprite?.name}, run hint {hint}, "
+            + $"music {music?.clip?.name} {music?.volume:0.00}, swimming {Object.FindObjectOfType<PlayerController>()?.animator.GetBool("Swim") == true}, camera x {Camera.main?.transform.position.x:0.#}, walls {Object.FindObjectsOfType<GridRecalcTrigger>().Length}");
+        System.Console.WriteLine($"  on screen: {string.Join(", ", shown)}; achievements {string.Join(", ", Steamworks.SteamUserStats.Achievements.Keys.Select(k => k.Replace("BROCULA_", "")))}");
     }
 }

@@ -16,10 +16,11 @@ public class PlatformTests : EngineTest
 {
     PlayerController player;
 
-    void Build()
+    // With the forest zone's gates (CityFarm: into the forest at x 390, back to the city at x 385) when asked.
+    void Build(bool forest = false)
     {
         SteamUserStats.Achievements.Clear();
-        EngineHost.Build(() => { Scenes.CityCore(); CityPlatform.Build(); });
+        EngineHost.Build(() => { Scenes.CityCore(); if (forest) CityFarm.Build(); CityPlatform.Build(); });
         player = Scenes.Player;
         EngineHost.Step(2);
     }
@@ -33,8 +34,10 @@ public class PlatformTests : EngineTest
     [Fact]
     public void A_trip_back_from_the_forest_sets_the_achievement_and_sleeping_saves_the_count()
     {
-        Build();
-        GoTo(506);
+        Build(true);
+        GoTo(390);
+        Assert.False(SteamUserStats.Achievements.ContainsKey("BROCULA_DUNGEON_1"));
+        GoTo(385);
         Assert.True(SteamUserStats.Achievements["BROCULA_DUNGEON_1"]);
         EngineHost.Run(121); // nightfall
         GoTo(3);
@@ -98,14 +101,14 @@ public class PlatformTests : EngineTest
     }
 
     [Fact]
-    public void The_forest_path_fades_to_the_forest_theme_and_back()
+    public void The_forest_zone_fades_to_the_forest_theme_and_back()
     {
-        Build();
+        Build(true);
         var music = Find<BackgroundMusic>().GetComponent<AudioSource>();
-        GoTo(500);
+        GoTo(390);
         EngineHost.Run(3);
         Assert.Equal(("forest theme", 0.5f), (music.clip.name, (float)Math.Round(music.volume, 1)));
-        GoTo(506);
+        GoTo(385);
         EngineHost.Run(3);
         Assert.Equal("city theme", music.clip.name);
     }
