@@ -337,20 +337,20 @@ public static class CityShops
 
     static string Texts(GameObject area) => string.Join(" | ", area.GetComponentsInChildren<Text>().Select(t => t.text).Where(t => t != ""));
 
-    // What the screen shows of this part, for `show`.
+    // What the screen shows of this part, for `show`: its state, then the screen that is open.
     public static void Show()
     {
         if (Mayor == null) return;
-        System.Console.WriteLine($"  quest arrow to the mayor {(QuestArrow.enabled ? "on" : "off")}, logs quest {(Mayor.nPCQuestManagers[0].isDone ? "done" : "open")}");
-        if (DialogPanel.activeInHierarchy) System.Console.WriteLine($"  dialog: {DialogName.text}: {DialogPage.text}");
-        if (ShopMenu.BuySellTalkCanvas.activeSelf) System.Console.WriteLine("  shop menu: " + (ShopMenu.BuyArrow.activeSelf ? "Buy" : ShopMenu.SellArrow.activeSelf ? "Sell" : "Talk") + " selected");
+        System.Console.WriteLine($"  shops: mayor's quest arrow {(QuestArrow.enabled ? "on" : "off")}, logs quest {(Mayor.nPCQuestManagers[0].isDone ? "done" : "open")}; stove fuel {System.Math.Max(0f, Stove.fuelTime):0.#} s, {Object.FindObjectsOfType<PickableItem>().Count(p => p.name == "Toast(Clone)")} toast lying; {Grid.builtGameObjects.Count} benches");
+        var open = new List<string>();
+        if (DialogPanel.activeInHierarchy) open.Add($"dialog {DialogName.text}: {DialogPage.text}");
+        if (ShopMenu.BuySellTalkCanvas.activeSelf) open.Add("shop menu, " + (ShopMenu.BuyArrow.activeSelf ? "Buy" : ShopMenu.SellArrow.activeSelf ? "Sell" : "Talk") + " selected");
         foreach (var (name, canvas, rows, total) in new[] { ("buy", Buy.BuyCanvas, Buy.PanelParent, Buy.TotalPrice), ("sell", Sell.BuyCanvas, Sell.PanelParent, Sell.TotalPrice) })
-            if (canvas.activeSelf) System.Console.WriteLine($"  {name}: {Texts(rows)}; total {total.text}");
-        if (Stove.CraftingCanvas.activeSelf) System.Console.WriteLine($"  {Stove.CraftingCanvasName.text}: {Texts(Stove.contentArea)}");
-        System.Console.WriteLine($"  stove fuel {System.Math.Max(0f, Stove.fuelTime):0.#} s, toast lying there {Object.FindObjectsOfType<PickableItem>().Count(p => p.name == "Toast(Clone)")}");
-        if (Chest.TrunkCanvas.activeSelf) System.Console.WriteLine($"  chest: {Texts(Chest.TrunkContentArea)} ({Chest.SpaceInTrunkText.text}); you: {Texts(Chest.InventoryContentArea)} ({Chest.SpaceInInventoryText.text})");
-        if (Table.PlacementCanvas.activeSelf) System.Console.WriteLine($"  workbench: {Texts(Table.ContentContainer)}");
-        System.Console.WriteLine($"  benches built {Grid.builtGameObjects.Count}");
-        if (Unlocks.gameObject.activeSelf) System.Console.WriteLine($"  unlocks {Unlocks.CategoryNameText.text}: {Texts(Unlocks.ContentContainer)}");
+            if (canvas.activeSelf) open.Add($"{name}: {Texts(rows)}; total {total.text}");
+        if (Stove.CraftingCanvas.activeSelf) open.Add($"{Stove.CraftingCanvasName.text}: {Texts(Stove.contentArea)}");
+        if (Chest.TrunkCanvas.activeSelf) open.Add($"chest: {Texts(Chest.TrunkContentArea)} ({Chest.SpaceInTrunkText.text}); you: {Texts(Chest.InventoryContentArea)} ({Chest.SpaceInInventoryText.text})");
+        if (Table.PlacementCanvas.activeSelf) open.Add($"workbench: {Texts(Table.ContentContainer)}");
+        if (Unlocks.gameObject.activeSelf) open.Add($"unlocks {Unlocks.CategoryNameText.text}: {Texts(Unlocks.ContentContainer)}");
+        if (open.Count > 0) System.Console.WriteLine("  " + string.Join("; ", open));
     }
 }
