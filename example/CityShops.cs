@@ -341,7 +341,7 @@ public static class CityShops
     public static void Show()
     {
         if (Mayor == null) return;
-        System.Console.WriteLine($"  shops: mayor's quest arrow {(QuestArrow.enabled ? "on" : "off")}, logs quest {(Mayor.nPCQuestManagers[0].isDone ? "done" : "open")}; stove fuel {System.Math.Max(0f, Stove.fuelTime):0.#} s, {Object.FindObjectsOfType<PickableItem>().Count(p => p.name == "Toast(Clone)")} toast lying; {Grid.builtGameObjects.Count} benches");
+        System.Console.WriteLine($"  shops: mayor's quest arrow {(QuestArrow.enabled ? "on" : "off")}, logs quest {(Mayor.nPCQuestManagers[0].isDone ? "done" : "open")}; stove fuel {System.Math.Max(0f, Stove.fuelTime):0.#} s, {Object.FindObjectsOfType<PickableItem>().Count(p => p.name == "Toast(Clone)")} toast lying; benches built {Grid.builtGameObjects.Count}");
         var open = new List<string>();
         if (DialogPanel.activeInHierarchy) open.Add($"dialog {DialogName.text}: {DialogPage.text}");
         if (ShopMenu.BuySellTalkCanvas.activeSelf) open.Add("shop menu, " + (ShopMenu.BuyArrow.activeSelf ? "Buy" : ShopMenu.SellArrow.activeSelf ? "Sell" : "Talk") + " selected");

@@ -198,10 +198,10 @@ public class PlacementTable : MonoBehaviour
         {
             FarmingCameraManager farmingCameraManager = FindObjectOfType<FarmingCameraManager>();
             farmingCameraManager.HideFarmingCamera();
+            // A completed placement has already closed (deactivated) this table; the player runs the wait.
+            playerController.StartCoroutine(EnableMarkerHandler());
         }
 
-        // Needs the object to be active: StartCoroutine throws on an inactive GameObject.
-        StartCoroutine(EnableMarkerHandler());
         isInLoad = false;
     }
 

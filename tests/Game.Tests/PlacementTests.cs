@@ -39,7 +39,9 @@ public class PlacementTests : EngineTest
         Assert.Single(Grid.builtGameObjects);
         Assert.Contains("Bench placed.", Street.Notifications());
 
-        OpenTable();
+        InputSystemDriver.Tap("Marker/Interact"); // the table opens again where the player stands
+        EngineHost.Step(2);
+        Assert.True(Table.PlacementCanvas.activeSelf);
         InputSystemDriver.Tap("PlacementTable/ShowDeleteTiles");
         EngineHost.Step(1);
         InputSystemDriver.Tap("PlacementObjectDelete/Delete");
