@@ -96,7 +96,7 @@ public static class CityLife
         deposit.LibrarianCharacterController = Librarian;
 
         // J43 + J40: the farmer walks from the farmhouse (x 458) to the field (x 445); leaving it at night he pays
-        // for the crates in his pile (x 446) and the cartons in the egg pile.
+        // for the crates in his pile (x 446) and the cartons the player threw onto the egg pile (x 264).
         var farmhouse = At("Farmhouse", 458, 0).transform;
         var field = At("Field", 445, 0).transform;
         Farmer = Npc("Farmer", 2, farmhouse.position, new[] { farmhouse, field }, new[] { field, farmhouse });
@@ -119,9 +119,7 @@ public static class CityLife
         crates.boxStockPileCollection = boxes;
         var eggs = Farmer.gameObject.AddComponent<HandleEggCartonDeposit>();
         eggs.dialogManager = farmerDialog;
-        eggs.eggCartonStockPileCollection = Object.FindObjectOfType<EggCartonStockPileCollection>();
-        eggs.eggCartonStockPileCollection.TotalEggCartons = 2; // two cartons the player's hens filled (J24 carries more)
-        eggs.eggCartonStockPileCollection.GetComponent<ItemManager>().items.Add(new LightItem { name = "Egg Carton", quantity = 2 });
+        eggs.eggCartonStockPileCollection = Object.FindObjectOfType<EggCartonStockPileCollection>(); // the pile J24 throws cartons onto
 
         // J43: the arrival pop-up's pictures: the farmer's from the start, the librarian's once the request is done.
         var notifier = Object.FindObjectOfType<NPCNotifier>();
@@ -183,29 +181,27 @@ public static class CityLife
         return npc;
     }
 
-    // What the screen shows of this part, for `show`.
+    // What the screen shows of this part, for `show`: the library's prompt, request and basement; the townsfolk.
     public static void Show()
     {
         if (Transition == null) return;
-        var bat = Object.FindObjectOfType<BatNotificationManager>();
-        if (bat.BatNotficationPanel.activeSelf) System.Console.WriteLine("  bat: " + bat.NotificationText.text);
-        foreach (var toast in Object.FindObjectsOfType<ConsumptionPanel>()) System.Console.WriteLine("  toast: " + toast.text.text);
-        if (Transition.Panel.activeSelf) System.Console.WriteLine("  door prompt: " + Transition.Text.text);
-        if (Transition.Image.activeSelf) System.Console.WriteLine("  (the screen fades)");
         var deposit = Desk.GameObjectToBeEnabled.GetComponent<BooksDepositHandler>();
-        if (deposit.BookDepositCanvas.activeSelf)
-            foreach (var r in deposit.ContentContainer.GetComponentsInChildren<UpgradeItemDescPanelManager>())
-                System.Console.WriteLine($"  library request: {r.ItemName.text} {r.ItemQuantity.text}");
         var door = Object.FindObjectOfType<BasementDoorManager>();
         var glass = Object.FindObjectOfType<BookPickUpManager>();
-        System.Console.WriteLine($"  library: basement {(door.isOpen ? "open" : "locked")}, glass case {(glass.hasBook ? "holds the Book of Seals" : "empty")}"
-            + (glass.BookPickUpCanvas.activeSelf ? $", hold Interact {glass.ButtonFillImage.fillAmount:0.00}" : ""));
+        var line = "  library:";
+        if (Transition.Panel.activeSelf) line += $" door prompt \"{Transition.Text.text}\";";
+        if (Transition.Image.activeSelf) line += " the screen fades;";
+        if (deposit.BookDepositCanvas.activeSelf)
+            foreach (var r in deposit.ContentContainer.GetComponentsInChildren<UpgradeItemDescPanelManager>()) line += $" request {r.ItemName.text} {r.ItemQuantity.text};";
+        System.Console.WriteLine(line + $" basement {(door.isOpen ? "open" : "locked")}, glass case {(glass.hasBook ? "holds the Book of Seals" : "empty")}"
+            + (glass.BookPickUpCanvas.activeSelf ? $" (hold Interact {glass.ButtonFillImage.fillAmount:0.00})" : ""));
+        line = "  townsfolk:";
         foreach (var npc in new[] { Librarian, Farmer })
-            System.Console.WriteLine($"  {npc.name} at {npc.transform.position}" + (npc.aIPath.velocity != Vector3.zero ? " (walking)" : npc.isAtDayLocation ? " (at work)" : npc.isAtNightLocation ? " (at home)" : ""));
+            line += $" {npc.name} at {npc.transform.position.x:0.#},{npc.transform.position.y:0.#}" + (npc.aIPath.velocity != Vector3.zero ? " walking;" : npc.isAtDayLocation ? " at work;" : npc.isAtNightLocation ? " at home;" : ";");
         var eggs = Object.FindObjectOfType<EggCartonStockPileCollection>();
-        System.Console.WriteLine($"  farmer's crate pile {(CratePile.hasBox ? "holds a crate ($" + CratePile.Price + ")" : "empty")}, egg pile {eggs.TotalEggCartons} cartons ({eggs.AlreadySubmitted} delivered)");
+        line += $" crate pile {(CratePile.hasBox ? "$" + CratePile.Price : "empty")}, egg cartons paid for {eggs.AlreadySubmitted}";
         var notifier = Object.FindObjectOfType<NPCNotifier>();
-        if (notifier.NotificationBackground.activeSelf) System.Console.WriteLine("  arrival pop-up: " + notifier.image.sprite.name);
-        if (BirdParent) System.Console.WriteLine("  crow at " + BirdParent.transform.position);
+        if (notifier.NotificationBackground.activeSelf) line += "; arrival pop-up: " + notifier.image.sprite.name;
+        System.Console.WriteLine(line + (BirdParent ? $"; crow at {BirdParent.transform.position.x:0.#},{BirdParent.transform.position.y:0.#}" : ""));
     }
 }

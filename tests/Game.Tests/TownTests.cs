@@ -85,6 +85,7 @@ public class TownTests : EngineTest
         Build(30);
         int earned = Find<AchievementTracker>().TotalMoneyEarned;
         var eggs = Find<EggCartonStockPileCollection>();
+        eggs.AddTimber(); eggs.AddTimber(); // thrown onto the pile (J24)
         EngineHost.Run(45); // night falls at 30 s; the farmer walks home
         Assert.Equal(50 + 200 + 2 * 500, player.Money);
         Assert.Equal(1200, Find<AchievementTracker>().TotalMoneyEarned - earned);
@@ -162,7 +163,7 @@ public class TownTests : EngineTest
             farmer.HasLeftDayLocation = false;
             EngineHost.Run(1.1f);
         }
-        Leave(0); // the two cartons the scene starts with
+        Leave(2);
         Assert.Equal(2, dialog.CurrentQuestDialogNumber);
         Leave(3);
         Assert.Equal(5, pile.AlreadySubmitted);
