@@ -134,9 +134,12 @@ public static class CityFarm
         }
         fishing.fishingMeterSliders = new[] { Meter(canvas.FishingPanel, fishing.SelectedPowerInFishing), Meter(canvas.FishingPullPanel, fishing.SelectedPowerInPulling) };
 
-        // J33: a Fish Fillet for the cat (CityCore's, at x 370); its tenth feeding moves the mayor's dialog, if the city has him.
+        // J33: a Fish Fillet for the cat (CityCore's, at x 370); its tenth feeding completes task 036, shows 067 and
+        // moves the mayor's dialog (his dialog object is inactive: the city's dialog list holds it).
         Pickable("Fish Fillet", 1, At("FishFillet", 366));
-        Object.FindObjectOfType<CatPetting>().MayorDialogManager = Object.FindObjectsOfType<DialogManager>().FirstOrDefault(d => d.NPCName == "Mayor");
+        Object.FindObjectOfType<CatPetting>().MayorDialogManager = Object.FindObjectOfType<DialogManagerCollection>().dialogManagers.FirstOrDefault(d => d.NPCName == "Mayor");
+        var tasks = Object.FindObjectOfType<TaskManager>();
+        (tasks.singleTasks ??= new List<SingleTask>()).AddRange(new[] { new SingleTask { id = "036" }, new SingleTask { id = "067" } });
 
         // J34: the butcher takes 5 Slime Meat for $500.
         var butcher = At("Butcher", Butcher);
@@ -165,9 +168,9 @@ public static class CityFarm
         }
         // The player's swing (J06's attack object) hits what it touches; the HUD's attack prompt follows the zone.
         GameObject swing = Player.attackObj;
+        if (swing.GetComponent<BoxCollider2D>() == null) swing.AddComponent<BoxCollider2D>().size = new Vector2(1.5f, 1.5f);
         if (swing.GetComponent<AttackHandler>() == null)
         {
-            swing.AddComponent<BoxCollider2D>().size = new Vector2(1.5f, 1.5f);
             swing.AddComponent<AttackHandler>();
             ClipEvent(swing, "HandleAttackEnd", 0.3f);
         }
@@ -179,38 +182,30 @@ public static class CityFarm
         }
     }
 
-    // What the screen shows of this part, for `show`.
+    // What the screen shows of this part, for `show`: the farm and birds; the pond, cat and forest.
     public static void Show()
     {
-        var shown = new List<string>();
-        if (gate) shown.Add("farm gate " + (gate.activeSelf ? "closed" : "open"));
+        static string Span(IEnumerable<float> xs) => xs.Any() ? $"{xs.Min():0.#}" + (xs.Max() - xs.Min() >= 0.1f ? $"-{xs.Max():0.#}" : "") : "-";
+        var farm = new List<string> { "gate " + (gate && gate.activeSelf ? "closed" : "open") };
         foreach (var plot in Object.FindObjectsOfType<PlowedLandManager>().OrderBy(p => p.transform.position.x))
         {
             var crop = plot.GetSeedObject() ? plot.GetSeedObject().GetComponent<FruitsAndVegetablesManager>() : null;
-            shown.Add(plot.name + ": " + (crop != null ? $"{crop.CropName} stage {crop.GetStage()}" : "empty"));
+            farm.Add($"plot {plot.name[^1]} " + (crop != null ? $"{crop.CropName} stage {crop.GetStage()}" : "empty"));
         }
         var garden = Object.FindObjectOfType<GardeningCanvasManager>();
-        if (garden != null)
-            shown.Add($"seed picker: tiles of [{string.Join(", ", garden.TilesPanelContainer.GetComponentsInChildren<Text>().Select(t => t.text))}], selected {garden.ItemName.text} ({garden.DaysText.text})");
-        var birds = Object.FindObjectsOfType<BirdFlyAway>().Select(b => b.parent.transform.position.x.ToString("0.#"));
-        shown.Add("birds at x " + string.Join(", ", birds));
+        if (garden != null) farm.Add($"seed picker: {garden.ItemName.text} x{garden.TilesPanelContainer.GetComponentInChildren<Text>()?.text} ({garden.DaysText.text})");
+        farm.Add("birds at x " + Span(Object.FindObjectsOfType<BirdFlyAway>().Select(b => b.parent.transform.position.x)));
+        var rest = new List<string>();
         var fishing = Object.FindObjectOfType<FishingCanvasManager>();
         if (fishing != null)
-        {
-            var spawner = Object.FindObjectOfType<FishSpawner>();
-            string panel = fishing.StartFishingPanel.activeSelf ? "Interact to fish" : fishing.FishingPanel.activeSelf ? "cast meter" : fishing.FishingPullPanel.activeSelf ? "pull meter" : "no fishing prompt";
-            shown.Add($"pond: {panel}, fish {(spawner.FishSpwanerObject.activeSelf ? "at " + spawner.FishSpwanerObject.transform.localPosition : "gone")}");
-        }
+            rest.Add("pond: " + (fishing.StartFishingPanel.activeSelf ? "Interact to fish" : fishing.FishingPanel.activeSelf ? "cast meter" : fishing.FishingPullPanel.activeSelf ? "pull meter" : "no prompt"));
         var cat = Object.FindObjectOfType<CatPetting>();
-        if (cat != null) shown.Add($"cat: {(cat.InfoObject.activeSelf ? "meowing for food" : "asleep")}{(cat.HeartObject.activeSelf ? ", heart" : "")}, fed {cat.TimesAlreadyFed}");
+        if (cat != null) rest.Add($"cat {(cat.InfoObject.activeSelf ? "meowing for food" : "asleep")}{(cat.HeartObject.activeSelf ? ", heart" : "")}, fed {cat.TimesAlreadyFed}");
         var attack = Object.FindObjectOfType<AttackPanelManager>();
-        if (attack != null) shown.Add("attack prompt " + (attack.AttackText.activeSelf ? "shown" : "hidden"));
+        if (attack != null) rest.Add("attack prompt " + (attack.AttackText.activeSelf ? "shown" : "hidden"));
         var slimes = Object.FindObjectsOfType<Enemy>();
-        shown.Add("slimes: " + (slimes.Length == 0 ? "none" : string.Join(", ", slimes.Select(e => $"{e.Health} hp at x {e.transform.position.x:0.#}"))));
-        var notes = Object.FindObjectsOfType<ConsumptionPanel>().Select(p => p.text.text).ToList();
-        if (notes.Count > 0) shown.Add("notes: " + string.Join(" | ", notes));
-        var bat = Object.FindObjectOfType<BatNotificationManager>();
-        if (bat != null && bat.BatNotficationPanel.activeSelf) shown.Add("bat: " + bat.NotificationText.text);
-        System.Console.WriteLine("  " + string.Join("; ", shown));
+        rest.Add(slimes.Length == 0 ? "no slimes" : $"slimes {string.Join("/", slimes.Select(e => e.Health))} hp at x {Span(slimes.Select(e => e.transform.position.x))}");
+        System.Console.WriteLine("  farm: " + string.Join("; ", farm));
+        System.Console.WriteLine("  " + string.Join("; ", rest));
     }
 }

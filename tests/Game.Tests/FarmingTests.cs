@@ -10,10 +10,12 @@ public class FarmingTests : EngineTest
 {
     static ItemManager Inventory => Scenes.Player.GetComponent<ItemManager>();
 
-    static void Build(params LightItem[] items)
+    static void Build(params LightItem[] items) => Build(() => { Scenes.CityCore(); CityFarm.Build(); }, items);
+
+    static void Build(System.Action scene, params LightItem[] items)
     {
         SystemPlayerDataForPrefs.current = new SystemPlayerDataForPrefs { LoadFromSave = 1 }; // a new game
-        EngineHost.Build(() => { Scenes.CityCore(); CityFarm.Build(); });
+        EngineHost.Build(scene);
         Inventory.items.AddRange(items);
         EngineHost.Step();
     }
@@ -61,16 +63,27 @@ public class FarmingTests : EngineTest
     }
 
     [Fact]
-    public void Birds_rejecting_a_guarded_crop_still_go_for_an_unguarded_one_and_eat_it()
+    public void Birds_go_for_a_crop_out_of_sight_and_off_guard_and_scared_off_return_only_unseen()
     {
-        Build(new LightItem { name = "Carrot Seeds", quantity = 2 });
-        Sow(CityFarm.PlotA); // by a scarecrow: the first look finds only this crop and rejects it
-        EngineHost.Run(36);
+        Build(Scenes.MainCity, new LightItem { name = "Carrot Seeds", quantity = 2 });
+        var birds = Object.FindObjectsOfType<BirdFlyAway>();
+        bool BirdsAt(float x, float off = 0) => birds.All(b => System.Math.Abs(System.Math.Abs(b.parent.transform.position.x - x) - off) <= 1.5f);
+        Sow(CityFarm.PlotA);
         Sow(CityFarm.PlotB);
+        EngineHost.Run(36); // their first look: A is out of sight but by a scarecrow, B is in sight
+        Assert.True(BirdsAt(CityFarm.Flock));
         Go(CityFarm.Gate);
-        EngineHost.Run(60);
-        Assert.All(Object.FindObjectsOfType<BirdFlyAway>(), b => Assert.InRange(b.parent.transform.position.x, CityFarm.PlotB - 1, CityFarm.PlotB + 1));
+        EngineHost.Run(30);
+        if (!BirdsAt(CityFarm.PlotB)) EngineHost.Run(30); // a look tries five crops at random: 1 in 32 tries only A
+        Assert.True(BirdsAt(CityFarm.PlotB));
+        Go(CityFarm.PlotB); // they fly off; a step aside their place is still in sight, and they stay away
+        Go(CityFarm.PlotB - 4);
         EngineHost.Run(15);
+        Assert.True(BirdsAt(CityFarm.PlotB, 50));
+        Assert.NotNull(Crop(CityFarm.PlotB));
+        Go(CityFarm.PlotA);
+        EngineHost.Run(20);
+        Assert.True(BirdsAt(CityFarm.PlotB));
         Assert.Null(Crop(CityFarm.PlotB));
         Assert.NotNull(Crop(CityFarm.PlotA));
         Assert.Equal("Birds are destroying your crops!", Bat);
@@ -146,16 +159,19 @@ public class FarmingTests : EngineTest
     }
 
     [Fact]
-    public void A_meowing_cat_takes_a_fish_fillet()
+    public void The_cats_tenth_fish_fillet_completes_its_task_and_moves_the_mayor_on()
     {
-        Build(new LightItem { name = "Fish Fillet", quantity = 1 });
+        Build(Scenes.MainCity, new LightItem { name = "Fish Fillet", quantity = 1 });
         var cat = Find<CatPetting>();
+        cat.TimesAlreadyFed = 9; // as a save left it
         EngineHost.Run(91);
         Assert.True(cat.InfoObject.activeSelf);
         Go(cat.transform.position.x);
         InputSystemDriver.Tap("Marker/Interact");
         EngineHost.Step(2);
-        Assert.Equal((0, 1, true, false), (Inventory.GetItemQuantity("Fish Fillet"), cat.TimesAlreadyFed, cat.HeartObject.activeSelf, cat.InfoObject.activeSelf));
+        Assert.Equal((0, 10, true, false), (Inventory.GetItemQuantity("Fish Fillet"), cat.TimesAlreadyFed, cat.HeartObject.activeSelf, cat.InfoObject.activeSelf));
+        var tasks = Find<TaskManager>().singleTasks;
+        Assert.Equal((true, true, 5), (tasks.First(t => t.id == "036").isDone, tasks.First(t => t.id == "067").isVisible, CityShops.MayorDialog.CurrentQuestDialogNumber));
     }
 
     [Fact]
@@ -175,7 +191,7 @@ public class FarmingTests : EngineTest
     [Fact]
     public void Slimes_in_the_forest_chase_bite_are_knocked_back_and_die_leaving_meat()
     {
-        Build();
+        Build(Scenes.MainCity);
         Go(CityFarm.ForestEdge);
         var prompt = Find<AttackPanelManager>().AttackText;
         Assert.True(prompt.activeSelf);
