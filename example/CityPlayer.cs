@@ -61,13 +61,12 @@ public static class CityPlayer
 
         // J10: the pause screen (Player/Back) lists the tasks that the doctor's first visit left:
         // 001 done, 002 tracked, 003 open.
-        if (tasks.singleTasks == null || tasks.singleTasks.Count == 0)
-            tasks.singleTasks = new List<SingleTask>
-            {
-                new SingleTask { id = "001", isDone = true, isVisible = true },
-                new SingleTask { id = "002", isVisible = true, isTracked = true },
-                new SingleTask { id = "003", isVisible = true },
-            };
+        tasks.singleTasks.InsertRange(0, new[]
+        {
+            new SingleTask { id = "001", isDone = true, isVisible = true },
+            new SingleTask { id = "002", isVisible = true, isTracked = true },
+            new SingleTask { id = "003", isVisible = true },
+        });
         tasks.nPCTaskManagers ??= new List<NPCTaskManager>();
         var pause = Canvases.PauseCanvas = Obj("PauseCanvas", null, false);
         pause.AddComponent<AudioSource>();

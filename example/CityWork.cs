@@ -191,6 +191,7 @@ public static class CityWork
         At(sermon.gameObject, PulpitX);
         Trigger(sermon.gameObject);
         sermon.DayAvailable = 0;
+        Object.FindObjectOfType<TaskManager>().singleTasks.Add(new SingleTask { id = "031", isVisible = true }); // the weekly sermon's task
         sermon.SermonTimer = 3;
         sermon.SermonStarterPanel = Obj("SermonStarterPanel", Hud, false);
         Img("Progress", sermon.SermonStarterPanel).gameObject.AddComponent<KeyProgressManager>();

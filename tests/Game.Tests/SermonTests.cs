@@ -41,6 +41,7 @@ public class SermonTests : EngineTest
         Assert.True(player.Money > 0);
         Assert.Equal("$" + player.Money, Find<StatsManager>().MoneyText.text);
         Assert.StartsWith("You received $", Shown()[0]);
+        Assert.True(Find<TaskManager>().singleTasks.Single(t => t.id == "031").isDone);
 
         EngineHost.Run(2f);
         Assert.Equal("0", table.CakeText.text);
