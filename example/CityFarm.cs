@@ -1,8 +1,9 @@
 // A part of the main city: farming (J29), birds (J30), fishing (J31), the cat (J33, built in CityCore at x 370),
-// the meat deposit (J34), the forest zone with its slimes (J35).
+// the meat deposit (J34), the forest zone with its slimes (J35), off the street at y -100 behind a path door (x 390).
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 using Pathfinding;
 using static Scenes;
@@ -10,12 +11,12 @@ using static Scenes;
 public static class CityFarm
 {
     public const float Gate = 312, PlotA = 325, ScarecrowA = 327, PlotB = 335, Flock = 345, Pond = 360,
-        Butcher = 378, CityEdge = 385, ForestEdge = 390, Slimes = 395, ScarecrowFar = 400;
+        Butcher = 378, ForestDoor = 390, ForestY = -100, Slimes = 395, ScarecrowFar = 400;
 
-    static GameObject At(string name, float x, GameObject parent = null, bool active = true)
+    static GameObject At(string name, float x, float y = 0)
     {
-        var go = Obj(name, parent, active);
-        go.transform.position = new Vector3(x, 0, 0);
+        var go = Obj(name);
+        go.transform.position = new Vector3(x, y, 0);
         return go;
     }
     static T Trigger<T>(T c, float w = 1, float h = 1) where T : BoxCollider2D { c.isTrigger = true; c.size = new Vector2(w, h); return c; }
@@ -147,13 +148,17 @@ public static class CityFarm
         butcher.AddComponent<MarkerHandler>().GameObjectToBeEnabled = Obj("MeatDeposit", butcher, false);
         butcher.GetComponent<MarkerHandler>().GameObjectToBeEnabled.AddComponent<MeatDepositManager>();
 
-        // J35: the forest zone: its edge allows attacking, the city side blocks it again; five slimes chase and drop meat.
-        Trigger(At("SentToCity", CityEdge).AddComponent<BoxCollider2D>(), 1, 4).gameObject.AddComponent<SentToCity>();
-        Trigger(At("SendToForest", ForestEdge).AddComponent<BoxCollider2D>(), 1, 4).gameObject.AddComponent<SendToForest>();
+        // J35: the forest zone lies off the street, at y -100: the forest path door (x 390) and the door back teleport
+        // between them (Exit/Interact); arriving in the zone allows attacking and plays the forest music, arriving back
+        // on the street blocks it again and counts the trip. Five slimes live in the zone, chase and drop meat.
+        var path = Door("ForestPath", 0, EnterOrExit.Enter, Obj("SentToCity").AddComponent<SentToCity>().Send);
+        var back = Door("ForestPathBack", ForestY, EnterOrExit.Exit, Obj("SendToForest").AddComponent<SendToForest>().Send);
+        path.isInside = true;
+        (path.ExitPoint, back.ExitPoint) = (back.transform, path.transform);
         var meat = Pickable("Slime Meat", 1, Prefab("SlimeMeat"));
         for (int i = 0; i < 5; i++)
         {
-            var slime = At("Slime" + (i + 1), Slimes + i);
+            var slime = At("Slime" + (i + 1), Slimes + i, ForestY);
             slime.tag = "Enemy";
             slime.AddComponent<Rigidbody2D>();
             slime.AddComponent<BoxCollider2D>().size = new Vector2(0.8f, 0.8f);
@@ -180,6 +185,15 @@ public static class CityFarm
             attack.AttackText = Obj("AttackText", attack.gameObject, false);
             attack.AttackButton = Obj("AttackButton", attack.gameObject, false);
         }
+    }
+
+    // A door of the forest path, at x 390; the player arrives on the other one.
+    static ExitAndEnterManager Door(string name, float y, EnterOrExit side, UnityAction onArrival)
+    {
+        var door = Trigger(At(name, ForestDoor, y).AddComponent<BoxCollider2D>()).gameObject.AddComponent<ExitAndEnterManager>();
+        door.enterOrExit = side; door.PlaceName = "Forest"; door.screenTransitionEffect = Transition;
+        (door.onReachingDestination = new UnityEvent()).AddListener(onArrival);
+        return door;
     }
 
     // What the screen shows of this part, for `show`: the farm and birds; the pond, cat and forest.

@@ -20,10 +20,10 @@ public class FarmingTests : EngineTest
         EngineHost.Step();
     }
 
-    // The player stands at x on the street; the host's physics sends the trigger contacts.
-    static void Go(float x)
+    // The player stands at x on the street (or at y); the host's physics sends the trigger contacts.
+    static void Go(float x, float y = 0)
     {
-        Scenes.Player.transform.position = new Vector3(x, 0, 0);
+        Scenes.Player.transform.position = new Vector3(x, y, 0);
         EngineHost.Run(0.2f);
     }
 
@@ -192,10 +192,13 @@ public class FarmingTests : EngineTest
     public void Slimes_in_the_forest_chase_bite_are_knocked_back_and_die_leaving_meat()
     {
         Build(Scenes.MainCity);
-        Go(CityFarm.ForestEdge);
         var prompt = Find<AttackPanelManager>().AttackText;
+        void Through(float y) { Go(CityFarm.ForestDoor, y); InputSystemDriver.Tap("Exit/Interact"); EngineHost.Run(1.5f); }
+        Go(CityFarm.ForestDoor); // the forest path door: the street allows no attacking
+        Assert.False(prompt.activeSelf);
+        Through(0);
         Assert.True(prompt.activeSelf);
-        Go(CityFarm.Slimes + 0.2f);
+        Go(CityFarm.Slimes + 0.2f, CityFarm.ForestY);
         EngineHost.Run(1.2f);
         var slimes = Object.FindObjectsOfType<Enemy>();
         float[] before = slimes.Select(e => e.transform.position.x).ToArray();
@@ -208,7 +211,7 @@ public class FarmingTests : EngineTest
         for (int swing = 0; swing < 2; swing++) { InputSystemDriver.Tap("Player/Attack"); EngineHost.Run(2); }
         Assert.Empty(Object.FindObjectsOfType<Enemy>());
         Assert.Equal(5, Inventory.GetItemQuantity("Slime Meat"));
-        Go(CityFarm.CityEdge);
-        Assert.False(prompt.activeSelf);
+        Through(CityFarm.ForestY);
+        Assert.Equal((false, 0f), (prompt.activeSelf, Scenes.Player.transform.position.y));
     }
 }

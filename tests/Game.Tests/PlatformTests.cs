@@ -16,7 +16,7 @@ public class PlatformTests : EngineTest
 {
     PlayerController player;
 
-    // With the forest zone's gates (CityFarm: into the forest at x 390, back to the city at x 385) when asked.
+    // With the forest zone (CityFarm: its path door at x 390 on the street, the zone at y -100) when asked.
     void Build(bool forest = false)
     {
         SteamUserStats.Achievements.Clear();
@@ -26,7 +26,9 @@ public class PlatformTests : EngineTest
     }
 
     // The player stands at x; the host's physics sends the trigger contacts.
-    void GoTo(float x) { player.transform.position = new Vector3(x, 0, 0); EngineHost.Step(3); }
+    void GoTo(float x, float y = 0) { player.transform.position = new Vector3(x, y, 0); EngineHost.Step(3); }
+    // Exit/Interact on the forest path's door: from the street into the forest zone, or back.
+    void Through(float y) { GoTo(CityFarm.ForestDoor, y); InputSystemDriver.Tap("Exit/Interact"); EngineHost.Run(1.5f); }
     // An object by name, inactive ones included, under the live objects (the HUD and the street).
     static GameObject Named(string name) => UnityEngine.Object.FindObjectsOfType<Transform>().SelectMany(t => t.GetComponentsInChildren<Transform>(true)).First(t => t.name == name).gameObject;
     static bool Shown(string name) => Named(name).activeInHierarchy;
@@ -35,9 +37,9 @@ public class PlatformTests : EngineTest
     public void A_trip_back_from_the_forest_sets_the_achievement_and_sleeping_saves_the_count()
     {
         Build(true);
-        GoTo(390);
+        Through(0);
         Assert.False(SteamUserStats.Achievements.ContainsKey("BROCULA_DUNGEON_1"));
-        GoTo(385);
+        Through(CityFarm.ForestY);
         Assert.True(SteamUserStats.Achievements["BROCULA_DUNGEON_1"]);
         EngineHost.Run(121); // nightfall
         GoTo(3);
@@ -105,10 +107,10 @@ public class PlatformTests : EngineTest
     {
         Build(true);
         var music = Find<BackgroundMusic>().GetComponent<AudioSource>();
-        GoTo(390);
+        Through(0);
         EngineHost.Run(3);
         Assert.Equal(("forest theme", 0.5f), (music.clip.name, (float)Math.Round(music.volume, 1)));
-        GoTo(385);
+        Through(CityFarm.ForestY);
         EngineHost.Run(3);
         Assert.Equal("city theme", music.clip.name);
     }
