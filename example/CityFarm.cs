@@ -155,6 +155,8 @@ public static class CityFarm
         var back = Door("ForestPathBack", ForestY, EnterOrExit.Exit, Obj("SendToForest").AddComponent<SendToForest>().Send);
         path.isInside = true;
         (path.ExitPoint, back.ExitPoint) = (back.transform, path.transform);
+        var pathfinder = Object.FindObjectOfType<AstarPath>() ?? Obj("Pathfinder").AddComponent<AstarPath>();
+        pathfinder.graphs.Add(new Bounds(new Vector3(Slimes, ForestY, 0), new Vector3(20, 8, 1))); // the zone's own graph
         var meat = Pickable("Slime Meat", 1, Prefab("SlimeMeat"));
         for (int i = 0; i < 5; i++)
         {
@@ -218,7 +220,7 @@ public static class CityFarm
         var attack = Object.FindObjectOfType<AttackPanelManager>();
         if (attack != null) rest.Add("attack prompt " + (attack.AttackText.activeSelf ? "shown" : "hidden"));
         var slimes = Object.FindObjectsOfType<Enemy>();
-        rest.Add(slimes.Length == 0 ? "no slimes" : $"slimes {string.Join("/", slimes.Select(e => e.Health))} hp at x {Span(slimes.Select(e => e.transform.position.x))}");
+        rest.Add(slimes.Length == 0 ? "no slimes" : $"slimes {string.Join("/", slimes.Select(e => e.Health))} hp at x {Span(slimes.Select(e => e.transform.position.x))} y {Span(slimes.Select(e => e.transform.position.y))}");
         System.Console.WriteLine("  farm: " + string.Join("; ", farm));
         System.Console.WriteLine("  " + string.Join("; ", rest));
     }

@@ -20,8 +20,18 @@ namespace Pathfinding
         public void SearchPath()
         {
             var setter = GetComponent<AIDestinationSetter>();
-            if (setter != null && setter.target != null) destination = setter.target.position;
+            if (setter != null && setter.target != null) destination = OnOwnGraph(setter.target.position);
             hasPath = !float.IsInfinity(destination.x) && !float.IsInfinity(destination.y);
+        }
+
+        // A path ends at the node of the agent's own graph nearest the target: an agent in a graph's area stays in it.
+        Vector3 OnOwnGraph(Vector3 target)
+        {
+            if (AstarPath.active != null)
+                foreach (Bounds area in AstarPath.active.graphs)
+                    if (area.Contains(transform.position))
+                        return new Vector3(Mathf.Clamp(target.x, area.min.x, area.max.x), Mathf.Clamp(target.y, area.min.y, area.max.y), target.z);
+            return target;
         }
 
         public void Teleport(Vector3 position, bool clearPath = true)

@@ -16,6 +16,8 @@ public class AstarPath : MonoBehaviour
 {
     public static AstarPath active;
     public readonly List<Pathfinding.GraphUpdateObject> graphUpdates = new List<Pathfinding.GraphUpdateObject>();
+    // Areas laid out as graphs of their own (a place away from the street); outside them everything is walkable.
+    public readonly List<Bounds> graphs = new List<Bounds>();
 
     void Awake() { active = this; }
     void OnDestroy() { if (active == this) active = null; }

@@ -27,6 +27,14 @@ public class FarmingTests : EngineTest
         EngineHost.Run(0.2f);
     }
 
+    // Exit/Interact on the forest path's door: from the street (y 0) into the forest zone, or back.
+    static void Through(float y)
+    {
+        Go(CityFarm.ForestDoor, y);
+        InputSystemDriver.Tap("Exit/Interact");
+        EngineHost.Run(1.5f);
+    }
+
     static void Sow(float plot)
     {
         Go(plot);
@@ -193,7 +201,6 @@ public class FarmingTests : EngineTest
     {
         Build(Scenes.MainCity);
         var prompt = Find<AttackPanelManager>().AttackText;
-        void Through(float y) { Go(CityFarm.ForestDoor, y); InputSystemDriver.Tap("Exit/Interact"); EngineHost.Run(1.5f); }
         Go(CityFarm.ForestDoor); // the forest path door: the street allows no attacking
         Assert.False(prompt.activeSelf);
         Through(0);
@@ -213,5 +220,19 @@ public class FarmingTests : EngineTest
         Assert.Equal(5, Inventory.GetItemQuantity("Slime Meat"));
         Through(CityFarm.ForestY);
         Assert.Equal((false, 0f), (prompt.activeSelf, Scenes.Player.transform.position.y));
+    }
+
+    [Fact]
+    public void Slimes_chasing_the_player_stay_in_the_forest_when_he_leaves()
+    {
+        Build(Scenes.MainCity);
+        Through(0);
+        Go(CityFarm.Slimes - 2, CityFarm.ForestY);
+        EngineHost.Run(3);
+        Through(CityFarm.ForestY);
+        float health = Scenes.Player.Health;
+        EngineHost.Run(60);
+        Assert.Equal(health, Scenes.Player.Health);
+        Assert.All(Object.FindObjectsOfType<Enemy>(), e => Assert.True(e.transform.position.y < -90));
     }
 }
