@@ -1,4 +1,4 @@
-// Stand-in for the A* Pathfinding Project's AIPath (asset not available here): moves straight toward its destination, no graph.
+// Stand-in for the A* Pathfinding Project's AIPath (asset not available here): moves straight toward its destination; an agent inside an area laid out as a graph of its own (AstarPath.graphs) stays in it.
 using UnityEngine;
 
 namespace Pathfinding

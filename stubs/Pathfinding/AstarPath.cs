@@ -1,4 +1,4 @@
-// Stand-in for the A* Pathfinding Project's AstarPath and GraphUpdateObject (asset not available here): no graph, updates are recorded.
+// Stand-in for the A* Pathfinding Project's AstarPath and GraphUpdateObject (asset not available here): no nodes, only the areas of graphs of their own; updates are recorded.
 using System.Collections.Generic;
 using UnityEngine;
 
