@@ -1,4 +1,4 @@
-// Stand-in for the A* Pathfinding Project's AstarPath and GraphUpdateObject (asset not available here): no graph, updates are recorded.
+// Stand-in for the A* Pathfinding Project's AstarPath and GraphUpdateObject (asset not available here): no nodes, only the areas of graphs of their own; updates are recorded.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -16,6 +16,8 @@ public class AstarPath : MonoBehaviour
 {
     public static AstarPath active;
     public readonly List<Pathfinding.GraphUpdateObject> graphUpdates = new List<Pathfinding.GraphUpdateObject>();
+    // Areas laid out as graphs of their own (a place away from the street); outside them everything is walkable.
+    public readonly List<Bounds> graphs = new List<Bounds>();
 
     void Awake() { active = this; }
     void OnDestroy() { if (active == this) active = null; }

@@ -20,11 +20,19 @@ public class FarmingTests : EngineTest
         EngineHost.Step();
     }
 
-    // The player stands at x on the street; the host's physics sends the trigger contacts.
-    static void Go(float x)
+    // The player stands at x on the street (or at y); the host's physics sends the trigger contacts.
+    static void Go(float x, float y = 0)
     {
-        Scenes.Player.transform.position = new Vector3(x, 0, 0);
+        Scenes.Player.transform.position = new Vector3(x, y, 0);
         EngineHost.Run(0.2f);
+    }
+
+    // Exit/Interact on the forest path's door: from the street (y 0) into the forest zone, or back.
+    static void Through(float y)
+    {
+        Go(CityFarm.ForestDoor, y);
+        InputSystemDriver.Tap("Exit/Interact");
+        EngineHost.Run(1.5f);
     }
 
     static void Sow(float plot)
@@ -192,10 +200,12 @@ public class FarmingTests : EngineTest
     public void Slimes_in_the_forest_chase_bite_are_knocked_back_and_die_leaving_meat()
     {
         Build(Scenes.MainCity);
-        Go(CityFarm.ForestEdge);
         var prompt = Find<AttackPanelManager>().AttackText;
+        Go(CityFarm.ForestDoor); // the forest path door: the street allows no attacking
+        Assert.False(prompt.activeSelf);
+        Through(0);
         Assert.True(prompt.activeSelf);
-        Go(CityFarm.Slimes + 0.2f);
+        Go(CityFarm.Slimes + 0.2f, CityFarm.ForestY);
         EngineHost.Run(1.2f);
         var slimes = Object.FindObjectsOfType<Enemy>();
         float[] before = slimes.Select(e => e.transform.position.x).ToArray();
@@ -208,7 +218,21 @@ public class FarmingTests : EngineTest
         for (int swing = 0; swing < 2; swing++) { InputSystemDriver.Tap("Player/Attack"); EngineHost.Run(2); }
         Assert.Empty(Object.FindObjectsOfType<Enemy>());
         Assert.Equal(5, Inventory.GetItemQuantity("Slime Meat"));
-        Go(CityFarm.CityEdge);
-        Assert.False(prompt.activeSelf);
+        Through(CityFarm.ForestY);
+        Assert.Equal((false, 0f), (prompt.activeSelf, Scenes.Player.transform.position.y));
+    }
+
+    [Fact]
+    public void Slimes_chasing_the_player_stay_in_the_forest_when_he_leaves()
+    {
+        Build(Scenes.MainCity);
+        Through(0);
+        Go(CityFarm.Slimes - 2, CityFarm.ForestY);
+        EngineHost.Run(3);
+        Through(CityFarm.ForestY);
+        float health = Scenes.Player.Health;
+        EngineHost.Run(60);
+        Assert.Equal(health, Scenes.Player.Health);
+        Assert.All(Object.FindObjectsOfType<Enemy>(), e => Assert.True(e.transform.position.y < -90));
     }
 }
