@@ -1,4 +1,4 @@
-// A part of the main city: achievements (J44), devices (J46), the Steam overlay (J47), music (J48, at the forest zone's gates, CityFarm), the ending (J49), the demo (J50), dev mode (J51), swimming (J52), the cameras (J53), scene changes (J54), the blueprint (J55).
+// A part of the main city: achievements (J44), devices (J46), the Steam overlay (J47), music (J48, switched at CityFarm's forest doors), the ending (J49), the demo (J50), dev mode (J51), swimming (J52), the cameras (J53), scene changes (J54), the blueprint (J55).
 using System.Collections.Generic;
 using System.Linq;
 using Cinemachine;
