@@ -1,7 +1,8 @@
 // A part of the main city: prompts (J15), notifications (J16), tasks and quests (J18), the tutorials (J19).
 // x 185 notice board (tap: a modal message), x 192 task board (hold: a new task), x 200 locked shed
 // ("not available" until the guide is done), x 210 Bat the guide (tap: the first day's guided steps),
-// x 222 the feather Bat asks for (shown once the guide starts), x 228 Bat's roost. The HUD gets the
+// x 222 the feather Bat asks for (shown once the guide starts), x 228 Bat's roost; then x 216 the young
+// tree to chop (logs to the timber pile, x 256), x 205 the sawhorse Bat sets up. The HUD gets the
 // button prompt, the quest panel, the slides, the guide's dialog box and the indicator sound.
 using System.Collections.Generic;
 using System.Linq;
@@ -14,6 +15,7 @@ public static class CityGuide
     // What `show` reads and the part's tests look at.
     public static MarkerManager Prompt;
     public static QuestManager Quest;
+    public static CraftingInitiator SawHorse;
     public static GameObject Slides, DialogPanel, Tip, Bat, ShedOpen, PathBlocker, Welcome;
     static readonly List<GameObject> indicators = new List<GameObject>();
     static readonly Dictionary<GameObject, GameObject> holdPanels = new Dictionary<GameObject, GameObject>();
@@ -86,6 +88,11 @@ public static class CityGuide
             new Dialog { text = new[] { "Hello! I'm Bat, the town's guide.", "Read my guide board, then find the feather I dropped." }, GMToEnable = step1 },
             new Dialog { text = new[] { "My feather fell east of here." } },
             new Dialog { text = new[] { "My feather! Thank you.", "The clock runs again. Sleep in your bed at night: it saves the day." }, GMToEnable = step3 },
+            new Dialog { text = new[] { "Take the stone axe by the road (x 240) and chop the young tree west of my roost.", "Then carry four logs to the timber pile." } },
+            new Dialog { text = new[] { "Four logs! I set a sawhorse up by the shed." } },
+            new Dialog { text = new[] { "Open the sawhorse, add Flitch and hold Craft: the logs come from the pile.", "Bring me five flitches." } },
+            new Dialog { text = new[] { "Five flitches, please: saw some more." } },
+            new Dialog { text = new[] { "Five flitches! You are ready for the town.", "That's all from me. Enjoy the town!" } },
         };
 
         // Step 1: the clock stops, the tasks move on, the slides open, the feather and its indicator show.
@@ -134,6 +141,54 @@ public static class CityGuide
         var rest = step3.AddComponent<MarkerDisabler>();
         rest.markerHandler = batMarker; rest.ShouldAutoEnable = true; rest.AutoEnableTimer = 30;
         step3.AddComponent<MarkerEnabler>().markerHandler = shedMarker;
+        step3.AddComponent<TutorialForSawHorse>().dialogManager = talk; // Bat's next dialog: the tree and the logs
+
+        // x 216: the young tree (its stump goes with it); chopped down, the timber pile's indicator shows.
+        var tree = Place("TutorialTree", 216, step3);
+        var chop = tree.AddComponent<CraftingItem>();
+        chop.CraftingItemName = "Tree"; chop.ItemRequired = "Stone Axe"; chop.isHold = true;
+        chop.Health = chop.healthPerItemUsed = 1;
+        var log = Prefab("TutorialLog");
+        log.AddComponent<SpriteRenderer>().sprite = new Sprite();
+        log.AddComponent<Rigidbody2D>(); log.AddComponent<CircleCollider2D>();
+        var carry = log.AddComponent<CarryableItem>();
+        carry.ItemName = "Log"; carry.offset = new Vector3(0, 1, 0); carry.ThrowForce = 3;
+        chop.ExtractedItems = new[] { log }; chop.numberOfExtractedItems = 4;
+        chop.extractedSkillPoints = new List<ExtractedSkillPoints>();
+        tree.AddComponent<PlacementTableItemDestroy>().placement = Object.FindObjectOfType<Placement>();
+        tree.AddComponent<UpdateTutorialOnDestroy>().destroyMessage = "Carry four logs to the timber pile";
+        var felled = tree.AddComponent<TreeTutorialManager>();
+        felled.BatNPC = bat;
+
+        // The timber pile (CityGather, x 256) gets the tutorial Bat's dialog 3 enables: Bat's marker
+        // is off until the fourth log lands on the pile, then Bat's dialog moves on and its indicator shows.
+        var pile = Object.FindObjectOfType<TimberStockPileManager>().gameObject;
+        var timber = Obj("TimberTutorial", pile, false).AddComponent<TutorialForTimberStockPile>();
+        timber.markerHandler = batMarker; timber.dialogManager = talk; timber.BatTutorialIndicator = batIndicator;
+        timber.tutorialIndicator = felled.tutorialIndicator = Indicator("TimberIndicator", timber.gameObject, false, 256);
+        talk.CharacterDialogs[3].GMToEnable = timber.gameObject;
+
+        // x 205: the sawhorse Bat's dialog 4 sets up: it saws the pile's logs into Flitch; set up, Bat's
+        // indicator shows, its dialog moves on and Bat flies over to it (x 207.5).
+        AddItem(new Item { name = "Flitch", sprite = new Sprite(), SpaceRequired = 1 });
+        var sawStep = Obj("SawHorseStep", root, false);
+        talk.CharacterDialogs[4].GMToEnable = sawStep;
+        var flight = Obj("BatFlight", step3);
+        var mover = flight.AddComponent<CharacterMover>();
+        mover.GMParent = bat; mover.speed = 4; mover.shouldNotDisappear = true; mover.BirdAnimator = bat.AddComponent<Animator>();
+        mover.Destination = Obj("BatBySawHorse", flight).transform;
+        mover.Destination.position = new Vector3(207.5f, 0, 0);
+        mover.enabled = false;
+        var tracker = step3.AddComponent<SawHorseBatTracker>();
+        tracker.dialogManager = talk; tracker.characterMover = mover;
+        SawHorse = SawHorseStation(sawStep);
+        SawHorse.gameObject.AddComponent<SawHorseTutorialHelper>().TutorialIndicator = batIndicator;
+        // By Bat: each time the player comes in, Bat's dialog is chosen by the flitches carried.
+        var check = Place("FlitchCheck", 207.5f, sawStep).AddComponent<SawHorseFlitchChecker>();
+        check.dialogManager = talk; check.FailDialogNumber = 6; check.SuccessDialogNumber = 7;
+        var done = Obj("GuideDone", root, false);
+        talk.CharacterDialogs[7].GMToEnable = done;
+        done.AddComponent<TutorialSawHorseIndicatorHiding>();
 
         // A continued game: Bat greets the player a second after the city loads.
         var welcome = Welcome = Obj("WelcomeBackBat", Hud, false);
@@ -141,6 +196,32 @@ public static class CityGuide
         var welcomeHide = welcome.AddComponent<TutorialAutoHide>();
         welcomeHide.TimeToHide = 4; welcomeHide.TutorialBackgroundPanel = Obj("WelcomeBackground", Hud, false);
         Obj("BatOnLoad").AddComponent<BatOnLoadEnabler>().BatOnLoad = welcome;
+    }
+
+    // The sawhorse (under the given step, x 205): tap Interact for its recipe, Crafting/AddToCraft takes
+    // a log from the timber pile, hold Crafting/Craft by it to saw (2 Flitch a log).
+    static CraftingInitiator SawHorseStation(GameObject step)
+    {
+        CityShops.CraftingUI();
+        var station = Place("SawHorse", 205, step);
+        station.AddComponent<CraftingParent>();
+        var marker = station.AddComponent<MarkerHandler>();
+        station.AddComponent<AudioSource>();
+        var saw = station.AddComponent<CraftingInitiator>();
+        station.AddComponent<SawHorseExtras>();
+        saw.CraftingInitiatorName = "SawHorse"; saw.ShouldUseItemsFromAnotherObject = true;
+        saw.RecepiePanelPrefab = CityShops.Stove.RecepiePanelPrefab; saw.ProgressBarSliderPrefab = CityShops.Stove.ProgressBarSliderPrefab;
+        saw.ProgressBarSliderLocation = station.transform;
+        var flitch = Prefab("Flitch");
+        flitch.AddComponent<SpriteRenderer>();
+        flitch.AddComponent<BoxCollider2D>().isTrigger = true;
+        flitch.AddComponent<PickableItem>().item = new LightItem { name = "Flitch", quantity = 1 };
+        saw.recepies = new List<Recepie> { new Recepie { RecepieName = "Flitch", TimeToCook = 1, RecepieQuantity = 2, RecepiePrefab = flitch,
+            recepieItems = new[] { new RecepieItem { ItemName = "Log", ItemQuantity = 1 } }, extractedSkillPoints = new List<ExtractedSkillPoints>() } };
+        var preinit = Obj("Preinit", station, false);
+        preinit.AddComponent<CraftingPreinit>().CraftingInitorObject = saw;
+        saw.CraftingPreinitObject = marker.GameObjectToBeEnabled = preinit;
+        return saw;
     }
 
     // A place on the street with a trigger a player walks into.

@@ -10,7 +10,7 @@ public class GuideTests : EngineTest
     public GuideTests()
     {
         SystemPlayerDataForPrefs.current = new SystemPlayerDataForPrefs { LoadFromSave = 1 };
-        EngineHost.Build(() => { Scenes.CityCore(); CityGuide.Build(); });
+        EngineHost.Build(Scenes.MainCity);
         EngineHost.Step(2);
     }
 
@@ -30,9 +30,9 @@ public class GuideTests : EngineTest
         InputSystemDriver.Press("Marker/Interact");
         EngineHost.Run(0.5f);
         Assert.InRange(m.PCFillImages[0].fillAmount, 0.4f, 0.6f);
-        Assert.Null(Find<ShowTask>());
+        Assert.DoesNotContain(Object.FindObjectsOfType<ShowTask>(), t => t.TaskId == "G01");
         EngineHost.Run(0.8f);
-        Assert.NotNull(Find<ShowTask>()); // held past a second (20 ticks of 0.05 s): the task note is out
+        Assert.Contains(Object.FindObjectsOfType<ShowTask>(), t => t.TaskId == "G01"); // held past a second (20 ticks of 0.05 s): the task note is out
 
         InputSystemDriver.Release("Marker/Interact");
         Walk(185);
@@ -50,7 +50,7 @@ public class GuideTests : EngineTest
         {
             Restart();
             SystemPlayerDataForPrefs.current = new SystemPlayerDataForPrefs { LoadFromSave = 1 };
-            EngineHost.Build(() => { Scenes.CityCore(); CityGuide.Build(); });
+            EngineHost.Build(Scenes.MainCity);
             EngineHost.Step(2);
             Walk(185);
             var m = CityGuide.Prompt;
@@ -153,7 +153,7 @@ public class GuideTests : EngineTest
     [Fact]
     public void The_first_broken_stone_axe_points_to_the_hardware_shop_once()
     {
-        Scenes.AddItem(new Item { name = "Stone Axe", sprite = new Sprite(), SpaceRequired = 1, totalHealth = 1, healthPerUse = 1 });
+        Scenes.Items.Find(i => i.name == "Stone Axe").totalHealth = 1;
         var items = Scenes.Player.GetComponent<ItemManager>();
         items.items.Add(new LightItem { name = "Stone Axe", quantity = 2 });
         var tutorial = Find<HardwareShopTutorialManager>();
@@ -163,5 +163,70 @@ public class GuideTests : EngineTest
         tutorial.HardwareShopTutorialIndicator.SetActive(false);
         items.UseItem("Stone Axe", "");
         Assert.False(tutorial.HardwareShopTutorialIndicator.activeSelf);
+    }
+
+    static DialogManager Talk => CityGuide.Bat.GetComponentInChildren<DialogManager>(true);
+    static GameObject BatIndicator => CityGuide.Bat.GetComponentInChildren<TutorialIndicatorNotifier>(true).gameObject;
+
+    // Bat has its feather back (dialog 2 ended): its roost, its 30 s rest over.
+    static void Feathered()
+    {
+        Talk.CurrentQuestDialogNumber = 2;
+        Walk(210);
+        Tap("Marker/Interact"); Tap("Dialog/Interact"); Tap("Dialog/Interact");
+        EngineHost.Run(31);
+    }
+
+    [Fact]
+    public void The_felled_tree_points_to_the_timber_pile_whose_fourth_log_sends_the_player_back_to_Bat()
+    {
+        Feathered();
+        Assert.Equal(3, Talk.CurrentQuestDialogNumber);
+        Walk(228);
+        Tap("Marker/Interact"); Tap("Dialog/Interact"); Tap("Dialog/Interact");
+        var marker = CityGuide.Bat.GetComponent<MarkerHandler>();
+        Assert.False(marker.enabled);
+        Scenes.Player.GetComponent<ItemManager>().items.Add(new LightItem { name = "Stone Axe", quantity = 1 });
+        Walk(216);
+        InputSystemDriver.Press("CraftingItem/Interact");
+        EngineHost.Run(2.5f);
+        InputSystemDriver.Release("CraftingItem/Interact");
+        var pile = Find<TimberStockPileManager>();
+        var pileIndicator = pile.GetComponentInChildren<TutorialIndicatorNotifier>().gameObject;
+        Assert.True(pileIndicator.activeSelf);
+        Assert.Equal("Carry four logs to the timber pile", CityGuide.Quest.text.text);
+        Assert.Equal(4, Object.FindObjectsOfType<CarryableItem>().Count(c => System.Math.Abs(c.transform.position.x - 216) < 0.1f));
+        for (int i = 0; i < 3; i++) pile.AddTimber();
+        Assert.Equal(3, Talk.CurrentQuestDialogNumber);
+        pile.AddTimber();
+        Assert.Equal((4, true, false, true), (Talk.CurrentQuestDialogNumber, marker.enabled, pileIndicator.activeSelf, BatIndicator.activeSelf));
+    }
+
+    [Fact]
+    public void The_sawhorse_brings_Bat_over_saws_the_piles_logs_and_Bat_counts_five_flitches()
+    {
+        Feathered();
+        var pile = Find<TimberStockPileManager>();
+        pile.AddTimber(); pile.AddTimber();
+        Talk.CurrentQuestDialogNumber = 4;
+        Walk(228);
+        Tap("Marker/Interact"); Tap("Dialog/Interact");
+        EngineHost.Run(6);
+        Assert.Equal((5, 207.5f, true), (Talk.CurrentQuestDialogNumber, CityGuide.Bat.transform.position.x, BatIndicator.activeSelf));
+
+        Walk(205);
+        Tap("Marker/Interact"); Tap("Crafting/AddToCraft"); Tap("Crafting/Close");
+        Assert.Equal(1, pile.TotalLogs);
+        InputSystemDriver.Press("Crafting/Craft");
+        EngineHost.Run(2);
+        InputSystemDriver.Release("Crafting/Craft");
+        Walk(207.5f);
+        var items = Scenes.Player.GetComponent<ItemManager>();
+        Assert.Equal((2, 6), (items.GetItemQuantity("Flitch"), Talk.CurrentQuestDialogNumber));
+        items.AddItem(new LightItem { name = "Flitch" }, 3);
+        Walk(212); Walk(207.5f);
+        Assert.Equal(7, Talk.CurrentQuestDialogNumber);
+        Tap("Marker/Interact"); Tap("Dialog/Interact"); Tap("Dialog/Interact");
+        Assert.False(BatIndicator.activeSelf);
     }
 }
