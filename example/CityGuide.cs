@@ -88,10 +88,10 @@ public static class CityGuide
             new Dialog { text = new[] { "Hello! I'm Bat, the town's guide.", "Read my guide board, then find the feather I dropped." }, GMToEnable = step1 },
             new Dialog { text = new[] { "My feather fell east of here." } },
             new Dialog { text = new[] { "My feather! Thank you.", "The clock runs again. Sleep in your bed at night: it saves the day." }, GMToEnable = step3 },
-            new Dialog { text = new[] { "Take the stone axe by the road (x 240) and chop the young tree west of my roost.", "Then carry four logs to the timber pile." } },
+            new Dialog { text = new[] { "Take the stone axe lying east of here and chop the young tree west of my roost.", "Then carry four logs to the timber pile." } },
             new Dialog { text = new[] { "Four logs! I set a sawhorse up by the shed." } },
             new Dialog { text = new[] { "Open the sawhorse, add Flitch and hold Craft: the logs come from the pile.", "Bring me five flitches." } },
-            new Dialog { text = new[] { "Five flitches, please: saw some more." } },
+            new Dialog { text = new[] { "Five flitches, please: saw some more at the sawhorse (hold Craft)." } },
             new Dialog { text = new[] { "Five flitches! You are ready for the town.", "That's all from me. Enjoy the town!" } },
         };
 
