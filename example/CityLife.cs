@@ -96,7 +96,7 @@ public static class CityLife
         deposit.LibrarianCharacterController = Librarian;
 
         // J43 + J40: the farmer walks from the farmhouse (x 458) to the field (x 445); leaving it at night he pays
-        // for the crates in his pile (x 446) and the cartons the player threw onto the egg pile (x 264).
+        // for the boxes the player threw onto the box piles (his at x 446, J24's slot) and the cartons on the egg pile (x 264).
         var farmhouse = At("Farmhouse", 458, 0).transform;
         var field = At("Field", 445, 0).transform;
         Farmer = Npc("Farmer", 2, farmhouse.position, new[] { farmhouse, field }, new[] { field, farmhouse });
@@ -109,12 +109,11 @@ public static class CityLife
         pileGo.AddComponent<ShowTask>().enabled = false;
         CratePile = pileGo.AddComponent<BoxStockPileManager>();
         CratePile.id = 41; CratePile.BoxStockPileSprites = Sprites(3);
-        CratePile.hasBox = true; CratePile.BoxType = 1; CratePile.Price = 200; // a crate the player delivered (J24 carries more)
         var boxes = Object.FindObjectOfType<BoxStockPileCollection>();
         boxes.boxStockPileManagers.Add(CratePile);
         boxes.TotalAvailable = 1; // the farmer's first order: one crate
         var crates = Farmer.gameObject.AddComponent<HandleBoxSubmission>();
-        crates.boxStockPileManagers = new List<BoxStockPileManager> { CratePile };
+        crates.boxStockPileManagers = boxes.boxStockPileManagers; // his crate pile and the box slots J24 throws boxes onto
         crates.dialogManager = farmerDialog;
         crates.boxStockPileCollection = boxes;
         var eggs = Farmer.gameObject.AddComponent<HandleEggCartonDeposit>();

@@ -85,7 +85,8 @@ public class TownTests : EngineTest
         Build(30);
         int earned = Find<AchievementTracker>().TotalMoneyEarned;
         var eggs = Find<EggCartonStockPileCollection>();
-        eggs.AddTimber(); eggs.AddTimber(); // thrown onto the pile (J24)
+        eggs.AddTimber(); eggs.AddTimber(); // thrown onto the piles (J24)
+        CityLife.CratePile.AddBox(1, 200);
         EngineHost.Run(45); // night falls at 30 s; the farmer walks home
         Assert.Equal(50 + 200 + 2 * 500, player.Money);
         Assert.Equal(1200, Find<AchievementTracker>().TotalMoneyEarned - earned);
