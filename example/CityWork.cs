@@ -23,7 +23,7 @@ public static class CityWork
         foreach (string place in new[] { "Garage", "Coffee Shop", "Restaurant" }) work.workingPlace.Add(new WorkingPlace { Name = place });
         work.UnlockWorkPlace("Coffee Shop");
         WorkResults();
-        Workplace("Coffee Shop", new Vector3(CoffeeShopX, 0, 0));
+        BatTutorial(Workplace("Coffee Shop", new Vector3(CoffeeShopX, 0, 0)));
         FoodStall(new Vector3(FoodStallX, 0, 0));
         Church();
         BusStop(new Vector3(BusStopX, 0, 0));
@@ -90,6 +90,7 @@ public static class CityWork
         customerGo.AddComponent<AudioSource>();
         Trigger(customerGo, 1);
         var customer = customerGo.AddComponent<Customer>();
+        customerGo.AddComponent<BatTutorialIndicatorManager>().TutorialIndicator = Obj("TutorialIndicator", customerGo, false);
         customer.CanHaveTips = true;
         customer.TimeToResetDestination = 10;
         customer.CustomerOrderInfoPanelPrefab = order.gameObject;
@@ -113,6 +114,38 @@ public static class CityWork
         spawner.WorkStarterPanel = Obj("WorkStarterPanel", Hud, false);
         spawner.WorkTimeText = Txt("WorkTime", Hud);
         return spawner;
+    }
+
+    // J19, J36: the coffee shop's first shift is Bat's tutorial. Bat stands at x 94 (Marker/Interact, Dialog/Interact
+    // pages in CityShops' dialog box); his first dialog's end spawns a tutorial customer, serving it
+    // brings him back with the second, whose end ends the shift.
+    public const float ShopBatX = 94;
+    static void BatTutorial(CustomerSpawner shop)
+    {
+        shop.isFirstTime = true;
+        var bat = At(Obj("CoffeeShopBat", null, false), ShopBatX);
+        shop.TutorialObject = bat;
+        var marker = Marker(bat, null);
+        bat.AddComponent<TutorialManagerReferenceManager>().tutorialIndicator = Obj("BatIndicator", bat, false);
+        var talk = Add<DialogManager>("BatDialog", bat, false);
+        marker.GameObjectToBeEnabled = talk.gameObject;
+        talk.NPCName = "Bat"; talk.DialogPanel = CityShops.DialogPanel; talk.DialogText = CityShops.DialogPage; talk.NPCNameText = CityShops.DialogName;
+        BatTutorialTriggerCustomer Step(string name)
+        {
+            var step = Add<BatTutorialTriggerCustomer>(name, bat, false);
+            step.markerHandler = marker; step.dialogManager = talk; step.ParentBatObject = bat; step.customerSpawner = shop;
+            return step;
+        }
+        var serve = Step("ServeStep");
+        serve.TriggerNewCustomer = true; serve.CustomerEndInstruction = CustomerInstruction.ShowBatMarker; serve.CustomerEndDialogNum = 2;
+        var end = Step("EndStep");
+        end.EndTutorial = true;
+        talk.CharacterDialogs = new[]
+        {
+            new Dialog { text = new[] { "I'll show you the coffee shop.", "A customer is coming to the counter: stand by them and hold Interact to hand over a Coffee." }, GMToEnable = serve.gameObject },
+            new Dialog { text = new[] { "Serve the customer at the counter first." } },
+            new Dialog { text = new[] { "Well done! The faster you serve, the bigger the tip.", "That's the job. Come back tomorrow for a real shift." }, GMToEnable = end.gameObject },
+        };
     }
 
     // J37: CityCore's food stall, opened by its marker in the daytime: StallDeposit/Interact hands
@@ -257,6 +290,8 @@ public static class CityWork
         {
             var waiting = shop.CustomerDepositCanvas.GetComponentsInChildren<CustomerOrderInfoManager>();
             if (shop.WorkStarterPanel.activeSelf) places.Add($"{shop.WorkPlaceName}: WorkStarter/Interact starts a shift");
+            if (shop.TutorialObject != null && shop.TutorialObject.activeSelf)
+                places.Add("Bat's tutorial" + (shop.TutorialObject.GetComponent<MarkerHandler>().enabled ? ": talk to Bat (Marker/Interact)" : ""));
             if (shop.GetComponentsInChildren<Customer>().Length > 0)
                 places.Add($"{shop.WorkPlaceName} shift {shop.WorkTimeText.text}, orders: " + string.Join(", ", waiting.Select(o => o.ItemName + (o.Fire1Key.activeSelf ? " (hold Customer/Interact)" : ""))));
         }

@@ -12,17 +12,66 @@ public class WorkShiftTests : EngineTest
     WorkManager work;
     WorkResultManager results;
 
-    // The city's coffee shop (CityWork), the player at x 0 with no money.
-    CustomerSpawner BuildCity()
+    // The city's coffee shop (CityWork), the player at x 0 with no money; its shifts are normal ones
+    // (not Bat's first-shift tutorial) unless tutorial is set.
+    CustomerSpawner BuildCity(bool tutorial = false)
     {
-        EngineHost.Build(() => { Scenes.CityCore(); CityWork.Build(); });
+        EngineHost.Build(tutorial ? Scenes.MainCity : () => { Scenes.CityCore(); CityWork.Build(); });
         EngineHost.Step();
         player = Scenes.Player;
         player.Money = 0;
         playerCollider = player.GetComponent<Collider2D>();
         work = Find<WorkManager>();
         results = Find<WorkResultManager>();
-        return Object.FindObjectsOfType<CustomerSpawner>().Single(s => s.WorkPlaceName == "Coffee Shop");
+        CustomerSpawner shop = Object.FindObjectsOfType<CustomerSpawner>().Single(s => s.WorkPlaceName == "Coffee Shop");
+        shop.isFirstTime = tutorial;
+        return shop;
+    }
+
+    // J19: the first shift is Bat's tutorial: his dialog's end spawns a customer, serving it moves his
+    // dialog on, and its end ends the shift.
+    [Fact]
+    public void The_first_coffee_shift_is_Bats_tutorial()
+    {
+        CustomerSpawner shop = BuildCity(tutorial: true);
+        GameObject bat = shop.TutorialObject;
+        DialogManager talk = bat.GetComponentInChildren<DialogManager>(true);
+        shop.SendMessage("OnTriggerEnter2D", playerCollider);
+        InputSystemDriver.Tap("WorkStarter/Interact");
+        EngineHost.Run(5);
+        Assert.True(bat.activeSelf);
+        Assert.Empty(CustomersOf(shop));
+
+        bat.SendMessage("OnTriggerEnter2D", playerCollider);
+        InputSystemDriver.Tap("Marker/Interact");
+        EngineHost.Step(2);
+        Assert.Equal("I'll show you the coffee shop.", CityShops.DialogPage.text);
+        InputSystemDriver.Tap("Dialog/Interact");
+        InputSystemDriver.Tap("Dialog/Interact");
+        Customer customer = Assert.Single(CustomersOf(shop));
+        Assert.True(customer.isForTutorial);
+        Assert.Equal(1, talk.CurrentQuestDialogNumber);
+
+        // Served: Bat's next dialog and his marker come back; it never times out meanwhile.
+        EngineHost.Run(20);
+        customer.SendMessage("OnTriggerEnter2D", playerCollider);
+        InputSystemDriver.Press("Customer/Interact");
+        EngineHost.Run(1.1f);
+        InputSystemDriver.Release("Customer/Interact");
+        Assert.Equal(2, talk.CurrentQuestDialogNumber);
+        Assert.True(bat.GetComponent<MarkerHandler>().enabled);
+        Assert.Equal(10, player.Money);
+
+        bat.SendMessage("OnTriggerExit2D", playerCollider);
+        bat.SendMessage("OnTriggerEnter2D", playerCollider);
+        InputSystemDriver.Tap("Marker/Interact");
+        EngineHost.Step(2);
+        InputSystemDriver.Tap("Dialog/Interact");
+        InputSystemDriver.Tap("Dialog/Interact");
+        Assert.True(results.ResultPanel.activeSelf);
+        Assert.Equal("1", results.CustomersServedText.text);
+        Assert.False(bat.activeSelf);
+        Assert.False(shop.isFirstTime);
     }
 
     static CustomerSpawner BuildWorkplace(string place, Vector3 at)
