@@ -293,7 +293,7 @@ public static class CityWork
             if (shop.TutorialObject != null && shop.TutorialObject.activeSelf)
                 places.Add("Bat's tutorial" + (shop.TutorialObject.GetComponent<MarkerHandler>().enabled ? ": talk to Bat (Marker/Interact)" : ""));
             if (shop.GetComponentsInChildren<Customer>().Length > 0)
-                places.Add($"{shop.WorkPlaceName} shift {shop.WorkTimeText.text}, orders: " + string.Join(", ", waiting.Select(o => o.ItemName + (o.Fire1Key.activeSelf ? " (hold Customer/Interact)" : ""))));
+                places.Add($"{shop.WorkPlaceName} shift {shop.WorkTimeText.text}".TrimEnd() + ", orders: " + string.Join(", ", waiting.Select(o => o.ItemName + (o.Fire1Key.activeSelf ? " (hold Customer/Interact)" : ""))));
         }
         var table = Object.FindObjectOfType<GiftTableManager>();
         if (table != null && table.CakeText != null && (table.TotalCakes + table.TotalJuice > 0 || table.GiftTableCanvas.activeSelf))
