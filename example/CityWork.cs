@@ -1,4 +1,4 @@
-// A part of the main city: the coop (J32), a workplace with its shift (J36), the food stall (J37), the church with its gift table and sermon (J38), the bus stop (J41).
+// A part of the main city: the coop (J32), a workplace with its shift (J36) whose first is Bat's tutorial (J19), the food stall (J37), the church with its gift table and sermon (J38), the bus stop (J41).
 using System.Collections.Generic;
 using System.Linq;
 using Pathfinding;
