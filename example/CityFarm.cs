@@ -21,17 +21,6 @@ public static class CityFarm
     }
     static T Trigger<T>(T c, float w = 1, float h = 1) where T : BoxCollider2D { c.isTrigger = true; c.size = new Vector2(w, h); return c; }
 
-    // A dropped item: walk over it (or have it spawn on you) and it comes to the inventory.
-    static GameObject Pickable(string name, int quantity, GameObject go)
-    {
-        go.AddComponent<SpriteRenderer>().sprite = new Sprite();
-        Trigger(go.AddComponent<BoxCollider2D>(), 1.5f, 1.5f);
-        var p = go.AddComponent<PickableItem>();
-        p.item = new LightItem { name = name, quantity = quantity };
-        p.Speed = 5;
-        return go;
-    }
-
     static GameObject gate;
 
     public static void Build()

@@ -35,7 +35,8 @@ public static class CityGather
             ClipEvent(Player.gameObject, "End" + tool, 0.6f, tool);
 
         // J22 x 240: the tools lie on the ground; x 244 a tree (hold Interact), x 248 an oak sapling, x 252 a rock (tap Interact).
-        Pickable("Stone Axe", 240, null); Pickable("Pick Axe", 241, null);
+        Pickable("Stone Axe", 1, Obj("Stone AxePickup")).transform.position = new Vector3(240, 0, 0);
+        Pickable("Pick Axe", 1, Obj("Pick AxePickup")).transform.position = new Vector3(241, 0, 0);
         Tree = Prop("Tree", 244, "Stone Axe", true, 3, Carryable("Log", Prefab("Log")), SkillPoint(SkillPointType.Green));
         var look = Tree.child.AddComponent<RandomTree>();
         look.GreenTreeSprite = new Sprite(); look.RedTreeSprite = new Sprite(); look.BlueTreeSprite = new Sprite();
@@ -68,11 +69,11 @@ public static class CityGather
         // J23 x 276 an apple crate (tap ItemExtractor/Interact), x 280 a berry bush and x 284 a dumpster (tap Marker/Interact).
         Crate = Trigger<ItemExtractor>("AppleCrate", 276);
         Crate.gameObject.AddComponent<AudioSource>();
-        Crate.ExtractedItems = new[] { Pickable("Apple", 0, Prefab("ApplePickable")) }; Crate.numberOfExtractedItems = 1;
+        Crate.ExtractedItems = new[] { Pickable("Apple", 1, Prefab("ApplePickable")) }; Crate.numberOfExtractedItems = 1;
         Bush = At<BerryManager>("BerryBush", 280);
         Bush.gameObject.AddComponent<SpriteRenderer>();
         Bush.HasBerries = true; Bush.TimeToGrowBerries = 30; Bush.NormalSprite = new Sprite(); Bush.SpriteWithBerries = new Sprite();
-        Bush.BerryPrefab = Pickable("Berry", 0, Prefab("BerryPickable"));
+        Bush.BerryPrefab = Pickable("Berry", 1, Prefab("BerryPickable"));
         Bush.BerryExtracter = Obj("PickBerries", Bush.gameObject, false);
         Bush.BerryExtracter.AddComponent<BerryExtracter>().berryManager = Bush;
         Bush.BerryHandler = Obj("BerryMarker", Bush.gameObject);
@@ -82,7 +83,7 @@ public static class CityGather
         var search = Obj("Search", bin, false);
         search.AddComponent<AudioSource>();
         Dumpster = search.AddComponent<DumpsterExtractor>();
-        Dumpster.DumpsterId = 1; Dumpster.LastDay = -1; Dumpster.ItemPrefabs = new List<GameObject> { Pickable("Old Manual", 0, Prefab("OldManualPickable")) };
+        Dumpster.DumpsterId = 1; Dumpster.LastDay = -1; Dumpster.ItemPrefabs = new List<GameObject> { Pickable("Old Manual", 1, Prefab("OldManualPickable")) };
         Marker(bin, search);
         Object.FindObjectOfType<QuestTracker>().dumpsterTrackers.Add(new DumpsterTracker { DumpsterId = 1 });
 
@@ -149,18 +150,6 @@ public static class CityGather
     {
         if (at.GetComponent<Collider2D>() == null) { var box = at.AddComponent<BoxCollider2D>(); box.isTrigger = true; box.size = new Vector2(2, 2); }
         at.AddComponent<MarkerHandler>().GameObjectToBeEnabled = opens;
-    }
-
-    // A dropped item the player walks over to pick up; x 0 for a prefab.
-    static GameObject Pickable(string item, float x, GameObject go)
-    {
-        go ??= Obj(item + "Pickup");
-        go.transform.position = new Vector3(x, 0, 0);
-        go.AddComponent<SpriteRenderer>().sprite = new Sprite();
-        go.AddComponent<CircleCollider2D>().isTrigger = true;
-        var p = go.AddComponent<PickableItem>();
-        p.item = new LightItem { name = item, quantity = 1 }; p.Speed = 5;
-        return go;
     }
 
     static GameObject Carryable(string item, GameObject go)

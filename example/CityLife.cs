@@ -144,14 +144,6 @@ public static class CityLife
         return door;
     }
 
-    static void Pickable(string item, int quantity, GameObject go)
-    {
-        go.AddComponent<SpriteRenderer>();
-        Trigger(go);
-        var p = go.AddComponent<PickableItem>();
-        p.item = new LightItem { name = item, quantity = quantity }; p.Speed = 5;
-    }
-
     static DialogManager Dialogs(string name, string npc, int count)
     {
         var d = Add<DialogManager>(name, null, false);

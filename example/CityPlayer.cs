@@ -29,8 +29,8 @@ public static class CityPlayer
 
         // J08 (x 135-147): a dropped log, an anvil too big for the inventory, two skill gems.
         AddItem(new Item { name = "Anvil", sprite = new Sprite(), SpaceRequired = 28 });
-        Dropped("Log", 135);
-        Dropped("Anvil", 140);
+        Pickable("Log", 1, At(Obj("DroppedLog"), 135));
+        Pickable("Anvil", 1, At(Obj("DroppedAnvil"), 140));
         Gem(SkillPointType.Green, 145);
         Gem(SkillPointType.Blue, 147);
 
@@ -149,15 +149,6 @@ public static class CityPlayer
 
     static T At<T>(T c, float x) where T : Component { c.transform.position = new Vector3(x, 0, 0); return c; }
     static GameObject At(GameObject go, float x) { go.transform.position = new Vector3(x, 0, 0); return go; }
-
-    static void Dropped(string item, float x)
-    {
-        var drop = At(Add<PickableItem>("Dropped" + item), x);
-        drop.gameObject.AddComponent<SpriteRenderer>();
-        drop.gameObject.AddComponent<CircleCollider2D>().isTrigger = true;
-        drop.item = new LightItem { name = item, quantity = 1 };
-        drop.Speed = 5;
-    }
 
     static void Gem(SkillPointType type, float x)
     {

@@ -50,6 +50,16 @@ public static class Scenes
         e.method = method; e.seconds = seconds; e.parameter = parameter; e.isTrigger = parameter != null && isTrigger; e.arg = arg;
     }
 
+    // A dropped item: the player walks over it (or it flies to the player) and it goes into the inventory.
+    public static GameObject Pickable(string item, int quantity, GameObject go)
+    {
+        go.AddComponent<SpriteRenderer>().sprite = new Sprite();
+        go.AddComponent<BoxCollider2D>().isTrigger = true;
+        var p = go.AddComponent<PickableItem>();
+        p.item = new LightItem { name = item, quantity = quantity }; p.Speed = 5;
+        return go;
+    }
+
     /// <summary>What lives across scenes (DontDestroyOnLoad): Steam, prefs, achievements, analytics. Built once.</summary>
     public static void Persistent()
     {
