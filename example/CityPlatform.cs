@@ -101,13 +101,16 @@ public static class CityPlatform
         ending.markerHandler = notice.AddComponent<MarkerHandler>();
         ending.markerHandler.GameObjectToBeEnabled = ending.gameObject;
 
-        // J51: the controller combination shows the dev panel with the debug speed.
+        // J51: the controller combination shows the dev panel with the debug speed and its buttons.
         var dev = Add<DevModeEnabler>("DevModeEnabler");
         dev.ResetTime = 30;
         dev.DevObject = Obj("DevPanel", Hud, false);
         var speed = dev.DevObject.AddComponent<SpeedIncreament>();
         speed.text = Txt("SpeedText", dev.DevObject);
         speed.text.text = "x1";
+        Add<Button>("Faster", dev.DevObject).onClick.AddListener(speed.Increament);
+        Add<Button>("Slower", dev.DevObject).onClick.AddListener(speed.Decreament);
+        Add<Button>("Reset", dev.DevObject).onClick.AddListener(() => speed.RESET = true); // the one-shot RESET, run on its next Update
 
         // J54: the outskirts (6) and the harbor (7) load on top of the city; each rescans its grid.
         if (Object.FindObjectOfType<AstarPath>() == null) Obj("Pathfinder").AddComponent<AstarPath>();
@@ -164,12 +167,13 @@ public static class CityPlatform
         var shown = new[] { "BluePrintPanel", "GameEndNotice", "EndGameCanvas", "DevPanel", "DemoBanner", "FullGameSign", "DemoEndMessage" }.Where(n => Find(n) != null).ToList();
         if (Canvases?.PauseCanvas != null && Canvases.PauseCanvas.activeInHierarchy) shown.Insert(0, "pause screen");
         if (Find("MayorDialogText") != null) shown.Add($"mayor \"{Text("MayorDialogText")}\"");
+        if (Find("SpeedText") != null) shown.Add("speed " + Text("SpeedText"));
         if (Find("DemoTimeText") != null) shown.Add("demo time " + Text("DemoTimeText"));
         var music = Object.FindObjectOfType<BackgroundMusic>()?.GetComponent<AudioSource>();
         var helper = Find("ControllerHelper")?.transform;
         var hint = helper == null ? "none" : string.Join(" ", helper.GetComponentsInChildren<Transform>().Where(t => t.parent == helper && t.gameObject.activeInHierarchy).Select(t => t.name));
         System.Console.WriteLine($"  platform {PlatformManager.Platform}, interact icon {Object.FindObjectOfType<KeyTypeConverter>()?.GetComponent<SpriteRenderer>().sprite?.name}, run hint {hint}, "
-            + $"music {music?.clip?.name} {music?.volume:0.00}, swimming {Object.FindObjectOfType<PlayerController>()?.animator.GetBool("Swim") == true}, camera x {Camera.main?.transform.position.x:0.#}, walls {Object.FindObjectsOfType<GridRecalcTrigger>().Length}");
+            + $"music {music?.clip?.name} {music?.volume:0.00}, swimming {Object.FindObjectOfType<PlayerController>()?.animator.GetBool("Swim") == true}, camera x {Camera.main?.transform.position.x:0.#}, framing y {Object.FindObjectOfType<CinemachineFramingTransposer>()?.m_ScreenY:0.##}, walls {Object.FindObjectsOfType<GridRecalcTrigger>().Length}");
         System.Console.WriteLine($"  on screen: {string.Join(", ", shown)}; achievements {string.Join(", ", Steamworks.SteamUserStats.Achievements.Keys.Select(k => k.Replace("BROCULA_", "")))}");
     }
 }

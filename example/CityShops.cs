@@ -39,6 +39,7 @@ public static class CityShops
         var next = Add<DialogCanvasEventHandler>("DialogButtons", DialogPanel);
         next.dialogManagers = new[] { MayorDialog, GrocerDialog };
         DialogNext.onClick.AddListener(next.NextButtonClick);
+        Add<Button>("Cancel", DialogPanel).onClick.AddListener(next.CancelButtonClick);
     }
 
     // An object on the street at x: a sprite, a trigger the player walks into, and its prompt.

@@ -2,8 +2,10 @@
 // one input a line from stdin: `Map/Action` (press and release), `Map/Action x y` (a stick, held
 // until moved again), `Map/Action down|up` (hold or release a button), `wait SECONDS`, `show`,
 // `dropdown N` (pick option N of the open dropdown list), `button NAME` (a legacy input button, pressed
-// and released); and the engine events that have no input: `device add|remove NAME` (a controller plugged
-// in or out), `overlay open|close` (the Steam overlay). The argument `demo` builds the demo's scenes.
+// and released), `click NAME` (the mouse or a touch on the active UI Button of that name); and the engine
+// events that have no input: `device add|remove NAME` (a controller plugged in or out), `overlay
+// open|close` (the Steam overlay). The argument `demo` builds the demo's scenes, `library` runs the
+// utility library's example instead of the game.
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -17,6 +19,7 @@ public static class Program
 
     public static int Main(string[] args)
     {
+        if (Array.IndexOf(args, "library") >= 0) return Library.Run();
         Scenes.Demo = Array.IndexOf(args, "demo") >= 0;
         // persistentDataPath: $GAME_DATA_PATH, else the stand-in's ./persistent.
         Debug.Log("Saves and settings in " + Application.persistentDataPath);
@@ -48,11 +51,12 @@ public static class Program
         else if (w[0] == "device" && w.Length > 2 && (w[1] == "add" || w[1] == "remove")) Device(w[1], string.Join(" ", w, 2, w.Length - 2));
         else if (w[0] == "overlay" && w.Length == 2 && (w[1] == "open" || w[1] == "close")) Steamworks.Callback<Steamworks.GameOverlayActivated_t>.Raise(new Steamworks.GameOverlayActivated_t { m_bActive = (byte)(w[1] == "open" ? 1 : 0) });
         else if (w.Length == 2 && w[0] == "button") UnityEngine.Input.ReleaseButton(w[1]);
+        else if (w.Length == 2 && w[0] == "click") Click(w[1]);
         else if (w.Length == 3) InputSystemDriver.Move(w[0], new Vector2(F(1), F(2)));
         else if (w.Length == 2 && w[1] == "down") InputSystemDriver.Press(w[0]);
         else if (w.Length == 2 && w[1] == "up") InputSystemDriver.Release(w[0]);
         else if (w.Length == 1 && InputSystemDriver.Tap(w[0]) == 0) Console.WriteLine("(no enabled action took " + w[0] + ")");
-        else if (w.Length != 1) throw new FormatException("Expected `Map/Action`, `Map/Action x y`, `Map/Action down|up`, `wait SECONDS`, `show`, `dropdown N`, `button NAME`, `device add|remove NAME` or `overlay open|close`");
+        else if (w.Length != 1) throw new FormatException("Expected `Map/Action`, `Map/Action x y`, `Map/Action down|up`, `wait SECONDS`, `show`, `dropdown N`, `button NAME`, `click NAME`, `device add|remove NAME` or `overlay open|close`");
     }
 
     // A device plugged in or out, as the Input System reports it.
@@ -74,6 +78,14 @@ public static class Program
         if (d != null) Console.WriteLine($"  day {d.NumberOfDays} {(d.isDay ? "daytime" : "night")}, {d.GetResetTimer()} s to the next change");
         CityShops.Show(); CityWork.Show(); CityPlayer.Show(); CityGuide.Show();
         CityGather.Show(); CityFarm.Show(); CityLife.Show(); CityPlatform.Show();
+    }
+
+    // `click NAME`: the mouse or a touch on the active, interactable UI Button of that name (its onClick).
+    static void Click(string name)
+    {
+        var button = Array.Find(UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>(), b => b.name == name && b.isActiveAndEnabled && b.interactable);
+        if (button == null) throw new InvalidOperationException("(no active button " + name + ")");
+        button.onClick.Invoke();
     }
 
     // `dropdown N`: the player picks option N of the open dropdown list (the UI navigation's part).

@@ -175,19 +175,20 @@ public class PlatformTests : EngineTest
     }
 
     [Fact]
-    public void Debug_speed_doubles_and_halves_the_time_scale()
+    public void The_dev_panels_buttons_double_halve_and_reset_the_debug_speed()
     {
         Build();
         var speed = Named("DevPanel").GetComponent<SpeedIncreament>();
         speed.gameObject.SetActive(true);
-        speed.IncreamentTime = true;
-        EngineHost.Step();
+        void Click(string name) => Named(name).GetComponent<Button>().onClick.Invoke();
+        Click("Faster");
         Assert.Equal(("x2", 2f), (speed.text.text, Time.timeScale));
-        speed.DecreamentTime = true;
-        EngineHost.Step();
-        speed.DecreamentTime = true;
-        EngineHost.Step();
+        Click("Slower");
+        Click("Slower");
         Assert.Equal(("x(0.5)", 0.5f), (speed.text.text, Time.timeScale));
+        Click("Reset");
+        EngineHost.Step();
+        Assert.Equal(("x1", 1f), (speed.text.text, Time.timeScale));
     }
 
     [Fact]
