@@ -128,7 +128,8 @@ public static class CityShops
         var b = Obj("Buy", keeper, false);
         b.AddComponent<AudioSource>();
         var buy = Buy = b.AddComponent<BuyCanvasManager>();
-        buy.buyItems = new List<BuyItem> { new BuyItem { ItemName = "Bread", Price = 10 }, new BuyItem { ItemName = "Log", Price = 4 }, new BuyItem { ItemName = "Stone", Price = 4 } };
+        BuyItem Sold(string item, int price) => new BuyItem { ItemName = item, Price = price, ItemPrefab = Pickable(item, 1, Prefab(item + "Drop")) }; // dropped when the bag is full
+        buy.buyItems = new List<BuyItem> { Sold("Bread", 10), Sold("Log", 4), Sold("Stone", 4) };
         buy.ItemsPerColumn = 5; buy.StoreName = "General store";
         buy.BuyCanvas = Obj("BuyCanvas", null, false);
         buy.PanelParent = Obj("Panels", b); buy.ItemPanel = Obj("Items", buy.PanelParent); // rows are built while BuyCanvas is off
@@ -163,6 +164,7 @@ public static class CityShops
         var shared = ui.AddComponent<CraftingInitiator>();
         shared.isOriginal = true;
         shared.CraftingCanvas = Obj("CraftingCanvas", null, false);
+        shared.CraftingCanvas.AddComponent<CraftingCanvasManager>(); // what force close looks for
         shared.CraftingCanvasName = Txt("Title", shared.CraftingCanvas);
         shared.contentArea = Obj("Recipes", shared.CraftingCanvas);
         shared.ProgressBarCanvas = Obj("ProgressBars");
@@ -332,7 +334,9 @@ public static class CityShops
         selector.CategoryImages = new List<Image> { Img("ToolsTab", selector.gameObject), Img("RecipesTab", selector.gameObject) };
         selector.CategoryImages.ForEach(i => i.gameObject.SetActive(false));
         selector.unlockSystemManager = unlocks;
-        Place("UnlockBoard", x).GameObjectToBeEnabled = canvas;
+        var board = Place("UnlockBoard", x);
+        board.GameObjectToBeEnabled = canvas;
+        canvas.transform.SetParent(board.transform, false); // the board holds its screen, as the workbench its table
     }
 
     static string Texts(GameObject area) => string.Join(" | ", area.GetComponentsInChildren<Text>().Select(t => t.text).Where(t => t != ""));
@@ -342,6 +346,8 @@ public static class CityShops
     {
         if (Mayor == null) return;
         System.Console.WriteLine($"  shops: mayor's quest arrow {(QuestArrow.enabled ? "on" : "off")}, logs quest {(Mayor.nPCQuestManagers[0].isDone ? "done" : "open")}; stove fuel {System.Math.Max(0f, Stove.fuelTime):0.#} s, {Object.FindObjectsOfType<PickableItem>().Count(p => p.name == "Toast(Clone)")} toast lying; benches built {Grid.builtGameObjects.Count}");
+        var dropped = Object.FindObjectsOfType<PickableItem>().Where(p => Buy.buyItems.Any(b => p.name == b.ItemPrefab.name + "(Clone)"));
+        if (dropped.Any()) System.Console.WriteLine("  lying by the store: " + string.Join(", ", dropped.Select(p => $"{p.item.name} at {p.transform.position.x:0.#}")));
         var open = new List<string>();
         if (DialogPanel.activeInHierarchy) open.Add($"dialog {DialogName.text}: {DialogPage.text}");
         if (ShopMenu.BuySellTalkCanvas.activeSelf) open.Add("shop menu, " + (ShopMenu.BuyArrow.activeSelf ? "Buy" : ShopMenu.SellArrow.activeSelf ? "Sell" : "Talk") + " selected");

@@ -288,11 +288,8 @@ public class Placement : MonoBehaviour
                 inDeleteMode = false;
                 hasDeletedRecently = false;
                 Destroy(DeleteIndicator);
-                DisableAllTiles();
-                // Looks up scene singletons each time. It throws if no PlayerController or
-                // FarmingCameraManager exists in the scene.
-                FindObjectOfType<PlayerController>().HandleDialogHiding();
-                FindObjectOfType<FarmingCameraManager>().HideFarmingCamera();
+                // As when the last object goes: tiles, dialog and camera reset, the table's marker re-armed.
+                placementTable.HandlePlacementComplete(true);
 
             }
         }

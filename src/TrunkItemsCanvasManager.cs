@@ -424,8 +424,8 @@ public class TrunkItemsCanvasManager : MonoBehaviour
                     }
                     StartCoroutine(HandleMoveToInventoryOrTrunk(IsTrunkSelected, n, false));
                     trunkSoundManager.PlayTransferSound();
-                    MoveOneToInventoryButton.gameObject.GetComponentInChildren<KeyProgressManager>().SetProgress(0f);
-                    MoveOneToTrunkButton.gameObject.GetComponentInChildren<KeyProgressManager>().SetProgress(0f);
+                    MoveOneToInventoryButton.gameObject.GetComponentInChildren<KeyProgressManager>(true).SetProgress(0f);
+                    MoveOneToTrunkButton.gameObject.GetComponentInChildren<KeyProgressManager>(true).SetProgress(0f);
                 }
                 if (hasStartedTransferAll)
                 {
@@ -481,8 +481,8 @@ public class TrunkItemsCanvasManager : MonoBehaviour
                         StartCoroutine(HandleMoveToInventoryOrTrunk(IsTrunkSelected, n, true));
                         trunkSoundManager.PlayTransferSound();
                     }
-                    MoveAllToInventoryButton.gameObject.GetComponentInChildren<KeyProgressManager>().SetProgress(0f);
-                    MoveAllToTrunkButton.gameObject.GetComponentInChildren<KeyProgressManager>().SetProgress(0f);
+                    MoveAllToInventoryButton.gameObject.GetComponentInChildren<KeyProgressManager>(true).SetProgress(0f);
+                    MoveAllToTrunkButton.gameObject.GetComponentInChildren<KeyProgressManager>(true).SetProgress(0f);
                 }
                 // Space totals are recomputed right away, before the deferred move coroutine runs,
                 // and the coroutine calls UpdateSpaces again once the lists have changed.

@@ -5,8 +5,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The unlock canvas (AllCanvasManager.UnlockSystemCanvas): lists what is unlocked in the category
-/// that UnlockCategorySelector picks; Close hides the canvas. Unlock states are saved by category
-/// and item name.
+/// that UnlockCategorySelector picks; Close hides the canvas and re-arms the marker holding it.
+/// Unlock states are saved by category and item name.
 /// </summary>
 public class UnlockSystemManager : MonoBehaviour
 {
@@ -43,6 +43,8 @@ public class UnlockSystemManager : MonoBehaviour
 
     void Close_performed(InputAction.CallbackContext obj)
     {
+        MarkerHandler markerHandler = GetComponentInParent<MarkerHandler>();
+        if (markerHandler != null) markerHandler.needsExtraction = true;
         gameObject.SetActive(false);
     }
 

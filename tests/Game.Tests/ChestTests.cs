@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.InputSystem;
@@ -28,9 +30,12 @@ public class ChestTests : EngineTest
         Assert.True(Chest.TrunkCanvas.activeSelf);
         Assert.Equal(new[] { "5", "2" }, Labels(Chest.TrunkContentArea));
 
+        var log = new StringWriter(); var output = Console.Out; Console.SetOut(log);
         Key("TransferOne"); // one loaf out
         Key("Switch");
         Key("TransferAll"); // the log in, onto the chest's logs
+        Console.SetOut(output);
+        Assert.DoesNotContain("Exception", log.ToString());
         Assert.Equal((1, 0), (Street.Items.GetItemQuantity("Bread"), Street.Items.GetItemQuantity("Log")));
         Assert.Equal(new[] { "4", "3" }, Labels(Chest.TrunkContentArea));
         Assert.Equal(new[] { "1" }, Labels(Chest.InventoryContentArea));

@@ -52,4 +52,18 @@ public class CraftTests : EngineTest
         Assert.Equal(2, Street.Items.GetItemQuantity("Apple"));
         Assert.Equal(5f, Stove.fuelTime);
     }
+
+    // Two AllCanvas/Close presses within 2 s force the open station shut.
+    [Fact]
+    public void ForceCloseShutsTheOpenStation()
+    {
+        Street.Build();
+        Street.WalkTo(30);
+        InputSystemDriver.Tap("Marker/Interact");
+        EngineHost.Step(2);
+        Assert.True(Stove.CraftingCanvas.activeSelf);
+        InputSystemDriver.Tap("AllCanvas/Close");
+        InputSystemDriver.Tap("AllCanvas/Close");
+        Assert.False(Stove.CraftingCanvas.activeSelf);
+    }
 }

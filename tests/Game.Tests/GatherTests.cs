@@ -174,4 +174,17 @@ public class GatherTests : EngineTest
             WalkTo(0);
         }
     }
+
+    [Fact]
+    public void An_altar_level_raises_the_church_with_the_churchs_message_alone()
+    {
+        Build(298);
+        InputSystemDriver.Tap("Marker/Interact");
+        EngineHost.Run(0.3f);
+        Hold("Upgrade/UpgradeItem", 1.1f);
+        EngineHost.Step(2);
+        Assert.Equal((1, 1), (CityGather.Altar.UpgradeLevel, CityGather.Church.CastleSelectedState));
+        Assert.Equal("The church is upgraded to stage 2!", Bat);
+        Assert.Empty(Shown());
+    }
 }

@@ -44,6 +44,13 @@ public class PlacementTests : EngineTest
         Assert.True(Table.PlacementCanvas.activeSelf);
         InputSystemDriver.Tap("PlacementTable/ShowDeleteTiles");
         EngineHost.Step(1);
+        InputSystemDriver.Tap("PlacementObjectDelete/Close"); // leaving delete mode, the table opens again
+        EngineHost.Run(0.6f);
+        InputSystemDriver.Tap("Marker/Interact");
+        EngineHost.Step(2);
+        Assert.True(Table.PlacementCanvas.activeSelf);
+        InputSystemDriver.Tap("PlacementTable/ShowDeleteTiles");
+        EngineHost.Step(1);
         InputSystemDriver.Tap("PlacementObjectDelete/Delete");
         EngineHost.Run(1.2f);
 

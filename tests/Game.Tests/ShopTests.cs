@@ -78,4 +78,18 @@ public class ShopTests : EngineTest
         Stick("BuyManager", 0, 1);
         Assert.Equal(("Fresh from the oven.", true), (box.text, box.gameObject.activeSelf));
     }
+
+    // A unit that doesn't fit drops beside the shop; the whole cart is paid.
+    [Fact]
+    public void BuyingPastAFullBagDropsTheRest()
+    {
+        Street.Build();
+        Street.Give(new LightItem { name = "Log", quantity = 5 }); // 20 of 30 free
+        Open(-1, true);
+        Stick("BuyManager", 0, -1); Stick("BuyManager", 0, -1); // stones, 2 spaces each
+        for (int i = 0; i < 11; i++) Stick("BuyManager", 1, 0);
+        Hold();
+        Assert.Equal((10, 6f), (Street.Items.GetItemQuantity("Stone"), Scenes.Player.Money));
+        Assert.Single(Object.FindObjectsOfType<PickableItem>(), p => p.name == "StoneDrop(Clone)");
+    }
 }

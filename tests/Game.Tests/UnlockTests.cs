@@ -32,6 +32,10 @@ public class UnlockTests : EngineTest
 
         InputSystemDriver.Tap("UnlockItem/Close");
         Assert.False(Unlocks.gameObject.activeSelf);
+        InputSystemDriver.Tap("Marker/Interact"); // a tap opens it again
+        EngineHost.Step(2);
+        Assert.True(Unlocks.gameObject.activeSelf);
+        InputSystemDriver.Tap("UnlockItem/Close");
         InputSystemDriver.Move("Player/Movement", new Vector2(1, 0));
         EngineHost.Step(5);
         Assert.True(Scenes.Player.transform.position.x > 60); // the player walks again
