@@ -48,9 +48,10 @@ public static class CityPlayer
             zones.PlayerLocationsOnMap.Add(helper.PlayerLocationOnMap = Obj("YouAreHere" + zone, map, false));
         }
         var mapHint = Obj("MapKeyHint", Hud, false).AddComponent<ControllerHelper>();
-        mapHint.KeyBoardPanel = Obj("KeyboardPanel", mapHint.gameObject, false);
-        mapHint.KeyBoardMapKey = Obj("MapKey", mapHint.gameObject, false);
-        mapHint.KeyBoardRunKey = Obj("RunKey", mapHint.gameObject, false);
+        GameObject Key(string name) => Obj(name, mapHint.gameObject, false);
+        mapHint.KeyBoardPanel = Key("KeyboardPanel"); mapHint.XBoxPanel = Key("XboxPanel"); mapHint.PSPanel = Key("PSPanel"); mapHint.SwitchPanel = Key("SwitchPanel");
+        mapHint.KeyBoardMapKey = Key("M key"); mapHint.XBoxMapKey = Key("Xbox View"); mapHint.PSMapKey = Key("PS touchpad"); mapHint.SwitchMapKey = Key("Switch minus");
+        mapHint.KeyBoardRunKey = Key("Shift key"); mapHint.XBoxRunKey = Key("Xbox B"); mapHint.PSRunKey = Key("PS circle"); mapHint.SwitchRunKey = Key("Switch B");
         var tutorial = At(Add<MapTutorialHelper>("MapTutorial"), 132);
         tutorial.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
         tutorial.ClinicDoorTutorialIndicator = At(Obj("ClinicDoorIndicator"), 133);
@@ -186,7 +187,7 @@ public static class CityPlayer
                 + $", gems green {points.GreenText.text} red {points.RedText.text} blue {points.BlueText.text}, clock hand {stats.clockManager.transform.eulerAngles.z:0}°, light {Object.FindObjectOfType<DayAndNightCycle>()?.light2D.intensity:0.##}, "
                 + $"{(rain != null && rain.RainEffect1.activeSelf ? "raining" : "dry")}, weekday {Object.FindObjectOfType<WeekManager>().CurrentDay} lit, panel \"{week.WeekText.text}\" \"{week.DayText.text}\""
                 + string.Concat(Object.FindObjectsOfType<ConsumptionPanel>().Select(t => "; toast: " + t.text.text))
-                + (hint != null ? "; key hint " + hint.KeyToShow : "") + (lying.Any() ? "; lying: " + Join(lying, d => d.item.name + " at " + d.transform.position.x) : ""));
+                + (hint != null ? $"; key hint {hint.KeyToShow} ({Join(hint.GetComponentsInChildren<Transform>().Where(k => k.parent == hint.transform), k => k.name)})" : "") + (lying.Any() ? "; lying: " + Join(lying, d => d.item.name + " at " + d.transform.position.x) : ""));
         }
         var screen = new List<string>();
         var entry = Object.FindObjectOfType<EntryScreenSettingsMenu>();

@@ -206,7 +206,6 @@ public class ItemManager : MonoBehaviour
                 PlayerController playerController = GetComponent<PlayerController>();
 
 
-                // The gain is not capped, so a stat can rise above its limit.
                 if (playerController.Stamina < playerController.MaxStamina)
                 {
                     playerController.AddStamina(item.StaminaGainedAfterEating);

@@ -98,7 +98,7 @@ public class PauseManager : MonoBehaviour
 
                 // Refresh the tracked list and the HUD panel before re-reading track flags into
                 // the rows.
-                taskManager.HandleTrackedTasks();
+                taskManager.HandleTrackedTasks(id);
                 FindObjectOfType<TaskPanelManager>().UpdateTaskList();
                 UpdateTaskPanels();
             }

@@ -715,16 +715,13 @@ public class PlayerController : MonoBehaviour
         if (Stamina < MaxStamina)
         {
             Stamina += 2;
-            // Caps at MaxStamina + 1, so an odd gap can overshoot by one; for example 299 plus 2
-            // gives 301.
-            Stamina = Mathf.Min(Stamina, MaxStamina + 1);
+            Stamina = Mathf.Min(Stamina, MaxStamina);
         }
 
         // restore health
         if (Health < 100)
         {
-            // Health is not capped, so 99 plus 2 gives 101.
-            Health += 2;
+            Health = Mathf.Min(Health + 2, 100);
         }
 
         onUpdateStats?.Invoke(Health, Stamina, Money);
@@ -861,13 +858,13 @@ public class PlayerController : MonoBehaviour
 
     public void AddHealth(int _Health)
     {
-        Health += _Health;
+        Health = Mathf.Min(Health + _Health, 100);
         HandleStatUpdates();
     }
 
     public void AddStamina(int _Stamina)
     {
-        Stamina += _Stamina;
+        Stamina = Mathf.Min(Stamina + _Stamina, MaxStamina);
         HandleStatUpdates();
     }
 }

@@ -425,6 +425,12 @@ public class SettingsMainCityManager : MonoBehaviour
         Scrollbars[2].value = BirdsSFX.volume;
         Scrollbars[3].value = Difficulty;
         Scrollbars[4].value = RainVolume;
+        // Volume belongs to the selected row, as a row change sets it, so on the music row a push
+        // adds to the music, not to the SFX value loaded above.
+        if (SelectedOption == 0)
+        {
+            Volume = Music.volume;
+        }
 
         // The player is looked up lazily and cached for later Close calls.
         if (playerController == null)

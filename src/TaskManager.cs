@@ -32,7 +32,7 @@ public class TaskManager : MonoBehaviour
                     j.isDone = false;
                     j.isVisible = true;
                     j.isTracked = true;
-                    HandleTrackedTasks();
+                    HandleTrackedTasks(_id);
                     LocalizedString localizedString = new LocalizedString("TaskManagerItems", j.id);
                     StartCoroutine(ShowTaskNotification(localizedString.GetLocalizedString(), false));
                 }
@@ -42,10 +42,10 @@ public class TaskManager : MonoBehaviour
         StartCoroutine(ShowTaskList());
     }
     /// <summary>
-    /// When over the limit, untracks the first tracked task in list order, which may be the task
-    /// just shown. Only one is dropped per call: a limit of 1 with 3 tracked leaves 2.
+    /// When over the limit, untracks the first tracked task in list order other than _id, the task
+    /// just shown or toggled. Only one is dropped per call: a limit of 1 with 3 tracked leaves 2.
     /// </summary>
-    public void HandleTrackedTasks() 
+    public void HandleTrackedTasks(string _id = null) 
     {
         int CurrentTracked = -1;
         int totalTrackedTasksCount = 0;
@@ -55,7 +55,7 @@ public class TaskManager : MonoBehaviour
             if (j.isTracked == true)
             {
                 totalTrackedTasksCount++;
-                if(CurrentTracked == -1)
+                if(CurrentTracked == -1 && j.id != _id)
                 {
                     CurrentTracked = i;
                 }

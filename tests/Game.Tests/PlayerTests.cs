@@ -87,6 +87,13 @@ public class PlayerTests : EngineTest
         Stick("SettingsScreen/Select", -1, 0);
         EngineHost.Step();
         Assert.Equal((0.45f, 0.45f), (player.GetComponent<AudioSource>().volume, SettingsFile.SFXVolume));
+        // Back on the music row, closed and reopened: a push moves the music, from its own value.
+        Stick("SettingsScreen/Select", 0, 1);
+        Tap("SettingsScreen/Close");
+        Tap("Player/Back");
+        Tap("PauseManager/SwitchLeft");
+        Stick("SettingsScreen/Select", 1, 0);
+        Assert.Equal(0.55f, SettingsFile.MusicVolume);
 
         InputSystemDriver.Press("SettingsScreen/Interact");
         EngineHost.Run(2.1f);
@@ -158,9 +165,13 @@ public class PlayerTests : EngineTest
         var rows = Scenes.Canvases.PauseCanvas.GetComponentsInChildren<TaskListItemManager>();
         Assert.Equal((3, 0f), (rows.Length, Time.timeScale));
         Stick("PauseManager/Select", 0, -1);
-        Tap("PauseManager/Task");
+        Tap("PauseManager/Task", 1f);
         Assert.Equal(new[] { false, true, false }, rows.Select(r => r.SelectImage.activeSelf));
         Assert.Equal("003", Find<TaskManager>().singleTasks.Single(t => t.isTracked).id);
+        // Up a row and Task: the task just toggled stays tracked, the other one goes.
+        Stick("PauseManager/Select", 0, 1);
+        Tap("PauseManager/Task");
+        Assert.Equal(new[] { true, false, false }, rows.Select(r => r.SelectImage.activeSelf));
 
         Tap("PauseManager/SwitchLeft");
         Tap("SettingsScreen/SwitchLeft");
@@ -170,6 +181,32 @@ public class PlayerTests : EngineTest
         EngineHost.Run(1f);
         Assert.Equal(1f, Time.timeScale);
         Assert.True(player.transform.position.x > 4);
+    }
+
+    [Fact]
+    public void Eating_and_sleeping_stop_at_full_health_and_stamina()
+    {
+        City();
+        player.Health = 98;
+        player.GetComponent<ItemManager>().ConsumeItem("Apple");
+        Assert.Equal(100, player.Health);
+        (player.Health, player.Stamina) = (99, player.MaxStamina - 1);
+        player.HandleSleep();
+        Assert.Equal((100, player.MaxStamina), (player.Health, player.Stamina));
+    }
+
+    [Fact]
+    public void On_a_PlayStation_pad_the_map_tutorial_shows_the_pads_map_key()
+    {
+        PlatformManager.Platform = 3;
+        try
+        {
+            City();
+            Walk(132);
+            var hint = Find<ControllerHelper>();
+            Assert.Equal((true, true), (hint.PSPanel.activeSelf, hint.PSMapKey.activeSelf));
+        }
+        finally { PlatformManager.Platform = 0; }
     }
 
     [Fact]
