@@ -180,7 +180,7 @@ public static class CityWork
 
     // J38: CityCore's gift table and sermon starter in the church. The table's marker opens it
     // (GiftTableManager/Select, Interact puts a cake, Close); on Mondays holding SermonStarter/Interact
-    // at the pulpit starts the sermon: believers come, the preacher ends it after 20 s, they donate.
+    // at the pulpit starts the sermon: believers come, the preacher ends it after 20 s, they donate money or blood.
     public static void Church()
     {
         var table = Object.FindObjectOfType<GiftTableManager>();
@@ -195,6 +195,7 @@ public static class CityWork
 
         var odds = Add<ChurchProbabilityTracker>("ChurchProbability");
         odds.PeopleToSpawn = 2; odds.MaxPeopleToSpawn = 10; odds.MaxBloodOfFaithSpawnProbability = 0.5f;
+        odds.BloodOfFaithSpawnProbability = 0.1f; odds.CakeProbability = odds.JuiceProbability = 0.1f; odds.PillarProbability = 0.05f;
         var church = At(Obj("Church"), ChurchX, 3).AddComponent<CastleUpdater>();
         church.gameObject.AddComponent<SpriteRenderer>();
         church.isChurch = true; church.SaveId = "Church"; church.CastleSprites = Sprites(4).ToList();
@@ -203,14 +204,25 @@ public static class CityWork
         entry.ExitPoint = At(Obj("ChurchDoorStep"), ChurchX).transform;
         entry.screenTransitionEffect = Transition;
 
+        // A believer offering blood shows its symbol; SermonBeliever/Interact in its trigger hides the player
+        // for the sucking clip, whose end gives the badge, then the dying clip ends the believer.
         var believer = Prefab("Believer");
         believer.AddComponent<BoxCollider2D>();
+        Trigger(believer);
         believer.AddComponent<AudioSource>();
         var walker = believer.AddComponent<CharacterController>();
-        walker.animator = believer.AddComponent<Animator>();
+        var sprite = Obj("BelieverSprite", believer);
+        walker.animator = sprite.AddComponent<Animator>();
         walker.aIPath = believer.AddComponent<AIPath>();
         walker.aIDestinationSetter = believer.AddComponent<AIDestinationSetter>();
-        believer.AddComponent<SermonBeliever>().animator = walker.animator;
+        var faith = believer.AddComponent<SermonBeliever>();
+        faith.animator = walker.animator;
+        faith.BloodOfFaithIndicator = Prefab("BloodOfFaithIndicator");
+        faith.BloodOfFaithBadgePrefab = Prefab("BloodOfFaithBadge");
+        faith.offset = new Vector3(0, 1, 0);
+        sprite.AddComponent<SermonBelieverSpriteHandler>().sermonBeliever = faith;
+        ClipEvent(sprite, "EndSucking", 2f, "StartSucking");
+        ClipEvent(sprite, "HandleDie", 1f, "Die");
 
         var people = At(Obj("SermonPeopleSpawner", null, false), BelieversX).AddComponent<SermonPeopleSpawner>();
         people.PeoplePrefabs = new[] { believer };
@@ -277,6 +289,7 @@ public static class CityWork
         opener.BusTicketCanvas = tickets.gameObject;
         Marker(At(Obj("BusStopSign"), at.x, at.y), opener.gameObject);
         Marker(At(Obj("MinesBusStopSign"), mines.transform.position.x, mines.transform.position.y), opener.gameObject);
+        Marker(At(Obj("FarmBusStopSign"), farm.transform.position.x, farm.transform.position.y), opener.gameObject);
         return tickets;
     }
 
@@ -298,8 +311,16 @@ public static class CityWork
         var table = Object.FindObjectOfType<GiftTableManager>();
         if (table != null && table.CakeText != null && (table.TotalCakes + table.TotalJuice > 0 || table.GiftTableCanvas.activeSelf))
             places.Add($"gift table {table.TotalCakes} cakes, {table.TotalJuice} juice");
-        int believers = Object.FindObjectsOfType<SermonBeliever>().Length;
-        if (believers > 0) places.Add($"church {believers} believers");
+        // The believers, and where blood is offered (its symbol), being taken (the sucking clip) and the badge is.
+        var believers = Object.FindObjectsOfType<SermonBeliever>();
+        bool Has(SermonBeliever b, string part) => b.GetComponentsInChildren<Transform>().Any(t => t.name == part + "(Clone)");
+        string Where(string what, System.Func<SermonBeliever, bool> f)
+        {
+            var at = believers.Where(f).Select(b => $" ({b.transform.position.x:0.#}, {b.transform.position.y:0.#})").ToList();
+            return at.Count == 0 ? "" : ", " + what + " at" + string.Concat(at);
+        }
+        if (believers.Length > 0) places.Add($"church {believers.Length} believers" + Where("blood offered", b => Has(b, "BloodOfFaithIndicator"))
+            + Where("blood being taken", b => b.animator.GetBool("StartSucking")) + Where("the badge", b => Has(b, "BloodOfFaithBadge")));
         if (places.Count > 0) System.Console.WriteLine("  " + string.Join("; ", places));
 
         var screens = new List<string>();

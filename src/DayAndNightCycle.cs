@@ -132,8 +132,8 @@ public class DayAndNightCycle : MonoBehaviour
             shouldUpdateLights = true;
             ResetDay();
 
-            // Work, sermon and food stall flags reset when night begins, because ResetDay has
-            // already flipped isDay.
+            // Work and food stall flags reset when night begins, because ResetDay has already
+            // flipped isDay.
             if (!isDay) {
                 ResetWorkDay();
             }
@@ -266,6 +266,8 @@ public class DayAndNightCycle : MonoBehaviour
     /// </summary>
     void ChangeToNextDay() {
         weekManager.ChangeToNextDay();
+        // The sermon's weekly flag resets as the weekday moves, so the sermon day has one sermon.
+        FindObjectOfType<SermonStarter>().ResetSermonDoneForWeek();
 
         if (_sleepMultiplier == 1.0f)
         {
@@ -366,7 +368,6 @@ public class DayAndNightCycle : MonoBehaviour
             workManager.EnableWorking();
         }
 
-        FindObjectOfType<SermonStarter>().ResetSermonDoneForWeek();
         foodStallManager.isDoneForTheDay = false;
     }
 

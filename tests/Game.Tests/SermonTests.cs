@@ -1,4 +1,5 @@
 using System.Linq;
+using Steamworks;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using Xunit;
@@ -46,6 +47,55 @@ public class SermonTests : EngineTest
         EngineHost.Run(2f);
         Assert.Equal("0", table.CakeText.text);
         Assert.Equal(0, table.CakeObjects.Count(c => c.activeSelf));
+    }
+
+    [Fact]
+    public void ABelieverOfferingBloodGivesItWhileThePlayerIsHiddenThenTheBadgeShows()
+    {
+        EngineHost.Build(() => { Scenes.CityCore(); CityWork.Build(); });
+        EngineHost.Step();
+        SteamUserStats.Achievements.Clear();
+        PlayerController player = Scenes.Player;
+        Find<ChurchProbabilityTracker>().BloodOfFaithSpawnProbability = 1; // every believer offers blood
+        player.transform.position = Find<SermonStarter>().transform.position;
+        EngineHost.Step();
+        InputSystemDriver.Press("SermonStarter/Interact");
+        EngineHost.Run(1.1f);
+        InputSystemDriver.Release("SermonStarter/Interact");
+        EngineHost.Run(27f); // the sermon ends, 2 s later the blood symbols
+
+        SermonBeliever believer = Object.FindObjectsOfType<SermonBeliever>()[0];
+        player.transform.position = believer.transform.position;
+        EngineHost.Step(3);
+        InputSystemDriver.Tap("SermonBeliever/Interact");
+        EngineHost.Step();
+        Assert.False(player.gameObject.activeSelf);
+        EngineHost.Run(2.1f); // the sucking clip ends in EndSucking
+        Assert.True(player.gameObject.activeSelf);
+        Assert.Contains(believer.GetComponentsInChildren<Transform>(), t => t.name == "BloodOfFaithBadge(Clone)");
+        Assert.True(SteamUserStats.Achievements["BROCULA_BLOOD_SUCKING_01"]);
+        EngineHost.Run(1.1f); // the dying clip ends in HandleDie
+        Assert.True(believer == null);
+    }
+
+    [Fact]
+    public void NightfallAfterTheSermonDoesNotOpenThePulpitAgain()
+    {
+        EngineHost.Build(() => { Scenes.CityCore(); CityWork.Build(); });
+        EngineHost.Step();
+        SermonStarter pulpit = Find<SermonStarter>();
+        Scenes.Player.transform.position = pulpit.transform.position;
+        EngineHost.Step();
+        InputSystemDriver.Press("SermonStarter/Interact");
+        EngineHost.Run(1.1f);
+        InputSystemDriver.Release("SermonStarter/Interact");
+        EngineHost.Run(121f); // past nightfall, the same weekday
+        Scenes.Player.transform.position = Vector3.zero;
+        EngineHost.Step(3);
+        Scenes.Player.transform.position = pulpit.transform.position;
+        EngineHost.Step(3);
+        Assert.False(pulpit.SermonStarterPanel.activeSelf);
+        Assert.Equal("The sermon is already done for this week.", Find<BatNotificationManager>().NotificationText.text);
     }
 
     [Fact]

@@ -41,4 +41,26 @@ public class TravelTests : EngineTest
         Assert.Equal(tickets.Destinations[1].position, player.transform.position);
         Assert.Equal(1, tickets.CurrentLocation);
     }
+
+    // From the farm's stop its own sign sells the trip back to the city.
+    [Fact]
+    public void TheFarmsSignTakesThePlayerBackToTheCity()
+    {
+        EngineHost.Build(() => { Scenes.CityCore(); CityWork.Build(); });
+        EngineHost.Step();
+        void Ride(string sign, float y)
+        {
+            Scenes.Player.transform.position = Object.FindObjectsOfType<MarkerHandler>().Single(m => m.name == sign).transform.position;
+            EngineHost.Step();
+            InputSystemDriver.Tap("Marker/Interact");
+            EngineHost.Step(2);
+            for (int i = 0; i < 2; i++) { InputSystemDriver.Move("BusTicketManager/Select", new Vector2(0, y)); InputSystemDriver.Move("BusTicketManager/Select", Vector2.zero); }
+            InputSystemDriver.Tap("BusTicketManager/Buy");
+            EngineHost.Run(3.1f);
+        }
+        Ride("BusStopSign", -1);
+        Assert.Equal(new Vector3(CityWork.BusStopX + 13, -50, 0), Scenes.Player.transform.position);
+        Ride("FarmBusStopSign", 1);
+        Assert.Equal(new Vector3(CityWork.BusStopX, 0, 0), Scenes.Player.transform.position);
+    }
 }
