@@ -15,6 +15,8 @@ public class SermonTests : EngineTest
         PlayerController player = Scenes.Player;
         player.Money = 0;
         GiftTableManager table = Find<GiftTableManager>();
+        var odds = Find<ChurchProbabilityTracker>();
+        odds.BloodOfFaithSpawnProbability = odds.CakeProbability = 0; // every believer gives money
 
         player.transform.position = table.transform.position; // at the table's marker
         EngineHost.Step();
