@@ -70,6 +70,9 @@ public static class CityLife
         done.AddComponent<BasementUpdater>();
         done.AddComponent<NPCNotifierEnabler>().saveId = 1;
         deposit.completedRequests = new List<GameObject> { done };
+        var tracker = Object.FindObjectOfType<QuestTracker>(); // the save keeps the desk off and the request done
+        tracker.markerHandlers.Add(Desk);
+        tracker.GameObjects.Add(done);
 
         // J39: the basement door (415, 100), locked until the request is paid; the glass case behind it (412, 100).
         var door = Object.FindObjectOfType<BasementDoorManager>().gameObject;

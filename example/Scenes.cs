@@ -51,8 +51,10 @@ public static class Scenes
     }
 
     // A dropped item: the player walks over it (or it flies to the player) and it goes into the inventory.
+    // What lies on the street is a new game's: on Continue the save holds what lay there (LoadGame drops it again).
     public static GameObject Pickable(string item, int quantity, GameObject go)
     {
+        if (go.activeInHierarchy && SystemPlayerDataForPrefs.current?.LoadFromSave == 0) go.SetActive(false);
         go.AddComponent<SpriteRenderer>().sprite = new Sprite();
         go.AddComponent<BoxCollider2D>().isTrigger = true;
         var p = go.AddComponent<PickableItem>();
@@ -384,10 +386,7 @@ public static class Scenes
         var load = Obj("LoadGame").AddComponent<LoadGame>();
         load.workResultManager = workResult;
         load.placementTableSaveManagers = tableSaves;
-        var pickable = Prefab("PickableItem");
-        pickable.AddComponent<SpriteRenderer>();
-        pickable.AddComponent<PickableItem>();
-        load.PickableItemPrefab = pickable;
+        load.PickableItemPrefab = Pickable("", 1, Prefab("PickableItem")); // LoadGame names it and sets its sprite
 
         // The bed: walk onto it, tap Marker/Interact; sleeping restores the player and saves.
         var bed = Obj("Bed");

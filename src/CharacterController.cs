@@ -131,7 +131,8 @@ public class CharacterController : MonoBehaviour
 
             try
             {
-                aIDestinationSetter.target = multipleDayDestinations[multipleDayDestinations.Length - 1];
+                selected = multipleDayDestinations.Length - 1;
+                aIDestinationSetter.target = multipleDayDestinations[selected];
                 gameObject.transform.position = multipleDayDestinations[multipleDayDestinations.Length - 1].position;
             }
             catch (System.Exception ex)

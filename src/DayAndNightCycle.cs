@@ -297,12 +297,15 @@ public class DayAndNightCycle : MonoBehaviour
     }
 
     /// <summary>
-    /// Waits 2 seconds, then re-enables every character and sends it to its day or night
-    /// destination before toggling other lights.
+    /// Waits 2 seconds (not while asleep, so the player wakes and saves after it), then re-enables
+    /// every character and sends it to its day or night destination before toggling other lights.
     /// </summary>
     IEnumerator UpdateCharacterControllers(bool isDay)
     {
-        yield return new WaitForSeconds(2.0f);
+        if (_sleepMultiplier == 1.0f)
+        {
+            yield return new WaitForSeconds(2.0f);
+        }
         List<CharacterController> characterControllers = FindObjectOfType<CharacterListManager>().characterControllers;
         foreach (CharacterController characterController in characterControllers)
         {

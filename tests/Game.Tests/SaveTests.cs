@@ -80,6 +80,41 @@ public class SaveTests : EngineTest
         Assert.False(c.Tree.child.activeSelf);
     }
 
+    static string[] Lying() => UnityEngine.Object.FindObjectsOfType<PickableItem>().Select(p => p.item.name + " at " + p.transform.position.x).OrderBy(s => s).ToArray();
+
+    [Fact]
+    public void ContinueBringsBackTheStreetThePaidRequestAndTheTownsfolkAtWorkOnce()
+    {
+        SystemPlayerDataForPrefs.current = new SystemPlayerDataForPrefs { LoadFromSave = 1 };
+        City c = City.Build();
+        EngineHost.Step(2);
+        void Walk(float x, float y) { c.Player.transform.position = new Vector3(x, y, 0); EngineHost.Run(0.3f); }
+        Walk(135, 0); Walk(412, 0); Walk(414, 0); Walk(422, 100); // the log, the permit, the books, the desk
+        InputSystemDriver.Tap("Marker/Interact");
+        EngineHost.Step(2);
+        InputSystemDriver.Tap("BookDeposit/Interact");
+        EngineHost.Run(25);                                // the librarian comes to her desk and pays
+        Walk(3, 0);
+        EngineHost.Run(35);                                // night
+        string[] lying = Lying();
+        Assert.DoesNotContain("Log at 135", lying);
+        c.Player.Stamina = 100;                            // a long sleep, into the next day
+        Sleep(c);
+        while (!c.Clock.isDay) EngineHost.Step();
+        InputSystemDriver.Tap("WakeUp/Cancel");            // woken at dawn: the game saves
+        EngineHost.Run(3);
+        Assert.Equal(new Vector3(422, 101, 0), CityLife.Librarian.transform.position);
+
+        Restart();
+        SystemPlayerDataForPrefs.current = new SystemPlayerDataForPrefs { LoadFromSave = 0 };
+        c = City.Build();
+        EngineHost.Run(3);
+        Assert.Equal(lying, Lying());
+        Assert.False(CityLife.Desk.enabled);
+        Assert.Equal(new Vector3(422, 101, 0), CityLife.Librarian.transform.position);
+        Assert.Equal(new Vector3(445, 0, 0), CityLife.Farmer.transform.position);
+    }
+
     [Theory]
     [InlineData(1)]
     [InlineData(2)]
