@@ -61,10 +61,7 @@ public static class CityGather
         slot.gameObject.AddComponent<ShowTask>().enabled = false;
         var boxes = Object.FindObjectOfType<BoxStockPileCollection>();
         boxes.boxStockPileManagers.Add(slot); boxes.TotalAvailable = 1;
-        var box = Carryable("CompletedBox", Obj("CompletedBox"));
-        box.transform.position = new Vector3(273, 0, 0);
-        var info = box.AddComponent<CraftedBoxInfoManager>();
-        info.BoxType = 2; info.Name = "Berry Box"; info.Price = 20;
+        Box(273);
 
         // J23 x 276 an apple crate (tap ItemExtractor/Interact), x 280 a berry bush and x 284 a dumpster (tap Marker/Interact).
         Crate = Trigger<ItemExtractor>("AppleCrate", 276);
@@ -128,6 +125,25 @@ public static class CityGather
         Castle.BatNPC = Enumerable.Range(1, 3).Select(i => Obj("BatHelper" + i, Castle.gameObject, false)).ToList();
         Pillar = Upgradable("Pillar", 292, 1, Castle, "Apple", "Apple", "Berry");
         Altar = Upgradable("Altar", 298, 2, Church, "Apple", "Apple", "Apple", "Apple");
+
+        // J17 (292, 2.5): Bat by the castle pillar, a step up off the street: walking up to him picks his line
+        // (the pillar's first level done or not); Marker/Interact talks.
+        var bat = Trigger<PillarUpgradeBatDialogSelector>("PillarBat", 292);
+        bat.transform.position = new Vector3(292, 2.5f, 0);
+        bat.GetComponent<BoxCollider2D>().size = new Vector2(1, 1);
+        bat.dialogManager = CityShops.Talk(bat.gameObject, "Bat", CityShops.Pages("Mend the pillar first; the castle wakes with it."), CityShops.Pages("The pillar stands again! Now the castle."));
+        bat.upgradeManager = Pillar; bat.FailDialogNum = 0; bat.SuccessDialogNum = 1;
+        Marker(bat.gameObject, bat.dialogManager.gameObject);
+    }
+
+    // A packed box lying on the street at x, for a box pile.
+    public static GameObject Box(float x)
+    {
+        var box = Carryable("CompletedBox", Obj("CompletedBox"));
+        box.transform.position = new Vector3(x, 0, 0);
+        var info = box.AddComponent<CraftedBoxInfoManager>();
+        info.BoxType = 2; info.Name = "Berry Box"; info.Price = 20;
+        return box;
     }
 
     static T At<T>(string name, float x) where T : Component
@@ -243,7 +259,7 @@ public static class CityGather
         var timber = Object.FindObjectOfType<TimberStockPileManager>();
         var stone = Object.FindObjectOfType<StoneStockPileManager>();
         var eggs = Object.FindObjectOfType<EggCartonStockPileCollection>();
-        var slot = Object.FindObjectOfType<BoxStockPileCollection>().boxStockPileManagers[0];
+        var slot = Object.FindObjectOfType<BoxStockPileCollection>().boxStockPileManagers.Find(p => p.id == 1);
         Console.WriteLine($"  tree {Prop(Tree)}, rock {Prop(Rock)}, oak stage {Array.IndexOf(Sapling.sprites, Sapling.spriteRenderer.sprite) + 1}{string.Concat(tools)}; piles: logs {timber.TotalLogs}/{Index(timber.LogSprites, timber.gameObject)}, "
             + $"stones {stone.TotalStones}/{Index(stone.StoneSprites, stone.gameObject)}, cartons {eggs.TotalEggCartons}/{Index(eggs.EggCartonSprites, eggs.gameObject)}, box slot {(slot.hasBox ? "type " + slot.BoxType + " $" + slot.Price : "empty")} (count/sprite)");
         var line = $"  berries {(Bush.HasBerries ? "on" : "picked")}, dumpster searched day {Dumpster.LastDay}";

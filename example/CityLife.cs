@@ -104,14 +104,28 @@ public static class CityLife
         var quests = Farmer.gameObject.AddComponent<NPCHandler>();
         quests.dialogManager = farmerDialog; quests.NPC = Farmer;
         quests.nPCQuestManagers = new List<NPCQuestManager> { new NPCQuestManager { QuestName = "SUBMITTED_FIRST_BATCH", DialogNum = 6 }, new NPCQuestManager { QuestName = "SUBMITTED_20_BATCH", DialogNum = 7 } };
+        // J40, J17: his prompt, on once the mayor's logs quest is done (MayorSecondRunEnd), opens his first
+        // order: its dialog's object offers one crate pile (his, first in the list) and shows task 011.
+        Trigger(Farmer.gameObject);
+        var farmerMarker = Farmer.gameObject.AddComponent<MarkerHandler>();
+        farmerMarker.enabled = false;
+        farmerMarker.GameObjectToBeEnabled = farmerDialog.gameObject;
+        foreach (GameObject step in Object.FindObjectOfType<QuestTracker>().GameObjects)
+            if (step.GetComponent<MayorSecondRunEnd>() is MayorSecondRunEnd mayorDone) mayorDone.FarmerMarkerHandler = farmerMarker;
+        farmerDialog.CharacterDialogs[0] = CityShops.Pages("The mayor sent you? I need a crate for my first order.", "Throw one onto my crate pile by the field; I pay when I go home at night.");
+        CityShops.Speaks(farmerDialog);
+        farmerDialog.gameObject.AddComponent<NPCAchievmentTracker>().PersonId = 2;
+        var boxes = Object.FindObjectOfType<BoxStockPileCollection>();
+        var order = farmerDialog.gameObject.AddComponent<FarmerQuestShowBox>();
+        order.BoxToShow = 1; order.boxStockPileCollection = boxes;
+        farmerDialog.gameObject.AddComponent<ShowTask>().TaskId = "011";
         var pileGo = At("CratePile", 446, 0);
-        pileGo.AddComponent<SpriteRenderer>();
+        pileGo.tag = "BoxStockPile";
+        pileGo.AddComponent<SpriteRenderer>(); pileGo.AddComponent<BoxCollider2D>().size = new Vector2(2, 2);
         pileGo.AddComponent<ShowTask>().enabled = false;
         CratePile = pileGo.AddComponent<BoxStockPileManager>();
         CratePile.id = 41; CratePile.BoxStockPileSprites = Sprites(3);
-        var boxes = Object.FindObjectOfType<BoxStockPileCollection>();
-        boxes.boxStockPileManagers.Add(CratePile);
-        boxes.TotalAvailable = 1; // the farmer's first order: one crate
+        boxes.boxStockPileManagers.Insert(0, CratePile);
         var crates = Farmer.gameObject.AddComponent<HandleBoxSubmission>();
         crates.boxStockPileManagers = boxes.boxStockPileManagers; // his crate pile and the box slots J24 throws boxes onto
         crates.dialogManager = farmerDialog;
@@ -119,6 +133,24 @@ public static class CityLife
         var eggs = Farmer.gameObject.AddComponent<HandleEggCartonDeposit>();
         eggs.dialogManager = farmerDialog;
         eggs.eggCartonStockPileCollection = Object.FindObjectOfType<EggCartonStockPileCollection>(); // the pile J24 throws cartons onto
+
+        // J17, J44: a box for the farmer's crate pile lies at x 443; the librarian's talk counts; the witch
+        // (x 462) talks (Marker/Interact) and, left, goes back to her first dialog.
+        CityGather.Box(443);
+        deposit.LibrarianDialogManager.gameObject.AddComponent<NPCAchievmentTracker>().PersonId = 3;
+        var witch = At("Witch", 462, 0);
+        witch.AddComponent<SpriteRenderer>();
+        Trigger(witch);
+        var greeting = CityShops.Pages("Potions, dearie? The town's last witch, at your service.");
+        greeting.GMToEnable = Obj("WitchGreeted", witch, false);
+        var witchDialog = CityShops.Talk(witch, "Witch", greeting, CityShops.Pages("Still here? Off you go, come back another time."));
+        greeting.GMToEnable.AddComponent<PillarTutorialEnd>().dialogManager = witchDialog; // on to her next line
+        witchDialog.gameObject.AddComponent<NPCAchievmentTracker>().PersonId = 5;
+        witch.AddComponent<MarkerHandler>().GameObjectToBeEnabled = witchDialog.gameObject;
+        var witchQuests = witch.AddComponent<NPCHandler>();
+        witchQuests.dialogManager = witchDialog;
+        witchQuests.nPCQuestManagers = new List<NPCQuestManager> { new NPCQuestManager { QuestName = "WITCH_RESET_DIALOGUE", DialogNum = 0 } };
+        witch.AddComponent<ResetWItchDialogue>();
 
         // J43: the arrival pop-up's pictures: the farmer's from the start, the librarian's once the request is done.
         var notifier = Object.FindObjectOfType<NPCNotifier>();

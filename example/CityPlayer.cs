@@ -59,14 +59,10 @@ public static class CityPlayer
         var hint = tutorial.gameObject.AddComponent<ControllerManager>();
         hint.enabled = false; hint.KeyToShow = "M"; hint.controllerHelper = mapHint;
 
-        // J10: the pause screen (Player/Back) lists the tasks that the doctor's first visit left:
-        // 001 done, 002 tracked, 003 open.
-        tasks.singleTasks.InsertRange(0, new[]
-        {
-            new SingleTask { id = "001", isDone = true, isVisible = true },
-            new SingleTask { id = "002", isVisible = true, isTracked = true },
-            new SingleTask { id = "003", isVisible = true },
-        });
+        // J10, J18: the pause screen (Player/Back) lists the tasks shown so far. The game's tasks, by the
+        // ids its scripts show and complete (the sermon's, the cat's and the guide's come with their parts).
+        tasks.singleTasks.InsertRange(0, ("001 002 004 011 017 018 019 020 033 041 042 043 044 045 046 047 048 049 050 051 052 053 "
+            + "056 057 058 059 062 063 065 066").Split(' ').Select(id => new SingleTask { id = id }));
         tasks.nPCTaskManagers ??= new List<NPCTaskManager>();
         var pause = Canvases.PauseCanvas = Obj("PauseCanvas", null, false);
         pause.AddComponent<AudioSource>();
@@ -89,7 +85,7 @@ public static class CityPlayer
         var people = Canvases.NPCListCanvas = Obj("NPCListCanvas", null, false);
         var list = people.AddComponent<NPCListCanvasManager>();
         list.MayorPanel = Townsfolk(people, tasks, "Mayor", "001", "002");
-        list.FarmerPanel = Townsfolk(people, tasks, "Farmer", "003");
+        list.FarmerPanel = Townsfolk(people, tasks, "Farmer", "011", "017", "018", "019", "020");
         list.LibrarianPanel = Townsfolk(people, tasks, "Librarian");
         list.WitchPanel = Townsfolk(people, tasks, "Witch");
 

@@ -2,6 +2,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Cinemachine;
+using Pathfinding;
 using UnityEngine;
 using UnityEngine.UI;
 using static Scenes;
@@ -63,23 +64,34 @@ public static class CityShops
         DialogNext = Add<Button>("Next", DialogPanel);
     }
 
-    static DialogManager Talk(GameObject npc, string name, params Dialog[] dialogs)
+    public static DialogManager Talk(GameObject npc, string name, params Dialog[] dialogs)
     {
         var dialog = Add<DialogManager>(name + "Dialog", npc, false);
         dialog.NPCName = name; dialog.CharacterDialogs = dialogs;
-        dialog.DialogPanel = DialogPanel; dialog.DialogText = DialogPage; dialog.NPCNameText = DialogName;
+        Speaks(dialog);
         Object.FindObjectOfType<DialogManagerCollection>().dialogManagers.Add(dialog);
         return dialog;
     }
+    // A dialog shown in the dialog box (built with this part).
+    public static void Speaks(DialogManager dialog) { dialog.DialogPanel = DialogPanel; dialog.DialogText = DialogPage; dialog.NPCNameText = DialogName; }
 
-    // J17, J18: the mayor asks for 2 logs (the store sells them); with them, the quest dialog's last
-    // page takes them; its quest arrow hides and the mayor moves on to his next dialog.
+    // J17, J18: the mayor asks for 2 logs (the store sells them): the end of that first dialog unlocks
+    // the garage and drops a Work Permit where he stands; with the logs, the quest dialog's last page
+    // takes them, unlocks the coffee shop and the restaurant and the farmer's prompt; its quest arrow
+    // hides and the mayor moves on to his next dialog.
     public static void MayorNpc(float x)
     {
         var marker = Place("Mayor", x);
         var npc = marker.gameObject;
+        Walker(npc, 2); // the clinic's opening sends him to his second day place
+        AddItem(new Item { name = "Work Permit", sprite = new Sprite(), SpaceRequired = 0 });
+        var firstRun = Add<MayorFirstRun>("MayorFirstRun", npc, false);
+        firstRun.WorkPermitPrefab = Pickable("Work Permit", 1, Prefab("WorkPermit"));
+        var ask = Pages("Welcome to town!", "Could you bring me 2 logs? The store sells them.");
+        ask.GMToEnable = firstRun.gameObject;
         var quest = new Dialog { text = new[] { "Two logs! Just what the town hall needed.", "Thank you." }, hasQuest = true, questString = "BRING_LOGS" };
-        MayorDialog = Talk(npc, "Mayor", Pages("Welcome to town!", "Could you bring me 2 logs? The store sells them."), quest, Pages("Enjoy the town."));
+        MayorDialog = Talk(npc, "Mayor", ask, quest, Pages("Enjoy the town."));
+        MayorDialog.gameObject.AddComponent<NPCAchievmentTracker>().PersonId = 1;
         marker.GameObjectToBeEnabled = MayorDialog.gameObject;
         Mayor = npc.AddComponent<NPCHandler>();
         Mayor.dialogManager = MayorDialog;
@@ -93,10 +105,70 @@ public static class CityShops
         quest.GMToEnable = Obj("LogsQuestDone", npc, false);
         quest.GMToEnable.AddComponent<PillarTutorialEnd>().dialogManager = MayorDialog;
         quest.GMToEnable.AddComponent<ShowTarget>().TargetToHide = QuestArrow;
+        quest.GMToEnable.AddComponent<MayorSecondRunEnd>(); // its FarmerMarkerHandler: CityLife's farmer
         var tracker = Object.FindObjectOfType<QuestTracker>();
         tracker.GameObjects.Add(quest.GMToEnable);
         tracker.markerHandlers.Add(marker);
-        tracker.arrowTargets.Add(new TargetObjects { target = QuestArrow, isEnabled = true });
+        tracker.arrowTargets.Add(new TargetObjects { target = QuestArrow });
+    }
+
+    // A townsperson who walks between day places, all here: where he stands.
+    static CharacterController Walker(GameObject npc, int places)
+    {
+        var walker = npc.AddComponent<CharacterController>();
+        walker.aIPath = npc.AddComponent<AIPath>();
+        walker.aIDestinationSetter = npc.AddComponent<AIDestinationSetter>();
+        walker.animator = npc.AddComponent<Animator>();
+        var here = Obj(npc.name + "Place");
+        here.transform.position = npc.transform.position;
+        walker.multipleDayDestinations = walker.multipleNightDestinations = Enumerable.Repeat(here.transform, places).ToArray();
+        return walker;
+    }
+
+    // J57: the clinic, left of the street's start. On a new game DoctorFirstRun puts the player in its
+    // bed (x 0) asleep; the doctor's drip clip ends in ResetDoctorDripAnimation, 3 s later holding
+    // StoryRun/Interact 2 s wakes the player, and the clock stops. The doctor (x -1.5) talks
+    // (Marker/Interact); his dialog's end holds DoctorFirstRunEnd and starts the clock again.
+    public const float ClinicBedX = 0, DoctorX = -1.5f;
+    public static DoctorFirstRun Opening;
+    public static DialogManager DoctorDialog;
+    public static void Clinic()
+    {
+        var bed = Place("ClinicBed", ClinicBedX);
+        bed.enabled = false;
+        bed.GameObjectToBeEnabled = Object.FindObjectsOfType<MarkerHandler>().First(m => m.name == "Bed").GameObjectToBeEnabled; // sleeps as the bed does
+        var marker = Place("Doctor", DoctorX);
+        var doctor = marker.gameObject;
+        var end = Obj("DoctorFirstRunEnd", doctor, false);
+        var runEnd = end.AddComponent<DoctorFirstRunEnd>();
+        runEnd.Doctor = doctor; runEnd.ClinicBed = bed.gameObject;
+        end.AddComponent<TutorialClockManager>().StopTime = false;
+        var visit = Pages("You're awake! You fainted in the street.", "The mayor wants to see you at the town hall.");
+        visit.GMToEnable = end;
+        DoctorDialog = Talk(doctor, "Doctor", visit);
+        marker.GameObjectToBeEnabled = DoctorDialog.gameObject;
+
+        var stage = Opening = Add<DoctorFirstRun>("ClinicOpening");
+        stage.gameObject.AddComponent<Animator>();
+        ClipEvent(stage.gameObject, "ResetDoctorDripAnimation", 3f, "ShowDoctor");
+        stage.NewPlayerLocation = bed.transform;
+        stage.Doctor = doctor;
+        stage.NewDoctorLocation = Walker(doctor, 3).multipleDayDestinations[0];
+        stage.BedSpriteRenderer = bed.GetComponent<SpriteRenderer>(); stage.BroculaSleepingSprite = new Sprite();
+        stage.Player = Player.gameObject;
+        stage.DoctorTutorialIndicator = Obj("DoctorIndicator", doctor, false);
+        stage.FirstRunCanvas = Obj("FirstRunCanvas", Hud, false);
+        stage.Fire1Button = Img("HoldInteract", stage.FirstRunCanvas);
+        stage.DoorBlocker = Obj("ClinicDoorBlocker", null, false);
+        stage.DoorBlocker.AddComponent<BoxCollider2D>();
+        stage.DoorBlocker.transform.position = new Vector3(DoctorX - 3, 0, 0);
+        stage.ClockStopper = Obj("ClockStopper", null, false);
+        stage.ClockStopper.AddComponent<TutorialClockManager>().StopTime = true;
+        stage.BatGameObjects = new List<GameObject> { Obj("ClinicBats", null, false) };
+        stage.BatGoAwayObjects = new List<GameObject> { Obj("BatsFlyAway", null, false) };
+        stage.BatAnimators = new List<Animator>();
+        stage.MayorObj = Mayor.gameObject;
+        stage.MayorStartLocation = Mayor.GetComponent<CharacterController>().multipleDayDestinations[0];
     }
 
     // J20: the general store: Interact opens Buy / Talk / Sell; Buy and Sell hold BuyManager/Buy.
@@ -342,6 +414,9 @@ public static class CityShops
     {
         if (Mayor == null) return;
         System.Console.WriteLine($"  shops: mayor's quest arrow {(QuestArrow.enabled ? "on" : "off")}, logs quest {(Mayor.nPCQuestManagers[0].isDone ? "done" : "open")}; stove fuel {System.Math.Max(0f, Stove.fuelTime):0.#} s, {Object.FindObjectsOfType<PickableItem>().Count(p => p.name == "Toast(Clone)")} toast lying; benches built {Grid.builtGameObjects.Count}");
+        if (Opening != null && (!Opening.Player.activeSelf || Opening.DoctorTutorialIndicator.activeSelf && Opening.Doctor.GetComponent<MarkerHandler>().enabled))
+            System.Console.WriteLine($"  clinic: player {(Opening.Player.activeSelf ? "up" : "asleep in the bed")}" + (Opening.FirstRunCanvas.activeSelf ? $", hold StoryRun/Interact {Opening.Fire1Button.fillAmount:0.##}" : "")
+                + $"; prompts: doctor {(Opening.Doctor.activeSelf && Opening.Doctor.GetComponent<MarkerHandler>().enabled ? "on" : "off")}, clinic bed {(Opening.BedSpriteRenderer.GetComponent<MarkerHandler>().enabled ? "on" : "off")}");
         var open = new List<string>();
         if (DialogPanel.activeInHierarchy) open.Add($"dialog {DialogName.text}: {DialogPage.text}");
         if (ShopMenu.BuySellTalkCanvas.activeSelf) open.Add("shop menu, " + (ShopMenu.BuyArrow.activeSelf ? "Buy" : ShopMenu.SellArrow.activeSelf ? "Sell" : "Talk") + " selected");

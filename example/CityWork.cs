@@ -18,10 +18,9 @@ public static class CityWork
             Player.GetComponent<ItemManager>().items.Add(new LightItem { name = name, quantity = 2 });
         }
         Coop(new Vector3(CoopX, 0, 0));
-        // The Mayor's quests unlock the garage and the restaurant; the coffee shop takes workers from the start.
+        // The Mayor's quests unlock the garage, then the coffee shop and the restaurant (CityShops' mayor).
         var work = Object.FindObjectOfType<WorkManager>();
         foreach (string place in new[] { "Garage", "Coffee Shop", "Restaurant" }) work.workingPlace.Add(new WorkingPlace { Name = place });
-        work.UnlockWorkPlace("Coffee Shop");
         WorkResults();
         BatTutorial(Workplace("Coffee Shop", new Vector3(CoffeeShopX, 0, 0)));
         FoodStall(new Vector3(FoodStallX, 0, 0));

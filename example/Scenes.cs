@@ -17,7 +17,7 @@ public static class Scenes
     {
         EngineHost.RegisterScene(SplashIndex, "SplashScreen", Splash);
         EngineHost.RegisterScene(EntryIndex, "EntryScreen", EntryScreen);
-        EngineHost.RegisterScene(CityIndex, "MainCity", MainCity);
+        EngineHost.RegisterScene(CityIndex, "MainCity", () => { MainCity(); CityShops.Clinic(); }); // a new game opens in the clinic (J57)
         EngineHost.RegisterScene(CinematicIndex, "IntroCinematic", Cinematic);
         EngineHost.RegisterScene(CityPlatform.OutskirtsIndex, "CityOutskirts", CityPlatform.Outskirts);
         EngineHost.RegisterScene(CityPlatform.HarborIndex, "CityHarbor", CityPlatform.Harbor);

@@ -31,6 +31,7 @@ public class DayAndNightCycle : MonoBehaviour
     public bool isDay;
     private float _sleepMultiplier;
     private bool hasClockStopped;
+    private int clockChain; // bumped by StartClock: a chain still waiting from before the stop then ends
     private ClockManager clockManager;
     private bool shouldUpdateLights;
     private bool mustShowWeekday;
@@ -121,6 +122,7 @@ public class DayAndNightCycle : MonoBehaviour
     /// </summary>
     IEnumerator UpdateTime()
     {
+        int chain = clockChain;
         resetTimer -= 1 * _sleepMultiplier;
         clockResetTimer -= 1 * _sleepMultiplier;
         clockResetTimer = Mathf.Clamp(clockResetTimer, 0.0f, 2 * secondsToDayEnd);
@@ -142,7 +144,7 @@ public class DayAndNightCycle : MonoBehaviour
         yield return new WaitForSeconds(1.0f);
 
         // The coroutine reschedules itself; StopClock ends the chain after the current wait.
-        if (!hasClockStopped)
+        if (!hasClockStopped && chain == clockChain)
         {
             StartCoroutine(UpdateTime());
         }
@@ -354,6 +356,7 @@ public class DayAndNightCycle : MonoBehaviour
     public void StartClock()
     {
         hasClockStopped = false;
+        clockChain++;
         clockManager.RestartClock();
         StartCoroutine(UpdateTime());
     }

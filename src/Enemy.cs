@@ -45,12 +45,15 @@ public class Enemy : MonoBehaviour
     }
 
     /// <summary>
-    /// Waits one frame before looking up the player so the player object exists first; the distance
-    /// loop depends on PlayerController being set.
+    /// Waits until the player is there (on a new game it lies asleep in the clinic, inactive); the
+    /// distance loop depends on PlayerController being set.
     /// </summary>
     private IEnumerator GetPlayerController() {
-        yield return null;
-        PlayerController = FindObjectOfType<PlayerController>();
+        do
+        {
+            yield return null;
+            PlayerController = FindObjectOfType<PlayerController>();
+        } while (PlayerController == null);
         StartCoroutine(CheckForPlayerDistance(0));
     }
 

@@ -56,16 +56,12 @@ public class NPCHandler : MonoBehaviour
                         //handle quest items
                         if (nPCQuestManagers[i].hasQuestItems)
                         {
-                            // Takes ItemQuantity units of each quest item from the player, one
-                            // UseItem call per unit; a quantity of 3 means three calls.
+                            // Takes ItemQuantity units of each quest item from the player.
                             foreach (var item in nPCQuestManagers[i].questItems)
                             {
                                 playerController = FindObjectOfType<PlayerController>();
                                 ItemManager itemManager = playerController.GetComponent<ItemManager>();
-                                for (int j = 0; j < item.ItemQuantity; j++)
-                                {
-                                    itemManager.UseItem(item.ItemName,"");;    
-                                }
+                                itemManager.RemoveItems(item.ItemName, item.ItemQuantity);
                             }
                             // Leaving the quest loop here means a quest with items never reaches
                             // the move step below.

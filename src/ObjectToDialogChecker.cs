@@ -12,7 +12,9 @@ public class ObjectToDialogChecker : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        if (collision.CompareTag("Player"))
+        // Only while the dialog is at this quest step: once it has moved on, it is left there.
+        int current = dialogManager.CurrentQuestDialogNumber;
+        if (collision.CompareTag("Player") && (current == SuccessDialogNumber || current == FailDialogNumber))
         {
             PlayerController playerController = FindObjectOfType<PlayerController>();
             ItemManager itemManager = playerController.GetComponent<ItemManager>();
