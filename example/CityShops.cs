@@ -1,4 +1,4 @@
-// A part of the main city: the NPC with dialogs and a quest with its arrow (J17, J18), the shop (J20), a crafting station (J21), a chest (J26), a placement table (J27), the unlock screen (J45).
+// A part of the main city: the clinic's opening (J57), the NPC with dialogs and a quest with its arrow (J17, J18), the shop (J20), a crafting station (J21), a chest (J26), a placement table (J27), the unlock screen (J45).
 using System.Collections.Generic;
 using System.Linq;
 using Cinemachine;
@@ -131,7 +131,6 @@ public static class CityShops
     // (Marker/Interact); his dialog's end holds DoctorFirstRunEnd and starts the clock again.
     public const float ClinicBedX = 0, DoctorX = -1.5f;
     public static DoctorFirstRun Opening;
-    public static DialogManager DoctorDialog;
     public static void Clinic()
     {
         var bed = Place("ClinicBed", ClinicBedX);
@@ -145,8 +144,7 @@ public static class CityShops
         end.AddComponent<TutorialClockManager>().StopTime = false;
         var visit = Pages("You're awake! You fainted in the street.", "The mayor wants to see you at the town hall.");
         visit.GMToEnable = end;
-        DoctorDialog = Talk(doctor, "Doctor", visit);
-        marker.GameObjectToBeEnabled = DoctorDialog.gameObject;
+        marker.GameObjectToBeEnabled = Talk(doctor, "Doctor", visit).gameObject;
 
         var stage = Opening = Add<DoctorFirstRun>("ClinicOpening");
         stage.gameObject.AddComponent<Animator>();

@@ -54,5 +54,68 @@ public class DialogTests : EngineTest
         Assert.False(DialogPanel.activeSelf);
         Assert.Equal(2, MayorDialog.CurrentQuestDialogNumber);
         Assert.False(QuestArrow.enabled);
+        EngineHost.Step(2);
+        Assert.False(Object.FindObjectOfType<BatNotificationManager>().BatNotficationPanel.activeSelf); // taken, not "Your Log broke."
+
+        Talk(); // away and back, logs still in the bag: he goes on to his next dialog
+        Assert.Equal("Enjoy the town.", DialogPage.text);
+    }
+
+    // J17: the end of his asking dialog unlocks the garage and drops a Work Permit where he stands; the end of
+    // his quest unlocks the coffee shop and the restaurant and turns on the farmer's prompt (J44: talking counts).
+    [Fact]
+    public void TheMayorsStepsUnlockTheWorkplacesAndTheFarmersPrompt()
+    {
+        Steamworks.SteamUserStats.Achievements.Clear();
+        EngineHost.Build(() => { Scenes.CityCore(); CityShops.Build(); CityWork.Build(); CityLife.Build(); });
+        EngineHost.Step();
+        var work = Object.FindObjectOfType<WorkManager>();
+        var farmer = CityLife.Farmer.GetComponent<MarkerHandler>();
+        Assert.False(work.workingPlace.Exists(p => p.isUnlocked) || farmer.enabled);
+        Talk();
+        InputSystemDriver.Tap("Dialog/Interact"); InputSystemDriver.Tap("Dialog/Interact");
+        EngineHost.Run(1);
+        Assert.Equal(new[] { true, false, false }, work.workingPlace.ConvertAll(p => p.isUnlocked));
+        Assert.Equal(1, Street.Items.GetItemQuantity("Work Permit"));
+        Assert.True(Steamworks.SteamUserStats.Achievements.ContainsKey("BROCULA_TALKEDTOMAYOR"));
+
+        Street.Items.AddItem(new LightItem { name = "Log", quantity = 2 });
+        Talk();
+        InputSystemDriver.Tap("Dialog/Interact"); InputSystemDriver.Tap("Dialog/Interact");
+        Assert.True(work.workingPlace.TrueForAll(p => p.isUnlocked) && farmer.enabled);
+    }
+
+    // J57: a new game opens in the clinic: asleep in its bed until StoryRun/Interact is held 2 s, then the
+    // doctor's dialog ends the opening; the clock, stopped on waking, runs again at its pace.
+    [Fact]
+    public void ANewGameWakesInTheClinicAndTheDoctorSendsThePlayerOn()
+    {
+        Steamworks.SteamUserStats.Achievements.Clear();
+        EngineHost.Build(() => { Scenes.CityCore(); CityShops.Build(); CityPlayer.Build(); Clinic(); });
+        EngineHost.Run(6.2f);
+        var tasks = Object.FindObjectOfType<TaskManager>().singleTasks;
+        Assert.False(Scenes.Player.gameObject.activeSelf);
+        Assert.True(Opening.FirstRunCanvas.activeSelf && tasks.Find(t => t.id == "001").isVisible);
+        InputSystemDriver.Press("StoryRun/Interact");
+        EngineHost.Run(2.1f);
+        InputSystemDriver.Release("StoryRun/Interact");
+        EngineHost.Step(2);
+        Assert.True(Scenes.Player.gameObject.activeSelf && !Opening.FirstRunCanvas.activeSelf && Opening.DoctorTutorialIndicator.activeSelf);
+        Assert.Equal(Vector3.zero, Scenes.Player.transform.position);
+        Assert.True(tasks.Find(t => t.id == "001").isDone);
+        Assert.True(Steamworks.SteamUserStats.Achievements.ContainsKey("BROCULA_DEAD_OR_ALIVE"));
+
+        InputSystemDriver.Tap("Marker/Interact");
+        EngineHost.Step(2);
+        Assert.Equal(("Doctor", "You're awake! You fainted in the street."), (DialogName.text, DialogPage.text));
+        InputSystemDriver.Tap("Dialog/Interact"); InputSystemDriver.Tap("Dialog/Interact");
+        EngineHost.Step(2);
+        Assert.False(Opening.Doctor.GetComponent<MarkerHandler>().enabled);
+        Assert.True(Opening.BedSpriteRenderer.GetComponent<MarkerHandler>().enabled);
+        Assert.True(tasks.Find(t => t.id == "002").isTracked && Object.FindObjectOfType<QuestTracker>().arrowTargets[0].isEnabled);
+        var clock = Object.FindObjectOfType<DayAndNightCycle>();
+        float left = clock.GetResetTimer();
+        EngineHost.Run(5);
+        Assert.InRange(left - clock.GetResetTimer(), 4, 6);
     }
 }

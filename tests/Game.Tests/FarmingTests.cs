@@ -222,6 +222,18 @@ public class FarmingTests : EngineTest
         Assert.Equal((false, 0f), (prompt.activeSelf, Scenes.Player.transform.position.y));
     }
 
+    // The slimes find the player also when he is up only later (a new game's opening in the clinic).
+    [Fact]
+    public void Slimes_bite_a_player_who_is_up_only_after_they_start()
+    {
+        Build(() => { Scenes.CityCore(); CityFarm.Build(); Scenes.Player.gameObject.SetActive(false); });
+        EngineHost.Run(2);
+        Scenes.Player.gameObject.SetActive(true);
+        Go(CityFarm.Slimes + 0.2f, CityFarm.ForestY);
+        EngineHost.Run(5);
+        Assert.True(Scenes.Player.Health < 100);
+    }
+
     [Fact]
     public void Slimes_chasing_the_player_stay_in_the_forest_when_he_leaves()
     {

@@ -144,6 +144,11 @@ public class GatherTests : EngineTest
         Assert.Equal(1, CityGather.Castle.CastleSelectedState);
         Assert.True(CityGather.Castle.BatNPC[0].activeSelf);
         Assert.Equal("The castle is upgraded to stage 1!", Bat);
+
+        // J17: Bat a step up from the pillar picks his line as the player walks up to him: now his success line.
+        Scenes.Player.transform.position = new Vector3(292, 2.5f, 0);
+        EngineHost.Step(3);
+        Assert.Equal(1, Find<PillarUpgradeBatDialogSelector>().dialogManager.CurrentQuestDialogNumber);
     }
 
     [Fact]

@@ -154,13 +154,16 @@ public class PlayerTests : EngineTest
     public void Pause_lists_tasks_toggles_tracking_and_the_townsfolk_list_gives_the_player_back()
     {
         City();
+        var tasks = Find<TaskManager>();
+        tasks.ShowTask("001"); tasks.CompleteTask("001"); tasks.ShowTask("002"); // the clinic's opening (ShopsTests plays it)
+        EngineHost.Step(2);
         Tap("Player/Back");
         var rows = Scenes.Canvases.PauseCanvas.GetComponentsInChildren<TaskListItemManager>();
-        Assert.Equal((3, 0f), (rows.Length, Time.timeScale));
+        Assert.Equal((2, 0f), (rows.Length, Time.timeScale));
         Stick("PauseManager/Select", 0, -1);
         Tap("PauseManager/Task");
-        Assert.Equal(new[] { false, true, false }, rows.Select(r => r.SelectImage.activeSelf));
-        Assert.Equal("003", Find<TaskManager>().singleTasks.Single(t => t.isTracked).id);
+        Assert.Equal(new[] { false, true }, rows.Select(r => r.SelectImage.activeSelf));
+        Assert.Equal("001", tasks.singleTasks.Single(t => t.isTracked).id);
 
         Tap("PauseManager/SwitchLeft");
         Tap("SettingsScreen/SwitchLeft");
@@ -170,6 +173,21 @@ public class PlayerTests : EngineTest
         EngineHost.Run(1f);
         Assert.Equal(1f, Time.timeScale);
         Assert.True(player.transform.position.x > 4);
+    }
+
+    // J18: every task the scripts show or complete is in the city's task list, with its text.
+    [Fact]
+    public void Every_task_the_scripts_name_is_listed_with_a_text()
+    {
+        EngineHost.Build(Scenes.MainCity);
+        var tasks = Find<TaskManager>();
+        foreach (string id in ("001 002 004 011 017 018 019 020 031 033 036 041 042 043 044 045 046 047 048 049 050 051 052 053 "
+            + "056 057 058 059 062 063 065 066 067").Split(' '))
+        {
+            tasks.ShowTask(id);
+            Assert.True(tasks.singleTasks.Exists(t => t.id == id && t.isVisible), id);
+            Assert.DoesNotContain("No translation", new LocalizedString("TaskManagerItems", id).GetLocalizedString());
+        }
     }
 
     [Fact]

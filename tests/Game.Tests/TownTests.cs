@@ -95,6 +95,50 @@ public class TownTests : EngineTest
         Assert.Equal("You earned $1000 for the egg cartons.", Find<BatNotificationManager>().NotificationText.text);
     }
 
+    // J40: the farmer's prompt (on once the mayor's quest is done) opens his first order: his crate pile alone
+    // is offered; the box lying by it, thrown onto it, lands there and is paid for when he leaves at night.
+    [Fact]
+    public void FarmersFirstOrderOffersHisCratePileAndPaysForABoxThrownOntoIt()
+    {
+        Build(30);
+        var boxes = Find<BoxStockPileCollection>();
+        boxes.boxStockPileManagers.Add(Scenes.Add<BoxStockPileManager>("OtherPile")); // a box slot elsewhere (J24's)
+        CityLife.Farmer.GetComponent<MarkerHandler>().enabled = true; // the mayor's quest done (DialogTests plays it)
+        EngineHost.Run(8); // he is at his field
+        Walk(444.3f, 0);
+        InputSystemDriver.Tap("Marker/Interact");
+        EngineHost.Step(2);
+        InputSystemDriver.Tap("Dialog/Interact"); InputSystemDriver.Tap("Dialog/Interact");
+        EngineHost.Step(2);
+        Assert.Equal((1, true, false), (boxes.TotalAvailable, CityLife.CratePile.gameObject.activeSelf, boxes.boxStockPileManagers[1].gameObject.activeSelf));
+
+        Walk(443, 0);
+        InputSystemDriver.Tap("CarryableItem/Carry");
+        EngineHost.Run(0.6f);
+        InputSystemDriver.Move("Player/Movement", new Vector2(1, 0)); EngineHost.Step(); InputSystemDriver.Move("Player/Movement", Vector2.zero);
+        InputSystemDriver.Tap("CarryableItem/Carry");
+        EngineHost.Run(1.5f);
+        Assert.True(CityLife.CratePile.hasBox);
+        EngineHost.Run(30); // night: he walks home
+        Assert.Equal((70f, false), (player.Money, CityLife.CratePile.hasBox));
+    }
+
+    // J17: the witch's greeting moves her on to her next line; leaving her runs WITCH_RESET_DIALOGUE: back to it.
+    [Fact]
+    public void LeavingTheWitchResetsHerDialog()
+    {
+        Build();
+        Walk(462, 0);
+        InputSystemDriver.Tap("Marker/Interact");
+        EngineHost.Step(2);
+        InputSystemDriver.Tap("Dialog/Interact");
+        EngineHost.Step(2);
+        var witch = Find<ResetWItchDialogue>().GetComponent<NPCHandler>().dialogManager;
+        Assert.Equal(1, witch.CurrentQuestDialogNumber);
+        Walk(466, 0);
+        Assert.Equal(0, witch.CurrentQuestDialogNumber);
+    }
+
     [Fact]
     public void LibraryDoorTakesThePlayerInAndOutAndHidesTheQuestArrowsInside()
     {

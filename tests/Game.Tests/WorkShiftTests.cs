@@ -22,6 +22,7 @@ public class WorkShiftTests : EngineTest
         player.Money = 0;
         playerCollider = player.GetComponent<Collider2D>();
         work = Find<WorkManager>();
+        work.UnlockWorkPlace("Coffee Shop"); // the mayor's logs quest done (ShopsTests plays it)
         results = Find<WorkResultManager>();
         CustomerSpawner shop = Object.FindObjectsOfType<CustomerSpawner>().Single(s => s.WorkPlaceName == "Coffee Shop");
         shop.isFirstTime = tutorial;
@@ -150,57 +151,6 @@ public class WorkShiftTests : EngineTest
         shop.SendMessage("OnTriggerEnter2D", playerCollider);
         InputSystemDriver.Tap("WorkStarter/Interact");
         Assert.Single(CustomersOf(shop));
-    }
-
-    [Fact]
-    public void The_Mayors_quests_unlock_the_garage_then_the_coffee_shop_and_restaurant()
-    {
-        CustomerSpawner coffee = BuildCity();
-        work.workingPlace.ForEach(p => p.isUnlocked = false);
-        CustomerSpawner garage = BuildWorkplace("Garage", new Vector3(10, 0, 0));
-        MarkerHandler farmerMarker = null;
-        DialogManager mayor = null;
-        EngineHost.Build(() =>
-        {
-            var npc = Scenes.Obj("Mayor");
-            npc.transform.position = new Vector3(5, 5, 0);
-            farmerMarker = Scenes.Add<MarkerHandler>("Farmer");
-            farmerMarker.enabled = false;
-            var firstRun = Scenes.Add<MayorFirstRun>("MayorFirstRun", npc, false);
-            firstRun.WorkPermitPrefab = Scenes.Prefab("Work Permit");
-            var secondRunEnd = Scenes.Add<MayorSecondRunEnd>("MayorSecondRunEnd", npc, false);
-            secondRunEnd.FarmerMarkerHandler = farmerMarker;
-            mayor = Scenes.Add<DialogManager>("Dialog", npc, false);
-            mayor.CharacterDialogs = new[]
-            {
-                new Dialog { text = new[] { "Welcome.", "Work at the garage." }, GMToEnable = firstRun.gameObject },
-                new Dialog { text = new[] { "Well done." }, GMToEnable = secondRunEnd.gameObject },
-            };
-        });
-        EngineHost.Step();
-
-        coffee.SendMessage("OnTriggerEnter2D", playerCollider);
-        Assert.Equal("You cannot work here yet.", BatText);
-        Assert.False(coffee.WorkStarterPanel.activeSelf);
-
-        // Talking to the Mayor to the end of the first quest dialog.
-        mayor.gameObject.SetActive(true);
-        EngineHost.Step();
-        InputSystemDriver.Tap("Dialog/Interact");
-        InputSystemDriver.Tap("Dialog/Interact");
-        Assert.Equal(new[] { true, false, false }, work.workingPlace.Select(p => p.isUnlocked));
-        Assert.Equal(new Vector3(5, 5, 0), Object.FindObjectsOfType<Transform>().Single(t => t.name == "Work Permit(Clone)").position);
-        garage.SendMessage("OnTriggerEnter2D", playerCollider);
-        Assert.True(garage.WorkStarterPanel.activeSelf);
-
-        mayor.CurrentQuestDialogNumber = 1;
-        mayor.gameObject.SetActive(true);
-        InputSystemDriver.Tap("Dialog/Interact");
-        Assert.All(work.workingPlace, p => Assert.True(p.isUnlocked));
-        Assert.True(farmerMarker.enabled);
-        coffee.SendMessage("OnTriggerExit2D", playerCollider);
-        coffee.SendMessage("OnTriggerEnter2D", playerCollider);
-        Assert.True(coffee.WorkStarterPanel.activeSelf);
     }
 
     [Fact]
