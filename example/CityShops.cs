@@ -157,6 +157,7 @@ public static class CityShops
         stage.DoctorTutorialIndicator = Obj("DoctorIndicator", doctor, false);
         stage.FirstRunCanvas = Obj("FirstRunCanvas", Hud, false);
         stage.Fire1Button = Img("HoldInteract", stage.FirstRunCanvas);
+        stage.Fire1Button.fillAmount = 0;
         stage.DoorBlocker = Obj("ClinicDoorBlocker", null, false);
         stage.DoorBlocker.AddComponent<BoxCollider2D>();
         stage.DoorBlocker.transform.position = new Vector3(DoctorX - 3, 0, 0);
