@@ -123,8 +123,8 @@ public static class CityGather
         Castle = Stage("Castle", 295, false, 4);
         Church = Stage("Church", 300, true, 5);
         Castle.BatNPC = Enumerable.Range(1, 3).Select(i => Obj("BatHelper" + i, Castle.gameObject, false)).ToList();
-        Pillar = Upgradable("Pillar", 292, 1, Castle, "Apple", "Apple", "Berry");
-        Altar = Upgradable("Altar", 298, 2, Church, "Apple", "Apple", "Apple", "Apple");
+        Pillar = Upgradable("Pillar", 292, 1, 0, Castle, "Apple", "Apple", "Berry");
+        Altar = Upgradable("Altar", 298, 2, 1, Church, "Apple", "Apple", "Apple", "Apple");
 
         // J17 (292, 2.5): Bat by the castle pillar, a step up off the street: walking up to him picks his line
         // (the pillar's first level done or not); Marker/Interact talks.
@@ -225,8 +225,8 @@ public static class CityGather
     }
 
     // A building upgraded level by level, one item each: the marker opens its UpgradeManager; each level's
-    // finalizer swaps the sprite and tells the castle or church.
-    static UpgradeManager Upgradable(string name, float x, int saveId, CastleUpdater stage, params string[] costs)
+    // finalizer swaps the sprite and tells the castle or church, naming the building by its pillar number.
+    static UpgradeManager Upgradable(string name, float x, int saveId, int pillar, CastleUpdater stage, params string[] costs)
     {
         var building = At<SpriteRenderer>(name, x);
         building.sprite = new Sprite();
@@ -240,7 +240,8 @@ public static class CityGather
             var level = Obj(name + "Level" + (i + 1), building.gameObject, false);
             var done = level.AddComponent<UpgradeFinalizer>();
             done.newSprite = new Sprite(); done.ObjectToUpgrade = building; done.upgradeManager = upgrade;
-            level.AddComponent<PillarUpdater>().castleUpdater = stage;
+            var updater = level.AddComponent<PillarUpdater>();
+            updater.castleUpdater = stage; updater.SelectedPillar = pillar;
             upgrade.upgradeItems.Add(new UpgradeItem { items = new List<LightItem> { new LightItem { name = costs[i], quantity = 1 } }, upgradeSprite = done.newSprite, UpgradeLevel = i + 1, GameObjectToActivate = level });
         }
         stage.upgradeManagers.Add(upgrade);

@@ -34,8 +34,6 @@ public class PillarUpdater : MonoBehaviour
         }
 
         castleUpdater.CheckForUpdate();
-        // The church's altar is no pillar: the church's stage message is its own.
-        if (castleUpdater.isChurch) return;
 
         LocalizedString localizedString = new LocalizedString("MainCityUI", "pillar_upgrade_message");
         // Shown to the player numbered from 1: SelectedPillar 0 displays 1.

@@ -43,8 +43,7 @@ public class UnlockSystemManager : MonoBehaviour
 
     void Close_performed(InputAction.CallbackContext obj)
     {
-        MarkerHandler markerHandler = GetComponentInParent<MarkerHandler>();
-        if (markerHandler != null) markerHandler.needsExtraction = true;
+        GetComponentInParent<MarkerHandler>().needsExtraction = true;
         gameObject.SetActive(false);
     }
 

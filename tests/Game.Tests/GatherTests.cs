@@ -181,7 +181,7 @@ public class GatherTests : EngineTest
     }
 
     [Fact]
-    public void An_altar_level_raises_the_church_with_the_churchs_message_alone()
+    public void An_altar_level_raises_the_church_and_names_the_altars_own_pillar()
     {
         Build(298);
         InputSystemDriver.Tap("Marker/Interact");
@@ -190,6 +190,6 @@ public class GatherTests : EngineTest
         EngineHost.Step(2);
         Assert.Equal((1, 1), (CityGather.Altar.UpgradeLevel, CityGather.Church.CastleSelectedState));
         Assert.Equal("The church is upgraded to stage 2!", Bat);
-        Assert.Empty(Shown());
+        Assert.Equal(new[] { "Pillar 2 upgraded." }, Shown());
     }
 }
