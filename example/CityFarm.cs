@@ -29,11 +29,13 @@ public static class CityFarm
             AddItem(new Item { name = item, sprite = new Sprite(), SpaceRequired = 1, isSeed = item == "Carrot Seeds",
                 isEdible = item == "Carrot", StaminaGainedAfterEating = 10, totalHealth = item == "Fishing Pole" ? 10 : 0, healthPerUse = 1 });
 
-        // J29: the farm gate opens for a Farming Permit; the permit and seeds lie just behind it.
-        gate = Trigger(At("FarmGate", Gate).AddComponent<BoxCollider2D>()).gameObject;
+        // J29: the farm gate, a fence across the town, opens for a Farming Permit (its trigger reaches past the
+        // bars); the permit and seeds lie just before it.
+        gate = Trigger(At("FarmGate", Gate).AddComponent<BoxCollider2D>(), 2).gameObject;
+        gate.AddComponent<BoxCollider2D>().size = new Vector2(1, 200);
         gate.AddComponent<FarminUnblocker>();
-        Pickable("Farming Permit", 1, At("FarmingPermit", Gate + 4));
-        Pickable("Carrot Seeds", 3, At("CarrotSeeds", Gate + 6));
+        Pickable("Farming Permit", 1, At("FarmingPermit", Gate - 4));
+        Pickable("Carrot Seeds", 3, At("CarrotSeeds", Gate - 6));
 
         var garden = Canvases.GardenCanvas = Obj("GardenCanvas", null, false);
         garden.AddComponent<AudioSource>();
@@ -124,9 +126,9 @@ public static class CityFarm
         }
         fishing.fishingMeterSliders = new[] { Meter(canvas.FishingPanel, fishing.SelectedPowerInFishing), Meter(canvas.FishingPullPanel, fishing.SelectedPowerInPulling) };
 
-        // J33: a Fish Fillet for the cat (CityCore's, at x 370); its tenth feeding completes task 036, shows 067 and
+        // J33: ten Fish Fillets for the cat (CityCore's, at x 370); its tenth feeding completes task 036, shows 067 and
         // moves the mayor's dialog (his dialog object is inactive: the city's dialog list holds it).
-        Pickable("Fish Fillet", 1, At("FishFillet", 366));
+        Pickable("Fish Fillet", 10, At("FishFillet", 366));
         Object.FindObjectOfType<CatPetting>().MayorDialogManager = Object.FindObjectOfType<DialogManagerCollection>().dialogManagers.FirstOrDefault(d => d.NPCName == "Mayor");
         var tasks = Object.FindObjectOfType<TaskManager>();
         (tasks.singleTasks ??= new List<SingleTask>()).AddRange(new[] { new SingleTask { id = "036" }, new SingleTask { id = "067" } });

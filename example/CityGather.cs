@@ -55,6 +55,7 @@ public static class CityGather
         Pile<EggCartonStockPileCollection>("EggCartonStockPile", 264);
         Carryable("Egg Carton", Obj("EggCarton")).transform.position = new Vector3(267, 0, 0);
         var slot = At<BoxStockPileManager>("BoxStockPile", 270);
+        slot.transform.position = new Vector3(270, 2, 0); // beside the street, as the piles
         slot.tag = "BoxStockPile";
         slot.id = 1; slot.BoxStockPileSprites = Sprites(3);
         slot.gameObject.AddComponent<SpriteRenderer>(); slot.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(2, 2);
@@ -189,12 +190,13 @@ public static class CityGather
         return prop;
     }
 
-    // A stockpile CityCore holds for the save, placed on the street: solid, tagged for the thrown item.
+    // A stockpile CityCore holds for the save, placed beside the street (y 2, where a carried item is thrown
+    // into it and a walk goes past): solid, tagged for the thrown item.
     static void Pile<T>(string tag, float x) where T : Component
     {
         var pile = Object.FindObjectOfType<T>().gameObject;
         pile.tag = tag;
-        pile.transform.position = new Vector3(x, 0, 0);
+        pile.transform.position = new Vector3(x, 2, 0);
         pile.AddComponent<BoxCollider2D>().size = new Vector2(2, 2);
         pile.AddComponent<AudioSource>();
     }

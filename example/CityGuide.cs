@@ -103,6 +103,7 @@ public static class CityGuide
         var featherIndicator = Indicator("FeatherIndicator", step1, true, 222);
         var blocker = PathBlocker = Obj("PathBlocker", step1);
         blocker.transform.position = new Vector3(226, 0, 0);
+        blocker.AddComponent<BoxCollider2D>().size = new Vector2(1, 200); // across the way east
         var items = step1.AddComponent<TutorialItemManager>();
         items.BatDialogManager = talk;
         items.playerTutorialHelperItems = new List<PlayerTutorialHelperItem> { new PlayerTutorialHelperItem
@@ -143,8 +144,11 @@ public static class CityGuide
         step3.AddComponent<MarkerEnabler>().markerHandler = shedMarker;
         step3.AddComponent<TutorialForSawHorse>().dialogManager = talk; // Bat's next dialog: the tree and the logs
 
-        // x 216: the young tree (its stump goes with it); chopped down, the timber pile's indicator shows.
-        var tree = Place("TutorialTree", 216, step3);
+        // x 216: the young tree (its stump goes with it), there once Bat asks for its logs (dialog 3 enables the
+        // timber pile's tutorial, which holds it); chopped down, the timber pile's indicator shows.
+        var pile = Object.FindObjectOfType<TimberStockPileManager>().gameObject;
+        var timberStep = Obj("TimberTutorial", pile, false);
+        var tree = Place("TutorialTree", 216, timberStep);
         var chop = tree.AddComponent<CraftingItem>();
         chop.CraftingItemName = "Tree"; chop.ItemRequired = "Stone Axe"; chop.isHold = true;
         chop.Health = chop.healthPerItemUsed = 1;
@@ -162,8 +166,7 @@ public static class CityGuide
 
         // The timber pile (CityGather, x 256) gets the tutorial Bat's dialog 3 enables: Bat's marker
         // is off until the fourth log lands on the pile, then Bat's dialog moves on and its indicator shows.
-        var pile = Object.FindObjectOfType<TimberStockPileManager>().gameObject;
-        var timber = Obj("TimberTutorial", pile, false).AddComponent<TutorialForTimberStockPile>();
+        var timber = timberStep.AddComponent<TutorialForTimberStockPile>();
         timber.markerHandler = batMarker; timber.dialogManager = talk; timber.BatTutorialIndicator = batIndicator;
         timber.tutorialIndicator = felled.tutorialIndicator = Indicator("TimberIndicator", timber.gameObject, false, 256);
         talk.CharacterDialogs[3].GMToEnable = timber.gameObject;

@@ -160,7 +160,7 @@ public static class CityLife
         var go = Obj(name);
         go.transform.position = at;
         var path = go.AddComponent<AIPath>();
-        path.maxSpeed = 2;
+        path.maxSpeed = 2; path.endReachedDistance = 0.01f; // a walker's path ends on its spot
         var npc = go.AddComponent<CharacterController>();
         npc.aIPath = path;
         npc.aIDestinationSetter = go.AddComponent<AIDestinationSetter>();

@@ -97,7 +97,7 @@ public static class CityWork
         var walker = customerGo.AddComponent<CharacterController>();
         walker.animator = customerGo.AddComponent<Animator>();
         walker.aIDestinationSetter = customerGo.AddComponent<AIDestinationSetter>();
-        walker.aIPath = customerGo.AddComponent<AIPath>();
+        (walker.aIPath = customerGo.AddComponent<AIPath>()).endReachedDistance = 0.01f; // a walker's path ends on its spot
 
         var spawner = At(Obj(place), at.x, at.y).AddComponent<CustomerSpawner>();
         Trigger(spawner.gameObject);
@@ -204,11 +204,11 @@ public static class CityWork
         entry.screenTransitionEffect = Transition;
 
         var believer = Prefab("Believer");
-        believer.AddComponent<BoxCollider2D>();
+        believer.AddComponent<BoxCollider2D>().isTrigger = true; // the player's range (SermonBeliever's trigger messages)
         believer.AddComponent<AudioSource>();
         var walker = believer.AddComponent<CharacterController>();
         walker.animator = believer.AddComponent<Animator>();
-        walker.aIPath = believer.AddComponent<AIPath>();
+        (walker.aIPath = believer.AddComponent<AIPath>()).endReachedDistance = 0.01f;
         walker.aIDestinationSetter = believer.AddComponent<AIDestinationSetter>();
         believer.AddComponent<SermonBeliever>().animator = walker.animator;
 

@@ -35,11 +35,39 @@ public class AnimationEventHost : MonoBehaviour
 /// Trigger contacts: a collider on an object with a Rigidbody2D overlapping a trigger collider gets
 /// OnTriggerEnter2D on both objects, and OnTriggerExit2D when they part or one goes inactive; two solid
 /// colliders, one on a body, get OnCollisionEnter2D/Exit2D the same way (a body's own children excepted).
+/// Solid colliders: a dynamic body that moved into a solid collider not on a dynamic body (nor under its own
+/// object) stops at its face, where the two still touch.
 /// </summary>
 public class Physics2DHost : MonoBehaviour
 {
     readonly HashSet<(Collider2D trigger, Collider2D body)> touching = new HashSet<(Collider2D, Collider2D)>();
     readonly HashSet<(Collider2D, Collider2D)> colliding = new HashSet<(Collider2D, Collider2D)>();
+    readonly Dictionary<Rigidbody2D, Vector2> last = new Dictionary<Rigidbody2D, Vector2>();
+
+    // The physics step after the scripts' FixedUpdate moves, before Update reads the positions.
+    void Update()
+    {
+        const float slack = 0.001f;
+        var live = FindObjectsOfType<Collider2D>();
+        foreach (Rigidbody2D rb in FindObjectsOfType<Rigidbody2D>())
+        {
+            Vector2 now = rb.position, from = last.TryGetValue(rb, out Vector2 p) ? p : now;
+            Collider2D body = rb.GetComponent<Collider2D>();
+            if (rb.bodyType == RigidbodyType2D.Dynamic && body != null && body.enabled && !body.isTrigger)
+                foreach (Collider2D wall in live)
+                {
+                    Rigidbody2D owner = wall.GetComponentInParent<Rigidbody2D>();
+                    if (wall.isTrigger || !wall.enabled || Within(wall.transform, rb.transform) || owner != null && owner.bodyType == RigidbodyType2D.Dynamic) continue;
+                    Vector2 c = wall.bounds.center, reach = (Vector2)(wall.bounds.extents + body.bounds.extents) - new Vector2(slack, slack);
+                    if (Mathf.Abs(now.x - c.x) >= reach.x || Mathf.Abs(now.y - c.y) >= reach.y) continue;
+                    if (Mathf.Abs(from.x - c.x) >= reach.x) now.x = c.x + (from.x < c.x ? -1 : 1) * (reach.x + slack / 2);
+                    else if (Mathf.Abs(from.y - c.y) >= reach.y) now.y = c.y + (from.y < c.y ? -1 : 1) * (reach.y + slack / 2);
+                    else continue; // it was in it already
+                    rb.position = now;
+                }
+            last[rb] = now;
+        }
+    }
 
     void FixedUpdate()
     {
@@ -70,8 +98,8 @@ public class Physics2DHost : MonoBehaviour
         touching.RemoveWhere(pair =>
         {
             if (now.Contains(pair)) return false;
-            if (pair.trigger && pair.trigger.gameObject.activeInHierarchy) pair.trigger.SendMessage("OnTriggerExit2D", pair.body);
-            if (pair.body && pair.body.gameObject.activeInHierarchy) pair.body.SendMessage("OnTriggerExit2D", pair.trigger);
+            if (pair.trigger) pair.trigger.SendMessage("OnTriggerExit2D", pair.body); // a collider switched off gets its exit too
+            if (pair.body) pair.body.SendMessage("OnTriggerExit2D", pair.trigger);
             return true;
         });
     }

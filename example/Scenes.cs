@@ -184,8 +184,8 @@ public static class Scenes
         CityShops.Build();
         CityWork.Build();
         CityPlayer.Build();
-        CityGuide.Build();
         CityGather.Build();
+        CityGuide.Build(); // after the timber pile is in its place: the guide's tree stands in the pile's tutorial
         CityFarm.Build();
         CityLife.Build();
         CityPlatform.Build();
@@ -197,8 +197,9 @@ public static class Scenes
     public static List<Item> Items;
     public static AllCanvasManager Canvases;
     public static ScreenTransitionEffect Transition;
-    // An item definition a part uses: one entry a name, the first kept.
-    public static void AddItem(Item item) { if (!Items.Exists(i => i.name == item.name)) Items.Add(item); }
+    // An item definition a part uses: one entry a name, the first kept; researched at the study table it
+    // gives its SkillPointNum gems (one unless set).
+    public static void AddItem(Item item) { if (item.SkillPointNum == 0) item.SkillPointNum = 1; if (!Items.Exists(i => i.name == item.name)) Items.Add(item); }
 
     // The player, HUD, clock, bed and what the save holds. A part's test builds this, then its part.
     public static void CityCore()
@@ -216,10 +217,10 @@ public static class Scenes
         var items = Obj("ItemsCollection").AddComponent<ItemsCollection>();
         items.items = Items = new List<Item>
         {
-            new Item { name = "Apple", sprite = new Sprite(), SpaceRequired = 1, isEdible = true, HealthGainedAfterEating = 5, StaminaGainedAfterEating = 20 },
-            new Item { name = "Log", sprite = new Sprite(), SpaceRequired = 2 },
-            new Item { name = "Stone", sprite = new Sprite(), SpaceRequired = 2 },
-            new Item { name = "Axe", sprite = new Sprite(), SpaceRequired = 1, totalHealth = 20, healthPerUse = 1 },
+            new Item { name = "Apple", sprite = new Sprite(), SkillPointNum = 1, SpaceRequired = 1, isEdible = true, HealthGainedAfterEating = 5, StaminaGainedAfterEating = 20 },
+            new Item { name = "Log", sprite = new Sprite(), SkillPointNum = 1, SpaceRequired = 2 },
+            new Item { name = "Stone", sprite = new Sprite(), SkillPointNum = 1, SpaceRequired = 2 },
+            new Item { name = "Axe", sprite = new Sprite(), SkillPointNum = 1, SpaceRequired = 1, totalHealth = 20, healthPerUse = 1 },
         };
 
         // The player

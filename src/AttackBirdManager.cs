@@ -60,6 +60,11 @@ public class AttackBirdManager : MonoBehaviour
     private void FruitsAndVegetablesManager_onFruitsAndVegetablesManagerDestroyed(FruitsAndVegetablesManager fruitsAndVegetablesManager)
     {
         fruitsAndVegetablesManagers.Remove(fruitsAndVegetablesManager);
+        // The target gone otherwise than eaten (harvested): the attack is over, the loop looks again.
+        if (fruitsAndVegetablesManager.gameObject == ObjectToBeAttacked && !hasDestroyedSomething)
+        {
+            StartCoroutine(GetObjectToBeAttacked());
+        }
     }
 
     private void FruitsAndVegetablesManager_onFruitsAndVegetablesManagerCreated(FruitsAndVegetablesManager fruitsAndVegetablesManager)

@@ -1,11 +1,11 @@
-// Stand-in for the A* Pathfinding Project's AIPath (asset not available here): moves straight toward its destination; an agent inside an area laid out as a graph of its own (AstarPath.graphs) stays in it.
+// Stand-in for the A* Pathfinding Project's AIPath (asset not available here): moves straight toward its destination, stopping endReachedDistance short; an agent inside an area laid out as a graph of its own (AstarPath.graphs) stays in it.
 using UnityEngine;
 
 namespace Pathfinding
 {
     public class AIPath : MonoBehaviour
     {
-        const float endReachedDistance = 0.2f;
+        public float endReachedDistance = 0.2f;
 
         public float maxSpeed = 1f;
         public bool canMove = true;
@@ -46,7 +46,9 @@ namespace Pathfinding
             SearchPath();
             if (!canMove || !hasPath || Time.deltaTime <= 0f) { velocity = Vector3.zero; return; }
             Vector3 before = transform.position;
-            transform.position = Vector3.MoveTowards(before, destination, maxSpeed * Time.deltaTime);
+            // It stops endReachedDistance short of the destination.
+            float step = Mathf.Min(maxSpeed * Time.deltaTime, remainingDistance - endReachedDistance);
+            transform.position = step > 0f ? Vector3.MoveTowards(before, destination, step) : before;
             velocity = (transform.position - before) / Time.deltaTime;
         }
     }

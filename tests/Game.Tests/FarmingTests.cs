@@ -53,10 +53,15 @@ public class FarmingTests : EngineTest
     public void A_permit_opens_the_farm_and_a_sown_carrot_grows_to_a_harvest()
     {
         Build();
+        Go(CityFarm.Gate - 3, -3); // a walk off the street past the gate: its fence stops it
+        InputSystemDriver.Move("Player/Movement", new Vector2(1, 0));
+        EngineHost.Run(5);
+        InputSystemDriver.Move("Player/Movement", Vector2.zero);
+        Assert.InRange(Scenes.Player.transform.position.x, CityFarm.Gate - 1, CityFarm.Gate - 0.5f);
         Go(CityFarm.Gate);
         Assert.Equal("You need a Farming Permit to farm here.", Bat);
-        Go(CityFarm.Gate + 4);
-        Go(CityFarm.Gate + 6);
+        Go(CityFarm.Gate - 4);
+        Go(CityFarm.Gate - 6);
         Go(CityFarm.Gate);
         Assert.False(Find<FarminUnblocker>() != null);
 
@@ -89,12 +94,33 @@ public class FarmingTests : EngineTest
         EngineHost.Run(15);
         Assert.True(BirdsAt(CityFarm.PlotB, 50));
         Assert.NotNull(Crop(CityFarm.PlotB));
-        Go(CityFarm.PlotA);
+        Go(CityFarm.PlotA - 1); // beside its ripe crop
         EngineHost.Run(20);
         Assert.True(BirdsAt(CityFarm.PlotB));
         Assert.Null(Crop(CityFarm.PlotB));
         Assert.NotNull(Crop(CityFarm.PlotA));
         Assert.Equal("Birds are destroying your crops!", Bat);
+    }
+
+    [Fact]
+    public void Birds_scared_off_a_crop_that_is_then_harvested_go_on_attacking()
+    {
+        Build(Scenes.MainCity, new LightItem { name = "Carrot Seeds", quantity = 2 });
+        var birds = Object.FindObjectsOfType<BirdFlyAway>();
+        Sow(CityFarm.PlotB);
+        Go(CityFarm.Gate);
+        EngineHost.Run(36);
+        Assert.All(birds, b => Assert.InRange(b.parent.transform.position.x, CityFarm.PlotB - 1.5f, CityFarm.PlotB + 1.5f));
+        Go(CityFarm.PlotB); // they fly off; the crop ripens in sight and is harvested
+        EngineHost.Run(60);
+        InputSystemDriver.Tap("CraftingItem/Harvest");
+        EngineHost.Run(2.5f); // the plot takes seeds again 2 s after
+        Go(CityFarm.Gate);
+        Sow(CityFarm.PlotB);
+        Assert.NotNull(Crop(CityFarm.PlotB));
+        Go(CityFarm.Gate);
+        EngineHost.Run(45);
+        Assert.Null(Crop(CityFarm.PlotB)); // eaten
     }
 
     [Fact]
@@ -169,15 +195,20 @@ public class FarmingTests : EngineTest
     [Fact]
     public void The_cats_tenth_fish_fillet_completes_its_task_and_moves_the_mayor_on()
     {
-        Build(Scenes.MainCity, new LightItem { name = "Fish Fillet", quantity = 1 });
+        Build(Scenes.MainCity);
         var cat = Find<CatPetting>();
-        cat.TimesAlreadyFed = 9; // as a save left it
-        EngineHost.Run(91);
-        Assert.True(cat.InfoObject.activeSelf);
-        Go(cat.transform.position.x);
-        InputSystemDriver.Tap("Marker/Interact");
-        EngineHost.Step(2);
-        Assert.Equal((0, 10, true, false), (Inventory.GetItemQuantity("Fish Fillet"), cat.TimesAlreadyFed, cat.HeartObject.activeSelf, cat.InfoObject.activeSelf));
+        Go(366); // the city's fillets, by the pond
+        for (int i = 0; i < 10; i++)
+        {
+            cat.SetCurrentTimeToFeed(0); // its 90 s are up, as a save can leave them
+            EngineHost.Step(2);
+            Assert.True(cat.InfoObject.activeSelf);
+            Go(cat.transform.position.x - 3);
+            Go(cat.transform.position.x);
+            InputSystemDriver.Tap("Marker/Interact");
+            EngineHost.Run(5.5f);
+        }
+        Assert.Equal((0, 10, false), (Inventory.GetItemQuantity("Fish Fillet"), cat.TimesAlreadyFed, cat.InfoObject.activeSelf));
         var tasks = Find<TaskManager>().singleTasks;
         Assert.Equal((true, true, 5), (tasks.First(t => t.id == "036").isDone, tasks.First(t => t.id == "067").isVisible, CityShops.MayorDialog.CurrentQuestDialogNumber));
     }
@@ -220,6 +251,21 @@ public class FarmingTests : EngineTest
         Assert.Equal(5, Inventory.GetItemQuantity("Slime Meat"));
         Through(CityFarm.ForestY);
         Assert.Equal((false, 0f), (prompt.activeSelf, Scenes.Player.transform.position.y));
+    }
+
+    [Fact]
+    public void A_slime_that_has_reached_the_player_is_knocked_back()
+    {
+        Build(Scenes.MainCity);
+        Through(0);
+        Go(CityFarm.Slimes - 1, CityFarm.ForestY);
+        EngineHost.Run(2); // the nearest reaches him and stops short of him
+        Enemy slime = Object.FindObjectsOfType<Enemy>().OrderBy(e => e.transform.position.x).First();
+        float Away() => Vector3.Distance(slime.transform.position, Scenes.Player.transform.position);
+        Assert.InRange(Away(), 0.1f, 0.3f);
+        InputSystemDriver.Tap("Player/Attack");
+        EngineHost.Run(1.2f); // pushed away from him at 0.3 a second
+        Assert.True(Away() > 0.5f);
     }
 
     [Fact]

@@ -131,6 +131,49 @@ public class GatherTests : EngineTest
     }
 
     [Fact]
+    public void Researching_an_apple_drops_its_blue_gem()
+    {
+        Build(288);
+        InputSystemDriver.Tap("Marker/Interact");
+        EngineHost.Run(0.5f);
+        Hold("StudyTable/Interact", 0.5f);
+        Hold("StudyTable/Research", 31);
+        EngineHost.Run(1);
+        Assert.Equal(1, Find<PointsPanelManager>().BluePoints);
+    }
+
+    [Fact]
+    public void Picked_berries_switch_the_bushs_prompt_off_and_its_key()
+    {
+        Build(280);
+        InputSystemDriver.Tap("Marker/Interact");
+        EngineHost.Run(1);
+        Assert.False(CityGather.Bush.BerryHandler.activeSelf);
+        Assert.Equal(0, InputSystemDriver.Tap("Marker/Interact"));
+    }
+
+    [Fact]
+    public void The_pick_axe_breaks_the_rock_into_a_stone_each_time_it_is_back()
+    {
+        Build(252, new LightItem { name = "Pick Axe", quantity = 1 });
+        var log = new System.IO.StringWriter();
+        var console = System.Console.Out;
+        System.Console.SetOut(log);
+        try
+        {
+            for (int i = 0; i < 5; i++)
+            {
+                EngineHost.Step(1); // the taps fall at another moment of the rock's own tick each time
+                for (int hit = 0; hit < 2; hit++) { InputSystemDriver.Tap("CraftingItem/Interact"); EngineHost.Run(1); }
+                EngineHost.Run(10);
+            }
+        }
+        finally { System.Console.SetOut(console); }
+        Assert.Equal(5, Object.FindObjectsOfType<CarryableItem>().Count(c => c.ItemName == "Stone"));
+        Assert.DoesNotContain("Coroutine couldn't be started", log.ToString()); // the broken rock's routines stop with it
+    }
+
+    [Fact]
     public void Holding_upgrade_at_the_pillar_spends_an_apple_and_raises_the_castle()
     {
         Build(292);

@@ -127,6 +127,11 @@ public class GuideTests : EngineTest
         for (int i = 0; i < 3; i++) { Input.ReleaseButton("Fire1"); EngineHost.Step(2); }
         Assert.False(CityGuide.Slides.activeSelf);
         Assert.Equal("Find Bat's feather", CityGuide.Quest.text.text);
+        Walk(224); // east of the feather the blocker stops a walk
+        InputSystemDriver.Move("Player/Movement", new Vector2(1, 0));
+        EngineHost.Run(1);
+        InputSystemDriver.Move("Player/Movement", Vector2.zero);
+        Assert.InRange(Scenes.Player.transform.position.x, 225, 225.5f);
 
         Walk(222);
         EngineHost.Run(1);
@@ -182,6 +187,7 @@ public class GuideTests : EngineTest
     {
         Feathered();
         Assert.Equal(3, Talk.CurrentQuestDialogNumber);
+        Assert.Null(Find<TreeTutorialManager>()); // the young tree comes with Bat's ask
         Walk(228);
         Tap("Marker/Interact"); Tap("Dialog/Interact"); Tap("Dialog/Interact");
         var marker = CityGuide.Bat.GetComponent<MarkerHandler>();
@@ -215,7 +221,9 @@ public class GuideTests : EngineTest
         Assert.Equal((5, 207.5f, true), (Talk.CurrentQuestDialogNumber, CityGuide.Bat.transform.position.x, BatIndicator.activeSelf));
 
         Walk(205);
-        Tap("Marker/Interact"); Tap("Crafting/AddToCraft"); Tap("Crafting/Close");
+        Tap("Marker/Interact");
+        Assert.Equal(("Sawhorse", "Flitch"), (CityGuide.SawHorse.CraftingCanvasName.text, CityGuide.SawHorse.contentArea.GetComponentInChildren<Text>().text));
+        Tap("Crafting/AddToCraft"); Tap("Crafting/Close");
         Assert.Equal(1, pile.TotalLogs);
         InputSystemDriver.Press("Crafting/Craft");
         EngineHost.Run(2);

@@ -58,7 +58,7 @@ namespace UnityEngine
             foreach (Component c in Live()) if (c.awoken && !c.started && Enabled(c)) { c.started = true; Call(c, "Start"); }
             if (Time.timeScale > 0) foreach (Component c in Live()) if (c.started && Enabled(c)) Call(c, "FixedUpdate");
             foreach (Component c in Live()) if (c.started && Enabled(c)) Call(c, "Update");
-            foreach (Routine r in routines.ToArray()) if (r.stepped < frame && r.Ready()) r.Step();
+            foreach (Routine r in routines.ToArray()) if (routines.Contains(r) && r.stepped < frame && r.Ready()) r.Step(); // one stopped meanwhile stays stopped
             foreach (Component c in Live()) if (c.started && Enabled(c)) Call(c, "LateUpdate");
             foreach (var d in doomed.ToArray()) if (d.due <= Time.time) { doomed.Remove(d); DestroyNow(d.obj); }
             SceneManagement.SceneManager.Progress();
