@@ -122,7 +122,7 @@ public static class CityLife
         var order = farmerDialog.gameObject.AddComponent<FarmerQuestShowBox>();
         order.BoxToShow = 1; order.boxStockPileCollection = boxes;
         farmerDialog.gameObject.AddComponent<ShowTask>().TaskId = "011";
-        var pileGo = At("CratePile", 446, 0);
+        var pileGo = At("CratePile", 446, 2); // beside the street, as the other piles
         pileGo.tag = "BoxStockPile";
         pileGo.AddComponent<SpriteRenderer>(); pileGo.AddComponent<BoxCollider2D>().size = new Vector2(2, 2);
         pileGo.AddComponent<ShowTask>().enabled = false;
@@ -195,7 +195,7 @@ public static class CityLife
         var go = Obj(name);
         go.transform.position = at;
         var path = go.AddComponent<AIPath>();
-        path.maxSpeed = 2;
+        path.maxSpeed = 2; path.endReachedDistance = 0.01f; // a walker's path ends on its spot
         var npc = go.AddComponent<CharacterController>();
         npc.aIPath = path;
         npc.aIDestinationSetter = go.AddComponent<AIDestinationSetter>();

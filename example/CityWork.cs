@@ -96,7 +96,7 @@ public static class CityWork
         var walker = customerGo.AddComponent<CharacterController>();
         walker.animator = customerGo.AddComponent<Animator>();
         walker.aIDestinationSetter = customerGo.AddComponent<AIDestinationSetter>();
-        walker.aIPath = customerGo.AddComponent<AIPath>();
+        (walker.aIPath = customerGo.AddComponent<AIPath>()).endReachedDistance = 0.01f; // a walker's path ends on its spot
 
         var spawner = At(Obj(place), at.x, at.y).AddComponent<CustomerSpawner>();
         Trigger(spawner.gameObject);
@@ -206,13 +206,12 @@ public static class CityWork
         // A believer offering blood shows its symbol; SermonBeliever/Interact in its trigger hides the player
         // for the sucking clip, whose end gives the badge, then the dying clip ends the believer.
         var believer = Prefab("Believer");
-        believer.AddComponent<BoxCollider2D>();
-        Trigger(believer);
+        Trigger(believer); // the player's range (SermonBeliever's trigger messages)
         believer.AddComponent<AudioSource>();
         var walker = believer.AddComponent<CharacterController>();
         var sprite = Obj("BelieverSprite", believer);
         walker.animator = sprite.AddComponent<Animator>();
-        walker.aIPath = believer.AddComponent<AIPath>();
+        (walker.aIPath = believer.AddComponent<AIPath>()).endReachedDistance = 0.01f;
         walker.aIDestinationSetter = believer.AddComponent<AIDestinationSetter>();
         var faith = believer.AddComponent<SermonBeliever>();
         faith.animator = walker.animator;
