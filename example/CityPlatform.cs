@@ -52,11 +52,7 @@ public static class CityPlatform
         icon.KeyName = "Interact";
         icon.PCKey = new Sprite { name = "E key" }; icon.MacKey = icon.PCKey; icon.NintendoSwitchKey = new Sprite { name = "A button" };
         icon.XBoxKey = new Sprite { name = "Xbox A" }; icon.PSKey = new Sprite { name = "PS cross" }; icon.TouchKey = new Sprite { name = "touch tap" };
-        var helper = Add<ControllerHelper>("ControllerHelper", Hud, false);
-        GameObject Key(string name) => Obj(name, helper.gameObject, false);
-        helper.KeyBoardPanel = Key("KeyboardPanel"); helper.XBoxPanel = Key("XboxPanel"); helper.PSPanel = Key("PSPanel"); helper.SwitchPanel = Key("SwitchPanel");
-        helper.KeyBoardMapKey = Key("M key"); helper.XBoxMapKey = Key("Xbox View"); helper.PSMapKey = Key("PS touchpad"); helper.SwitchMapKey = Key("Switch minus");
-        helper.KeyBoardRunKey = Key("Shift key"); helper.XBoxRunKey = Key("Xbox B"); helper.PSRunKey = Key("PS circle"); helper.SwitchRunKey = Key("Switch B");
+        var helper = KeyHints("ControllerHelper");
         var runHint = Add<ControllerManager>("RunHint", null, false);
         runHint.KeyToShow = "Shift"; runHint.controllerHelper = helper;
         var hintZone = Place("RunHintZone", 471, 4).AddComponent<MarkerHandler>();

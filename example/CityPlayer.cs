@@ -47,11 +47,7 @@ public static class CityPlayer
             area.isTrigger = true; area.size = new Vector2(20, 10);
             zones.PlayerLocationsOnMap.Add(helper.PlayerLocationOnMap = Obj("YouAreHere" + zone, map, false));
         }
-        var mapHint = Obj("MapKeyHint", Hud, false).AddComponent<ControllerHelper>();
-        GameObject Key(string name) => Obj(name, mapHint.gameObject, false);
-        mapHint.KeyBoardPanel = Key("KeyboardPanel"); mapHint.XBoxPanel = Key("XboxPanel"); mapHint.PSPanel = Key("PSPanel"); mapHint.SwitchPanel = Key("SwitchPanel");
-        mapHint.KeyBoardMapKey = Key("M key"); mapHint.XBoxMapKey = Key("Xbox View"); mapHint.PSMapKey = Key("PS touchpad"); mapHint.SwitchMapKey = Key("Switch minus");
-        mapHint.KeyBoardRunKey = Key("Shift key"); mapHint.XBoxRunKey = Key("Xbox B"); mapHint.PSRunKey = Key("PS circle"); mapHint.SwitchRunKey = Key("Switch B");
+        var mapHint = KeyHints("MapKeyHint");
         var tutorial = At(Add<MapTutorialHelper>("MapTutorial"), 132);
         tutorial.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
         tutorial.ClinicDoorTutorialIndicator = At(Obj("ClinicDoorIndicator"), 133);

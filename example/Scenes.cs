@@ -50,6 +50,17 @@ public static class Scenes
         e.method = method; e.seconds = seconds; e.parameter = parameter; e.isTrigger = parameter != null && isTrigger; e.arg = arg;
     }
 
+    // A key hint on the HUD: each platform's panel with its map and run keys, all hidden until the hint shows one.
+    public static ControllerHelper KeyHints(string name)
+    {
+        var helper = Add<ControllerHelper>(name, Hud, false);
+        GameObject Key(string name) => Obj(name, helper.gameObject, false);
+        helper.KeyBoardPanel = Key("KeyboardPanel"); helper.XBoxPanel = Key("XboxPanel"); helper.PSPanel = Key("PSPanel"); helper.SwitchPanel = Key("SwitchPanel");
+        helper.KeyBoardMapKey = Key("M key"); helper.XBoxMapKey = Key("Xbox View"); helper.PSMapKey = Key("PS touchpad"); helper.SwitchMapKey = Key("Switch minus");
+        helper.KeyBoardRunKey = Key("Shift key"); helper.XBoxRunKey = Key("Xbox B"); helper.PSRunKey = Key("PS circle"); helper.SwitchRunKey = Key("Switch B");
+        return helper;
+    }
+
     // A dropped item: the player walks over it (or it flies to the player) and it goes into the inventory.
     // What lies on the street is a new game's: on Continue the save holds what lay there (LoadGame drops it again).
     public static GameObject Pickable(string item, int quantity, GameObject go)
