@@ -170,12 +170,12 @@ public static class CityLife
         crow.shouldNotDisappear = true;
     }
 
-    static ExitAndEnterManager Door(string name, float x, float y, EnterOrExit side)
+    public static ExitAndEnterManager Door(string name, float x, float y, EnterOrExit side, string place = "Library")
     {
         var go = At(name, x, y);
         Trigger(go);
         var door = go.AddComponent<ExitAndEnterManager>();
-        door.enterOrExit = side; door.PlaceName = "Library"; door.screenTransitionEffect = Transition;
+        door.enterOrExit = side; door.PlaceName = place; door.screenTransitionEffect = Transition;
         return door;
     }
 

@@ -43,11 +43,11 @@ public static class CityShops
         Add<Button>("Cancel", DialogPanel).onClick.AddListener(next.CancelButtonClick);
     }
 
-    // An object on the street at x: a sprite, a trigger the player walks into, and its prompt.
-    static MarkerHandler Place(string name, float x, GameObject parent = null)
+    // An object on the street at x (or inside a building, at y): a sprite, a trigger the player walks into, and its prompt.
+    static MarkerHandler Place(string name, float x, GameObject parent = null, float y = 0)
     {
         var go = Obj(name, parent);
-        go.transform.position = new Vector3(x, 0, 0);
+        go.transform.position = new Vector3(x, y, 0);
         go.AddComponent<SpriteRenderer>().sprite = new Sprite();
         var trigger = go.AddComponent<BoxCollider2D>();
         trigger.isTrigger = true; trigger.size = new Vector2(3, 2);
@@ -103,6 +103,7 @@ public static class CityShops
         checker.SuccessDialogNumber = 1; checker.FailDialogNumber = 0;
 
         QuestArrow = Add<Target>("QuestArrow", npc);
+        QuestArrow.enabled = false; // shown by a door out (ExitAndEnterManager) once the doctor's dialog has set it on
         quest.GMToEnable = Obj("LogsQuestDone", npc, false);
         quest.GMToEnable.AddComponent<PillarTutorialEnd>().dialogManager = MayorDialog;
         quest.GMToEnable.AddComponent<ShowTarget>().TargetToHide = QuestArrow;
@@ -126,18 +127,25 @@ public static class CityShops
         return walker;
     }
 
-    // J57: the clinic, left of the street's start. On a new game DoctorFirstRun puts the player in its
-    // bed (x 0) asleep; the doctor's drip clip ends in ResetDoctorDripAnimation, 3 s later holding
-    // StoryRun/Interact 2 s wakes the player, and the clock stops. The doctor (x -1.5) talks
-    // (Marker/Interact); his dialog's end holds DoctorFirstRunEnd and starts the clock again.
-    public const float ClinicBedX = 0, DoctorX = -1.5f;
+    // J57: the clinic, a building: its street door at x -3, its inside at y 200. On a new game DoctorFirstRun
+    // puts the player in its bed (0, 200) asleep; the doctor's drip clip ends in ResetDoctorDripAnimation, 3 s
+    // later holding StoryRun/Interact 2 s wakes the player, and the clock stops. The doctor (-1.5, 200) talks
+    // (Marker/Interact); his dialog's end holds DoctorFirstRunEnd and starts the clock again. The inside door
+    // by the bed (0.5, 200; the player wakes on it) leads out onto the street at x 0, where the quest arrows
+    // show again (Exit/Interact).
+    public const float ClinicBedX = 0, DoctorX = -1.5f, ClinicY = 200, ClinicExitX = 0.5f;
     public static DoctorFirstRun Opening;
     public static void Clinic()
     {
-        var bed = Place("ClinicBed", ClinicBedX);
+        var door = CityLife.Door("ClinicDoor", -3, 0, EnterOrExit.Enter, "Clinic");
+        var exit = CityLife.Door("ClinicExit", ClinicExitX, ClinicY, EnterOrExit.Exit, "Clinic");
+        door.isInside = true;
+        door.ExitPoint = exit.transform;
+        exit.ExitPoint = Obj("ClinicOutside").transform; // the street's start, x 0
+        var bed = Place("ClinicBed", ClinicBedX, null, ClinicY);
         bed.enabled = false;
         bed.GameObjectToBeEnabled = Object.FindObjectsOfType<MarkerHandler>().First(m => m.name == "Bed").GameObjectToBeEnabled; // sleeps as the bed does
-        var marker = Place("Doctor", DoctorX);
+        var marker = Place("Doctor", DoctorX, null, ClinicY);
         var doctor = marker.gameObject;
         var end = Obj("DoctorFirstRunEnd", doctor, false);
         var runEnd = end.AddComponent<DoctorFirstRunEnd>();

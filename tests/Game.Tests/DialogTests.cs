@@ -42,7 +42,7 @@ public class DialogTests : EngineTest
     {
         Street.Build();
         Street.Give(new LightItem { name = "Log", quantity = 5 });
-        Assert.True(QuestArrow.enabled);
+        QuestArrow.enabled = true; // as the clinic's door shows it once the doctor has sent the player on
         Talk();
         Assert.Equal("Two logs! Just what the town hall needed.", DialogPage.text);
         DialogNext.onClick.Invoke();
@@ -86,12 +86,13 @@ public class DialogTests : EngineTest
     }
 
     // J57: a new game opens in the clinic: asleep in its bed until StoryRun/Interact is held 2 s, then the
-    // doctor's dialog ends the opening; the clock, stopped on waking, runs again at its pace.
+    // doctor's dialog ends the opening; the clock, stopped on waking, runs again at its pace. J18: the mayor's
+    // arrow, set on by the doctor, shows once the player is out of the clinic's door on the street.
     [Fact]
     public void ANewGameWakesInTheClinicAndTheDoctorSendsThePlayerOn()
     {
         Steamworks.SteamUserStats.Achievements.Clear();
-        EngineHost.Build(() => { Scenes.CityCore(); CityShops.Build(); CityPlayer.Build(); Clinic(); });
+        EngineHost.Build(() => { Scenes.CityCore(); CityShops.Build(); CityPlayer.Build(); CityLife.Build(); Clinic(); });
         EngineHost.Run(6.2f);
         var tasks = Object.FindObjectOfType<TaskManager>().singleTasks;
         Assert.False(Scenes.Player.gameObject.activeSelf);
@@ -101,7 +102,7 @@ public class DialogTests : EngineTest
         InputSystemDriver.Release("StoryRun/Interact");
         EngineHost.Step(2);
         Assert.True(Scenes.Player.gameObject.activeSelf && !Opening.FirstRunCanvas.activeSelf && Opening.DoctorTutorialIndicator.activeSelf);
-        Assert.Equal(Vector3.zero, Scenes.Player.transform.position);
+        Assert.Equal(new Vector3(ClinicBedX, ClinicY, 0), Scenes.Player.transform.position);
         Assert.True(tasks.Find(t => t.id == "001").isDone);
         Assert.True(Steamworks.SteamUserStats.Achievements.ContainsKey("BROCULA_DEAD_OR_ALIVE"));
 
@@ -113,6 +114,11 @@ public class DialogTests : EngineTest
         Assert.False(Opening.Doctor.GetComponent<MarkerHandler>().enabled);
         Assert.True(Opening.BedSpriteRenderer.GetComponent<MarkerHandler>().enabled);
         Assert.True(tasks.Find(t => t.id == "002").isTracked && Object.FindObjectOfType<QuestTracker>().arrowTargets[0].isEnabled);
+        Assert.False(QuestArrow.enabled);
+        InputSystemDriver.Tap("Exit/Interact"); // woken on the door by the bed
+        EngineHost.Run(1.5f);
+        Assert.Equal(Vector3.zero, Scenes.Player.transform.position);
+        Assert.True(QuestArrow.enabled);
         var clock = Object.FindObjectOfType<DayAndNightCycle>();
         float left = clock.GetResetTimer();
         EngineHost.Run(5);
