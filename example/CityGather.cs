@@ -128,7 +128,7 @@ public static class CityGather
         Altar = Upgradable("Altar", 298, 2, 1, Church, "Apple", "Apple", "Apple", "Apple");
 
         // J17 (292, 2.5): Bat by the castle pillar, a step up off the street: walking up to him picks his line
-        // (the pillar's first level done or not); Marker/Interact talks.
+        // (the pillar mended, at any level, or not); Marker/Interact talks.
         var bat = Trigger<PillarUpgradeBatDialogSelector>("PillarBat", 292);
         bat.transform.position = new Vector3(292, 2.5f, 0);
         bat.GetComponent<BoxCollider2D>().size = new Vector2(1, 1);

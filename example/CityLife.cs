@@ -116,6 +116,7 @@ public static class CityLife
         foreach (GameObject step in Object.FindObjectOfType<QuestTracker>().GameObjects)
             if (step.GetComponent<MayorSecondRunEnd>() is MayorSecondRunEnd mayorDone) mayorDone.FarmerMarkerHandler = farmerMarker;
         farmerDialog.CharacterDialogs[0] = CityShops.Pages("The mayor sent you? I need a crate for my first order.", "Throw one onto my crate pile by the field; I pay when I go home at night.");
+        for (int i = 1; i < 8; i++) farmerDialog.CharacterDialogs[i].text = new string[1]; // where his payouts move him: a page each ("Farmer<i>_0")
         CityShops.Speaks(farmerDialog);
         farmerDialog.gameObject.AddComponent<NPCAchievmentTracker>().PersonId = 2;
         var boxes = Object.FindObjectOfType<BoxStockPileCollection>();

@@ -76,10 +76,10 @@ public static class CityShops
     // A dialog shown in the dialog box (built with this part).
     public static void Speaks(DialogManager dialog) { dialog.DialogPanel = DialogPanel; dialog.DialogText = DialogPage; dialog.NPCNameText = DialogName; }
 
-    // J17, J18: the mayor asks for 2 logs (the store sells them): the end of that first dialog unlocks
-    // the garage and drops a Work Permit where he stands; with the logs, the quest dialog's last page
-    // takes them, unlocks the coffee shop and the restaurant and the farmer's prompt; its quest arrow
-    // hides and the mayor moves on to his next dialog.
+    // J17, J18: the mayor's first talk asks for 2 logs (the store sells them), whatever the player holds: its
+    // end completes task 002, unlocks the garage, drops a Work Permit where he stands and moves him on to his
+    // reminder; from then on, coming by with the logs, the quest dialog's last page takes them, unlocks the
+    // coffee shop and the restaurant and the farmer's prompt; its quest arrow hides and the mayor moves on.
     public static void MayorNpc(float x)
     {
         var marker = Place("Mayor", x);
@@ -91,16 +91,19 @@ public static class CityShops
         var ask = Pages("Welcome to town!", "Could you bring me 2 logs? The store sells them.");
         ask.GMToEnable = firstRun.gameObject;
         var quest = new Dialog { text = new[] { "Two logs! Just what the town hall needed.", "Thank you." }, hasQuest = true, questString = "BRING_LOGS" };
-        MayorDialog = Talk(npc, "Mayor", ask, quest, Pages("Enjoy the town."));
+        MayorDialog = Talk(npc, "Mayor", ask, Pages("Two logs, remember? The store sells them."), quest, Pages("Enjoy the town."));
+        firstRun.gameObject.AddComponent<CompleteTask>().TaskId = "002";
+        var reminder = firstRun.gameObject.AddComponent<MayorSecondRun>();
+        reminder.dialogManager = MayorDialog; reminder.CurrentQuestDialogNum = 1;
         MayorDialog.gameObject.AddComponent<NPCAchievmentTracker>().PersonId = 1;
         marker.GameObjectToBeEnabled = MayorDialog.gameObject;
         Mayor = npc.AddComponent<NPCHandler>();
         Mayor.dialogManager = MayorDialog;
-        Mayor.nPCQuestManagers = new List<NPCQuestManager> { new NPCQuestManager { QuestName = "BRING_LOGS", DialogNum = 1, isNotDoneByNPCManager = true,
+        Mayor.nPCQuestManagers = new List<NPCQuestManager> { new NPCQuestManager { QuestName = "BRING_LOGS", DialogNum = 2, isNotDoneByNPCManager = true,
             hasQuestItems = true, questItems = new List<QuestItems> { new QuestItems { ItemName = "Log", ItemQuantity = 2 } } } };
         var checker = npc.AddComponent<ObjectToDialogChecker>();
         checker.dialogManager = MayorDialog; checker.ItemName = "Log"; checker.ItemQuantity = 2;
-        checker.SuccessDialogNumber = 1; checker.FailDialogNumber = 0;
+        checker.SuccessDialogNumber = 2; checker.FailDialogNumber = 1;
 
         QuestArrow = Add<Target>("QuestArrow", npc);
         quest.GMToEnable = Obj("LogsQuestDone", npc, false);

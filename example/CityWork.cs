@@ -234,9 +234,10 @@ public static class CityWork
         At(sermon.gameObject, PulpitX);
         Trigger(sermon.gameObject);
         sermon.DayAvailable = 0;
-        Object.FindObjectOfType<TaskManager>().singleTasks.Add(new SingleTask { id = "031", isVisible = true }); // the weekly sermon's task
+        Object.FindObjectOfType<TaskManager>().singleTasks.Add(new SingleTask { id = "031" }); // the weekly sermon's task
         sermon.SermonTimer = 3;
         sermon.SermonStarterPanel = Obj("SermonStarterPanel", Hud, false);
+        sermon.SermonStarterPanel.AddComponent<ShowTask>().TaskId = "031"; // shown with the pulpit's prompt
         Img("Progress", sermon.SermonStarterPanel).gameObject.AddComponent<KeyProgressManager>();
         sermon.SermonPlayer = At(Obj("Preacher", null, false), PulpitX, 4);
         sermon.SermonPlayer.AddComponent<Animator>();

@@ -21,9 +21,8 @@ public class PillarUpgradeBatDialogSelector : MonoBehaviour
     {
         if (collision.CompareTag("Player"))
         {
-            // Only upgrade level exactly 1 picks the success dialog; higher levels get the fail
-            // line too.
-            if (upgradeManager.UpgradeLevel == 1)
+            // Any mended level (1 and up) picks the success dialog; level 0 the fail line.
+            if (upgradeManager.UpgradeLevel >= 1)
             {
                 dialogManager.CurrentQuestDialogNumber = SuccessDialogNum;
             }

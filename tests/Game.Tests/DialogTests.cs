@@ -3,8 +3,8 @@ using UnityEngine.InputSystem;
 using Xunit;
 using static CityShops;
 
-// J17, J18: the mayor (x 10) talks from his marker; short of logs he asks for 2, with them his quest
-// dialog's last page takes them, hides his quest arrow and moves him on to his next dialog.
+// J17, J18: the mayor (x 10) talks from his marker; his first talk asks for 2 logs, whatever the bag holds;
+// coming back with them, his quest dialog's last page takes them, hides his quest arrow and moves him on.
 public class DialogTests : EngineTest
 {
     static void Talk()
@@ -18,7 +18,6 @@ public class DialogTests : EngineTest
     public void MarkerOpensTheAskingDialogWhichPagesAndCloses()
     {
         Street.Build();
-        Street.Give(new LightItem { name = "Log", quantity = 1 }); // one short: the checker picks the asking dialog
         Talk();
         Assert.True(MayorDialog.gameObject.activeSelf && DialogPanel.activeSelf);
         Assert.Equal(("Mayor", "Welcome to town!"), (DialogName.text, DialogPage.text));
@@ -44,6 +43,9 @@ public class DialogTests : EngineTest
         Street.Give(new LightItem { name = "Log", quantity = 5 });
         Assert.True(QuestArrow.enabled);
         Talk();
+        Assert.Equal("Welcome to town!", DialogPage.text); // the ask, logs held or not
+        DialogNext.onClick.Invoke(); DialogNext.onClick.Invoke();
+        Talk();
         Assert.Equal("Two logs! Just what the town hall needed.", DialogPage.text);
         DialogNext.onClick.Invoke();
         Assert.False(Mayor.nPCQuestManagers[0].isDone);
@@ -52,7 +54,7 @@ public class DialogTests : EngineTest
         Assert.True(Mayor.nPCQuestManagers[0].isDone);
         Assert.Equal(3, Street.Items.GetItemQuantity("Log"));
         Assert.False(DialogPanel.activeSelf);
-        Assert.Equal(2, MayorDialog.CurrentQuestDialogNumber);
+        Assert.Equal(3, MayorDialog.CurrentQuestDialogNumber);
         Assert.False(QuestArrow.enabled);
         EngineHost.Step(2);
         Assert.False(Object.FindObjectOfType<BatNotificationManager>().BatNotficationPanel.activeSelf); // taken, not "Your Log broke."
@@ -61,13 +63,13 @@ public class DialogTests : EngineTest
         Assert.Equal("Enjoy the town.", DialogPage.text);
     }
 
-    // J17: the end of his asking dialog unlocks the garage and drops a Work Permit where he stands; the end of
-    // his quest unlocks the coffee shop and the restaurant and turns on the farmer's prompt (J44: talking counts).
+    // J17, J18: the end of his asking dialog completes task 002, unlocks the garage and drops a Work Permit where he
+    // stands; the end of his quest unlocks the coffee shop and the restaurant and turns on the farmer's prompt (J44: talking counts).
     [Fact]
     public void TheMayorsStepsUnlockTheWorkplacesAndTheFarmersPrompt()
     {
         Steamworks.SteamUserStats.Achievements.Clear();
-        EngineHost.Build(() => { Scenes.CityCore(); CityShops.Build(); CityWork.Build(); CityLife.Build(); });
+        EngineHost.Build(() => { Scenes.CityCore(); CityShops.Build(); CityWork.Build(); CityLife.Build(); CityPlayer.Build(); });
         EngineHost.Step();
         var work = Object.FindObjectOfType<WorkManager>();
         var farmer = CityLife.Farmer.GetComponent<MarkerHandler>();
@@ -78,6 +80,7 @@ public class DialogTests : EngineTest
         Assert.Equal(new[] { true, false, false }, work.workingPlace.ConvertAll(p => p.isUnlocked));
         Assert.Equal(1, Street.Items.GetItemQuantity("Work Permit"));
         Assert.True(Steamworks.SteamUserStats.Achievements.ContainsKey("BROCULA_TALKEDTOMAYOR"));
+        Assert.True(Object.FindObjectOfType<TaskManager>().singleTasks.Find(t => t.id == "002").isDone);
 
         Street.Items.AddItem(new LightItem { name = "Log", quantity = 2 });
         Talk();

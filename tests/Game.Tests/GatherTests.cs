@@ -192,6 +192,10 @@ public class GatherTests : EngineTest
         Scenes.Player.transform.position = new Vector3(292, 2.5f, 0);
         EngineHost.Step(3);
         Assert.Equal(1, Find<PillarUpgradeBatDialogSelector>().dialogManager.CurrentQuestDialogNumber);
+        CityGather.Pillar.UpgradeLevel = 2; // and at the next levels
+        Scenes.Player.transform.position = new Vector3(292, 0, 0); EngineHost.Step();
+        Scenes.Player.transform.position = new Vector3(292, 2.5f, 0); EngineHost.Step(3);
+        Assert.Equal(1, Find<PillarUpgradeBatDialogSelector>().dialogManager.CurrentQuestDialogNumber);
     }
 
     [Fact]

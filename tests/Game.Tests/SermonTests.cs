@@ -33,6 +33,8 @@ public class SermonTests : EngineTest
         // On the sermon's day, holding Interact at the pulpit starts it; the preacher ends it after 20 s.
         player.transform.position = Find<SermonStarter>().transform.position;
         EngineHost.Step();
+        var task = Find<TaskManager>().singleTasks.Single(t => t.id == "031");
+        Assert.True(task.isVisible); // shown with the pulpit's prompt
         InputSystemDriver.Press("SermonStarter/Interact");
         EngineHost.Run(1.1f);
         InputSystemDriver.Release("SermonStarter/Interact");
@@ -44,7 +46,7 @@ public class SermonTests : EngineTest
         Assert.True(player.Money > 0);
         Assert.Equal("$" + player.Money, Find<StatsManager>().MoneyText.text);
         Assert.StartsWith("You received $", Shown()[0]);
-        Assert.True(Find<TaskManager>().singleTasks.Single(t => t.id == "031").isDone);
+        Assert.True(task.isDone);
 
         EngineHost.Run(2f);
         Assert.Equal("0", table.CakeText.text);

@@ -10,9 +10,9 @@ public class TownTests : EngineTest
     PlayerController player;
     DayAndNightCycle clock;
 
-    void Build(float secondsToDayEnd = 120)
+    void Build(float secondsToDayEnd = 120, bool shops = false)
     {
-        EngineHost.Build(() => { Scenes.CityCore(); CityLife.Build(); });
+        EngineHost.Build(() => { Scenes.CityCore(); if (shops) CityShops.Build(); CityLife.Build(); });
         player = Scenes.Player;
         clock = Find<DayAndNightCycle>();
         clock.secondsToDayEnd = secondsToDayEnd;
@@ -96,11 +96,12 @@ public class TownTests : EngineTest
     }
 
     // J40: the farmer's prompt (on once the mayor's quest is done) opens his first order: his crate pile alone
-    // is offered; the box lying by it, thrown onto it, lands there and is paid for when he leaves at night.
+    // is offered; the box lying by it, thrown onto it, lands there and is paid for when he leaves at night;
+    // then he has a line of his own for it.
     [Fact]
     public void FarmersFirstOrderOffersHisCratePileAndPaysForABoxThrownOntoIt()
     {
-        Build(30);
+        Build(30, shops: true); // the dialog box he talks through
         var boxes = Find<BoxStockPileCollection>();
         boxes.boxStockPileManagers.Add(Scenes.Add<BoxStockPileManager>("OtherPile")); // a box slot elsewhere (J24's)
         CityLife.Farmer.GetComponent<MarkerHandler>().enabled = true; // the mayor's quest done (DialogTests plays it)
@@ -121,6 +122,10 @@ public class TownTests : EngineTest
         Assert.True(CityLife.CratePile.hasBox);
         EngineHost.Run(30); // night: he walks home
         Assert.Equal((70f, false), (player.Money, CityLife.CratePile.hasBox));
+        Walk(458, 0);
+        InputSystemDriver.Tap("Marker/Interact");
+        EngineHost.Step(2);
+        Assert.Equal("Thanks for the crate! Bring me more boxes; I pay for each one at night.", CityShops.DialogPage.text);
     }
 
     // J17: the witch's greeting moves her on to her next line; leaving her runs WITCH_RESET_DIALOGUE: back to it.
