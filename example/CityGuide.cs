@@ -215,10 +215,7 @@ public static class CityGuide
         saw.CraftingInitiatorName = "SawHorse"; saw.ShouldUseItemsFromAnotherObject = true;
         saw.RecepiePanelPrefab = CityShops.Stove.RecepiePanelPrefab; saw.ProgressBarSliderPrefab = CityShops.Stove.ProgressBarSliderPrefab;
         saw.ProgressBarSliderLocation = station.transform;
-        var flitch = Prefab("Flitch");
-        flitch.AddComponent<SpriteRenderer>();
-        flitch.AddComponent<BoxCollider2D>().isTrigger = true;
-        flitch.AddComponent<PickableItem>().item = new LightItem { name = "Flitch", quantity = 1 };
+        var flitch = Pickable("Flitch", 1, Prefab("Flitch"));
         saw.recepies = new List<Recepie> { new Recepie { RecepieName = "Flitch", TimeToCook = 1, RecepieQuantity = 2, RecepiePrefab = flitch,
             recepieItems = new[] { new RecepieItem { ItemName = "Log", ItemQuantity = 1 } }, extractedSkillPoints = new List<ExtractedSkillPoints>() } };
         var preinit = Obj("Preinit", station, false);

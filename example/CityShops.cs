@@ -1,4 +1,4 @@
-// A part of the main city: the clinic's opening (J57), the NPC with dialogs and a quest with its arrow (J17, J18), the shop (J20), a crafting station (J21), a chest (J26), a placement table (J27), the unlock screen (J45).
+// A part of the main city: the clinic's opening (J57), the NPC with dialogs and a quest with its arrow (J17, J18), the shops (J20) with the hardware shop's tutorial (J19), a crafting station (J21), a chest (J26), a placement table (J27), the unlock screen (J45).
 using System.Collections.Generic;
 using System.Linq;
 using Cinemachine;
@@ -37,6 +37,7 @@ public static class CityShops
         ChestBox(40);
         Workbench(50);
         UnlockBoard(60);
+        HardwareShop(235);
         var next = Add<DialogCanvasEventHandler>("DialogButtons", DialogPanel);
         next.dialogManagers = new[] { MayorDialog, GrocerDialog };
         DialogNext.onClick.AddListener(next.NextButtonClick);
@@ -174,20 +175,48 @@ public static class CityShops
     // J20: the general store: Interact opens Buy / Talk / Sell; Buy and Sell hold BuyManager/Buy.
     public static void Shop(float x)
     {
-        var marker = Place("GeneralStore", x);
+        var menu = ShopMenu = Store("GeneralStore", x, "Grocer", "General store", Pages("Fresh bread every morning.", "Logs and stones too, for builders."), ("Bread", 10), ("Log", 4), ("Stone", 4));
+        GrocerDialog = menu.dialogOpener.GetComponent<DialogManager>();
+        var buy = Buy = menu.buyManagerOpener.GetComponent<BuyCanvasManager>();
+        menu.ShowSell = true;
+
+        var sell = Sell = Add<SellCanvasManager>("Sell", menu.transform.parent.gameObject, false);
+        sell.buyItems = new List<BuyItem> { new BuyItem { ItemName = "Apple", Price = 5 }, new BuyItem { ItemName = "Toast", Price = 15 } };
+        sell.ItemsPerColumn = 5;
+        sell.BuyCanvas = Obj("SellCanvas", null, false);
+        sell.PanelParent = Obj("Panels", sell.gameObject);
+        sell.StoreText = Txt("Store", sell.BuyCanvas); sell.TotalPrice = Txt("Total", sell.BuyCanvas); sell.StoreName = buy.StoreName;
+        sell.ItemDescriptionBox = Txt("Description", sell.BuyCanvas); sell.ItemStatsBox = Txt("Stats", sell.BuyCanvas);
+        sell.BuySlider = Add<Slider>("Slider", sell.BuyCanvas); sell.SliderFill = Obj("Fill", sell.BuyCanvas, false);
+        sell.BuyListItemPanelPrefab = buy.BuyListItemPanelPrefab; sell.MoneyConsumedPrefab = buy.MoneyConsumedPrefab;
+        menu.sellManagerOpener = sell.gameObject;
+    }
+
+    // J19, J20: the hardware shop (x 235, past Bat's roost): Interact opens Talk / Buy, the town's tools. It
+    // holds the hardware shop's tutorial, whose quest arrow and indicator show when the first Stone Axe breaks.
+    public static BuySellTalkManager HardwareMenu;
+    public static void HardwareShop(float x)
+    {
+        HardwareMenu = Store("HardwareShop", x, "Smith", "Hardware shop", Pages("Axes and picks wear out. I sell new ones."), ("Stone Axe", 20), ("Pick Axe", 25));
+        Object.FindObjectOfType<HardwareShopTutorialManager>().transform.SetParent(HardwareMenu.transform.parent, false);
+    }
+
+    // A store on the street at x: its keeper's menu (Talk / Buy), his talk and the buy screen of what he sells.
+    static BuySellTalkManager Store(string name, float x, string person, string storeName, Dialog talk, params (string item, int price)[] sold)
+    {
+        var marker = Place(name, x);
         var keeper = marker.gameObject;
-        var menu = ShopMenu = Add<BuySellTalkManager>("Menu", keeper, false);
+        var menu = Add<BuySellTalkManager>("Menu", keeper, false);
         marker.GameObjectToBeEnabled = menu.gameObject;
         menu.markerHandler = marker;
-        menu.ShowBuy = menu.ShowSell = menu.ShowTalk = true;
-        menu.BuySellTalkCanvas = Obj("ShopMenuCanvas", null, false);
+        menu.ShowBuy = menu.ShowTalk = true;
+        menu.BuySellTalkCanvas = Obj(name + "MenuCanvas", null, false);
         menu.BuySellTalkPanel = Obj("Panel", menu.BuySellTalkCanvas);
         foreach (var f in new[] { "BuyPanel", "SellPanel", "TalkPanel", "BuyArrow", "SellArrow", "TalkArrow" })
             typeof(BuySellTalkManager).GetField(f).SetValue(menu, Obj(f, menu.BuySellTalkPanel));
         menu.PersonNameText = Txt("Name", menu.BuySellTalkPanel);
-        menu.PersonName = "Grocer";
-        GrocerDialog = Talk(keeper, "Grocer", Pages("Fresh bread every morning.", "Logs and stones too, for builders."));
-        menu.dialogOpener = GrocerDialog.gameObject;
+        menu.PersonName = person;
+        menu.dialogOpener = Talk(keeper, person, talk).gameObject;
 
         var row = Prefab("ShopRow");
         row.AddComponent<Image>();
@@ -199,10 +228,10 @@ public static class CityShops
 
         var b = Obj("Buy", keeper, false);
         b.AddComponent<AudioSource>();
-        var buy = Buy = b.AddComponent<BuyCanvasManager>();
+        var buy = b.AddComponent<BuyCanvasManager>();
         BuyItem Sold(string item, int price) => new BuyItem { ItemName = item, Price = price, ItemPrefab = Pickable(item, 1, Prefab(item + "Drop")) }; // dropped when the bag is full
-        buy.buyItems = new List<BuyItem> { Sold("Bread", 10), Sold("Log", 4), Sold("Stone", 4) };
-        buy.ItemsPerColumn = 5; buy.StoreName = "General store";
+        buy.buyItems = sold.Select(s => Sold(s.item, s.price)).ToList();
+        buy.ItemsPerColumn = 5; buy.StoreName = storeName;
         buy.BuyCanvas = Obj("BuyCanvas", null, false);
         buy.PanelParent = Obj("Panels", b); buy.ItemPanel = Obj("Items", buy.PanelParent); // rows are built while BuyCanvas is off
         buy.StoreText = Txt("Store", buy.BuyCanvas); buy.TotalPrice = Txt("Total", buy.BuyCanvas);
@@ -213,17 +242,7 @@ public static class CityShops
         buy.scrollRect = Add<ScrollRect>("Scroll", buy.BuyCanvas);
         buy.scrollRect.content = (RectTransform)buy.ItemPanel.transform; buy.scrollRect.viewport = (RectTransform)buy.PanelParent.transform;
         menu.buyManagerOpener = b;
-
-        var sell = Sell = Add<SellCanvasManager>("Sell", keeper, false);
-        sell.buyItems = new List<BuyItem> { new BuyItem { ItemName = "Apple", Price = 5 }, new BuyItem { ItemName = "Toast", Price = 15 } };
-        sell.ItemsPerColumn = 5;
-        sell.BuyCanvas = Obj("SellCanvas", null, false);
-        sell.PanelParent = Obj("Panels", sell.gameObject);
-        sell.StoreText = Txt("Store", sell.BuyCanvas); sell.TotalPrice = Txt("Total", sell.BuyCanvas); sell.StoreName = buy.StoreName;
-        sell.ItemDescriptionBox = Txt("Description", sell.BuyCanvas); sell.ItemStatsBox = Txt("Stats", sell.BuyCanvas);
-        sell.BuySlider = Add<Slider>("Slider", sell.BuyCanvas); sell.SliderFill = Obj("Fill", sell.BuyCanvas, false);
-        sell.BuyListItemPanelPrefab = row; sell.MoneyConsumedPrefab = money;
-        menu.sellManagerOpener = sell.gameObject;
+        return menu;
     }
 
     // The crafting canvas every station shows (its references are copied from the original).
@@ -425,8 +444,12 @@ public static class CityShops
                 + $"; prompts: doctor {(Opening.Doctor.activeSelf && Opening.Doctor.GetComponent<MarkerHandler>().enabled ? "on" : "off")}, clinic bed {(Opening.BedSpriteRenderer.GetComponent<MarkerHandler>().enabled ? "on" : "off")}");
         var open = new List<string>();
         if (DialogPanel.activeInHierarchy) open.Add($"dialog {DialogName.text}: {DialogPage.text}");
-        if (ShopMenu.BuySellTalkCanvas.activeSelf) open.Add("shop menu, " + (ShopMenu.BuyArrow.activeSelf ? "Buy" : ShopMenu.SellArrow.activeSelf ? "Sell" : "Talk") + " selected");
-        foreach (var (name, canvas, rows, total) in new[] { ("buy", Buy.BuyCanvas, Buy.PanelParent, Buy.TotalPrice), ("sell", Sell.BuyCanvas, Sell.PanelParent, Sell.TotalPrice) })
+        var tools = HardwareMenu.buyManagerOpener.GetComponent<BuyCanvasManager>();
+        var tutorial = HardwareMenu.transform.parent.GetComponentInChildren<HardwareShopTutorialManager>();
+        if (tutorial.GetComponent<Target>().enabled) open.Add("hardware shop's quest arrow on" + (tutorial.HardwareShopTutorialIndicator.activeSelf ? ", its indicator on" : ""));
+        foreach (var menu in new[] { ShopMenu, HardwareMenu })
+            if (menu.BuySellTalkCanvas.activeSelf) open.Add($"{menu.PersonName}'s menu, " + (menu.BuyArrow.activeSelf ? "Buy" : menu.SellArrow.activeSelf ? "Sell" : "Talk") + " selected");
+        foreach (var (name, canvas, rows, total) in new[] { ("buy", Buy.BuyCanvas, Buy.PanelParent, Buy.TotalPrice), ("sell", Sell.BuyCanvas, Sell.PanelParent, Sell.TotalPrice), ("tools", tools.BuyCanvas, tools.PanelParent, tools.TotalPrice) })
             if (canvas.activeSelf) open.Add($"{name}: {Texts(rows)}; total {total.text}");
         if (Stove.CraftingCanvas.activeSelf) open.Add($"{Stove.CraftingCanvasName.text}: {Texts(Stove.contentArea)}");
         if (Chest.TrunkCanvas.activeSelf) open.Add($"chest: {Texts(Chest.TrunkContentArea)} ({Chest.SpaceInTrunkText.text}); you: {Texts(Chest.InventoryContentArea)} ({Chest.SpaceInInventoryText.text})");

@@ -386,7 +386,7 @@ public static class Scenes
         catMarker.GameObjectToBeEnabled.AddComponent<CatDepositManager>().catPetting = petting;
         var hardware = Obj("HardwareShopTutorial");
         hardware.AddComponent<Target>().enabled = false; // the quest arrow to the hardware shop
-        hardware.AddComponent<HardwareShopTutorialManager>().HardwareShopTutorialIndicator = Obj("HardwareShopIndicator", null, false);
+        hardware.AddComponent<HardwareShopTutorialManager>().HardwareShopTutorialIndicator = Obj("HardwareShopIndicator", hardware, false); // the hardware shop holds them (CityShops)
         var tableSaves = new PlacementTableSaveManager[4];
         for (int i = 0; i < 4; i++)
         {

@@ -331,6 +331,8 @@ public class SellCanvasManager : MonoBehaviour
         {
             Destroy(MoneyConsumedGM);
         }
+        // The store's marker is marked for extraction, so Interact opens the menu again.
+        GetComponentInParent<MarkerHandler>().needsExtraction = true;
         this.playerController.HandleDialogHiding();
         this.gameObject.SetActive(false);
     }

@@ -156,15 +156,25 @@ public class GuideTests : EngineTest
     }
 
     [Fact]
-    public void The_first_broken_stone_axe_points_to_the_hardware_shop_once()
+    public void The_first_broken_stone_axe_points_to_the_hardware_shop_once_where_another_is_bought()
     {
         Scenes.Items.Find(i => i.name == "Stone Axe").totalHealth = 1;
         var items = Scenes.Player.GetComponent<ItemManager>();
-        items.items.Add(new LightItem { name = "Stone Axe", quantity = 2 });
+        items.items.Add(new LightItem { name = "Stone Axe", quantity = 1 });
         var tutorial = Find<HardwareShopTutorialManager>();
         items.UseItem("Stone Axe", "");
         EngineHost.Step(2);
         Assert.True(tutorial.HardwareShopTutorialIndicator.activeSelf && tutorial.GetComponent<Target>().enabled);
+        Walk(tutorial.transform.position.x);
+        Tap("Marker/Interact");
+        InputSystemDriver.Move("BuySellTalkManager/Select", new Vector2(-1, 0)); // Talk to Buy
+        Tap("BuySellTalkManager/Interact");
+        InputSystemDriver.Move("BuyManager/Select", new Vector2(1, 0)); // one of the first row, the Stone Axe
+        EngineHost.Step();
+        InputSystemDriver.Move("BuyManager/Select", Vector2.zero);
+        InputSystemDriver.Press("BuyManager/Buy");
+        EngineHost.Run(1.1f);
+        Assert.Equal((1, 30f), (items.GetItemQuantity("Stone Axe"), Scenes.Player.Money));
         tutorial.HardwareShopTutorialIndicator.SetActive(false);
         items.UseItem("Stone Axe", "");
         Assert.False(tutorial.HardwareShopTutorialIndicator.activeSelf);
@@ -220,7 +230,7 @@ public class GuideTests : EngineTest
         EngineHost.Run(6);
         Assert.Equal((5, 207.5f, true), (Talk.CurrentQuestDialogNumber, CityGuide.Bat.transform.position.x, BatIndicator.activeSelf));
 
-        Walk(205);
+        Walk(204.4f); // the drops fly to a player standing by them
         Tap("Marker/Interact");
         Assert.Equal(("Sawhorse", "Flitch"), (CityGuide.SawHorse.CraftingCanvasName.text, CityGuide.SawHorse.contentArea.GetComponentInChildren<Text>().text));
         Tap("Crafting/AddToCraft"); Tap("Crafting/Close");

@@ -63,6 +63,9 @@ public class ShopTests : EngineTest
         Stick("BuyManager", 1, 0); Stick("BuyManager", 1, 0); Stick("BuyManager", 1, 0);
         Hold();
         Assert.Equal((0, 45f, "$45"), (Street.Items.GetItemQuantity("Apple"), player.Money, hud.text));
+        InputSystemDriver.Tap("BuyManager/Close");
+        EngineHost.Step();
+        Open(0, false); // closing the sell screen leaves the prompt on too
     }
 
     // An item without a description hides the box; the next item with one shows it again.
