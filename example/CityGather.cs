@@ -126,6 +126,9 @@ public static class CityGather
         Castle.BatNPC = Enumerable.Range(1, 3).Select(i => Obj("BatHelper" + i, Castle.gameObject, false)).ToList();
         Pillar = Upgradable("Pillar", 292, 1, 0, Castle, "Apple", "Apple", "Berry");
         Altar = Upgradable("Altar", 298, 2, 1, Church, "Apple", "Apple", "Apple", "Apple");
+        // J38: CityWork's sermon counts its believers by this church's stage and their blood odds by the altar's level.
+        var sermon = Object.FindObjectOfType<SermonStarter>().PeopleSpawner;
+        if (sermon) { var people = sermon.GetComponent<SermonPeopleSpawner>(); people.ChurchUpdater = Church; people.ChurchPillars.Add(Altar.GetComponentInParent<UpgradeTracker>()); }
 
         // J17 (292, 2.5): Bat by the castle pillar, a step up off the street: walking up to him picks his line
         // (the pillar's first level done or not); Marker/Interact talks.
@@ -171,6 +174,7 @@ public static class CityGather
 
     static GameObject Carryable(string item, GameObject go)
     {
+        Laid(go);
         go.AddComponent<SpriteRenderer>().sprite = new Sprite();
         go.AddComponent<Rigidbody2D>();
         go.AddComponent<CircleCollider2D>();

@@ -146,6 +146,7 @@ public static class CityPlayer
     static void Gem(SkillPointType type, float x)
     {
         var gem = At(Add<PickableSkillPoint>(type + "Gem"), x);
+        Laid(gem.gameObject);
         gem.gameObject.AddComponent<SpriteRenderer>();
         gem.gameObject.AddComponent<CircleCollider2D>().isTrigger = true;
         gem.skillPointType = type;

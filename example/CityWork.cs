@@ -195,9 +195,6 @@ public static class CityWork
         var odds = Add<ChurchProbabilityTracker>("ChurchProbability");
         odds.PeopleToSpawn = 2; odds.MaxPeopleToSpawn = 10; odds.MaxBloodOfFaithSpawnProbability = 0.5f;
         odds.BloodOfFaithSpawnProbability = 0.1f; odds.CakeProbability = odds.JuiceProbability = 0.1f; odds.PillarProbability = 0.05f;
-        var church = At(Obj("Church"), ChurchX, 3).AddComponent<CastleUpdater>();
-        church.gameObject.AddComponent<SpriteRenderer>();
-        church.isChurch = true; church.SaveId = "Church"; church.CastleSprites = Sprites(4).ToList();
         var entry = At(Obj("ChurchEntry"), ChurchX, 1).AddComponent<ExitAndEnterManager>();
         entry.HasExitPoint = true;
         entry.ExitPoint = At(Obj("ChurchDoorStep"), ChurchX).transform;
@@ -227,8 +224,7 @@ public static class CityWork
         people.TimeToWaitForEachSpawn = 1;
         people.Destination = At(Obj("ChurchSeats"), ChurchX, 6).transform;
         people.churchEntry = entry;
-        people.ChurchPillars = new List<UpgradeTracker>();
-        people.ChurchUpdater = church;
+        people.ChurchPillars = new List<UpgradeTracker>(); // the church and its altar: CityGather's (x 300, 298)
 
         var sermon = Object.FindObjectOfType<SermonStarter>();
         At(sermon.gameObject, PulpitX);

@@ -65,13 +65,16 @@ public static class Scenes
     // What lies on the street is a new game's: on Continue the save holds what lay there (LoadGame drops it again).
     public static GameObject Pickable(string item, int quantity, GameObject go)
     {
-        if (go.activeInHierarchy && SystemPlayerDataForPrefs.current?.LoadFromSave == 0) go.SetActive(false);
+        Laid(go);
         go.AddComponent<SpriteRenderer>().sprite = new Sprite();
         go.AddComponent<BoxCollider2D>().isTrigger = true;
         var p = go.AddComponent<PickableItem>();
         p.item = new LightItem { name = item, quantity = quantity }; p.Speed = 5;
         return go;
     }
+
+    // An item laid on the street (not a prefab) for a new game only: on Continue it stays off.
+    public static void Laid(GameObject go) { if (go.activeInHierarchy && SystemPlayerDataForPrefs.current?.LoadFromSave == 0) go.SetActive(false); }
 
     /// <summary>What lives across scenes (DontDestroyOnLoad): Steam, prefs, achievements, analytics. Built once.</summary>
     public static void Persistent()

@@ -181,11 +181,15 @@ public class PlatformTests : EngineTest
         var speed = Named("DevPanel").GetComponent<SpeedIncreament>();
         speed.gameObject.SetActive(true);
         void Click(string name) => Named(name).GetComponent<Button>().onClick.Invoke();
+        // A 1 s walk (5 a second at x1): the fixed steps follow the scaled time.
+        float Walk() { InputSystemDriver.Move("Player/Movement", new Vector2(1, 0)); EngineHost.Step(); float x = player.transform.position.x; EngineHost.Run(1); InputSystemDriver.Move("Player/Movement", Vector2.zero); return player.transform.position.x - x; }
         Click("Faster");
         Assert.Equal(("x2", 2f), (speed.text.text, Time.timeScale));
+        Assert.Equal(10f, Walk(), 2);
         Click("Slower");
         Click("Slower");
         Assert.Equal(("x(0.5)", 0.5f), (speed.text.text, Time.timeScale));
+        Assert.Equal(2.5f, Walk(), 2);
         Click("Reset");
         EngineHost.Step();
         Assert.Equal(("x1", 1f), (speed.text.text, Time.timeScale));

@@ -110,6 +110,8 @@ public class SaveTests : EngineTest
         c = City.Build();
         EngineHost.Run(3);
         Assert.Equal(lying, Lying());
+        Assert.All(UnityEngine.Object.FindObjectsOfType<CarryableItem>(), i => Assert.Equal("Chicken(Clone)", i.name)); // the carton, boxes, gems: a new game's
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType<PickableSkillPoint>());
         Assert.False(CityLife.Desk.enabled);
         Assert.Equal(new Vector3(422, 101, 0), CityLife.Librarian.transform.position);
         Assert.Equal(new Vector3(445, 0, 0), CityLife.Farmer.transform.position);

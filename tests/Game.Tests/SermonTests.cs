@@ -10,7 +10,7 @@ public class SermonTests : EngineTest
     [Fact]
     public void CakesOnTheGiftTableDrawBelieversWhoDonate()
     {
-        EngineHost.Build(() => { Scenes.CityCore(); CityWork.Build(); });
+        EngineHost.Build(() => { Scenes.CityCore(); CityWork.Build(); CityGather.Build(); });
         EngineHost.Step();
         PlayerController player = Scenes.Player;
         player.Money = 0;
@@ -52,9 +52,37 @@ public class SermonTests : EngineTest
     }
 
     [Fact]
+    public void AfterTheAltarsUpgradeTheSermonDrawsABelieverMoreWithTheAltarsBloodOdds()
+    {
+        EngineHost.Build(() => { Scenes.CityCore(); CityWork.Build(); CityGather.Build(); });
+        PlayerController player = Scenes.Player;
+        player.GetComponent<ItemManager>().items.Add(new LightItem { name = "Apple", quantity = 1 });
+        var odds = Find<ChurchProbabilityTracker>();
+        odds.BloodOfFaithSpawnProbability = 0; odds.PillarProbability = 1; // the altar's level alone brings blood
+        player.transform.position = new Vector3(298, 0, 0); // the altar
+        EngineHost.Step(3);
+        InputSystemDriver.Tap("Marker/Interact");
+        EngineHost.Run(0.3f);
+        InputSystemDriver.Press("Upgrade/UpgradeItem");
+        EngineHost.Run(1.1f);
+        InputSystemDriver.Release("Upgrade/UpgradeItem");
+
+        player.transform.position = Find<SermonStarter>().transform.position;
+        EngineHost.Step(3);
+        InputSystemDriver.Press("SermonStarter/Interact");
+        EngineHost.Run(1.1f);
+        InputSystemDriver.Release("SermonStarter/Interact");
+        EngineHost.Run(27f);
+        // 2 base believers and 1 for the church's stage 1, each offering blood.
+        var believers = Object.FindObjectsOfType<SermonBeliever>();
+        Assert.Equal(3, believers.Length);
+        Assert.All(believers, b => Assert.Contains(b.GetComponentsInChildren<Transform>(), t => t.name == "BloodOfFaithIndicator(Clone)"));
+    }
+
+    [Fact]
     public void ABelieverOfferingBloodGivesItWhileThePlayerIsHiddenThenTheBadgeShows()
     {
-        EngineHost.Build(() => { Scenes.CityCore(); CityWork.Build(); });
+        EngineHost.Build(() => { Scenes.CityCore(); CityWork.Build(); CityGather.Build(); });
         EngineHost.Step();
         SteamUserStats.Achievements.Clear();
         PlayerController player = Scenes.Player;
@@ -83,7 +111,7 @@ public class SermonTests : EngineTest
     [Fact]
     public void NightfallAfterTheSermonDoesNotOpenThePulpitAgain()
     {
-        EngineHost.Build(() => { Scenes.CityCore(); CityWork.Build(); });
+        EngineHost.Build(() => { Scenes.CityCore(); CityWork.Build(); CityGather.Build(); });
         EngineHost.Step();
         SermonStarter pulpit = Find<SermonStarter>();
         Scenes.Player.transform.position = pulpit.transform.position;
@@ -103,7 +131,7 @@ public class SermonTests : EngineTest
     [Fact]
     public void TheSermonStartsOnlyOnItsDay()
     {
-        EngineHost.Build(() => { Scenes.CityCore(); CityWork.Build(); });
+        EngineHost.Build(() => { Scenes.CityCore(); CityWork.Build(); CityGather.Build(); });
         EngineHost.Step();
         Find<WeekManager>().CurrentDay = 3;
         SermonStarter pulpit = Find<SermonStarter>();

@@ -13,6 +13,7 @@ namespace UnityEngine
         public static float FrameTime = 0.02f;
         public static bool QuitRequested { get; internal set; }
         static int deferDepth, frame;
+        static float fixedAhead; // scaled time not yet stepped by FixedUpdate, at most Unity's default Time.maximumDeltaTime
         static readonly List<Component> pending = new List<Component>();
         static readonly List<Routine> routines = new List<Routine>();
         static readonly List<(Object obj, float due)> doomed = new List<(Object, float)>();
@@ -29,7 +30,7 @@ namespace UnityEngine
             deferDepth = 0;
             foreach (GameObject go in GameObject.all.ToArray()) if (go.transform.parent == null) DestroyNow(go);
             GameObject.all.Clear(); pending.Clear(); routines.Clear(); doomed.Clear(); scenes.Clear(); sceneOps.Clear();
-            activeScene = loadingScene = -1; deferDepth = 0; QuitRequested = false;
+            activeScene = loadingScene = -1; deferDepth = 0; QuitRequested = false; fixedAhead = 0f;
             Time.Reset();
             InputSystem.InputSystemDriver.Reset();
         }
@@ -56,7 +57,8 @@ namespace UnityEngine
             Time.Advance(FrameTime);
             frame++;
             foreach (Component c in Live()) if (c.awoken && !c.started && Enabled(c)) { c.started = true; Call(c, "Start"); }
-            if (Time.timeScale > 0) foreach (Component c in Live()) if (c.started && Enabled(c)) Call(c, "FixedUpdate");
+            for (fixedAhead = Mathf.Min(fixedAhead + Time.deltaTime, 1f / 3f); fixedAhead >= Time.fixedDeltaTime; fixedAhead -= Time.fixedDeltaTime)
+                foreach (Component c in Live()) if (c.started && Enabled(c)) Call(c, "FixedUpdate");
             foreach (Component c in Live()) if (c.started && Enabled(c)) Call(c, "Update");
             foreach (Routine r in routines.ToArray()) if (routines.Contains(r) && r.stepped < frame && r.Ready()) r.Step(); // one stopped meanwhile stays stopped
             foreach (Component c in Live()) if (c.started && Enabled(c)) Call(c, "LateUpdate");
