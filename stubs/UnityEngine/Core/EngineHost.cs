@@ -60,7 +60,7 @@ namespace UnityEngine
             for (fixedAhead = Mathf.Min(fixedAhead + Time.deltaTime, 1f / 3f); fixedAhead >= Time.fixedDeltaTime; fixedAhead -= Time.fixedDeltaTime)
                 foreach (Component c in Live()) if (c.started && Enabled(c)) Call(c, "FixedUpdate");
             foreach (Component c in Live()) if (c.started && Enabled(c)) Call(c, "Update");
-            foreach (Routine r in routines.ToArray()) if (routines.Contains(r) && r.stepped < frame && r.Ready()) r.Step(); // one stopped meanwhile stays stopped
+            foreach (Routine r in routines.ToArray()) if (r.stepped < frame && r.Ready() && routines.Contains(r)) r.Step(); // one stopped meanwhile stays stopped; only a ready one is looked up
             foreach (Component c in Live()) if (c.started && Enabled(c)) Call(c, "LateUpdate");
             foreach (var d in doomed.ToArray()) if (d.due <= Time.time) { doomed.Remove(d); DestroyNow(d.obj); }
             SceneManagement.SceneManager.Progress();
