@@ -13,6 +13,7 @@ public static class CityShops
     public static GameObject DialogPanel;
     public static Text DialogPage, DialogName;
     public static Button DialogNext;
+    public static DialogCanvasEventHandler DialogButtons;
     public static DialogManager MayorDialog, GrocerDialog;
     public static NPCHandler Mayor;
     public static Target QuestArrow;
@@ -38,10 +39,6 @@ public static class CityShops
         Workbench(50);
         UnlockBoard(60);
         HardwareShop(235);
-        var next = Add<DialogCanvasEventHandler>("DialogButtons", DialogPanel);
-        next.dialogManagers = new[] { MayorDialog, GrocerDialog };
-        DialogNext.onClick.AddListener(next.NextButtonClick);
-        Add<Button>("Cancel", DialogPanel).onClick.AddListener(next.CancelButtonClick);
     }
 
     // An object on the street at x (or inside a building, at y): a sprite, a trigger the player walks into, and its prompt.
@@ -57,13 +54,18 @@ public static class CityShops
 
     public static Dialog Pages(params string[] text) => new Dialog { text = text };
 
-    // The dialog box every townsperson talks through: name, page, and the touch Next button.
+    // The dialog box every townsperson talks through: name, page, and the touch Next and Cancel buttons,
+    // which drive every dialog shown in it (Speaks).
     static void DialogCanvas()
     {
         DialogPanel = Obj("DialogCanvas", Hud, false);
         DialogName = Txt("Name", DialogPanel);
         DialogPage = Txt("Page", DialogPanel);
         DialogNext = Add<Button>("Next", DialogPanel);
+        DialogButtons = Add<DialogCanvasEventHandler>("DialogButtons", DialogPanel);
+        DialogButtons.dialogManagers = new DialogManager[0];
+        DialogNext.onClick.AddListener(DialogButtons.NextButtonClick);
+        Add<Button>("Cancel", DialogPanel).onClick.AddListener(DialogButtons.CancelButtonClick);
     }
 
     public static DialogManager Talk(GameObject npc, string name, params Dialog[] dialogs)
@@ -75,7 +77,11 @@ public static class CityShops
         return dialog;
     }
     // A dialog shown in the dialog box (built with this part).
-    public static void Speaks(DialogManager dialog) { dialog.DialogPanel = DialogPanel; dialog.DialogText = DialogPage; dialog.NPCNameText = DialogName; }
+    public static void Speaks(DialogManager dialog)
+    {
+        dialog.DialogPanel = DialogPanel; dialog.DialogText = DialogPage; dialog.NPCNameText = DialogName;
+        DialogButtons.dialogManagers = DialogButtons.dialogManagers.Append(dialog).ToArray();
+    }
 
     // J17, J18: the mayor's first talk asks for 2 logs (the store sells them), whatever the player holds: its
     // end completes task 002, unlocks the garage, drops a Work Permit where he stands and moves him on to his
@@ -460,8 +466,8 @@ public static class CityShops
         if (tutorial.GetComponent<Target>().enabled) open.Add("hardware shop's quest arrow on" + (tutorial.HardwareShopTutorialIndicator.activeSelf ? ", its indicator on" : ""));
         foreach (var menu in new[] { ShopMenu, HardwareMenu })
             if (menu.BuySellTalkCanvas.activeSelf) open.Add($"{menu.PersonName}'s menu, " + (menu.BuyArrow.activeSelf ? "Buy" : menu.SellArrow.activeSelf ? "Sell" : "Talk") + " selected");
-        foreach (var (name, canvas, rows, total) in new[] { ("buy", Buy.BuyCanvas, Buy.PanelParent, Buy.TotalPrice), ("sell", Sell.BuyCanvas, Sell.PanelParent, Sell.TotalPrice), ("tools", tools.BuyCanvas, tools.PanelParent, tools.TotalPrice) })
-            if (canvas.activeSelf) open.Add($"{name}: {Texts(rows)}; total {total.text}");
+        foreach (var (name, canvas, header, rows, total) in new[] { ("buy", Buy.BuyCanvas, Buy.StoreText, Buy.PanelParent, Buy.TotalPrice), ("sell", Sell.BuyCanvas, Sell.StoreText, Sell.PanelParent, Sell.TotalPrice), ("tools", tools.BuyCanvas, tools.StoreText, tools.PanelParent, tools.TotalPrice) })
+            if (canvas.activeSelf) open.Add($"{header.text}, {name}: {Texts(rows)}; total {total.text}");
         if (Stove.CraftingCanvas.activeSelf) open.Add($"{Stove.CraftingCanvasName.text}: {Texts(Stove.contentArea)}");
         if (Chest.TrunkCanvas.activeSelf) open.Add($"chest: {Texts(Chest.TrunkContentArea)} ({Chest.SpaceInTrunkText.text}); you: {Texts(Chest.InventoryContentArea)} ({Chest.SpaceInInventoryText.text})");
         if (Table.PlacementCanvas.activeSelf) open.Add($"workbench: {Texts(Table.ContentContainer)}");

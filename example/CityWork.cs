@@ -128,7 +128,7 @@ public static class CityWork
         bat.AddComponent<TutorialManagerReferenceManager>().tutorialIndicator = Obj("BatIndicator", bat, false);
         var talk = Add<DialogManager>("BatDialog", bat, false);
         marker.GameObjectToBeEnabled = talk.gameObject;
-        talk.NPCName = "Bat"; talk.DialogPanel = CityShops.DialogPanel; talk.DialogText = CityShops.DialogPage; talk.NPCNameText = CityShops.DialogName;
+        talk.NPCName = "Bat"; CityShops.Speaks(talk);
         BatTutorialTriggerCustomer Step(string name)
         {
             var step = Add<BatTutorialTriggerCustomer>(name, bat, false);

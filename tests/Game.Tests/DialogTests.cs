@@ -90,7 +90,8 @@ public class DialogTests : EngineTest
 
     // J57: a new game opens in the clinic: asleep in its bed until StoryRun/Interact is held 2 s, then the
     // doctor's dialog ends the opening; the clock, stopped on waking, runs again at its pace. J18: the mayor's
-    // arrow, set on by the doctor, shows once the player is out of the clinic's door on the street.
+    // arrow, set on by the doctor, shows once the player is out of the clinic's door on the street. J17: the
+    // dialog box's Next button pages the doctor's talk as it does the mayor's.
     [Fact]
     public void ANewGameWakesInTheClinicAndTheDoctorSendsThePlayerOn()
     {
@@ -112,7 +113,7 @@ public class DialogTests : EngineTest
         InputSystemDriver.Tap("Marker/Interact");
         EngineHost.Step(2);
         Assert.Equal(("Doctor", "You're awake! You fainted in the street."), (DialogName.text, DialogPage.text));
-        InputSystemDriver.Tap("Dialog/Interact"); InputSystemDriver.Tap("Dialog/Interact");
+        DialogNext.onClick.Invoke(); DialogNext.onClick.Invoke(); // the dialog box's button pages every talk shown in it
         EngineHost.Step(2);
         Assert.False(Opening.Doctor.GetComponent<MarkerHandler>().enabled);
         Assert.True(Opening.BedSpriteRenderer.GetComponent<MarkerHandler>().enabled);
