@@ -13,7 +13,6 @@ public static class CityShops
     public static GameObject DialogPanel;
     public static Text DialogPage, DialogName;
     public static Button DialogNext;
-    public static DialogCanvasEventHandler DialogButtons;
     public static DialogManager MayorDialog, GrocerDialog;
     public static NPCHandler Mayor;
     public static Target QuestArrow;
@@ -56,6 +55,7 @@ public static class CityShops
 
     // The dialog box every townsperson talks through: name, page, and the touch Next and Cancel buttons,
     // which drive every dialog shown in it (Speaks).
+    static DialogCanvasEventHandler DialogButtons;
     static void DialogCanvas()
     {
         DialogPanel = Obj("DialogCanvas", Hud, false);
@@ -80,7 +80,8 @@ public static class CityShops
     public static void Speaks(DialogManager dialog)
     {
         dialog.DialogPanel = DialogPanel; dialog.DialogText = DialogPage; dialog.NPCNameText = DialogName;
-        DialogButtons.dialogManagers = DialogButtons.dialogManagers.Append(dialog).ToArray();
+        if (DialogButtons != null) // a city built without this part (a test of another part) has no box buttons
+            DialogButtons.dialogManagers = DialogButtons.dialogManagers.Append(dialog).ToArray();
     }
 
     // J17, J18: the mayor's first talk asks for 2 logs (the store sells them), whatever the player holds: its
