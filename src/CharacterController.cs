@@ -148,6 +148,7 @@ public class CharacterController : MonoBehaviour
 
     private void OnDestroy()
     {
+        DayAndNightCycle.onSleepStop -= DayAndNightCycle_onSleepStop;
         SleepInitiator.onSleepStart -= SleepInitiator_onSleepStart;
         SleepInitiator.onSleepStop -= SleepInitiator_onSleepStop;
     }
@@ -243,10 +244,10 @@ public class CharacterController : MonoBehaviour
                 gameObject.transform.position = multipleDayDestinations[0].position;
             }
         }
-        else
+        else if (!isAtNightLocation)
         {
-            // Characters unavailable today are always parked at day destination 0 on each check,
-            // with no path test.
+            // Characters unavailable today are parked at day destination 0 on each check, with no
+            // path test; one that has ended its night route stays asleep where it is.
             aIDestinationSetter.target = multipleDayDestinations[0];
             gameObject.transform.position = multipleDayDestinations[0].position;
         }

@@ -56,8 +56,8 @@ public class DayAndNightCycle : MonoBehaviour
 
         hasBeenUpdatedForToday = false;
 
-        // After a load, HandleLoadFromSave has already set the timers and isDay, so they must not
-        // be overwritten here.
+        // After a load, HandleLoadFromSave has already set the timers and isDay and started the
+        // clock, so they must not be overwritten, nor a second clock started, here.
         if (!isFromLoad) {
             resetTimer = secondsToDayEnd;
             clockResetTimer = 2 * secondsToDayEnd;
@@ -69,9 +69,16 @@ public class DayAndNightCycle : MonoBehaviour
         achievementTracker = FindObjectOfType<AchievementTracker>();
         weekManager = FindObjectOfType<WeekManager>();
         nPCNotifier = FindObjectOfType<NPCNotifier>();
-        StartCoroutine(UpdateTime());
+        if (!isFromLoad)
+            StartCoroutine(UpdateTime());
         SleepInitiator.onSleepStart += SleepInitiator_onSleepStart;
         SleepInitiator.onSleepStop += SleepInitiator_onSleepStop;
+    }
+
+    private void OnDestroy()
+    {
+        SleepInitiator.onSleepStart -= SleepInitiator_onSleepStart;
+        SleepInitiator.onSleepStop -= SleepInitiator_onSleepStop;
     }
     void Update()
     {
@@ -224,7 +231,8 @@ public class DayAndNightCycle : MonoBehaviour
                 ToggleOtherLights(isDay, true);
             }
 
-            // Tells Start not to reset the timers if it runs after this load.
+            // Tells Start not to reset the timers nor start the clock again if it runs after this
+            // load.
             isFromLoad = true;
             StartCoroutine(UpdateTime());
         }

@@ -63,9 +63,6 @@ public class NPCHandler : MonoBehaviour
                                 ItemManager itemManager = playerController.GetComponent<ItemManager>();
                                 itemManager.RemoveItems(item.ItemName, item.ItemQuantity);
                             }
-                            // Leaving the quest loop here means a quest with items never reaches
-                            // the move step below.
-                            break;
                         }
                     
                         //Shouldmove?

@@ -30,6 +30,11 @@ public class NPCNotifier : MonoBehaviour
         CharacterController.onDayLocationReached += CharacterController_onDayLocationReached;   
     }
 
+    private void OnDestroy()
+    {
+        CharacterController.onDayLocationReached -= CharacterController_onDayLocationReached;
+    }
+
     private void CharacterController_onDayLocationReached(int saveId)
     {
         foreach (NPCPic pic in nPCPics)

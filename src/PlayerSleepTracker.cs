@@ -47,13 +47,15 @@ public class PlayerSleepTracker : MonoBehaviour
 
     public void ResetTimer()
     {
+        // The check loop stopped only if sleep was needed; while it still runs, it is not started again.
+        bool checkStopped = needsSleep;
         Timer = 0f;
         needsSleep = false;
         SleepIndicator.SetActive(false);
         GetComponent<PlayerController>().UpdateNeedsSleep(false);
 
         // StartCoroutine fails on an inactive object; a hidden player restarts the check in OnEnable.
-        if (isActiveAndEnabled)
+        if (checkStopped && isActiveAndEnabled)
         {
             try
             {

@@ -2,6 +2,9 @@ using UnityEngine;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.Serialization;
 using Steamworks;
 
 public class SerializationManager
@@ -100,7 +103,41 @@ public class SerializationManager
     public static BinaryFormatter GetBinaryFormatter()
     {
         BinaryFormatter formatter = new BinaryFormatter();
+        formatter.Binder = new SaveTypesBinder();
         return formatter;
+    }
+
+    // A file read back may hold only what the game writes: SaveData or SystemPlayerDataForPrefs and
+    // the types of their fields, down to the framework's (List<T>, its array, string); any other
+    // type stops the read, and Load returns null.
+    class SaveTypesBinder : SerializationBinder
+    {
+        static HashSet<Type> saveTypes;
+
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            if (saveTypes == null)
+            {
+                saveTypes = new HashSet<Type>();
+                AddWithFieldTypes(typeof(SaveData));
+                AddWithFieldTypes(typeof(SystemPlayerDataForPrefs));
+            }
+            Type type = Type.GetType(typeName + ", " + assemblyName);
+            if (type == null || !saveTypes.Contains(type))
+                throw new SerializationException("Not a type of the save: " + typeName);
+            return type;
+        }
+
+        static void AddWithFieldTypes(Type type)
+        {
+            if (!saveTypes.Add(type))
+                return;
+            if (type.IsArray)
+                AddWithFieldTypes(type.GetElementType());
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                if (!field.IsNotSerialized)
+                    AddWithFieldTypes(field.FieldType);
+        }
     }
 
 

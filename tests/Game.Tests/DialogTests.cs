@@ -63,6 +63,36 @@ public class DialogTests : EngineTest
         Assert.Equal("Enjoy the town.", DialogPage.text);
     }
 
+    // A quest with items whose NPC is flagged to move afterwards: its last page takes the logs and sends him on
+    // (the mayor here, taken by a mover, his own walk held).
+    [Fact]
+    public void AQuestWithItemsStillSendsItsNpcOnWhenFlaggedToMove()
+    {
+        EngineHost.Build(() =>
+        {
+            Scenes.CityCore(); CityShops.Build();
+            var mover = Mayor.gameObject.AddComponent<CharacterMover>();
+            mover.GMParent = Mayor.gameObject; mover.Destination = Mayor.transform; mover.shouldNotDisappear = true;
+            mover.BirdAnimator = Mayor.GetComponent<Animator>();
+        });
+        EngineHost.Step();
+        Mayor.GetComponent<CharacterController>().enabled = false;
+        Mayor.GetComponent<Pathfinding.AIPath>().canMove = false;
+        var townHall = Scenes.Obj("TownHall").transform;
+        townHall.position = new Vector3(13, 0, 0);
+        Mayor.nPCQuestManagers[0].shouldMoveAfterQuest = true;
+        Mayor.nPCQuestManagers[0].moveLocation = townHall;
+        Street.Give(new LightItem { name = "Log", quantity = 2 });
+        Talk();
+        DialogNext.onClick.Invoke(); DialogNext.onClick.Invoke();
+        Talk();
+        DialogNext.onClick.Invoke(); DialogNext.onClick.Invoke();
+        Assert.True(Mayor.nPCQuestManagers[0].isDone);
+        Assert.Equal(0, Street.Items.GetItemQuantity("Log"));
+        EngineHost.Run(4);
+        Assert.Equal(new Vector3(13, 0, 0), Mayor.transform.position);
+    }
+
     // J17, J18: the end of his asking dialog completes task 002, unlocks the garage and drops a Work Permit where he
     // stands; the end of his quest unlocks the coffee shop and the restaurant and turns on the farmer's prompt (J44: talking counts).
     [Fact]

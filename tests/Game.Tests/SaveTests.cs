@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization.Formatters.Binary;
 using Steamworks;
 using UnityEngine;
 using UnityEngine.InputSystem;
@@ -129,6 +130,31 @@ public class SaveTests : EngineTest
         Assert.Equal(0, c.Player.Money);
         Assert.Equal(Vector3.zero, c.Player.transform.position);
         Assert.Equal(loadFromSave, SystemPlayerDataForPrefs.current.LoadFromSave);
+    }
+
+    // A file in the save's place that holds anything but a save is not read back: Continue starts a new game.
+    [Fact]
+    public void ContinueReadsNothingButASave()
+    {
+        Directory.CreateDirectory(DataPath + "/saves");
+        using (FileStream file = File.Create(SaveFile))
+            new BinaryFormatter().Serialize(file, new Version(1, 2));
+        SystemPlayerDataForPrefs.current = new SystemPlayerDataForPrefs { LoadFromSave = 0 };
+        City.Build();
+        EngineHost.Run(1.5f);
+        Assert.Null(SerializationManager.Load(SaveFile));
+        Assert.Equal(1, SystemPlayerDataForPrefs.current.LoadFromSave);
+    }
+
+    // The day restored before the clock's own Start (the order of Starts is not fixed) ticks once a second.
+    [Fact]
+    public void DayRestoredBeforeTheClocksStartTicksOnceASecond()
+    {
+        SystemPlayerDataForPrefs.current = new SystemPlayerDataForPrefs { LoadFromSave = 1 };
+        City c = City.Build();
+        c.Clock.HandleLoadFromSave(true, 1, 1, 50, 100, 1, true);
+        EngineHost.Run(10);
+        Assert.InRange(c.Clock.GetResetTimer(), 38, 41);
     }
 
     [Fact]

@@ -196,6 +196,20 @@ public class TownTests : EngineTest
         Assert.True(notifier.NotificationBackground.activeSelf);
     }
 
+    // One whose night route ends past the first place of his day (the farmer sleeps in his barn) stays asleep there
+    // when the stuck check comes round (10 s after the start, then every 200 s).
+    [Fact]
+    public void NpcAsleepAtTheEndOfHisNightRouteStaysThereThroughTheStuckCheck()
+    {
+        Build();
+        var barn = Scenes.Obj("Barn").transform;
+        barn.position = new Vector3(460, 0, 0);
+        CityLife.Farmer.multipleNightDestinations[1] = barn;
+        EngineHost.Run(215); // night from 120 s to 240 s
+        Assert.True(CityLife.Farmer.isAtNightLocation);
+        Assert.Equal(new Vector3(460, 0, 0), CityLife.Farmer.transform.position);
+    }
+
     [Fact]
     public void EggCartonTotalOfFiveReachesTheSecondBandAndSixCartonsStartTheBatchQuest()
     {
