@@ -98,7 +98,10 @@ public class BookPickUpManager : MonoBehaviour
     {
         if (hasBook && collision.CompareTag("Player"))
         {
+            // Leaving ends the hold, as a release would: back in, a new press starts the fill.
             isInTouch = false;
+            hasInteractionStarted = false;
+            ButtonFillImage.fillAmount = 0;
             BookPickUpCanvas.SetActive(false);
             playerInputActions.BookPickupManager.Disable();
         }

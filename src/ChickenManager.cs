@@ -95,8 +95,14 @@ public class ChickenManager : MonoBehaviour
     {
         HasHeart = false;
         // The halved wait counts only for the egg in progress; later eggs go back to the full
-        // TimeToLayEggs.
-        yield return new WaitForSeconds(CurrentTimeToLayEggs);
+        // TimeToLayEggs. The wait reads CurrentTimeToLayEggs each frame, so a landing (or a load)
+        // during it shortens it.
+        float waited = 0;
+        while (waited < CurrentTimeToLayEggs)
+        {
+            yield return null;
+            waited += Time.deltaTime;
+        }
         eggSpawner.EggCount++;
         CurrentTimeToLayEggs = TimeToLayEggs;
 

@@ -159,7 +159,8 @@ public class Customer : MonoBehaviour
         }
 
 
-        if(canDeposit && hasInteractionStarted)
+        // A finished order (served or timed out) takes no deposit.
+        if(canDeposit && hasInteractionStarted && !hasFinishedOrder)
         {
             // Holding Interact for TotalTimeToDepost (1 s) while in range completes the deposit.
             CurrentTimeToDepositRemaining = CurrentTimeToDepositRemaining + Time.deltaTime;
@@ -168,9 +169,11 @@ public class Customer : MonoBehaviour
             if(CurrentTimeToDepositRemaining >= TotalTimeToDepost)
             {
                 HandleDeposit();
-                // Clearing canDeposit keeps this block from paying again on the next frame.
+                // Clearing canDeposit keeps this block from paying again on the next frame;
+                // hasFinishedOrder keeps the timeout from rating the served order again.
                 CurrentTimeToDepositRemaining = 0;
                 canDeposit = false;
+                hasFinishedOrder = true;
                 orderInfoManager.HideDepositButton();
                 ResetDestination();
             }

@@ -38,8 +38,8 @@ public class Enemy : MonoBehaviour
         {
             aIPath.maxSpeed = Speed;
         }
-        // UpdateAnimation yields one frame and runs once, so animator parameters are set a single
-        // time, not every frame.
+        // UpdateAnimation yields one frame and starts itself again, so the animator parameters
+        // follow the movement every frame.
         StartCoroutine(UpdateAnimation());
         StartCoroutine(GetPlayerController());
     }
@@ -72,6 +72,7 @@ public class Enemy : MonoBehaviour
         }
         CurrentSpeed = aIPath.velocity.sqrMagnitude * Speed;
         animator.SetFloat("Speed", CurrentSpeed);
+        StartCoroutine(UpdateAnimation());
     }
 
     /// <summary>

@@ -126,6 +126,7 @@ public class FishingStarter : MonoBehaviour
 
     void HandleFishingStart()
     {
+        hasFishingStarted = true;
         hasInteractionStarted = false;
         fishingCanvasManager.UpdateValue(0);
         fishingCanvasManager.HideFishingOption();
@@ -272,6 +273,15 @@ public class FishingStarter : MonoBehaviour
             }
 
 
+        }
+
+        // The pole just used was the last of its kind: the prompt goes back to what entering
+        // offers, the other pole or the notice that one is needed.
+        if (prentMovement.GetItemQuantity(ItemInUse) <= 0)
+        {
+            isShowingFishingPanel = false;
+            fishingCanvasManager.HideFishingOption();
+            OnTriggerEnter2D(playerController.GetComponent<Collider2D>());
         }
     }
 

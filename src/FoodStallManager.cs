@@ -60,6 +60,9 @@ public class FoodStallManager : MonoBehaviour
         // and the stall has not run today.
         if (isOpen && hasAllItems && !isDoneForTheDay)
         {
+            // The run has begun: a second Interact or a Close (which would stop its coroutines
+            // with the player hidden) is not taken until the stall opens again.
+            playerInputActions.StallDeposit.Disable();
             MeteorCratorDepositCanvas.SetActive(false);
             screenTransitionEffect.StartEffect(false);
 

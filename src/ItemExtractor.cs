@@ -47,8 +47,8 @@ public class ItemExtractor : MonoBehaviour
     private void Interact_canceled(UnityEngine.InputSystem.InputAction.CallbackContext obj)
     {
         // A tap extracts only after the 3 second cooldown has run out, and then restarts that
-        // cooldown.
-        if (needsExtraction && ReEnableTime <= 0)
+        // cooldown; a hold ends on any release.
+        if (needsExtraction && (isHold || ReEnableTime <= 0))
         {
             hasInteractionStarted = false;
             if (isHold)

@@ -44,6 +44,19 @@ public class FarmingTests : EngineTest
         EngineHost.Step();
     }
 
+    // At the pond: a cast, its meter stopped at once (the fish's spot), then the pull's meter.
+    static void CastAndPull()
+    {
+        Go(CityFarm.Pond);
+        EngineHost.Run(1);
+        InputSystemDriver.Tap("FishingStarter/Interact");
+        EngineHost.Run(1.1f);
+        InputSystemDriver.Tap("FishingMeterSlider/Interact");
+        EngineHost.Run(1.1f);
+        InputSystemDriver.Tap("FishingMeterSlider/Interact");
+        EngineHost.Run(0.5f);
+    }
+
     static FruitsAndVegetablesManager Crop(float plot) => Object.FindObjectsOfType<PlowedLandManager>()
         .First(p => p.transform.position.x == plot).GetComponentInChildren<FruitsAndVegetablesManager>();
 
@@ -164,17 +177,23 @@ public class FarmingTests : EngineTest
     public void A_timed_cast_and_pull_land_a_fish()
     {
         Build(new LightItem { name = "Fishing Pole", quantity = 1 });
-        Go(CityFarm.Pond);
-        EngineHost.Run(1);
-        InputSystemDriver.Tap("FishingStarter/Interact");
-        EngineHost.Run(1.1f);
-        InputSystemDriver.Tap("FishingMeterSlider/Interact");
-        EngineHost.Run(1.1f);
-        InputSystemDriver.Tap("FishingMeterSlider/Interact");
-        EngineHost.Run(0.5f);
+        CastAndPull();
         Assert.Equal(1, Inventory.GetItemQuantity("Sardine"));
         Assert.Equal(9, Inventory.items.First(i => i.name == "Fishing Pole").currentHealth);
         Assert.True(Find<FishingCanvasManager>().StartFishingPanel.activeSelf);
+    }
+
+    [Fact]
+    public void A_reel_in_with_the_last_pole_offers_no_new_cast()
+    {
+        Build(new LightItem { name = "Fishing Pole", quantity = 1, currentHealth = 1 });
+        CastAndPull();
+        var canvas = Find<FishingCanvasManager>();
+        Assert.Equal((1, 0), (Inventory.GetItemQuantity("Sardine"), Inventory.GetItemQuantity("Fishing Pole")));
+        Assert.False(canvas.StartFishingPanel.activeSelf);
+        InputSystemDriver.Tap("FishingStarter/Interact");
+        EngineHost.Run(0.5f);
+        Assert.False(canvas.FishingPanel.activeSelf);
     }
 
     [Fact]
@@ -263,6 +282,18 @@ public class FarmingTests : EngineTest
         Go(CityFarm.Slimes + 0.2f, CityFarm.ForestY);
         EngineHost.Run(5);
         Assert.True(Scenes.Player.Health < 100);
+    }
+
+    [Fact]
+    public void A_chasing_slimes_walk_animation_follows_its_movement()
+    {
+        Build(Scenes.MainCity);
+        Through(0);
+        Go(CityFarm.Slimes - 3, CityFarm.ForestY);
+        EngineHost.Run(1.5f); // the nearest is on its way to him, to the left
+        Animator slime = Object.FindObjectsOfType<Enemy>().OrderBy(e => e.transform.position.x).First().GetComponent<Animator>();
+        Assert.True(slime.GetFloat("Speed") > 0);
+        Assert.True(slime.GetFloat("Horizontal") < 0);
     }
 
     [Fact]

@@ -67,6 +67,17 @@ public class GatherTests : EngineTest
     }
 
     [Fact]
+    public void A_hold_extractor_released_in_its_first_seconds_gives_no_more()
+    {
+        Build(276);
+        CityGather.Crate.isHold = true; // a crate emptied by holding: an apple a second
+        int before = bag.GetItemQuantity("Apple");
+        Hold("ItemExtractor/Interact", 1.5f);
+        EngineHost.Run(4);
+        Assert.Equal(before + 1, bag.GetItemQuantity("Apple"));
+    }
+
+    [Fact]
     public void The_dumpster_gives_an_item_once_a_day()
     {
         Build(284);

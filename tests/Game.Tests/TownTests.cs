@@ -56,6 +56,23 @@ public class TownTests : EngineTest
     }
 
     [Fact]
+    public void TheGlassCaseHoldEndsWhenThePlayerWalksAwayHoldingIt()
+    {
+        Build();
+        var glass = Find<BookPickUpManager>();
+        Walk(412, 100);
+        InputSystemDriver.Press("BookPickupManager/Interact");
+        EngineHost.Run(0.4f);
+        Walk(410, 100); // away and back, the key still down
+        Walk(412, 100);
+        EngineHost.Run(1.5f);
+        Assert.True(glass.hasBook);
+        Assert.Equal(0, glass.ButtonFillImage.fillAmount);
+        InputSystemDriver.Release("BookPickupManager/Interact");
+        Assert.Equal(0, player.GetComponent<ItemManager>().GetItemQuantity("Book of Seals"));
+    }
+
+    [Fact]
     public void LibraryDeskNeedsThePermitAndTakesNothingUntilTheWholeRequestIsThere()
     {
         Build();

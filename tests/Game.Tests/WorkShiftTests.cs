@@ -154,6 +154,24 @@ public class WorkShiftTests : EngineTest
     }
 
     [Fact]
+    public void A_customer_whose_patience_ran_out_takes_no_order_held_out_to_it()
+    {
+        CustomerSpawner shop = BuildCity();
+        shop.SendMessage("OnTriggerEnter2D", playerCollider);
+        InputSystemDriver.Tap("WorkStarter/Interact");
+        EngineHost.Run(3);
+        Customer first = Assert.Single(CustomersOf(shop));
+        CustomerOrderInfoManager order = shop.CustomerDepositCanvas.GetComponentInChildren<CustomerOrderInfoManager>();
+        first.SendMessage("OnTriggerEnter2D", playerCollider);
+        while (order.CurrentRating > 0.05f) EngineHost.Step(); // half a second of its 10 left
+        InputSystemDriver.Press("Customer/Interact");
+        EngineHost.Run(1.1f);
+        InputSystemDriver.Release("Customer/Interact");
+        Assert.Equal(0, player.Money);
+        Assert.Equal(2, player.GetComponent<ItemManager>().GetItemQuantity("Coffee"));
+    }
+
+    [Fact]
     public void Dying_ends_only_the_running_shift()
     {
         CustomerSpawner shop = BuildCity();
