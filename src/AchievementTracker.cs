@@ -589,8 +589,8 @@ public class AchievementTracker : MonoBehaviour
     }
 
     /// <summary>
-    /// _total can be more than one, but the tiers below use exact switch matches. A jump over 10,
-    /// 100 or 1000, for example from 8 to 12, never unlocks that tier.
+    /// _total can be more than one, so each tier matches when this call reaches or passes it: a
+    /// jump from 8 to 12 unlocks the 10 tier.
     /// </summary>
     public void HandleTreesCut(int _total)
     {
@@ -616,16 +616,16 @@ public class AchievementTracker : MonoBehaviour
 
         switch (TreesCut)
         {
-            case 1:
+            case >= 1 when TreesCut - _total < 1:
                 id = "BROCULA_WOODCUTTER_01";
                 break;
-            case 10:
+            case >= 10 when TreesCut - _total < 10:
                 id = "BROCULA_WOODCUTTER_02";
                 break;
-            case 100:
+            case >= 100 when TreesCut - _total < 100:
                 id = "BROCULA_WOODCUTTER_03";
                 break;
-            case 1000:
+            case >= 1000 when TreesCut - _total < 1000:
                 id = "BROCULA_WOODCUTTER_04";
                 break;
         }

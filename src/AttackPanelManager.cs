@@ -12,6 +12,12 @@ public class AttackPanelManager : MonoBehaviour
         SentToCity.onAttackDisabled += SentToCity_onAttackDisabled;
     }
 
+    void OnDestroy()
+    {
+        SendToForest.onAttackEnabled -= SendToForest_onAttackEnabled;
+        SentToCity.onAttackDisabled -= SentToCity_onAttackDisabled;
+    }
+
     /// <summary>
     /// Both handlers apply the event's flag to text and button alike, so the two always show or
     /// hide together.

@@ -5,14 +5,19 @@ using UnityEngine.SceneManagement;
 public class ItemsCollection : MonoBehaviour
 {
     public List<Item> items;
+    private static ItemsCollection kept;
 
     // Start is called before the first frame update
     void Start()
     {
-        // Keeps one ItemsCollection: at Start any instance that finds another one destroys itself.
-        if (FindObjectsOfType<ItemsCollection>().Length > 1)
+        // Keeps one ItemsCollection: the first to start stays, and any later one destroys itself.
+        if (kept != null && kept != this)
         {
             Destroy(this.gameObject);
+        }
+        else
+        {
+            kept = this;
         }
     }
 }

@@ -19,10 +19,11 @@ public class StoneStockPileManager : MonoBehaviour
         LightItem lightItem = new LightItem();
         lightItem.name = "Stone";
         ItemManager itemManager=GetComponent<ItemManager>();
-        // When the ItemManager holds stones, its quantity overrides TotalStones for the sprite
-        // shown, and it must also stay within 0–5.
+        // When the ItemManager holds stones, its quantity overrides TotalStones, and it must also
+        // stay within 0–5.
         if(itemManager.hasItem(lightItem.name))
         {
+            TotalStones = itemManager.GetItemQuantity("Stone");
             spriteRenderer.sprite = StoneSprites[itemManager.GetItemQuantity("Stone")];
         }
     }

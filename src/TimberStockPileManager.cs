@@ -17,7 +17,7 @@ public class TimberStockPileManager : MonoBehaviour
     {
         spriteRenderer = GetComponent<SpriteRenderer>();
         // TotalLogs sets the initial sprite. If ItemManager holds logs, its quantity overrides
-        // that, although TotalLogs itself is left as it was.
+        // that, and TotalLogs takes the same count.
         spriteRenderer.sprite = LogSprites[TotalLogs];
 
         var _item = new LightItem();
@@ -27,6 +27,7 @@ public class TimberStockPileManager : MonoBehaviour
 
         if (_itemManager.hasItem("Log"))
         {
+            TotalLogs = _itemManager.GetItemQuantity("Log");
             spriteRenderer.sprite = LogSprites[_itemManager.GetItemQuantity("Log")];
         }
     }

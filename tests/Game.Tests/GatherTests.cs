@@ -113,6 +113,23 @@ public class GatherTests : EngineTest
         Assert.Same(pile.StoneSprites[1], pile.GetComponent<SpriteRenderer>().sprite);
     }
 
+    // Piles whose items hold logs and stones when the scene starts count those, so the cap of five stands.
+    [Fact]
+    public void Piles_starting_with_items_count_them()
+    {
+        EngineHost.Build(() =>
+        {
+            Scenes.CityCore(); CityGather.Build();
+            Find<TimberStockPileManager>().GetComponent<ItemManager>().items.Add(new LightItem { name = "Log", quantity = 4 });
+            Find<StoneStockPileManager>().GetComponent<ItemManager>().items.Add(new LightItem { name = "Stone", quantity = 5 });
+        });
+        EngineHost.Step();
+        var timber = Find<TimberStockPileManager>();
+        Assert.Equal((true, false), (timber.AddTimber(), timber.AddTimber()));
+        Assert.Equal(5, timber.GetComponent<ItemManager>().GetItemQuantity("Log"));
+        Assert.False(Find<StoneStockPileManager>().AddStone());
+    }
+
     [Fact]
     public void Researching_a_manual_unlocks_its_items_and_drops_blue_gems()
     {

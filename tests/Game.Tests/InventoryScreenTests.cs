@@ -25,6 +25,19 @@ public class InventoryScreenTests : EngineTest
         EngineHost.Step();
     }
 
+    // A second item collection in the scene starting in the same frame: one of the two stays, and the screen counts on it.
+    [Fact]
+    public void OneOfTwoItemCollectionsStays()
+    {
+        EngineHost.Build(() => { Scenes.CityCore(); CityShops.Build(); new GameObject("ItemsCollection").AddComponent<ItemsCollection>().items = Scenes.Items; });
+        EngineHost.Step();
+        Assert.Single(Object.FindObjectsOfType<ItemsCollection>());
+        phone = Scenes.Canvases.InventoryCanvas.GetComponent<InventoryCanvasManager>();
+        InputSystemDriver.Tap("Player/Inventory");
+        EngineHost.Step(2);
+        Assert.Equal("4 / 30", phone.SpaceText.text);
+    }
+
     [Fact]
     public void EatingFromTheInventoryScreen()
     {
