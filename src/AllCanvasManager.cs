@@ -41,6 +41,14 @@ public class AllCanvasManager : MonoBehaviour
         playerInputActions.AllCanvas.ShiftLeft.started += ShiftLeft_started;
     }
 
+    private void OnDestroy()
+    {
+        // The actions outlive this manager, so they are released with it.
+        playerInputActions.AllCanvas.Close.performed -= Close_performed;
+        playerInputActions.AllCanvas.ShiftLeft.started -= ShiftLeft_started;
+        playerInputActions.AllCanvas.Disable();
+    }
+
     /// <summary>
     /// Cancels a pending double press and stops its reset timers.
     /// </summary>

@@ -50,6 +50,7 @@ public class BuySellTalkManager : MonoBehaviour
 
      private float arrowKeyTimer;
 
+     private int MinSelection;
      private int MaxSelection;
 
      private Camera MainCamera;
@@ -70,20 +71,10 @@ public class BuySellTalkManager : MonoBehaviour
     {
          MainCamera = Camera.main;
 
-          // Other flag combinations leave MaxSelection at 0, so only Buy can be reached even when
-          // other options are shown.
-          if(ShowTalk && ShowBuy && ShowSell)
-          {
-               MaxSelection = 2;
-          }
-          else if (ShowTalk && ShowBuy && !ShowSell)
-          {
-               MaxSelection =   1; 
-          }
-          else if(ShowTalk && !ShowBuy && !ShowSell)
-          {
-               MaxSelection = 0; 
-          } 
+          // The arrows stay between the first shown option (Buy, else Talk, else Sell) and the
+          // last (Sell, else Talk, else Buy).
+          MinSelection = ShowBuy ? 0 : (ShowTalk ? 1 : 2);
+          MaxSelection = ShowSell ? 2 : (ShowTalk ? 1 : 0);
 
 
           playerInputActions.BuySellTalkManager.Close.performed += Close_performed;
@@ -144,7 +135,7 @@ public class BuySellTalkManager : MonoBehaviour
 
      /// <summary>
      /// Re-schedules itself once per frame while the menu is open, keeping the panel over the
-     /// person's screen position plus Offset.
+     /// person's screen position plus Offset and counting down the arrows' cooldown.
      /// </summary>
      IEnumerator UpdateViaCoroutine()
      {
@@ -153,6 +144,7 @@ public class BuySellTalkManager : MonoBehaviour
           if(isOpen)
           {
                BuySellTalkPanel.transform.position = MainCamera.WorldToScreenPoint(transform.parent.position) + Offset;
+               arrowKeyTimer -= Time.deltaTime;
 
                StartCoroutine(UpdateViaCoroutine());
           }
@@ -160,15 +152,15 @@ public class BuySellTalkManager : MonoBehaviour
      }
 
     /// <summary>
-    /// The cooldown only counts down while Select events keep arriving, because this handler runs
-    /// on input instead of every frame.
+    /// A move is ignored until the cooldown of the last one, counted down each frame by
+    /// UpdateViaCoroutine, has run out.
     /// </summary>
     private void HandleSelect(float val)
     {
           
           if(arrowKeyTimer > 0)
           {       
-               arrowKeyTimer -= Time.deltaTime;
+               return;
           }
           else
           {
@@ -179,15 +171,23 @@ public class BuySellTalkManager : MonoBehaviour
                     if(val>0.9f)
                     {
                          Selected ++;
-                         // Right moves from Buy to Talk to Sell, clamped between 0 and
-                         // MaxSelection.
-                         Selected = Mathf.CeilToInt(Mathf.Clamp(Selected, 0, MaxSelection));
+                         // Right moves from Buy to Talk to Sell, over a hidden Talk, clamped
+                         // between MinSelection and MaxSelection.
+                         if(Selected == 1 && !ShowTalk)
+                         {
+                              Selected ++;
+                         }
+                         Selected = Mathf.CeilToInt(Mathf.Clamp(Selected, MinSelection, MaxSelection));
                              
                     }
                     if(val < -0.9f)
                     {
                          Selected --;
-                         Selected = Mathf.FloorToInt(Mathf.Clamp(Selected, 0, MaxSelection));
+                         if(Selected == 1 && !ShowTalk)
+                         {
+                              Selected --;
+                         }
+                         Selected = Mathf.FloorToInt(Mathf.Clamp(Selected, MinSelection, MaxSelection));
                     }
                     HandleSelect();
                }
@@ -196,9 +196,8 @@ public class BuySellTalkManager : MonoBehaviour
 
     void OnEnable()
     {
-          // Talk, at index 1, is selected first, although the clamp can pull it back to 0 after
-          // the first move when MaxSelection is 0.
-          Selected = 1;
+          // Talk, at index 1, is selected first; without Talk, Buy, else Sell.
+          Selected = ShowTalk ? 1 : (ShowBuy ? 0 : 2);
 
           onMarkerHideNotify?.Invoke();
           

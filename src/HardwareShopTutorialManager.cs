@@ -11,8 +11,12 @@ public class HardwareShopTutorialManager : MonoBehaviour
         var playerController = FindObjectOfType<PlayerControllerManager>().playerController;
         ItemManager itemManager = playerController.GetComponent<ItemManager>();
 
-        // The static event is never unsubscribed here.
         ItemManager.onFirstAxeDestroyed += ItemManager_onFirstAxeDestroyed;
+    }
+
+    private void OnDestroy()
+    {
+        ItemManager.onFirstAxeDestroyed -= ItemManager_onFirstAxeDestroyed;
     }
 
     private void ItemManager_onFirstAxeDestroyed()

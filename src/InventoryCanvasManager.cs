@@ -103,6 +103,16 @@ public class InventoryCanvasManager : MonoBehaviour
         {
             ClearPhoneTiles();
             BuildPhoneTiles();
+            // The new tiles take the selection, kept inside the list if it shrank.
+            if (itemTiles.Count > 0)
+            {
+                this.Selected = Mathf.Clamp(Selected, 0, itemTiles.Count - 1);
+                SelectButton(itemTiles[Selected]);
+            }
+            else
+            {
+                ItemStatsPanel.SetActive(false);
+            }
         }
     }
 
@@ -121,6 +131,7 @@ public class InventoryCanvasManager : MonoBehaviour
 
     private void OnDestroy()
     {
+        ItemManager.onItemManagerChanged -= ItemManager_onItemManagerChanged;
         playerInputActions.Inventory.Close.performed -= Close_performed;
         playerInputActions.Inventory.Consume.started -= Consume_started;
         playerInputActions.Inventory.Drop.started -= Drop_started;
@@ -643,6 +654,15 @@ public class InventoryCanvasManager : MonoBehaviour
         {
             ClearPhoneTiles();
             this.BuildPhoneTiles();
+            if (itemTiles.Count > 0)
+            {
+                this.Selected = Mathf.Clamp(Selected, 0, itemTiles.Count - 1);
+                SelectButton(itemTiles[Selected]);
+            }
+            else
+            {
+                ItemStatsPanel.SetActive(false);
+            }
         }
     }
 

@@ -127,6 +127,8 @@ public class SellCanvasManager : MonoBehaviour
         playerInputActions.BuyManager.Buy.canceled += Buy_canceled;
         playerInputActions.BuyManager.Enable();
         this.HoldTimeRemaining = 0;
+        // The rows are built anew, so none is selected until an up/down press picks one.
+        this.selected = -1;
         // Lists are recreated before BuildList fills them.
         this.PanelItems = new List<GameObject>();
         this.cartItems = new List<CartItem>();

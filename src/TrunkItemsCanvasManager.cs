@@ -376,9 +376,8 @@ public class TrunkItemsCanvasManager : MonoBehaviour
                         if (TrunkItems.Count > 0)
                         {
                             var item = GetItemFromItemsCollection(SelectedItem.name);
-                            // The space check uses SelectedItem, the item from the last toggle
-                            // selection, while the item actually moved is read from
-                            // LastTrunkSelectedItem below. The two must point at the same entry.
+                            // The space check and the move below both take SelectedItem, the item
+                            // of the last toggle selected, by key or by click.
                             if (SpaceInInventory - item.SpaceRequired > -1)
                             {
                                 // The progress value comes from the hold-timeout fields. With both
@@ -416,11 +415,11 @@ public class TrunkItemsCanvasManager : MonoBehaviour
                     var n = new LightItem();
                     if (IsTrunkSelected)
                     {
-                        n = TrunkItems[LastTrunkSelectedItem];
+                        n = SelectedItem;
                     }
                     else if (LastInventorySelectedItem != -1)
                     {
-                        n = playerController.GetComponent<ItemManager>().items[LastInventorySelectedItem];
+                        n = SelectedItem;
                     }
                     StartCoroutine(HandleMoveToInventoryOrTrunk(IsTrunkSelected, n, false));
                     trunkSoundManager.PlayTransferSound();
@@ -466,11 +465,11 @@ public class TrunkItemsCanvasManager : MonoBehaviour
                     bool hasItems = true;
                     if (IsTrunkSelected)
                     {
-                        n = TrunkItems[LastTrunkSelectedItem];
+                        n = SelectedItem;
                     }
                     else if (playerController.GetComponent<ItemManager>().items.Count > 0)
                     {
-                        n = playerController.GetComponent<ItemManager>().items[LastInventorySelectedItem];
+                        n = SelectedItem;
                     }
                     else
                     {
@@ -990,7 +989,7 @@ public class TrunkItemsCanvasManager : MonoBehaviour
                 }
                 ToggleCounter++;
             }
-            else if (items.Count == itemNumber)
+            else if (items.Count == itemNumber && ToggleCounter > 1)
             {
                 BuildThreeTogglePanel(ThreeToggleList, ContentArea, isTrunk);
                 ToggleCounter = 0;
@@ -1304,18 +1303,18 @@ public class TrunkItemsCanvasManager : MonoBehaviour
         {
             if (TrunkItems.Count > 0)
             {
-                // The entry is read at LastTrunkSelectedItem, not by name, so this assumes the
-                // moved item is the selected one.
-                if (TrunkItems[LastTrunkSelectedItem].quantity == 0)
+                // The moved item's entry is found by name: a click may move another than the
+                // selected one.
+                if (TrunkItems[GetItem(name)].quantity == 0)
                 {
-                    TrunkItems.RemoveAt(LastTrunkSelectedItem);
+                    TrunkItems.RemoveAt(GetItem(name));
                     // After a removal the selection is clamped into the shorter list. For example,
                     // removing the last of 3 entries at index 2 moves the selection to 1.
                     LastTrunkSelectedItem = Mathf.Clamp(LastTrunkSelectedItem, 0, TrunkItems.Count - 1);
                 }
                 if (hasItem(name))
                 {
-                    TrunkItemToggles[LastTrunkSelectedItem].GetComponentInChildren<Text>().text = TrunkItems[LastTrunkSelectedItem].quantity.ToString();
+                    TrunkItemToggles[GetItem(name)].GetComponentInChildren<Text>().text = TrunkItems[GetItem(name)].quantity.ToString();
                 }
                 else
                 {
@@ -1374,7 +1373,7 @@ public class TrunkItemsCanvasManager : MonoBehaviour
                     }
                     else
                     {
-                        InventoryItemToggles[LastInventorySelectedItem].GetComponentInChildren<Text>().text = itemManager.items[LastInventorySelectedItem].quantity.ToString();
+                        InventoryItemToggles[j].GetComponentInChildren<Text>().text = itemManager.items[j].quantity.ToString();
                     }
 
                 }

@@ -60,4 +60,53 @@ public class ChestTests : EngineTest
         Assert.Equal(1, Street.Items.GetItemQuantity("Bread"));
         Assert.Equal(new[] { "4", "2" }, Labels(Chest.TrunkContentArea));
     }
+
+    // A transfer key moves the chest item last clicked, the one whose space it weighed.
+    [Fact]
+    public void TheKeyMovesTheClickedItem()
+    {
+        Open(new LightItem { name = "Log", quantity = 14 }); // 2 free: one log fits, the loaves are selected
+        Chest.TrunkContentArea.GetComponentsInChildren<Toggle>()[1].isOn = true; // a click on the logs
+        Key("TransferOne");
+        Assert.Equal((0, 15), (Street.Items.GetItemQuantity("Bread"), Street.Items.GetItemQuantity("Log")));
+        Assert.Equal(new[] { "5", "1" }, Labels(Chest.TrunkContentArea));
+    }
+
+    // An item emptied by a click on its move button leaves the chest; the others keep their labels.
+    [Fact]
+    public void AnItemEmptiedByAClickLeavesTheChest()
+    {
+        Open();
+        Chest.TrunkContentArea.GetComponentsInChildren<Toggle>()[1].isOn = true; // the logs
+        Chest.MoveAllToInventoryButton.onClick.Invoke();
+        EngineHost.Step(2);
+        Assert.Equal(2, Street.Items.GetItemQuantity("Log"));
+        Assert.Equal(new[] { "5" }, Labels(Chest.TrunkContentArea));
+        Assert.Single(Chest.TrunkItems);
+    }
+
+    // Part of an inventory item moved by a click rewrites that item's label.
+    [Fact]
+    public void PartOfAClickedInventoryItemIsRelabelled()
+    {
+        Open(new LightItem { name = "Log", quantity = 1 }, new LightItem { name = "Apple", quantity = 3 });
+        Key("Switch"); // the log is selected
+        Chest.InventoryContentArea.GetComponentsInChildren<Toggle>()[1].isOn = true; // the apples
+        Chest.MoveOneToTrunkButton.onClick.Invoke();
+        EngineHost.Step(2);
+        Assert.Equal(new[] { "1", "2" }, Labels(Chest.InventoryContentArea));
+    }
+
+    // A last entry of none, after a full row of six, builds no row again: one toggle an item.
+    [Fact]
+    public void AnEmptyLastEntryAddsNoRow()
+    {
+        Street.Build();
+        Chest.TrunkItems = new[] { "Bread", "Toast", "Apple", "Log", "Stone", "Axe" }.Select(n => new LightItem { name = n, quantity = 1 }).ToList();
+        Chest.TrunkItems.Add(new LightItem { name = "Work Permit", quantity = 0 });
+        Street.WalkTo(40);
+        InputSystemDriver.Tap("Marker/Interact");
+        EngineHost.Run(0.6f);
+        Assert.Equal(6, Labels(Chest.TrunkContentArea).Length);
+    }
 }

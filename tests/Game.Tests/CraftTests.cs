@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.InputSystem;
+using UnityEngine.SceneManagement;
 using Xunit;
 using static CityShops;
 
@@ -65,5 +66,20 @@ public class CraftTests : EngineTest
         InputSystemDriver.Tap("AllCanvas/Close");
         InputSystemDriver.Tap("AllCanvas/Close");
         Assert.False(Stove.CraftingCanvas.activeSelf);
+    }
+
+    // With the street loaded again (as after the title), presses 3 s apart leave the station open.
+    [Fact]
+    public void ForceCloseOnAReloadedStreetNeedsQuickPresses()
+    {
+        EngineHost.RegisterScene(0, "Street", () => { Scenes.CityCore(); CityShops.Build(); });
+        for (int i = 0; i < 2; i++) { SceneManager.LoadScene(0); EngineHost.Step(2); }
+        Street.WalkTo(30);
+        InputSystemDriver.Tap("Marker/Interact");
+        EngineHost.Step(2);
+        InputSystemDriver.Tap("AllCanvas/Close");
+        EngineHost.Run(3);
+        InputSystemDriver.Tap("AllCanvas/Close");
+        Assert.True(Stove.CraftingCanvas.activeSelf);
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.InputSystem;
@@ -9,9 +11,10 @@ public class InventoryScreenTests : EngineTest
 {
     InventoryCanvasManager phone;
 
-    void Open()
+    void Open(params LightItem[] inventory)
     {
         Street.Build();
+        if (inventory.Length > 0) Street.Give(inventory);
         phone = Scenes.Canvases.InventoryCanvas.GetComponent<InventoryCanvasManager>();
         InputSystemDriver.Tap("Player/Inventory");
         EngineHost.Step(2);
@@ -24,6 +27,17 @@ public class InventoryScreenTests : EngineTest
         InputSystemDriver.Release(action);
         EngineHost.Step();
     }
+
+    static void Stick(float x)
+    {
+        InputSystemDriver.Move("Inventory/Select", new Vector2(x, 0));
+        EngineHost.Step();
+        InputSystemDriver.Move("Inventory/Select", Vector2.zero);
+        EngineHost.Run(0.4f);
+    }
+
+    // The selected tile shows UnselectedBG (the two sprites are used the other way round from their names).
+    Sprite Tile(int i) => phone.PhoneObject.transform.GetChild(i).GetComponent<Image>().sprite;
 
     [Fact]
     public void EatingFromTheInventoryScreen()
@@ -51,5 +65,29 @@ public class InventoryScreenTests : EngineTest
         Assert.Equal(1, Street.Items.GetItemQuantity("Axe"));
         Hold("Inventory/Drop");
         Assert.Equal(0, Street.Items.GetItemQuantity("Axe"));
+    }
+
+    // The tiles built again when eating changes the items keep the selection.
+    [Fact]
+    public void EatingKeepsTheSelectedTile()
+    {
+        Open();
+        Hold("Inventory/Consume");
+        Assert.Equal(phone.UnselectedBG, Tile(0));
+    }
+
+    // A click eating the last unit of the selected last tile selects the tile left; the stick moves on from it.
+    [Fact]
+    public void ClickingAwayTheLastTileSelectsTheOneLeft()
+    {
+        Open(new LightItem { name = "Axe", quantity = 1, currentHealth = 20 }, new LightItem { name = "Apple", quantity = 1 });
+        Stick(1); // the apple
+        phone.PhoneObject.transform.GetChild(1).GetComponent<Button>().onClick.Invoke();
+        EngineHost.Step();
+        Assert.Equal(phone.UnselectedBG, Tile(0));
+        var log = new StringWriter(); var output = Console.Out; Console.SetOut(log);
+        Stick(-1);
+        Console.SetOut(output);
+        Assert.DoesNotContain("Exception", log.ToString());
     }
 }

@@ -68,6 +68,56 @@ public class ShopTests : EngineTest
         Open(0, false); // closing the sell screen leaves the prompt on too
     }
 
+    // The arrows move again after their short pause: Talk, left to Buy, right back to Talk.
+    [Fact]
+    public void MenuArrowsMoveAgainAfterTheirPause()
+    {
+        Street.Build();
+        Street.WalkTo(20);
+        InputSystemDriver.Tap("Marker/Interact");
+        EngineHost.Step(2);
+        Stick("BuySellTalkManager", -1, 0);
+        Open(1, false);
+        Assert.Equal("Fresh bread every morning.", DialogPage.text);
+    }
+
+    // A menu without Talk starts on Buy and steps over Talk to Sell; with Talk alone the arrows keep Talk.
+    [Fact]
+    public void MenuWithoutTalkOpensBuyThenSell()
+    {
+        Street.Build();
+        ShopMenu.ShowTalk = false;
+        Open(0, true);
+        Assert.True(Buy.BuyCanvas.activeSelf);
+        InputSystemDriver.Tap("BuyManager/Close");
+        EngineHost.Step();
+        Open(1, false);
+        Assert.True(Sell.BuyCanvas.activeSelf);
+    }
+
+    [Fact]
+    public void MenuWithTalkAloneKeepsTalk()
+    {
+        Street.Build();
+        ShopMenu.ShowBuy = ShopMenu.ShowSell = false;
+        Open(-1, true);
+        Assert.Equal(("Grocer", "Fresh bread every morning."), (DialogName.text, DialogPage.text));
+    }
+
+    // Reopened, the sell screen has no row selected: left and right wait for an up/down press.
+    [Fact]
+    public void SellScreenReopensWithNoRowSelected()
+    {
+        Street.Build();
+        Open(1, true);
+        Stick("BuyManager", 0, -1); // apples
+        InputSystemDriver.Tap("BuyManager/Close");
+        EngineHost.Step();
+        Open(1, false);
+        Stick("BuyManager", 1, 0);
+        Assert.Equal("$0", Sell.TotalPrice.text);
+    }
+
     // An item without a description hides the box; the next item with one shows it again.
     [Fact]
     public void BuyScreenShowsTheDescriptionAgain()
