@@ -247,9 +247,9 @@ public class CraftingInitiator : MonoBehaviour
     {
         if (isOpen)
         {
-            // selected stays -1 until something is selected, so these checks keep the indexer from
-            // running on -1 and need the highlighted panel to be the chosen one.
-            if (selected != -1 && selected > -1 && PanelList[selected] && PanelList[selected].GetComponent<CraftingRecepePanel>().isSelected)
+            // selected stays -1 until something is selected, and is 0 on an empty list, so these
+            // checks keep the indexer in range and need the highlighted panel to be the chosen one.
+            if (selected != -1 && selected > -1 && selected < PanelList.Count && PanelList[selected] && PanelList[selected].GetComponent<CraftingRecepePanel>().isSelected)
             {
                 TriggerRecepie(RecepieNames[selected]);
 
@@ -401,6 +401,7 @@ public class CraftingInitiator : MonoBehaviour
             ClearPanelsFromContentArea();
             PanelList.Clear();
             RecepieNames.Clear();
+            RecepieCount.Clear();
             BuildList();
             SelectItemTo(0);
             PageNumText.text = (PageNum + 1).ToString() + " / " + Mathf.CeilToInt(((float)recepies.Count) / ((float)ItemsPerPage)).ToString();
@@ -745,8 +746,8 @@ public class CraftingInitiator : MonoBehaviour
         CraftingCanvas.SetActive(true);
         if(PanelList.Count > 0)
         {
-            // SelectItemTo(0) is still called on an empty list, but its PanelList.Count check
-            // makes it a no-op.
+            // SelectItemTo(0) is still called on an empty list; its PanelList.Count check shows
+            // nothing, though selected becomes 0, which AddToCraft checks against the list.
             selected = 0;
         }
         SelectItemTo(0);
@@ -806,6 +807,7 @@ public class CraftingInitiator : MonoBehaviour
         playerInputActions.Crafting.Craft.started -= Craft_started;
         playerInputActions.Crafting.Craft.canceled -= Craft_canceled;
         playerInputActions.Crafting.Select.performed -= Select_performed;
+        AllCanvasManager.forceCloseAll -= AllCanvasManager_forceCloseAll;
 
     }
 

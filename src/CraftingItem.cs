@@ -168,8 +168,13 @@ public class CraftingItem : MonoBehaviour
                     }
                 }
             }
-            // Re-arms the tick; once needsExtraction becomes false the chain stops on its own.
+            // Re-arms the tick; once needsExtraction becomes false the chain stops on its own and
+            // clears its handle, so OnTriggerStay2D can start it again.
             UpdateViaCoroutine=StartCoroutine(UpdateViaCoroutineUpdate());
+        }
+        else
+        {
+            UpdateViaCoroutine = null;
         }
         
     }
@@ -486,8 +491,8 @@ public class CraftingItem : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears pending extraction for this item; it is called for every item whenever any item is
-    /// touched.
+    /// Clears pending extraction and touch for this item; it is called for every item whenever any
+    /// item is touched.
     /// </summary>
     public void ResetExtractionInfo()
     {
@@ -496,6 +501,7 @@ public class CraftingItem : MonoBehaviour
             isMarkerActive = false;
         }
         needsExtraction = false;
+        isInTouch = false;
         isPerformingSomething = false;
     }
 

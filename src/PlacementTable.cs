@@ -225,18 +225,19 @@ public class PlacementTable : MonoBehaviour
 
         foreach (RecepieItem ri in ptr.recepieItems)
         {
-            // Logs for a table linked to the timber pile come from the pile alone. Other items are
-            // taken from the player's inventory; stone is also drawn from its linked stockpile.
+            // Logs for a table linked to the timber pile, and stone for one linked to the stone
+            // pile, come from the pile alone. Other items are taken from the player's inventory.
             if (ri.ItemName == "Log" && OtherObjectName == "TimberStockPile")
             {
                 FindObjectOfType<TimberStockPileManager>().UseTimber(ri.ItemQuantity, true);
                 continue;
             }
-            itemManager.RemoveItems(ri.ItemName, ri.ItemQuantity);
             if (ri.ItemName == "Stone" && OtherObjectName == "StoneStockPile")
             {
                 FindObjectOfType<StoneStockPileManager>().UseStone(ri.ItemQuantity, true);
+                continue;
             }
+            itemManager.RemoveItems(ri.ItemName, ri.ItemQuantity);
         }
     }
 
@@ -454,14 +455,22 @@ public class PlacementTable : MonoBehaviour
             bool canBeCrafted = true;
 
 
-            // Flags accumulate across ingredients. Logs for a table linked to the timber pile are
-            // counted from the pile alone.
+            // Flags accumulate across ingredients. Logs for a table linked to the timber pile, and
+            // stone for one linked to the stone pile, are counted from the pile alone.
             foreach (RecepieItem ri in ptr.recepieItems)
             {
                 if(OtherObjectName != "" && ri.ItemName == "Log" && OtherObjectName == "TimberStockPile")
                 {
                     TimberStockPileManager temp = FindObjectOfType<TimberStockPileManager>();
                     if (temp.TotalLogs < ri.ItemQuantity)
+                    {
+                        canBeCrafted = false;
+                    }
+                    continue;
+                }
+                if(ri.ItemName == "Stone" && OtherObjectName == "StoneStockPile")
+                {
+                    if (FindObjectOfType<StoneStockPileManager>().TotalStones < ri.ItemQuantity)
                     {
                         canBeCrafted = false;
                     }

@@ -7,6 +7,24 @@ using static CityShops;
 // J21 the stove (x 30): recipes from its marker, fuels from its fire box's hold (x 33).
 public class CraftTests : EngineTest
 {
+    // The player walks up to the station at x and taps interact: its recipes.
+    static void Open(float x)
+    {
+        Street.WalkTo(x);
+        InputSystemDriver.Tap("Marker/Interact");
+        EngineHost.Step(2);
+    }
+
+    // Two AllCanvas/Close presses within 2 s force the station open at x shut.
+    static void ForceCloseAt(float x)
+    {
+        Open(x);
+        Assert.True(Stove.CraftingCanvas.activeSelf);
+        InputSystemDriver.Tap("AllCanvas/Close");
+        InputSystemDriver.Tap("AllCanvas/Close");
+        Assert.False(Stove.CraftingCanvas.activeSelf);
+    }
+
     [Fact]
     public void CraftsAQueuedRecipeWhileTheKeyIsHeld()
     {
@@ -53,17 +71,51 @@ public class CraftTests : EngineTest
         Assert.Equal(5f, Stove.fuelTime);
     }
 
-    // Two AllCanvas/Close presses within 2 s force the open station shut.
+    // With nothing makeable the list is empty: adding queues nothing.
+    [Fact]
+    public void AddingOnAnEmptyListDoesNothing()
+    {
+        Street.Build();
+        Open(30);
+        Assert.Empty(Stove.contentArea.GetComponentsInChildren<CraftingRecepePanel>());
+        InputSystemDriver.Tap("Crafting/AddToCraft");
+        Assert.Empty(Stove.GetCraftingRecepies());
+    }
+
+    // One recipe a page: each page's row counts what was added on that page.
+    [Fact]
+    public void EachPageCountsItsOwnRows()
+    {
+        Street.Build();
+        Stove.isMultiPage = true; Stove.ItemsPerPage = 1; Stove.recepies[0].RecepieQuantity = 1;
+        Street.Give(new LightItem { name = "Bread", quantity = 2 }, new LightItem { name = "Apple", quantity = 5 });
+        Open(30);
+        InputSystemDriver.Move("Crafting/Select", new Vector2(1, 0)); // the toast's page
+        InputSystemDriver.Move("Crafting/Select", Vector2.zero);
+        InputSystemDriver.Tap("Crafting/AddToCraft");
+        InputSystemDriver.Move("Crafting/Select", new Vector2(-1, 0)); // back to the pie
+        InputSystemDriver.Move("Crafting/Select", Vector2.zero);
+        EngineHost.Step();
+        InputSystemDriver.Tap("Crafting/AddToCraft");
+        var row = Stove.contentArea.GetComponentInChildren<CraftingRecepePanel>();
+        Assert.Equal(("Pie", "X 1"), (row.recipieName, row.countText.text));
+    }
+
     [Fact]
     public void ForceCloseShutsTheOpenStation()
     {
         Street.Build();
-        Street.WalkTo(30);
-        InputSystemDriver.Tap("Marker/Interact");
-        EngineHost.Step(2);
-        Assert.True(Stove.CraftingCanvas.activeSelf);
-        InputSystemDriver.Tap("AllCanvas/Close");
-        InputSystemDriver.Tap("AllCanvas/Close");
-        Assert.False(Stove.CraftingCanvas.activeSelf);
+        ForceCloseAt(30);
+    }
+
+    // A station destroyed (as a built one deleted) no longer hears force close; the open one still shuts.
+    [Fact]
+    public void ForceCloseSkipsADestroyedStation()
+    {
+        CraftingInitiator gone = null;
+        EngineHost.Build(() => { Scenes.CityCore(); CityShops.Build(); gone = Stove; StoveStation(36); });
+        EngineHost.Step();
+        Object.Destroy(gone.transform.parent.gameObject);
+        ForceCloseAt(36);
     }
 }

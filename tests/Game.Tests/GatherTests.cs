@@ -66,6 +66,20 @@ public class GatherTests : EngineTest
         Assert.Equal(2, CityGather.Rock.GetChildHealth());
     }
 
+    // Where the tree's and the rock's triggers overlap, only the one entered last answers the key.
+    [Fact]
+    public void Of_two_overlapping_props_only_the_last_entered_answers()
+    {
+        Build(243);
+        CityGather.Rock.transform.position = new Vector3(246, 0, 0);
+        WalkTo(245); // into the rock's trigger too
+        CityGather.Tree.child.SendMessage("OnTriggerStay2D", Scenes.Player.GetComponent<Collider2D>()); // as the engine does while the player stands in it
+        Hold("CraftingItem/Interact", 2);
+        EngineHost.Run(1);
+        Assert.DoesNotContain("You need Stone Axe.", Shown());
+        Assert.Contains("You need Pick Axe.", Shown());
+    }
+
     [Fact]
     public void The_dumpster_gives_an_item_once_a_day()
     {

@@ -17,6 +17,24 @@ public class PlacementTests : EngineTest
         EngineHost.Step(2);
     }
 
+    // Closed, the bag now holding these items, and opened again.
+    static void Reopen(params LightItem[] items)
+    {
+        InputSystemDriver.Tap("PlacementTable/Close");
+        Street.Give(items);
+        EngineHost.Step(1);
+        OpenTable();
+    }
+
+    // The grid's tiles, then the bench placed where the cursor starts (the middle cell).
+    static void PlaceBench()
+    {
+        InputSystemDriver.Tap("PlacementTable/ShowPlacementTiles");
+        EngineHost.Step(2);
+        InputSystemDriver.Tap("PlacementObject/Place");
+        EngineHost.Run(1.2f);
+    }
+
     static int Has(string item) => Street.Items.GetItemQuantity(item);
     static bool Free(int x, int y) => Grid.IsGridEmptyForThisItem(x, y, 1, 1);
 
@@ -28,10 +46,7 @@ public class PlacementTests : EngineTest
         OpenTable();
         Assert.True(Table.PlacementCanvas.activeSelf);
 
-        InputSystemDriver.Tap("PlacementTable/ShowPlacementTiles");
-        EngineHost.Step(2);
-        InputSystemDriver.Tap("PlacementObject/Place");
-        EngineHost.Run(1.2f);
+        PlaceBench();
 
         Assert.Equal(3, Has("Log"));
         Assert.Equal(1, Has("Stone"));
@@ -79,19 +94,36 @@ public class PlacementTests : EngineTest
         Assert.True(Table.PlacementCanvas.activeSelf);
         Assert.Null(Find<PlacementObject>());
 
-        InputSystemDriver.Tap("PlacementTable/Close");
-        Street.Give(new LightItem { name = "Log", quantity = 1 }, new LightItem { name = "Stone", quantity = 1 });
-        EngineHost.Step(1);
-        OpenTable();
-        InputSystemDriver.Tap("PlacementTable/ShowPlacementTiles");
-        EngineHost.Step(2);
-        InputSystemDriver.Tap("PlacementObject/Place");
-        EngineHost.Run(1.2f);
+        Reopen(new LightItem { name = "Log", quantity = 1 }, new LightItem { name = "Stone", quantity = 1 });
+        PlaceBench();
 
         Assert.False(Free(4, 3));
         Assert.Equal(3, pile.TotalLogs);
         Assert.Equal(1, Has("Log"));
         Assert.Equal(0, Has("Stone"));
+    }
+
+    // Stone comes from the linked stone pile alone: judged by it, and taken from it, not from the bag.
+    [Fact]
+    public void StoneStockPileSuppliesOnlyTheStone()
+    {
+        Street.Build();
+        Street.Give(new LightItem { name = "Log", quantity = 2 });
+        Table.OtherObjectName = "StoneStockPile";
+        var pile = Find<StoneStockPileManager>();
+        pile.GetComponent<ItemManager>().items = new List<LightItem> { new LightItem { name = "Stone", quantity = 2 } };
+        pile.TotalStones = 2;
+        OpenTable();
+        var row = Table.ContentContainer.transform.GetChild(0).GetComponent<Image>();
+        Assert.NotSame(Table.UnsufficientSprite, row.sprite);
+
+        Reopen(new LightItem { name = "Log", quantity = 2 }, new LightItem { name = "Stone", quantity = 1 });
+        PlaceBench();
+
+        Assert.False(Free(4, 3));
+        Assert.Equal(1, pile.TotalStones);
+        Assert.Equal(0, Has("Log"));
+        Assert.Equal(1, Has("Stone"));
     }
 
     // A prop lying on a grid cell blocks that cell; the cursor sounds blocked over it and free elsewhere.
