@@ -9,6 +9,7 @@ public class CameraAndGraphicsSortMode : MonoBehaviour
 
     void Start()
     {
+        mainCamera.transparencySortMode = TransparencySortMode.CustomAxis;
         mainCamera.transparencySortAxis = new Vector3(0.0f, 1.0f, 0.0f);
     }
 }

@@ -51,7 +51,8 @@ public class EntryScreenOptionsSelector : MonoBehaviour
         CurrentTimeDelay = 0;
         audioSource = GetComponent<AudioSource>();
         // Input is held back for one second after the scene starts, so a press carried over from
-        // the previous screen does not pick an option.
+        // the previous screen does not pick an option. OnEnable, which runs first, made it ready.
+        isReady = false;
         StartCoroutine(ReadyOperation());
 
         // The handlers are attached once here, and OnDestroy removes them, so re-enabling the

@@ -56,6 +56,8 @@ public class EntryScreenSettingsMenu : MonoBehaviour
 
         Scrollbars[0].value = Music.volume;
         Scrollbars[1].value = sfxVolume.volume;
+        // The menu opens on the music row, so left and right start from the music level.
+        Volume = Scrollbars[0].value;
 
         // The listeners read the current scrollbar value, so setting .value from code elsewhere
         // also runs these handlers.

@@ -41,4 +41,9 @@ public class GridComputation : MonoBehaviour
     {
         
     }
+
+    private void OnDestroy()
+    {
+        GridRecalcTrigger.onOtherSceneLoaded -= GridRecalcTrigger_onOtherSceneLoaded;
+    }
 }

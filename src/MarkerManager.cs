@@ -293,7 +293,12 @@ public class MarkerManager : MonoBehaviour
     }
     private void PlatformDetector_onPlatformChanged()
     {
+        // A prompt on screen moves from the old platform's canvas to the new one.
+        if (canRunUpdate)
+            selectedPanel.SetActive(false);
         UpdateSelectedPanel();
+        if (canRunUpdate)
+            PostDefault();
     }
 
     private void SendToPocket_canceled(InputAction.CallbackContext obj)
@@ -560,6 +565,9 @@ public class MarkerManager : MonoBehaviour
 
         if (OldSelectedFireButton != SelectedFireButton)
         {
+            // On touch only the selected key's button shows, so the shown button follows the key.
+            if (PlatformManager.Platform == PlatformManager.Platforms.AndroidTouch)
+                HandleTouchDisplay();
             if (shouldReset)
             {
                 UpdateButtonOpacity();

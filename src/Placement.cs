@@ -93,8 +93,8 @@ public class Placement : MonoBehaviour
     private bool hasDeletedRecently;
 
     /// <summary>
-    /// Holds the anchor the delete indicator is offset from after a deletion. In that state the
-    /// offset is lastX/lastY times multiplier, not the centre of a listed object.
+    /// The spot of the last deletion (on entering delete mode, the first object's centre). The
+    /// indicator is not offset from it: after a deletion the next move goes to the selected object.
     /// </summary>
     private Vector3 deletedObjTransform;
 
@@ -532,9 +532,8 @@ public class Placement : MonoBehaviour
         {
 
 
-            // After a deletion in a non-garden grid, the indicator follows the cursor from the
-            // deleted spot, at lastX/lastY times multiplier, instead of snapping to an object. In
-            // a garden the flag is cleared on the next move without that step.
+            // The first move after a deletion clears the flag. In a garden the indicator stays for
+            // that step; elsewhere it goes on to the selected object, as on every other move.
             if (hasDeletedRecently)
             {
                 if (isGarden)
@@ -543,11 +542,11 @@ public class Placement : MonoBehaviour
                 }
                 else
                 {
-
+                    hasDeletedRecently = false;
 
                     DeleteIndicator.transform.position =
 
-                    deletedObjTransform + new Vector3(lastX * multiplier, lastY * multiplier, 0);
+                    GetCenterOfBuiltObject(builtGameObjects[SelectedBuiltObject]);
                 }
             }
             else
@@ -934,14 +933,13 @@ public class Placement : MonoBehaviour
         }
 
         //this makes sure that no item goes beyond the designated index value this was causing crash when dealing firstand lasttile
-        foreach (BuiltGameObject builtGameObject in builtGameObjects)
+        foreach (BuiltGameObject builtGameObject in builtGameObjects.ToArray())
         {
             Debug.Log(builtGameObject.Y + " | " + TotalY);
             if (builtGameObject.Y >= TotalY || builtGameObject.Y < 0)
             {
                 Destroy(builtGameObject.gm);
                 builtGameObjects.Remove(builtGameObject);
-                break;
             }
         }
 

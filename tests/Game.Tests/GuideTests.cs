@@ -56,6 +56,25 @@ public class GuideTests : EngineTest
             var m = CityGuide.Prompt;
             Assert.True(m.TouchCanvas.activeSelf && m.ButtonATouch.gameObject.activeSelf && !m.ButtonBTouch.gameObject.activeSelf);
             Assert.Equal((1f, 0.4f), (m.buttonImagesTouch[0].color.a, m.buttonImagesTouch[1].color.a));
+            Walk(288); // the study table: research started, the key turns to Y and its button shows instead
+            Tap("Marker/Interact");
+            InputSystemDriver.Press("StudyTable/Interact");
+            EngineHost.Run(0.5f);
+            Assert.Equal(("Y", true, false), (m.SelectedKey[2], m.ButtonYTouch.gameObject.activeSelf, m.ButtonATouch.gameObject.activeSelf));
+        }
+        finally { PlatformManager.Platform = 0; }
+    }
+
+    [Fact]
+    public void A_controller_plugged_in_under_a_prompt_takes_it_over()
+    {
+        try
+        {
+            Walk(192);
+            var m = CityGuide.Prompt;
+            InputSystemDriver.AddDevice("Xbox Wireless Controller");
+            EngineHost.Step(3);
+            Assert.Equal((false, true, true), (m.PCSwitchCanvas.activeSelf, m.XBoxSwitchCanvas.activeSelf, m.HoldPanelXBox.activeSelf));
         }
         finally { PlatformManager.Platform = 0; }
     }

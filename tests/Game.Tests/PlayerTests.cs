@@ -42,6 +42,8 @@ public class PlayerTests : EngineTest
         {
             EngineHost.Build(Scenes.EntryScreen);
             EngineHost.Step(3);
+            EngineHost.Run(1f); // the menu takes input once it is a second old
+            SystemPlayerDataForPrefs.current.SFXVolume = 0.3f; // the music row's step starts from the music's level
             Stick("EntryScreenOptions/Select", 0, -1);
             Stick("EntryScreenOptions/Select", 0, -1);
             Tap("EntryScreenOptions/Interact");

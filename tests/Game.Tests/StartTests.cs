@@ -44,10 +44,23 @@ public class StartTests : EngineTest
         Assert.NotNull(Find<EntryScreenOptionsSelector>());
     }
 
+    // A press in the menu's first second, as one carried over from the splash, picks nothing.
+    [Fact]
+    public void TheMenuIgnoresInputInItsFirstSecond()
+    {
+        Load(Scenes.EntryIndex);
+        Tap("EntryScreenOptions/Interact");
+        Assert.Equal(Scenes.EntryIndex, ActiveScene);
+        EngineHost.Run(1f);
+        Tap("EntryScreenOptions/Interact");
+        Assert.Equal(Scenes.CityIndex, ActiveScene);
+    }
+
     [Fact]
     public void NewGameAsksFirstThenWritesFreshFlagAndLoadsTheCinematic()
     {
         Load(Scenes.EntryIndex);
+        EngineHost.Run(1f); // the menu takes input once it is a second old
         var selector = Find<EntryScreenOptionsSelector>();
         Down();
         Tap("EntryScreenOptions/Interact");
@@ -64,6 +77,7 @@ public class StartTests : EngineTest
         Directory.CreateDirectory(Path.Combine(DataPath, "saves"));
         File.WriteAllText(Path.Combine(DataPath, "saves", SteamUser.GetSteamID() + "-Save.save"), "");
         Load(Scenes.EntryIndex);
+        EngineHost.Run(1f); // the menu takes input once it is a second old
         EngineHost.Run(0.3f);
         Tap("EntryScreenOptions/Interact");
         Assert.Equal(Scenes.CityIndex, ActiveScene);
@@ -74,6 +88,7 @@ public class StartTests : EngineTest
     public void QuitOptionQuitsTheApplication()
     {
         Load(Scenes.EntryIndex);
+        EngineHost.Run(1f); // the menu takes input once it is a second old
         for (int i = 0; i < 4; i++) Down();
         Tap("EntryScreenOptions/Interact");
         Assert.True(EngineHost.QuitRequested);

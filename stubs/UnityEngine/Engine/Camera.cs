@@ -9,11 +9,14 @@ namespace UnityEngine
         public static int height => 1080;
     }
 
+    public enum TransparencySortMode { Default = 0, Perspective = 1, Orthographic = 2, CustomAxis = 3 }
+
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
         public float nearClipPlane = 0.3f;
         public Vector3 transparencySortAxis { get; set; } = new Vector3(0f, 0f, 1f);
+        public TransparencySortMode transparencySortMode { get; set; }
 
         // The first enabled camera tagged MainCamera, as Unity does.
         public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
