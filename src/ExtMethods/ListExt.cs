@@ -182,6 +182,7 @@ namespace ExtMethods
         static public void GenShuffledIntList(this List<int> toFillLst, int size)
         {
             toFillLst.AddRangeValue(0, size - 1);
+            if (size <= 0) toFillLst.Clear();
             toFillLst.ShuffleList();
         }
 

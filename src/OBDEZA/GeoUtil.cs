@@ -105,9 +105,8 @@ public class GeoUtil {
     // A cheap AABB rejection before any raycast.
     if (!bb.Contains(pt))
       return false;
-    // The start point is placed beyond the bounds along +z; using size.x assumes the bounds are
-    // not much deeper in z than wide.
-    float shootDist = bb.size.x * 2;
+    // The start point is placed beyond the bounds along +z, the direction of the shot.
+    float shootDist = bb.size.z * 2;
     Vector3 br = pt + (dir * shootDist);
 
     int fwdCnt = 0;

@@ -8,14 +8,13 @@ namespace OBDEZA {
 public class IOUtil {
 	public static void WriteAllText(string pathName, string content) {
 		// Creates the missing directory chain first, so the write does not fail on a new folder. A
-		// bare file name with no directory part gives an empty directory name, which
-		// CreateDirectory rejects.
-		Directory.CreateDirectory(Path.GetDirectoryName(pathName));
+		// bare file name goes to the current directory.
+		Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(pathName)));
 		File.WriteAllText(pathName, content, Encoding.UTF8);
 	}
 
 	public static void WriteAllBytes(string pathName, byte[] bytes) {
-		Directory.CreateDirectory(Path.GetDirectoryName(pathName));
+		Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(pathName)));
 		File.WriteAllBytes(pathName, bytes);
 	}
 }

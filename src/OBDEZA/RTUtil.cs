@@ -28,8 +28,9 @@ public class RTUtil {
         return tex;
 
       } else {
-        // With null, the active target is read; if none is active, rt is null and rt.width throws.
+        // With null, the active target is read; if none is active, the screen is read.
         rt = RenderTexture.active;
+        if (rt == null) return GetScreenTex();
         Texture2D tex = new Texture2D(rt.width, rt.height, TextureFormat.ARGB32, false);
         tex.ReadPixels(new Rect(0, 0, tex.width, tex.height), 0, 0);
         tex.Apply ();
@@ -44,8 +45,9 @@ public class RTUtil {
       int width = (int) area.width;
       int height = (int) area.height;
       // area is truncated to ints and must lie inside the texture. The full-size intermediate
-      // texture is never destroyed.
+      // texture is destroyed once its pixels are copied.
       var c = newTex.GetPixels((int) area.x, (int) area.y, width, height);
+      Object.Destroy(newTex);
 
       // Default format, not ARGB32 like the full read.
       var tex = new Texture2D (width, height);
@@ -62,7 +64,9 @@ public class RTUtil {
   public static void WriteScreenToFile(string path) {
     //https://docs.unity3d.com/ja/2018.4/ScriptReference/Application-persistentDataPath.html
 
-    byte[] bytes = GetScreenTex().EncodeToJPG();  // to save GPU time
+    var tex = GetScreenTex();
+    byte[] bytes = tex.EncodeToJPG();  // to save GPU time
+    Object.Destroy(tex);
     // JPG is lossy; PNG is used for render textures.
     System.IO.File.WriteAllBytes(path, bytes);
   }
@@ -70,7 +74,9 @@ public class RTUtil {
   public static void WriteRTToFile(RenderTexture rt, string path) {
     //https://docs.unity3d.com/ja/2018.4/ScriptReference/Application-persistentDataPath.html
 
-    byte[] bytes = GetRTPixels(rt).EncodeToPNG();
+    var tex = GetRTPixels(rt);
+    byte[] bytes = tex.EncodeToPNG();
+    Object.Destroy(tex);
     System.IO.File.WriteAllBytes(path, bytes);
   }
 

@@ -44,6 +44,10 @@ public class LibraryTests : EngineTest
         Quaternion q = QUtil.LookAt(EAxisD.Z, EAxisD.Y, Vector3.right);
         Vector3 fwd = q * Vector3.forward;
         Assert.Equal(1f, fwd.x, 3);
+
+        var box = new GameObject("Deep").AddComponent<Collider>();
+        box.transform.localScale = new Vector3(1, 1, 4);
+        Assert.True(GeoUtil.IsInsideMeshCollider(box, new Vector3(0, 0, -1.9f)));
     }
 
     [Fact]
@@ -57,6 +61,8 @@ public class LibraryTests : EngineTest
         list.AddRangeValue(3, 1);
         Assert.Equal(new[] { 3, 2, 1 }, list);
         Assert.Equal((true, true, false), (new[] { 1, 2, 2 }.IsSorted(), new[] { 3, 3, 1 }.IsSorted(), new[] { 1, 2, 1 }.IsSorted()));
+        list.GenShuffledIntList(0);
+        Assert.Empty(list);
         var bits = new BitArray(new[] { true, false, true });
         Assert.Equal(-3, bits.GetInt32(0, 3));
         Assert.Equal((-1, -4, -2), (new BitArray(new[] { true }).GetInt32(0, 1), new BitArray(new[] { false, false, true }).GetInt32(0, 3), new BitArray(new[] { -2 }).GetInt32(0, 32)));
@@ -83,6 +89,21 @@ public class LibraryTests : EngineTest
         Assert.Equal((1f, 0.5f, 1f), (ctx.curModPitch, ctx.curModVolume, seg.basePitch));
         seg.Release();
         Assert.Same(seg, SpeakSeg.Alloc(ctx, SpeakSeg.EType.Empty));
+    }
+
+    [Fact]
+    public void BareFileNamesAndTheScreenRead()
+    {
+        string cwd = Directory.GetCurrentDirectory();
+        Directory.SetCurrentDirectory(DataPath);
+        try
+        {
+            IOUtil.WriteAllText("note.txt", "hi");
+            IOUtil.WriteAllBytes("note.bin", new byte[] { 1 });
+        }
+        finally { Directory.SetCurrentDirectory(cwd); }
+        Assert.Equal(("hi", 1), (File.ReadAllText(Path.Combine(DataPath, "note.txt")), File.ReadAllBytes(Path.Combine(DataPath, "note.bin")).Length));
+        Assert.Equal(Screen.width, RTUtil.GetRTPixels().width);
     }
 
     [Fact]
