@@ -45,7 +45,7 @@ public class InventoryScreenTests : EngineTest
     {
         EngineHost.Build(() => { Scenes.CityCore(); CityShops.Build(); new GameObject("ItemsCollection").AddComponent<ItemsCollection>().items = Scenes.Items; });
         EngineHost.Step();
-        Assert.Single(Object.FindObjectsOfType<ItemsCollection>());
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<ItemsCollection>());
         phone = Scenes.Canvases.InventoryCanvas.GetComponent<InventoryCanvasManager>();
         InputSystemDriver.Tap("Player/Inventory");
         EngineHost.Step(2);
