@@ -23,9 +23,10 @@ public class EggCartonStockPileCollection : MonoBehaviour
         item.name = "Egg Carton";
 
         ItemManager itemManager = GetComponent<ItemManager>();
-        // A saved ItemManager quantity overrides the sprite chosen from TotalEggCartons.
+        // A saved ItemManager quantity overrides TotalEggCartons and the sprite chosen from it.
         if (itemManager.hasItem("Egg Carton") == true)
         {
+            TotalEggCartons = itemManager.GetItemQuantity("Egg Carton");
             spriteRenderer.sprite = EggCartonSprites[itemManager.GetItemQuantity("Egg Carton")];
         }
     }

@@ -147,12 +147,14 @@ public class GatherTests : EngineTest
             Scenes.CityCore(); CityGather.Build();
             Find<TimberStockPileManager>().GetComponent<ItemManager>().items.Add(new LightItem { name = "Log", quantity = 4 });
             Find<StoneStockPileManager>().GetComponent<ItemManager>().items.Add(new LightItem { name = "Stone", quantity = 5 });
+            Find<EggCartonStockPileCollection>().GetComponent<ItemManager>().items.Add(new LightItem { name = "Egg Carton", quantity = 4 });
         });
         EngineHost.Step();
         var timber = Find<TimberStockPileManager>();
         Assert.Equal((true, false), (timber.AddTimber(), timber.AddTimber()));
         Assert.Equal(5, timber.GetComponent<ItemManager>().GetItemQuantity("Log"));
         Assert.False(Find<StoneStockPileManager>().AddStone());
+        Assert.False(Find<EggCartonStockPileCollection>().AddTimber());
     }
 
     [Fact]
