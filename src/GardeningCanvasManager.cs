@@ -280,7 +280,7 @@ public class GardeningCanvasManager : MonoBehaviour
                     Quantity.GetComponent<Text>().text = item.quantity.ToString() ?? "";
 
                     ItemTiles.Add(Tile);
-                    SeedItems.Add(GenerateSeedItem(item.name, (int)item.quantity));
+                    SeedItems.Add(GenerateSeedItem(item.name, item.quantity));
 
                     x += 1;
 
