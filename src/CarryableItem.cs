@@ -228,7 +228,7 @@ public class CarryableItem : MonoBehaviour
     }
     void AddEggCartonToBoxStockPile(GameObject BoxStockPileObject)
     {
-        bool HasAdded = BoxStockPileObject.GetComponent<EggCartonStockPileCollection>().AddTimber();
+        bool HasAdded = BoxStockPileObject.GetComponent<EggCartonStockPileCollection>().AddEggCarton();
         if (HasAdded == true)
         {
             Destroy(gameObject);

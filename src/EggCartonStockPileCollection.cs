@@ -35,7 +35,7 @@ public class EggCartonStockPileCollection : MonoBehaviour
     /// Empties the whole pile at once, whatever the count, and removes that many cartons from this
     /// object's ItemManager.
     /// </summary>
-    public void UseTimber()
+    public void UseEggCartons()
     {
         if (TotalEggCartons > 0)
         {
@@ -46,7 +46,7 @@ public class EggCartonStockPileCollection : MonoBehaviour
         }
     }
 
-    public bool AddTimber()
+    public bool AddEggCarton()
     {
         // Capacity is 4 cartons. When full, this returns false and adds nothing.
         if (TotalEggCartons < 4)

@@ -108,7 +108,7 @@ public class HandleEggCartonDeposit : MonoBehaviour
             // 500 per carton: 3 cartons pay 1500.
             totalMoneyDeposit += (moneyPerBox * eggCartonStockPileCollection.TotalEggCartons);
             numberOfTimesBoxesHaveBeenSubmitted += eggCartonStockPileCollection.TotalEggCartons;
-            eggCartonStockPileCollection.UseTimber();
+            eggCartonStockPileCollection.UseEggCartons();
             var playerController = FindObjectOfType<PlayerController>();
             if (playerController == null)
             {
@@ -127,7 +127,7 @@ public class HandleEggCartonDeposit : MonoBehaviour
             }
 
 
-            // UseTimber has already emptied the pile, so this is the running total.
+            // UseEggCartons has already emptied the pile, so this is the running total.
             int totalTaskSubmissions = eggCartonStockPileCollection.TotalEggCartons + totalBoxSubmission;
             handleTasks(totalBoxSubmission);
 

@@ -154,7 +154,7 @@ public class GatherTests : EngineTest
         Assert.Equal((true, false), (timber.AddTimber(), timber.AddTimber()));
         Assert.Equal(5, timber.GetComponent<ItemManager>().GetItemQuantity("Log"));
         Assert.False(Find<StoneStockPileManager>().AddStone());
-        Assert.False(Find<EggCartonStockPileCollection>().AddTimber());
+        Assert.False(Find<EggCartonStockPileCollection>().AddEggCarton());
     }
 
     [Fact]
