@@ -181,10 +181,10 @@ public class FishingStarter : MonoBehaviour
 
 
         hasFishingStarted = false;
-        ItemManager prentMovement = playerController.GetComponent<ItemManager>();
+        ItemManager itemManager = playerController.GetComponent<ItemManager>();
         // The rod is used on every reel-in, whether or not a fish is caught, and before the result
         // is checked.
-        prentMovement.UseItem(ItemInUse, "");
+        itemManager.UseItem(ItemInUse, "");
 
         if (position == 0)
         {
@@ -277,7 +277,7 @@ public class FishingStarter : MonoBehaviour
 
         // The pole just used was the last of its kind: the prompt goes back to what entering
         // offers, the other pole or the notice that one is needed.
-        if (prentMovement.GetItemQuantity(ItemInUse) <= 0)
+        if (itemManager.GetItemQuantity(ItemInUse) <= 0)
         {
             isShowingFishingPanel = false;
             fishingCanvasManager.HideFishingOption();

@@ -103,10 +103,10 @@ public class ItemExtractor : MonoBehaviour
 
     private void ExtractItems()
     {
-        var clickTrigger = GetComponent<AudioSource>();
-        if (clickTrigger != null)
+        var audioSource = GetComponent<AudioSource>();
+        if (audioSource != null)
         {
-            clickTrigger.Play();
+            audioSource.Play();
         }
         else
         {
@@ -156,13 +156,13 @@ public class ItemExtractor : MonoBehaviour
         playerInputActions.ItemExtractor.Enable();
     }
 
-    private void GenerateExtractableItems(GameObject obj)
+    private void GenerateExtractableItems(GameObject itemPrefab)
     {
         // Each prefab in ExtractedItems is spawned numberOfExtractedItems times, so 2 prefabs with
         // a count of 3 give 6 objects.
         for (int i=0;i< numberOfExtractedItems; i++)
         {
-            Instantiate(obj, transform.position+offset, Quaternion.identity);
+            Instantiate(itemPrefab, transform.position+offset, Quaternion.identity);
         }
     }
 
