@@ -93,8 +93,7 @@ public class HandleEggCartonDeposit : MonoBehaviour
 
     void HandleSendingMoney()
     {
-        // This local hides the field of the same name; the inspector value is never read here.
-        bool DEBUG_HandleSendingMoney = false;
+        bool hasSentMoney = false;
 
         // Starts from what was already submitted, so the total grows across days.
         int totalBoxSubmission = eggCartonStockPileCollection.AlreadySubmitted;
@@ -115,7 +114,7 @@ public class HandleEggCartonDeposit : MonoBehaviour
                 playerController = FindObjectOfType<PlayerControllerManager>().playerController;
             }
             playerController.AddMoney(totalMoneyDeposit);
-            DEBUG_HandleSendingMoney = true;
+            hasSentMoney = true;
 
             if (totalBoxSubmission > 0)
             {
@@ -180,7 +179,7 @@ public class HandleEggCartonDeposit : MonoBehaviour
 
             }
             
-            if(DEBUG_HandleSendingMoney && shouldCountMoreBoxes == true)
+            if(hasSentMoney && shouldCountMoreBoxes == true)
             {
                 // Counts the cartons paid in this component's lifetime.
                 if(numberOfTimesBoxesHaveBeenSubmitted >= 20)
