@@ -156,9 +156,9 @@ public class SermonBeliever : MonoBehaviour
         if (DisplayBlood == true)
         {
              
-            GameObject trans =  Instantiate(BloodOfFaithBadgePrefab);
-            trans.transform.SetParent(transform);
-            trans.transform.localPosition = Vector3.zero;
+            GameObject badge =  Instantiate(BloodOfFaithBadgePrefab);
+            badge.transform.SetParent(transform);
+            badge.transform.localPosition = Vector3.zero;
 
             FindObjectOfType<AchievementTracker>().HandleBloodSucking();
 
@@ -212,12 +212,12 @@ public class SermonBeliever : MonoBehaviour
         int randomAmount = UnityEngine.Random.Range(min, max);
         playerController.AddMoney(randomAmount);
 
-        LocalizedString string1 = new LocalizedString("MainCityUI", "moneyMessage");
+        LocalizedString message = new LocalizedString("MainCityUI", "moneyMessage");
         Dictionary<string, string> arguments = new Dictionary<string, string>();
         arguments.Add("money", randomAmount.ToString());
         // The localized string reads "money" from a dictionary wrapped as its single argument.
-        string1.Arguments = new object[] { arguments };
-        HandleNotification(string1.GetLocalizedString());
+        message.Arguments = new object[] { arguments };
+        HandleNotification(message.GetLocalizedString());
         AudioSource audioSource = GetComponent<AudioSource>();
         if(audioSource != null)
         {
@@ -268,10 +268,10 @@ public class SermonBeliever : MonoBehaviour
        
 
 
-        GameObject trans = Instantiate(BloodOfFaithIndicator);
-        trans.transform.SetParent(this.transform);
-        trans.transform.localPosition = offset;
-        BloodOfFaithIcon = trans;
+        GameObject indicator = Instantiate(BloodOfFaithIndicator);
+        indicator.transform.SetParent(this.transform);
+        indicator.transform.localPosition = offset;
+        BloodOfFaithIcon = indicator;
     }
 
     public void SetProbabilityForBloodOfFaith(float probality)

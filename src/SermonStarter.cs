@@ -152,16 +152,16 @@ public class SermonStarter : MonoBehaviour
                 }
                 else
                 {
-                    LocalizedString string1 = new LocalizedString("MainCityUI", "SermonAlreadyDoneMessage");
-                    FindObjectOfType<BatNotificationManager>().ShowNotification(string1.GetLocalizedString());
+                    LocalizedString message = new LocalizedString("MainCityUI", "SermonAlreadyDoneMessage");
+                    FindObjectOfType<BatNotificationManager>().ShowNotification(message.GetLocalizedString());
                 }
 
 
             }
             else
             {
-                LocalizedString string1 = new LocalizedString("MainCityUI", "SermonUnavailableMessage");
-                FindObjectOfType<BatNotificationManager>().ShowNotification(string1.GetLocalizedString());
+                LocalizedString message = new LocalizedString("MainCityUI", "SermonUnavailableMessage");
+                FindObjectOfType<BatNotificationManager>().ShowNotification(message.GetLocalizedString());
                 
 
             }
@@ -220,18 +220,18 @@ public class SermonStarter : MonoBehaviour
 
     void ShowBats()
     {
-        foreach (GameObject obj in BatGameObjects)
+        foreach (GameObject bat in BatGameObjects)
         {
-            obj.SetActive(true);
+            bat.SetActive(true);
         }
     }
 
     void HideBats()
     {
         
-        foreach (GameObject obj in BatGameObjects)
+        foreach (GameObject bat in BatGameObjects)
         {
-            CharacterMover characterMover = obj.GetComponentInChildren<CharacterMover>();
+            CharacterMover characterMover = bat.GetComponentInChildren<CharacterMover>();
             if (characterMover != null)
             {
                 characterMover.ResetDestination();
@@ -250,10 +250,10 @@ public class SermonStarter : MonoBehaviour
         int RandomMessage = UnityEngine.Random.Range(1, 7);
        
         
-        LocalizedString string1 = new LocalizedString("SermonAnnoucements", RandomMessage.ToString());
+        LocalizedString message = new LocalizedString("SermonAnnoucements", RandomMessage.ToString());
 
 
-        ShowNotification(string1.GetLocalizedString());
+        ShowNotification(message.GetLocalizedString());
         
     }
 
