@@ -51,10 +51,10 @@ public class ChurchMiniGameManager : MonoBehaviour
 
      void HandleClick()
      {
-          float dis = Vector3.Distance(BroculaImage.transform.position, BloodImage.transform.position);
+          float distance = Vector3.Distance(BroculaImage.transform.position, BloodImage.transform.position);
           AudioSource audioSource = GetComponent<AudioSource>();
           // The hit threshold is a distance of 70 world units between the two images.
-          if(dis < 70)
+          if(distance < 70)
           {
                audioSource.clip = GulpSound;
                sermonBeliever.EndSucking(true);

@@ -25,10 +25,10 @@ public class DumpsterExtractor : MonoBehaviour
         // anything.
         if (LastDay != CurentDay)
         {
-            int Random = UnityEngine.Random.Range(0, ItemPrefabs.Count);
+            int itemIndex = UnityEngine.Random.Range(0, ItemPrefabs.Count);
             // A tiny random offset (up to 0.02 each way) keeps spawned items from stacking
             // exactly.
-            Instantiate(ItemPrefabs[Random], transform.position + new Vector3(UnityEngine.Random.Range(-0.02f, 0.02f), UnityEngine.Random.Range(-0.02f, 0.02f), 0), Quaternion.identity);
+            Instantiate(ItemPrefabs[itemIndex], transform.position + new Vector3(UnityEngine.Random.Range(-0.02f, 0.02f), UnityEngine.Random.Range(-0.02f, 0.02f), 0), Quaternion.identity);
             LastDay = CurentDay;
             hasExtractedOnce = true;
             // Quest tracker and achievement updates each wait a frame, then the object hides after

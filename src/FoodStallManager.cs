@@ -177,8 +177,8 @@ public class FoodStallManager : MonoBehaviour
             var notification = new LocalizedString("MainCityUI", "bookdepositmessage");
             // The notification key takes an "items" argument formatted as quantity, " x ", then
             // the name, for example "3 x Brocula".
-            var temp = new Dictionary<string, string> { { "items", item.quantity.ToString()+" x "+item.name} };
-            notification.Arguments = new object[] { temp };
+            var arguments = new Dictionary<string, string> { { "items", item.quantity.ToString()+" x "+item.name} };
+            notification.Arguments = new object[] { arguments };
 
             HandleNotification(notification.GetLocalizedString());
         }

@@ -59,9 +59,9 @@ public class TimberStockPileManager : MonoBehaviour
             spriteRenderer.sprite = LogSprites[TotalLogs];
 
             var _logMessage = new LocalizedString("MainCityUI", "logconsumemessage");
-            var _d = new Dictionary<string, string>();
-            _d.Add("quantity", quantity.ToString());
-            _logMessage.Arguments = new Dictionary<string, string>[] { _d };
+            var _arguments = new Dictionary<string, string>();
+            _arguments.Add("quantity", quantity.ToString());
+            _logMessage.Arguments = new Dictionary<string, string>[] { _arguments };
             HandleNotification(_logMessage.GetLocalizedString());
         }
     }

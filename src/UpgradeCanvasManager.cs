@@ -135,12 +135,12 @@ public class UpgradeCanvasManager : MonoBehaviour
         if (itemname=="Altar"&&upgradeManager.UpgradeLevel==3)
         {
             //Get village state
-            CastleUpdater[] cU=FindObjectsOfType<CastleUpdater>();
+            CastleUpdater[] castleUpdaters=FindObjectsOfType<CastleUpdater>();
 
             // Falls back to a new instance when no non-church castle exists; the last non-church
             // one found wins.
             CastleUpdater updater = new CastleUpdater();
-            foreach (var item in cU)
+            foreach (var item in castleUpdaters)
             {
                 if (!item.isChurch)
                 {

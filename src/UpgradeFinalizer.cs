@@ -16,8 +16,8 @@ public class UpgradeFinalizer : MonoBehaviour
     {
         int currentUpgradeNumber = upgradeManager.UpgradeLevel;
         ObjectToUpgrade.sprite = newSprite;
-        UpgradeTracker ut = ObjectToUpgrade.gameObject.GetComponent<UpgradeTracker>();
-        if (ut==null)
+        UpgradeTracker upgradeTracker = ObjectToUpgrade.gameObject.GetComponent<UpgradeTracker>();
+        if (upgradeTracker==null)
         {
             // Without an UpgradeTracker the sprite still changes but the saved level does not
             // rise.
@@ -25,7 +25,7 @@ public class UpgradeFinalizer : MonoBehaviour
         }
         else
         {
-            ut.CurrentLevel = ut.CurrentLevel + 1;
+            upgradeTracker.CurrentLevel = upgradeTracker.CurrentLevel + 1;
         }
 
         foreach (var gm in GMToActivate)
