@@ -81,9 +81,9 @@ public class BooksDepositHandler : MonoBehaviour
         hasHandledBooksSubmission = false;
     }
 
-    public void UpdateSelected(int val)
+    public void UpdateSelected(int selected)
     {
-        Selected = val;
+        Selected = selected;
     }
     private void OnEnable()
     {

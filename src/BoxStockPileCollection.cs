@@ -81,9 +81,9 @@ public class BoxStockPileCollection : MonoBehaviour
         return boxStockPileManagerProfiles;
     }
 
-    public void LoadFromSave(int num,List<BoxStockPileManagerProfile> boxStockPileManagerProfiles,int AlreadySubmittedNum)
+    public void LoadFromSave(int totalAvailable,List<BoxStockPileManagerProfile> boxStockPileManagerProfiles,int AlreadySubmittedNum)
     {
-        TotalAvailable = num;
+        TotalAvailable = totalAvailable;
         this.AlreadySubmitted = AlreadySubmittedNum;
         // Visibility is applied first; the toggles land a frame later, while the data below is
         // written now.

@@ -173,15 +173,15 @@ public class BusTicketCanvasManager : MonoBehaviour
         FindObjectOfType<ConsumtionNotificationManager>().ShowNotifications(message);
     }
 
-    void HandleUpDown(float val)
+    void HandleUpDown(float vertical)
     {
 
         // Only near-full stick or key presses (beyond 0.9) move the selection, so small diagonal
         // drift is ignored.
-        if (val > 0.9f || val < -0.9f)
+        if (vertical > 0.9f || vertical < -0.9f)
         {
 
-            if (val > 0.9f)
+            if (vertical > 0.9f)
             {
                 // Upward input moves to the previous index; the clamp keeps it in 0..2, or 0..3
                 // with the expansion, so e.g. pressing up at 0 stays at 0.
@@ -195,7 +195,7 @@ public class BusTicketCanvasManager : MonoBehaviour
                     SelectedLocation = Mathf.CeilToInt(Mathf.Clamp(SelectedLocation, 0, 2));
                 }
             }
-            if (val < -0.9f)
+            if (vertical < -0.9f)
             {
                 SelectedLocation++;
                 if (HasExpansionPack1)

@@ -17,9 +17,9 @@ public class CastleUpdater : MonoBehaviour
         spriteRenderer = GetComponent<SpriteRenderer>();
     }
 
-    public void UpdateCastleTo(int num)
+    public void UpdateCastleTo(int state)
     {
-        CastleSelectedState = num;
+        CastleSelectedState = state;
 
         // This can run before Start has cached the renderer.
         if (spriteRenderer == null)
@@ -27,7 +27,7 @@ public class CastleUpdater : MonoBehaviour
             spriteRenderer = GetComponent<SpriteRenderer>();
         }
 
-        spriteRenderer.sprite = CastleSprites[num];
+        spriteRenderer.sprite = CastleSprites[state];
     }
     private void HandleNotification(string message)
     {

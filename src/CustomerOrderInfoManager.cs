@@ -65,14 +65,14 @@ public class CustomerOrderInfoManager : MonoBehaviour
         StartCoroutine(HandleSliderValue());
     }
 
-    public void ShowRatings(int num)
+    public void ShowRatings(int stars)
     {
         GameObject ratings = Instantiate(RatingsPanelPrefab);
         ratings.transform.SetParent(transform, false);
 
 
         CustomerRating customerRating = ratings.GetComponent<CustomerRating>();
-        customerRating.ShowStars(num);
+        customerRating.ShowStars(stars);
     }
 
     public void ShowDepositButton()
@@ -85,8 +85,8 @@ public class CustomerOrderInfoManager : MonoBehaviour
         Fire1Key.SetActive(false);
     }
 
-    public void UpdateDepositSlider(float val)
+    public void UpdateDepositSlider(float progress)
     {
-        DepositSlider.value = val;
+        DepositSlider.value = progress;
     }
 }

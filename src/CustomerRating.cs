@@ -22,12 +22,12 @@ public class CustomerRating : MonoBehaviour
     }
 
     /// <summary>
-    /// Activates the first num stars, so num must not exceed Ratings.Length. Customer passes values
+    /// Activates the first count stars, so count must not exceed Ratings.Length. Customer passes values
     /// from 1 to 5.
     /// </summary>
-    public void ShowStars(int num)
+    public void ShowStars(int count)
     {
-        for(int i =0; i < num; i++)
+        for(int i =0; i < count; i++)
         {
             Ratings[i].SetActive(true);
         }

@@ -20,11 +20,11 @@ public class FishingCanvasManager : MonoBehaviour
         StartFishingPanel.SetActive(false);
     }
 
-    public void UpdateValue(float val)
+    public void UpdateValue(float progress)
     {
         if(keyProgressManager != null)
         {
-            keyProgressManager.SetProgress(val);
+            keyProgressManager.SetProgress(progress);
         }
 
     }
