@@ -219,11 +219,11 @@ public class Enemy : MonoBehaviour
                 Instantiate(dropItem.PickableItem, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
             }
         }
-        foreach(ExtractedSkillPoints ex in extractedSkillPoints) {
+        foreach(ExtractedSkillPoints skillPoints in extractedSkillPoints) {
             // Each skill point is scattered up to 0.1 units from the corpse so the spawned objects
             // do not stack exactly.
-            for (var i = 0; i < ex.quantity; i++) { 
-                Instantiate(ex.SkillPointPrefab, transform.position + new Vector3(Random.Range(-0.1f, 0.1f), Random.Range(-0.1f, 0.1f), 0), Quaternion.identity);
+            for (var i = 0; i < skillPoints.quantity; i++) { 
+                Instantiate(skillPoints.SkillPointPrefab, transform.position + new Vector3(Random.Range(-0.1f, 0.1f), Random.Range(-0.1f, 0.1f), 0), Quaternion.identity);
             }
         }
     }
