@@ -1,3 +1,2 @@
-// Stand-in for namespaces the scripts only `using`: UnityEngine.EventSystems, Michsky.UI.ModernUIPack (engine and asset not available here).
+// Stand-in for a namespace the scripts only `using`: UnityEngine.EventSystems (engine not available here).
 namespace UnityEngine.EventSystems { internal static class NamespaceMarker { } }
-namespace Michsky.UI.ModernUIPack { internal static class NamespaceMarker { } }
