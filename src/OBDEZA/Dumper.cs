@@ -20,7 +20,7 @@ public class Dumper {
 	}
 
 	public static void Dump<T>(T obj, string path) {
-		string str = Json.ToStr((object)obj, true);
+		string str = Json.ToStr(obj, true);
 		// Opening with StreamWriter overwrites an existing file and does not create missing
 		// directories.
 		using (StreamWriter sw = new StreamWriter(path)) {
