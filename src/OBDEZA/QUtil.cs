@@ -309,12 +309,12 @@ public class QUtil {
 
 	/** gets w/in -M_PI ~ +M_PI        whereas (angle, axis) = q.ToAngleAxis() gets w/in 0 ~ M_2_PI */
 	public static float AnglePI(Quaternion q) {
-		Vector3 v;
-		float f;
+		Vector3 axis;
+		float angle;
 
 		// ToAngleAxis gives degrees, so NormalizeAnglePI receives degrees.
-		q.ToAngleAxis (out f, out v);
-		return Misc.NormalizeAnglePI (f);
+		q.ToAngleAxis (out angle, out axis);
+		return Misc.NormalizeAnglePI (angle);
 	}
 
 }		// class QU
