@@ -81,15 +81,15 @@ public class ControllerHelper : MonoBehaviour
     GameObject GetPanelGameObject() {
         switch (PlatformManager.Platform)
         {
-            case 0:
+            case PlatformManager.Platforms.Windows:
                 return KeyBoardPanel;
-            case 1:
+            case PlatformManager.Platforms.Mac:
                 return KeyBoardPanel;
-            case 2:
+            case PlatformManager.Platforms.Switch:
                 return SwitchPanel;
-            case 3:
+            case PlatformManager.Platforms.PlayStation:
                 return PSPanel;
-            case 4:
+            case PlatformManager.Platforms.Xbox:
                 return XBoxPanel;
             default:
                 return KeyBoardPanel;
@@ -100,15 +100,15 @@ public class ControllerHelper : MonoBehaviour
     {
         switch (PlatformManager.Platform)
         {
-            case 0:
+            case PlatformManager.Platforms.Windows:
                 return KeyBoardMapKey;
-            case 1:
+            case PlatformManager.Platforms.Mac:
                 return KeyBoardMapKey;
-            case 2:
+            case PlatformManager.Platforms.Switch:
                 return SwitchMapKey;
-            case 3:
+            case PlatformManager.Platforms.PlayStation:
                 return PSMapKey;
-            case 4:
+            case PlatformManager.Platforms.Xbox:
                 return XBoxMapKey;
             default:
                 return KeyBoardMapKey;
@@ -119,15 +119,15 @@ public class ControllerHelper : MonoBehaviour
     {
         switch (PlatformManager.Platform)
         {
-            case 0:
+            case PlatformManager.Platforms.Windows:
                 return KeyBoardRunKey;
-            case 1:
+            case PlatformManager.Platforms.Mac:
                 return KeyBoardRunKey;
-            case 2:
+            case PlatformManager.Platforms.Switch:
                 return SwitchRunKey;
-            case 3:
+            case PlatformManager.Platforms.PlayStation:
                 return PSRunKey;
-            case 4:
+            case PlatformManager.Platforms.Xbox:
                 return XBoxRunKey;
             default:
                 return KeyBoardRunKey;

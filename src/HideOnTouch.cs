@@ -7,7 +7,7 @@ public class HideOnTouch : MonoBehaviour
     {
         // Hides the object only where PlatformManager.Platform equals 5, checked each time it is
         // enabled.
-        if (PlatformManager.Platform == 5)
+        if (PlatformManager.Platform == PlatformManager.Platforms.AndroidTouch)
         {
             gameObject.SetActive(false);
         }

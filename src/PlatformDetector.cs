@@ -44,16 +44,16 @@ public class PlatformDetector : MonoBehaviour
                     inputDevice.name.ToLower().Contains("gxdk") ||
                     isSteamDeck)
                 {
-                    PlatformManager.Platform = 4;
-                    Selected = 4;
+                    PlatformManager.Platform = PlatformManager.Platforms.Xbox;
+                    Selected = PlatformManager.Platforms.Xbox;
                     hasControllers = true;
                     onPlatformChanged?.Invoke();
                 }
                 else if (inputDevice.name.ToLower().Contains("playstation") ||
                         inputDevice.name.ToLower().Contains("dualsense"))
                 {
-                    PlatformManager.Platform = 3;
-                    Selected = 3;
+                    PlatformManager.Platform = PlatformManager.Platforms.PlayStation;
+                    Selected = PlatformManager.Platforms.PlayStation;
                     hasControllers = true;
                     onPlatformChanged?.Invoke();
                 }
@@ -66,7 +66,7 @@ public class PlatformDetector : MonoBehaviour
         if(Application.platform == RuntimePlatform.IPhonePlayer||
             Application.platform == RuntimePlatform.Android||isIphone)
         {
-            defaultSelected = 5;
+            defaultSelected = PlatformManager.Platforms.AndroidTouch;
             if (TouchCanvas != null)
             {
                 if (!hasControllers)
@@ -77,8 +77,8 @@ public class PlatformDetector : MonoBehaviour
 
             if (!hasControllers)
             {
-                Selected = 5;
-                PlatformManager.Platform = 5;
+                Selected = PlatformManager.Platforms.AndroidTouch;
+                PlatformManager.Platform = PlatformManager.Platforms.AndroidTouch;
                 HandleKeyTypeConvertors(true);
                 HandleTouchUI(true);
                 onPlatformChanged?.Invoke();
@@ -122,12 +122,12 @@ public class PlatformDetector : MonoBehaviour
                     arg1.name.ToLower().Contains("controllerwindows") ||
                     isSteamDeck)
             {
-                PlatformManager.Platform = 4;
+                PlatformManager.Platform = PlatformManager.Platforms.Xbox;
                 // Selected keeps a repeated add of the same controller type from redoing the UI
                 // swap. The event still fires every time.
-                if (Selected != 4)
+                if (Selected != PlatformManager.Platforms.Xbox)
                 {
-                    Selected = 4;
+                    Selected = PlatformManager.Platforms.Xbox;
                     HandleKeyTypeConvertors(false);
                     if (TouchCanvas != null)
                     {
@@ -144,10 +144,10 @@ public class PlatformDetector : MonoBehaviour
             else if(arg1.name.ToLower().Contains("playstation") ||
                         arg1.name.ToLower().Contains("dualsense"))
             {
-                PlatformManager.Platform = 3;
-                if (Selected != 3)
+                PlatformManager.Platform = PlatformManager.Platforms.PlayStation;
+                if (Selected != PlatformManager.Platforms.PlayStation)
                 {
-                    Selected = 3;
+                    Selected = PlatformManager.Platforms.PlayStation;
                     HandleKeyTypeConvertors(false);
                     if (TouchCanvas != null)
                     {
@@ -166,7 +166,7 @@ public class PlatformDetector : MonoBehaviour
         {
             // Any removal lands here, not only gamepads. On mobile, the touch UI comes back after
             // a PlayStation or Xbox-type controller was in use.
-            if(Selected ==3)
+            if(Selected ==PlatformManager.Platforms.PlayStation)
             {
                 if (Application.platform == RuntimePlatform.IPhonePlayer ||
                         Application.platform == RuntimePlatform.Android || isIphone)
@@ -174,7 +174,7 @@ public class PlatformDetector : MonoBehaviour
                     HandleTouchUI(true);
                 }
             }
-            else if (Selected == 4)
+            else if (Selected == PlatformManager.Platforms.Xbox)
             {
                 if (Application.platform == RuntimePlatform.IPhonePlayer ||
                         Application.platform == RuntimePlatform.Android || isIphone)
@@ -209,10 +209,10 @@ public class PlatformDetector : MonoBehaviour
                 {
                     if (inputDevice.name.ToLower().Contains("keyboard"))
                     {
-                        PlatformManager.Platform = 0;
-                        if (Selected != 0)
+                        PlatformManager.Platform = PlatformManager.Platforms.Windows;
+                        if (Selected != PlatformManager.Platforms.Windows)
                         {
-                            Selected = 0;
+                            Selected = PlatformManager.Platforms.Windows;
                             HandleKeyTypeConvertors(false);
                             if (TouchCanvas != null)
                             {
