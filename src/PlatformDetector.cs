@@ -113,13 +113,13 @@ public class PlatformDetector : MonoBehaviour
     }
 
     // Handle device connection and disconnection here.
-    private void InputSystem_onDeviceChange(InputDevice arg1, InputDeviceChange arg2)
+    private void InputSystem_onDeviceChange(InputDevice device, InputDeviceChange change)
     {
-        if (arg2 == InputDeviceChange.Added)
+        if (change == InputDeviceChange.Added)
         {
             // With isSteamDeck set, any added device takes this branch.
-            if (arg1.name.ToLower().Contains("xbox") ||
-                    arg1.name.ToLower().Contains("controllerwindows") ||
+            if (device.name.ToLower().Contains("xbox") ||
+                    device.name.ToLower().Contains("controllerwindows") ||
                     isSteamDeck)
             {
                 PlatformManager.Platform = PlatformManager.Platforms.Xbox;
@@ -141,8 +141,8 @@ public class PlatformDetector : MonoBehaviour
                 }
                 onPlatformChanged?.Invoke();
             }
-            else if(arg1.name.ToLower().Contains("playstation") ||
-                        arg1.name.ToLower().Contains("dualsense"))
+            else if(device.name.ToLower().Contains("playstation") ||
+                        device.name.ToLower().Contains("dualsense"))
             {
                 PlatformManager.Platform = PlatformManager.Platforms.PlayStation;
                 if (Selected != PlatformManager.Platforms.PlayStation)
@@ -162,7 +162,7 @@ public class PlatformDetector : MonoBehaviour
                 onPlatformChanged?.Invoke();
             }
         }
-        else if (arg2 == InputDeviceChange.Removed)
+        else if (change == InputDeviceChange.Removed)
         {
             // Any removal lands here, not only gamepads. On mobile, the touch UI comes back after
             // a PlayStation or Xbox-type controller was in use.
@@ -184,10 +184,10 @@ public class PlatformDetector : MonoBehaviour
             }
 
             // Every removal opens the pause canvas when an AllCanvasManager exists.
-            AllCanvasManager AllCanvasManager = FindObjectOfType<AllCanvasManager>();
-            if (AllCanvasManager != null)
+            AllCanvasManager allCanvasManager = FindObjectOfType<AllCanvasManager>();
+            if (allCanvasManager != null)
             {
-                AllCanvasManager.GetPauseCanvas().SetActive(true);
+                allCanvasManager.GetPauseCanvas().SetActive(true);
             }
             // A nonzero defaultSelected (5 on mobile) restores that platform, and Selected with it
             // so that the next controller swaps the UI again. Otherwise keyboard is chosen if any
