@@ -9,10 +9,10 @@ public class BatNotificationManager : MonoBehaviour
     {
         // Subscribed to a static event, so it is removed in OnDestroy to stop calls reaching a
         // destroyed object.
-        MarkerUnavailableHandler.onBatNotificationMessagenBatNotificationMessage += onBatNotificationMessagenBatNotificationMessage;
+        MarkerUnavailableHandler.onBatNotificationMessage += MarkerUnavailableHandler_onBatNotificationMessage;
     }
 
-    private void onBatNotificationMessagenBatNotificationMessage(string messageToShow)
+    private void MarkerUnavailableHandler_onBatNotificationMessage(string messageToShow)
     {
         ShowNotification(messageToShow);
     }
@@ -27,6 +27,6 @@ public class BatNotificationManager : MonoBehaviour
 
     private void OnDestroy()
     {
-        MarkerUnavailableHandler.onBatNotificationMessagenBatNotificationMessage -= onBatNotificationMessagenBatNotificationMessage;
+        MarkerUnavailableHandler.onBatNotificationMessage -= MarkerUnavailableHandler_onBatNotificationMessage;
     }
 }

@@ -12,7 +12,7 @@ public class MarkerUnavailableHandler : MonoBehaviour
     private string MessageToShowWhenUnavailable;
 
     public delegate void OnBatNotificationMessage(string messageToShow);
-    public static event OnBatNotificationMessage onBatNotificationMessagenBatNotificationMessage;
+    public static event OnBatNotificationMessage onBatNotificationMessage;
     void Start()
     {
         LocalizedString localizedString = new LocalizedString("MainCityUI", MessageName);
@@ -34,6 +34,6 @@ public class MarkerUnavailableHandler : MonoBehaviour
     }
     private void HandleBatNotification(string message)
     {
-        onBatNotificationMessagenBatNotificationMessage?.Invoke(message);
+        onBatNotificationMessage?.Invoke(message);
     }
 }
