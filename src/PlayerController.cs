@@ -111,7 +111,7 @@ public class PlayerController : MonoBehaviour
 
         // Running is set on start of the press and cleared on cancel; Update also polls the button
         // so a held run survives missed events.
-        playerInputActions.Player.Run.started += Run_performed;
+        playerInputActions.Player.Run.started += Run_started;
         playerInputActions.Player.Run.canceled += Run_canceled;
         playerInputActions.Player.Interact.performed += Interact_performed;
         playerInputActions.Player.Attack.performed += Attack_performed;
@@ -208,7 +208,7 @@ public class PlayerController : MonoBehaviour
         isStaminaMessageAdded = false;
     }
 
-    private void Run_performed(InputAction.CallbackContext obj)
+    private void Run_started(InputAction.CallbackContext obj)
     {
         isRunning = true;
     }
@@ -231,8 +231,7 @@ public class PlayerController : MonoBehaviour
     void Update()
     {
 
-        Vector2 park = playerInputActions.Player.Movement.ReadValue<Vector2>();
-        movement = park;
+        movement = playerInputActions.Player.Movement.ReadValue<Vector2>();
 
         if (playerInputActions.Player.Run.ReadValue<float>() == 1)
         {
@@ -343,7 +342,7 @@ public class PlayerController : MonoBehaviour
 
     private void OnDestroy()
     {
-        playerInputActions.Player.Run.started -= Run_performed;
+        playerInputActions.Player.Run.started -= Run_started;
         playerInputActions.Player.Run.canceled -= Run_canceled;
         playerInputActions.Player.Interact.performed -= Interact_performed;
         playerInputActions.Player.Attack.performed -= Attack_performed;
@@ -644,9 +643,9 @@ public class PlayerController : MonoBehaviour
      * Call from animator
      */
 
-    public void UpdateNeedsSleep(bool val)
+    public void UpdateNeedsSleep(bool needsSleep)
     {
-        NeedsSleep = val;
+        NeedsSleep = needsSleep;
     }
 
     /*
@@ -738,10 +737,10 @@ public class PlayerController : MonoBehaviour
         animator.SetTrigger("StartFishingRight");
     }
 
-    public void FishingCastRight(int val)
+    public void FishingCastRight(int position)
     {
         // Values other than 1 to 3 set no trigger.
-        switch (val)
+        switch (position)
         {
             case 1:
                 animator.SetTrigger("FishingCast01");
