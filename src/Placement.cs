@@ -490,7 +490,7 @@ public class Placement : MonoBehaviour
                 SelectedBuiltObject = SelectedBuiltObject + 1;
                 // Left, right, up and down all just step through the list order, while lastX/lastY
                 // track a separate grid cursor.
-                SelectedBuiltObject = (int)Mathf.CeilToInt(Mathf.Clamp(SelectedBuiltObject, 0, builtGameObjects.Count - 1));
+                SelectedBuiltObject = Mathf.CeilToInt(Mathf.Clamp(SelectedBuiltObject, 0, builtGameObjects.Count - 1));
                 lastX = lastX + 1;
                 proceed = true;
             }
@@ -499,7 +499,7 @@ public class Placement : MonoBehaviour
             {
 
                 SelectedBuiltObject = SelectedBuiltObject - 1;
-                SelectedBuiltObject = (int)Mathf.FloorToInt(Mathf.Clamp(SelectedBuiltObject, 0, builtGameObjects.Count - 1));
+                SelectedBuiltObject = Mathf.FloorToInt(Mathf.Clamp(SelectedBuiltObject, 0, builtGameObjects.Count - 1));
                 lastX = lastX - 1;
                 proceed = true;
             }
@@ -511,7 +511,7 @@ public class Placement : MonoBehaviour
             {
 
                 SelectedBuiltObject = SelectedBuiltObject + 1;
-                SelectedBuiltObject = (int)Mathf.CeilToInt(Mathf.Clamp(SelectedBuiltObject, 0, builtGameObjects.Count - 1));
+                SelectedBuiltObject = Mathf.CeilToInt(Mathf.Clamp(SelectedBuiltObject, 0, builtGameObjects.Count - 1));
                 lastY = lastY + 1;
                 proceed = true;
             }
@@ -520,7 +520,7 @@ public class Placement : MonoBehaviour
             {
 
                 SelectedBuiltObject = SelectedBuiltObject - 1;
-                SelectedBuiltObject = (int)Mathf.FloorToInt(Mathf.Clamp(SelectedBuiltObject, 0, builtGameObjects.Count - 1));
+                SelectedBuiltObject = Mathf.FloorToInt(Mathf.Clamp(SelectedBuiltObject, 0, builtGameObjects.Count - 1));
                 lastY = lastY - 1;
                 proceed = true;
             }
