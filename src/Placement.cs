@@ -127,8 +127,8 @@ public class Placement : MonoBehaviour
                 // 0..-1, so selection is skipped entirely.
                 if (builtGameObjects.Count > 0)
                 {
-                    Vector2 val = obj.ReadValue<Vector2>();
-                    HandleDeleteObjectSelection(val.x, val.y);
+                    Vector2 input = obj.ReadValue<Vector2>();
+                    HandleDeleteObjectSelection(input.x, input.y);
 
                     // The indicator is created after the selection step has already tried to move
                     // it. The first press therefore places it on the first object, whatever
@@ -269,8 +269,8 @@ public class Placement : MonoBehaviour
                 }
                 else
                 {
-                    var YourMessage = new LocalizedString("MainCityUI", "cannotRemovePlacementItem");
-                    String message = YourMessage.GetLocalizedString();
+                    var cannotRemoveMessage = new LocalizedString("MainCityUI", "cannotRemovePlacementItem");
+                    String message = cannotRemoveMessage.GetLocalizedString();
                     HandleNotification(message);
                 }
             }
@@ -364,16 +364,16 @@ public class Placement : MonoBehaviour
         isLastPosSet = true;
         lastX = _x;
         lastY = _y;
-        bool continueBuilding = false;
+        bool isAlreadyBuilt = false;
 
         foreach (BuiltGameObject builtGameObject in builtGameObjects)
         {
             if (builtGameObject.X == lastX && builtGameObject.Y == lastY)
             {
-                continueBuilding = true;
+                isAlreadyBuilt = true;
             }
         }
-        if (continueBuilding)
+        if (isAlreadyBuilt)
         {
             return;
         }
@@ -476,15 +476,15 @@ public class Placement : MonoBehaviour
         FindObjectOfType<ConsumtionNotificationManager>().ShowNotifications(message);
     }
 
-    private void HandleDeleteObjectSelection(float valX, float valY)
+    private void HandleDeleteObjectSelection(float xAxis, float yAxis)
     {
-        bool proceed = false;
+        bool hasMoved = false;
         // The threshold of 0.9 ignores small stick tilts. Both axes can fire in one event, moving
         // the selection twice.
-        if (valX > 0.9f || valX < -0.9f)
+        if (xAxis > 0.9f || xAxis < -0.9f)
         {
             TimeRemaingToNextButtonPress = ButtonPressDelateTime;
-            if (valX > 0.9f)
+            if (xAxis > 0.9f)
             {
 
                 SelectedBuiltObject = SelectedBuiltObject + 1;
@@ -492,43 +492,43 @@ public class Placement : MonoBehaviour
                 // track a separate grid cursor.
                 SelectedBuiltObject = Mathf.CeilToInt(Mathf.Clamp(SelectedBuiltObject, 0, builtGameObjects.Count - 1));
                 lastX = lastX + 1;
-                proceed = true;
+                hasMoved = true;
             }
 
-            if (valX < -0.9f)
+            if (xAxis < -0.9f)
             {
 
                 SelectedBuiltObject = SelectedBuiltObject - 1;
                 SelectedBuiltObject = Mathf.FloorToInt(Mathf.Clamp(SelectedBuiltObject, 0, builtGameObjects.Count - 1));
                 lastX = lastX - 1;
-                proceed = true;
+                hasMoved = true;
             }
         }
-        if (valY > 0.9f || valY < -0.9f)
+        if (yAxis > 0.9f || yAxis < -0.9f)
         {
             TimeRemaingToNextButtonPress = ButtonPressDelateTime;
-            if (valY > 0.9f)
+            if (yAxis > 0.9f)
             {
 
                 SelectedBuiltObject = SelectedBuiltObject + 1;
                 SelectedBuiltObject = Mathf.CeilToInt(Mathf.Clamp(SelectedBuiltObject, 0, builtGameObjects.Count - 1));
                 lastY = lastY + 1;
-                proceed = true;
+                hasMoved = true;
             }
 
-            if (valY < -0.9f)
+            if (yAxis < -0.9f)
             {
 
                 SelectedBuiltObject = SelectedBuiltObject - 1;
                 SelectedBuiltObject = Mathf.FloorToInt(Mathf.Clamp(SelectedBuiltObject, 0, builtGameObjects.Count - 1));
                 lastY = lastY - 1;
-                proceed = true;
+                hasMoved = true;
             }
         }
 
 
 
-        if (proceed)
+        if (hasMoved)
         {
 
 
@@ -630,7 +630,7 @@ public class Placement : MonoBehaviour
         {
             Tiles[i] = new GameObject[TotalY];
 
-            bool proceed = false;
+            bool isSpacingColumn = false;
             // Columns listed in spacingX, and rows in spacingY, get no tile and are marked
             // occupied, so nothing can be placed there.
             if (needsSpacing)
@@ -641,7 +641,7 @@ public class Placement : MonoBehaviour
                 {
                     if (k == i)
                     {
-                        proceed = true;
+                        isSpacingColumn = true;
                     }
                 }
             }
@@ -650,21 +650,21 @@ public class Placement : MonoBehaviour
 
             for (int j = 0; j < TotalY; j++)
             {
-                bool proceed1 = false;
+                bool isSpacingRow = false;
 
-                if (needsSpacing && !proceed)
+                if (needsSpacing && !isSpacingColumn)
                 {
 
                     foreach (int k in spacingY)
                     {
                         if (k == j)
                         {
-                            proceed1 = true;
+                            isSpacingRow = true;
                         }
                     }
                 }
 
-                if (!proceed && !proceed1)
+                if (!isSpacingColumn && !isSpacingRow)
                 {
                     Tiles[i][j] =
                     Instantiate(TilePrefab, gameObject.transform.position + new Vector3(i * multiplier, j * multiplier, 0), Quaternion.identity);
