@@ -84,8 +84,8 @@ public class PlacementTable : MonoBehaviour
     {
         if (isOpen)
         {
-            Vector2 val = obj.ReadValue<Vector2>();
-            HandleUpDown(val.y);
+            Vector2 input = obj.ReadValue<Vector2>();
+            HandleUpDown(input.y);
         }
     }
 
@@ -220,8 +220,8 @@ public class PlacementTable : MonoBehaviour
 
         // Returns -1 if no recipe has the name ItemToBeBuilt, and the index below then throws
         // (caught in HandlePlacementComplete).
-        int temp = ConvertSelectedCraftableRecepiesToPlacementTableRecepies(Selected);
-        PlacementTableRecepie ptr = placementTableRecepies[temp];
+        int recepieIndex = ConvertSelectedCraftableRecepiesToPlacementTableRecepies(Selected);
+        PlacementTableRecepie ptr = placementTableRecepies[recepieIndex];
 
         foreach (RecepieItem ri in ptr.recepieItems)
         {
@@ -241,7 +241,7 @@ public class PlacementTable : MonoBehaviour
         }
     }
 
-    private void HandleUpDown(float val)
+    private void HandleUpDown(float yAxis)
     {
         if (TimeRemaingToNextButtonPress > 0)
         {
@@ -249,7 +249,7 @@ public class PlacementTable : MonoBehaviour
         }
 
         // Only a near-full push (|y| > 0.9) counts, so a light stick tilt is ignored.
-        if (val > 0.9f || val < -0.9f)
+        if (yAxis > 0.9f || yAxis < -0.9f)
         {
             if(itemPanels.Count == 0)
             {
@@ -261,8 +261,8 @@ public class PlacementTable : MonoBehaviour
             TimeRemaingToNextButtonPress = ButtonPressDelateTime;
             // Up decrements and down increments, clamped to 0..Count-1. Example: with 3 recipes,
             // down from 2 stays at 2.
-            if (val > 0.9f) { Selected--; Selected = Mathf.CeilToInt(Mathf.Clamp(Selected, 0, (craftableRecepies.Count-1))); }
-            if (val < -0.9f) { Selected++; Selected = Mathf.FloorToInt(Mathf.Clamp(Selected, 0, (craftableRecepies.Count - 1))); }
+            if (yAxis > 0.9f) { Selected--; Selected = Mathf.CeilToInt(Mathf.Clamp(Selected, 0, (craftableRecepies.Count-1))); }
+            if (yAxis < -0.9f) { Selected++; Selected = Mathf.FloorToInt(Mathf.Clamp(Selected, 0, (craftableRecepies.Count - 1))); }
 
             
 
@@ -431,14 +431,14 @@ public class PlacementTable : MonoBehaviour
     /// </summary>
     private int ConvertSelectedCraftableRecepiesToPlacementTableRecepies(int SelectedNum)
     {
-        int temp = 0;
+        int index = 0;
         foreach (PlacementTableRecepie ptr in placementTableRecepies)
         {
             if(ptr.RecepieName == ItemToBeBuilt)
             {
-                return temp;
+                return index;
             }
-            temp++;
+            index++;
         }
 
         return -1;
@@ -461,8 +461,8 @@ public class PlacementTable : MonoBehaviour
             {
                 if(OtherObjectName != "" && ri.ItemName == "Log" && OtherObjectName == "TimberStockPile")
                 {
-                    TimberStockPileManager temp = FindObjectOfType<TimberStockPileManager>();
-                    if (temp.TotalLogs < ri.ItemQuantity)
+                    TimberStockPileManager timberStockPileManager = FindObjectOfType<TimberStockPileManager>();
+                    if (timberStockPileManager.TotalLogs < ri.ItemQuantity)
                     {
                         canBeCrafted = false;
                     }
