@@ -306,7 +306,7 @@ public class PlacementObject : MonoBehaviour
             return;
         }
 
-        int lastPlayerIndex = LastSelected;
+        int previousSelected = LastSelected;
 
         LastSelected += 1;
         if (LastSelected > PlacementObjectPrefabs.Count - 1)
@@ -326,7 +326,7 @@ public class PlacementObject : MonoBehaviour
         }
         else
         {
-            LastSelected = lastPlayerIndex;
+            LastSelected = previousSelected;
         }
 
     }
