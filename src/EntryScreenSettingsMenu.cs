@@ -20,7 +20,7 @@ public class EntryScreenSettingsMenu : MonoBehaviour
     public AudioSource Music;
     float CurrentTimeDelay = 0;
     float Volume;
-    AudioSource sfxVolume;
+    AudioSource sfxAudioSource;
 
     private bool isLanguageDropDownOpen;
     private PlayerInputActions playerInputActions;
@@ -33,13 +33,13 @@ public class EntryScreenSettingsMenu : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        sfxVolume = GetComponent<AudioSource>();
+        sfxAudioSource = GetComponent<AudioSource>();
         // If the prefs are not loaded yet, the values are applied later from the loaded event.
         if (SystemPlayerDataForPrefs.current != null)
         {
             Volume = SystemPlayerDataForPrefs.current.SFXVolume;
             Music.volume = SystemPlayerDataForPrefs.current.MusicVolume;
-            sfxVolume.volume = SystemPlayerDataForPrefs.current.SFXVolume;
+            sfxAudioSource.volume = SystemPlayerDataForPrefs.current.SFXVolume;
 
             Scrollbars[0].value = SystemPlayerDataForPrefs.current.MusicVolume;
             Scrollbars[1].value = SystemPlayerDataForPrefs.current.SFXVolume;
@@ -52,10 +52,10 @@ public class EntryScreenSettingsMenu : MonoBehaviour
 
         // Without loaded prefs, Volume is still its default of 0 here, so SFX starts muted until
         // the loaded event fires.
-        sfxVolume.volume = Volume;
+        sfxAudioSource.volume = Volume;
 
         Scrollbars[0].value = Music.volume;
-        Scrollbars[1].value = sfxVolume.volume;
+        Scrollbars[1].value = sfxAudioSource.volume;
         // The menu opens on the music row, so left and right start from the music level.
         Volume = Scrollbars[0].value;
 
@@ -79,7 +79,7 @@ public class EntryScreenSettingsMenu : MonoBehaviour
     {
         Volume = SystemPlayerDataForPrefs.current.SFXVolume;
         Music.volume = SystemPlayerDataForPrefs.current.MusicVolume;
-        sfxVolume.volume = SystemPlayerDataForPrefs.current.SFXVolume;
+        sfxAudioSource.volume = SystemPlayerDataForPrefs.current.SFXVolume;
 
         Scrollbars[0].value = SystemPlayerDataForPrefs.current.MusicVolume;
         Scrollbars[1].value = SystemPlayerDataForPrefs.current.SFXVolume;
@@ -131,12 +131,12 @@ public class EntryScreenSettingsMenu : MonoBehaviour
     {
         if (isOpen)
         {
-            Vector2 val = playerInputActions.EntryScreenOptions.Select.ReadValue<Vector2>();
-            if (CurrentTimeDelay <= 0 && val != Vector2.zero)
+            Vector2 input = playerInputActions.EntryScreenOptions.Select.ReadValue<Vector2>();
+            if (CurrentTimeDelay <= 0 && input != Vector2.zero)
             {
                 if (!isLanguageDropDownOpen)
                 {
-                    float yAxis = val.y;
+                    float yAxis = input.y;
                     if (yAxis < -0.9 || yAxis > 0.9)
                     {
                         if (yAxis < -0.9)
@@ -167,11 +167,11 @@ public class EntryScreenSettingsMenu : MonoBehaviour
                             if (SelectedOption != 2)
                                 Volume = Scrollbars[SelectedOption].value;
 
-                            sfxVolume.Play();
+                            sfxAudioSource.Play();
                         }
                     }
 
-                    float xAxis = val.x;
+                    float xAxis = input.x;
                     if (xAxis < -0.9 || xAxis > 0.9)
                     {
                         if (xAxis < -0.9)
@@ -202,8 +202,8 @@ public class EntryScreenSettingsMenu : MonoBehaviour
                             }
                             if (SelectedOption == 1)
                             {
-                                sfxVolume.volume = Volume;
-                                sfxVolume.Play();
+                                sfxAudioSource.volume = Volume;
+                                sfxAudioSource.Play();
                                 UpdateSFXVolume(Volume);
                             }
                         }
@@ -248,22 +248,22 @@ public class EntryScreenSettingsMenu : MonoBehaviour
 	Parameters : float
  	Returns : Nothing
 	***********************************************/
-    public void SFXVolumeOnChangeHandler(float val)
+    public void SFXVolumeOnChangeHandler(float value)
     {
         // The applied volume never drops below 0.01, while the scrollbar itself keeps the raw
         // value.
-        Volume = Mathf.Clamp(val, 0.01f, 1f);
-        Scrollbars[1].value = val;
-        sfxVolume.volume = Volume;
-        sfxVolume.Play();
+        Volume = Mathf.Clamp(value, 0.01f, 1f);
+        Scrollbars[1].value = value;
+        sfxAudioSource.volume = Volume;
+        sfxAudioSource.Play();
 
         UpdateSFXVolume(Volume);
     }
 
-    public void MusicVolumeOnChangeHandler(float val)
+    public void MusicVolumeOnChangeHandler(float value)
     {
-        Volume = Mathf.Clamp(val, 0.01f, 1f);
-        Scrollbars[0].value = val;
+        Volume = Mathf.Clamp(value, 0.01f, 1f);
+        Scrollbars[0].value = value;
         Music.volume = Volume;
         UpdateMusicVolume(Volume);
     }

@@ -62,7 +62,7 @@ public class SettingsMainCityManager : MonoBehaviour
     private float Difficulty;
     private float RainVolume;
 
-    private AudioSource sfxVolume;
+    private AudioSource sfxAudioSource;
     #endregion
 
     private bool isLanguageDropDownOpen = false;
@@ -83,27 +83,27 @@ public class SettingsMainCityManager : MonoBehaviour
     void Start()
     {
 
-        sfxVolume = GetComponent<AudioSource>();
+        sfxAudioSource = GetComponent<AudioSource>();
         Volume = SystemPlayerDataForPrefs.current.SFXVolume;
         BirdsVolume = SystemPlayerDataForPrefs.current.BirdVolume;
         // The stored difficulty is divided by 2 to fit the 0..1 scrollbar.
         Difficulty = SystemPlayerDataForPrefs.current.Difficulty / 2f;
         RainVolume = SystemPlayerDataForPrefs.current.RainVolume;
 
-        sfxVolume.volume = Volume;
+        sfxAudioSource.volume = Volume;
         BirdsSFX.volume = BirdsVolume;
         // Music starts from the AudioSource's own volume, not from the stored MusicVolume.
         Scrollbars[0].value = Music.volume;
-        Scrollbars[1].value = sfxVolume.volume;
+        Scrollbars[1].value = sfxAudioSource.volume;
         Scrollbars[2].value = BirdsSFX.volume;
         Scrollbars[3].value = Difficulty;
         Scrollbars[4].value = RainVolume;
 
-        Scrollbars[0].onValueChanged.AddListener(delegate (float val) { MusicVolumeOnChangeHandler(val); });
-        Scrollbars[1].onValueChanged.AddListener(delegate (float val) { SFXVolumeOnChangeHandler(val); });
-        Scrollbars[2].onValueChanged.AddListener(delegate (float val) { BirdsVolumeOnChangeHandler(val); });
-        Scrollbars[3].onValueChanged.AddListener(delegate (float val) { DifficultyChangeHandler(val); });
-        Scrollbars[4].onValueChanged.AddListener(delegate (float val) { RainVolumeOnChangeHandler(val); });
+        Scrollbars[0].onValueChanged.AddListener(delegate (float value) { MusicVolumeOnChangeHandler(value); });
+        Scrollbars[1].onValueChanged.AddListener(delegate (float value) { SFXVolumeOnChangeHandler(value); });
+        Scrollbars[2].onValueChanged.AddListener(delegate (float value) { BirdsVolumeOnChangeHandler(value); });
+        Scrollbars[3].onValueChanged.AddListener(delegate (float value) { DifficultyChangeHandler(value); });
+        Scrollbars[4].onValueChanged.AddListener(delegate (float value) { RainVolumeOnChangeHandler(value); });
 
 
         // Subscribed in Start but only enabled in OnEnable, so no handler fires until the screen
@@ -227,14 +227,14 @@ public class SettingsMainCityManager : MonoBehaviour
             }
 
 
-            Vector2 val = playerInputActions.SettingsScreen.Select.ReadValue<Vector2>();
+            Vector2 input = playerInputActions.SettingsScreen.Select.ReadValue<Vector2>();
             // CurrentTimeDelay throttles the stick so that one held push moves one step every
             // TimeDelay seconds instead of every frame.
-            if (CurrentTimeDelay <= 0 && val != Vector2.zero)
+            if (CurrentTimeDelay <= 0 && input != Vector2.zero)
             {
                 if (!isLanguageDropDownOpen)
                 {
-                    float yAxis = val.y;
+                    float yAxis = input.y;
                     // The 0.9 threshold ignores slight diagonal drift, so only a near-full push
                     // counts.
                     if (yAxis < -0.9 || yAxis > 0.9)
@@ -285,11 +285,11 @@ public class SettingsMainCityManager : MonoBehaviour
                             {
                                 Debug.Log("Dropdown Selected");
                             }
-                            sfxVolume.Play();
+                            sfxAudioSource.Play();
                         }
                     }
 
-                    float xAxis = val.x;
+                    float xAxis = input.x;
 
                     if (xAxis < -0.9 || xAxis > 0.9)
                     {
@@ -356,20 +356,20 @@ public class SettingsMainCityManager : MonoBehaviour
                             if (SelectedOption == 1)
                             {
                                 Scrollbars[SelectedOption].value = Volume;
-                                sfxVolume.volume = Volume;
-                                sfxVolume.Play();
+                                sfxAudioSource.volume = Volume;
+                                sfxAudioSource.Play();
                                 UpdateSFXVolume(Volume);
                             }
                             if (SelectedOption == 4)
                             {
                                 Scrollbars[SelectedOption].value = RainVolume;
-                                sfxVolume.Play();
+                                sfxAudioSource.Play();
                                 UpdateRainVolume(RainVolume);
                             }
                             if (SelectedOption == 3)
                             {
                                 Scrollbars[SelectedOption].value = Difficulty;
-                                sfxVolume.Play();
+                                sfxAudioSource.Play();
                                 UpdateDifficulty(Difficulty);
                             }
                             // The bird source is only switched on while its row is being adjusted;
@@ -417,11 +417,11 @@ public class SettingsMainCityManager : MonoBehaviour
         Scrollbars[0].value = Music.volume;
         // OnEnable can run before Start, so the AudioSource is fetched here if it has not been
         // cached yet.
-        if (sfxVolume == null)
+        if (sfxAudioSource == null)
         {
-            sfxVolume = GetComponent<AudioSource>();
+            sfxAudioSource = GetComponent<AudioSource>();
         }
-        Scrollbars[1].value = sfxVolume.volume;
+        Scrollbars[1].value = sfxAudioSource.volume;
         Scrollbars[2].value = BirdsSFX.volume;
         Scrollbars[3].value = Difficulty;
         Scrollbars[4].value = RainVolume;
@@ -499,21 +499,21 @@ public class SettingsMainCityManager : MonoBehaviour
         StartCoroutine(SavePrefs());
     }
 
-    public void SFXVolumeOnChangeHandler(float val)
+    public void SFXVolumeOnChangeHandler(float value)
     {
-        Volume = Mathf.Clamp(val, 0, 1);
+        Volume = Mathf.Clamp(value, 0, 1);
         // Writing the scrollbar again inside its own listener is harmless because the value is
         // already set, so no further change event follows.
-        Scrollbars[1].value = val;
-        sfxVolume.volume = Volume;
-        sfxVolume.Play();
+        Scrollbars[1].value = value;
+        sfxAudioSource.volume = Volume;
+        sfxAudioSource.Play();
         UpdateSFXVolume(Volume);
     }
 
-    public void BirdsVolumeOnChangeHandler(float val)
+    public void BirdsVolumeOnChangeHandler(float value)
     {
-        BirdsVolume = Mathf.Clamp(val, 0, 1);
-        Scrollbars[2].value = val;
+        BirdsVolume = Mathf.Clamp(value, 0, 1);
+        Scrollbars[2].value = value;
         BirdsSFX.volume = BirdsVolume;
         if (!BirdsSFX.isPlaying)
         {
@@ -522,10 +522,10 @@ public class SettingsMainCityManager : MonoBehaviour
         UpdateBirdVolume(BirdsVolume);
     }
 
-    public void MusicVolumeOnChangeHandler(float val)
+    public void MusicVolumeOnChangeHandler(float value)
     {
-        Volume = Mathf.Clamp(val, 0, 1);
-        Scrollbars[0].value = val;
+        Volume = Mathf.Clamp(value, 0, 1);
+        Scrollbars[0].value = value;
         Music.volume = Volume;
         UpdateMusicVolume(Volume);
     }
@@ -534,15 +534,15 @@ public class SettingsMainCityManager : MonoBehaviour
     /// Difficulty changes only take effect through the stick path in Update; dragging the scrollbar
     /// does not update the stored value.
     /// </summary>
-    void DifficultyChangeHandler(float val)
+    void DifficultyChangeHandler(float value)
     {
 
     }
 
-    public void RainVolumeOnChangeHandler(float val)
+    public void RainVolumeOnChangeHandler(float value)
     {
-        RainVolume = Mathf.Clamp(val, 0, 1);
-        Scrollbars[4].value = val;
+        RainVolume = Mathf.Clamp(value, 0, 1);
+        Scrollbars[4].value = value;
         UpdateRainVolume(RainVolume);
     }
 
