@@ -181,8 +181,8 @@ public class PauseManager : MonoBehaviour
             // Time.deltaTime is 0 while timeScale is 0, so the fixed step is used to let TaskTimer
             // run down.
             TaskTimer -= Time.fixedDeltaTime;
-            Vector2 val = playerInputActions.PauseManager.Select.ReadValue<Vector2>();
-            HandleUpDown(val.y);
+            Vector2 input = playerInputActions.PauseManager.Select.ReadValue<Vector2>();
+            HandleUpDown(input.y);
         }
     }
     private void PlayTaskToggleSound()
@@ -201,7 +201,7 @@ public class PauseManager : MonoBehaviour
 
 
 
-    private void HandleUpDown(float val)
+    private void HandleUpDown(float yAxis)
     {
         if (this.TaskPanels.Count == 0)
         {
@@ -215,11 +215,11 @@ public class PauseManager : MonoBehaviour
         }
 
         // Only a near-full stick or key press moves the selection; 0.9 filters out light tilt.
-        if (val > 0.9f || val < -0.9f)
+        if (yAxis > 0.9f || yAxis < -0.9f)
         {
             TimeRemaingToNextButtonPress = ButtonPressDelateTime;
             int NewItem = 0;
-            if (val > 0.9f)
+            if (yAxis > 0.9f)
             {
                 NewItem = Selected - 1;
                 // Clamping keeps the selection inside the list, so pressing up on the first row
@@ -227,7 +227,7 @@ public class PauseManager : MonoBehaviour
                 NewItem = Mathf.CeilToInt(Mathf.Clamp(NewItem, 0, this.TaskPanels.Count - 1));
             }
 
-            if (val < -0.9f)
+            if (yAxis < -0.9f)
             {
                 NewItem = Selected + 1;
                 NewItem = Mathf.FloorToInt(Mathf.Clamp(NewItem, 0, this.TaskPanels.Count - 1));
