@@ -17,7 +17,7 @@ public class MarkerHandler : MonoBehaviour
     public delegate void OnMarkerShowNotify(Transform transformToShowThisOn, bool isHold);
     public static event OnMarkerShowNotify onMarkerShowNotify;
 
-    public delegate void OnMarkerUpdateKeyWithHold(string val, bool shouldReset, bool isHold);
+    public delegate void OnMarkerUpdateKeyWithHold(string key, bool shouldReset, bool isHold);
     public static event OnMarkerUpdateKeyWithHold onMarkerUpdateKeyWithHold;
 
 

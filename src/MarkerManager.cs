@@ -188,10 +188,10 @@ public class MarkerManager : MonoBehaviour
 
     }
 
-    private void onMarkerUpdateKeyWithHold(string val, bool shouldReset, bool _isHold)
+    private void onMarkerUpdateKeyWithHold(string keyName, bool shouldReset, bool _isHold)
     {
         isHold = _isHold;
-        UpdateSelectedKeyTo(val, shouldReset);
+        UpdateSelectedKeyTo(keyName, shouldReset);
     }
 
     private void onMarkerReset()
@@ -199,9 +199,9 @@ public class MarkerManager : MonoBehaviour
         HandleReset();
     }
 
-    private void onMarkerUpdateKey(string val, bool shouldReset)
+    private void onMarkerUpdateKey(string keyName, bool shouldReset)
     {
-        UpdateSelectedKeyTo(val, shouldReset);
+        UpdateSelectedKeyTo(keyName, shouldReset);
     }
 
     private void onMarkerHideNotify()
@@ -499,8 +499,7 @@ public class MarkerManager : MonoBehaviour
     {
         // Positions the panel before SetActive(true) so it doesn't flash at its old spot for a
         // frame.
-        Vector3 newVAl = MainCamera.WorldToScreenPoint(transformToShowThisOn.position) + offset;
-        selectedPanel.transform.position = newVAl;
+        selectedPanel.transform.position = MainCamera.WorldToScreenPoint(transformToShowThisOn.position) + offset;
 
         selectedPanel.SetActive(true);
         UpdateButtonOpacity();
@@ -537,13 +536,13 @@ public class MarkerManager : MonoBehaviour
         Fire4Button.fillAmount = 0;
     }
 
-    private void UpdateSelectedKeyTo(string val, bool shouldReset)
+    private void UpdateSelectedKeyTo(string keyName, bool shouldReset)
     {
-        // Opacity is redrawn only when the button actually changes. An unknown val leaves both the
-        // key and the highlight untouched.
+        // Opacity is redrawn only when the button actually changes. An unknown keyName leaves both
+        // the key and the highlight untouched.
         OldSelectedFireButton = SelectedFireButton;
-        Debug.Log("UpdateSelectedKeyTo: " + val);
-        switch (val)
+        Debug.Log("UpdateSelectedKeyTo: " + keyName);
+        switch (keyName)
         {
             case "Fire1":
                 SelectedKey[2] = "A";
