@@ -40,15 +40,15 @@ public class TutorialItemManager : MonoBehaviour
         Debug.Log("Handle Item called" + itemname);
 
         int index = 0;
-        foreach(PlayerTutorialHelperItem j in playerTutorialHelperItems)
+        foreach(PlayerTutorialHelperItem item in playerTutorialHelperItems)
         {
-            if (j.itemname == itemname && !j.isDone)
+            if (item.itemname == itemname && !item.isDone)
             {
                 Debug.Log("item found at index: " + index);
-                if (!j.isLastItem)
+                if (!item.isLastItem)
                 {
-                    BatDialogManager.CurrentQuestDialogNumber = j.dialognum;
-                    j.TutorialIndicator.SetActive(true);
+                    BatDialogManager.CurrentQuestDialogNumber = item.dialognum;
+                    item.TutorialIndicator.SetActive(true);
                     SetDoneToPreviousItems(index);
                 }
                 else
@@ -56,20 +56,20 @@ public class TutorialItemManager : MonoBehaviour
                     bool IsCustomerFound = false;
                     BatTutorialIndicatorManager[] batTutorialIndicatorManagers =
                         FindObjectsOfType<BatTutorialIndicatorManager>();
-                    foreach(BatTutorialIndicatorManager j2 in batTutorialIndicatorManagers)
+                    foreach(BatTutorialIndicatorManager batTutorialIndicatorManager in batTutorialIndicatorManagers)
                     {
                         // Each BatTutorialIndicatorManager must sit on an object that also has a
                         // Customer.
-                        if (j2.GetComponent<Customer>().OrderName == itemname)
+                        if (batTutorialIndicatorManager.GetComponent<Customer>().OrderName == itemname)
                         {
                             IsCustomerFound = true;
-                            j2.ShowTutorialIndicator();
+                            batTutorialIndicatorManager.ShowTutorialIndicator();
                         }
                     }
 
                     if (IsCustomerFound == true)
                     {
-                        j.TutorialIndicator.SetActive(false);
+                        item.TutorialIndicator.SetActive(false);
                         // Marker handling stops once the last tutorial step is reached.
                         GetComponent<MarkerHandler>().enabled = false;
                         SetDoneToPreviousItems(index);
@@ -86,19 +86,19 @@ public class TutorialItemManager : MonoBehaviour
     /// </summary>
     private void SetDoneToPreviousItems(int index)
     {
-        int index1 = 0;
-        foreach (PlayerTutorialHelperItem j in playerTutorialHelperItems)
+        int itemIndex = 0;
+        foreach (PlayerTutorialHelperItem item in playerTutorialHelperItems)
         {
-            if (index1 <= index)
+            if (itemIndex <= index)
             {
-                j.PlayerBlocker.SetActive(false);
-                j.isDone = true;
-                foreach(GameObject j2 in j.PreviousTutorialIndicators)
+                item.PlayerBlocker.SetActive(false);
+                item.isDone = true;
+                foreach(GameObject previousTutorialIndicator in item.PreviousTutorialIndicators)
                 {
-                    j2.SetActive(false);
+                    previousTutorialIndicator.SetActive(false);
                 }
             }
-            index1++;
+            itemIndex++;
         }
     }
 }
