@@ -164,23 +164,23 @@ public class ExitAndEnterManager : MonoBehaviour
         {
             questTracker = FindObjectOfType<QuestTracker>();
         }
-        foreach (TargetObjects arrowTargett in questTracker.arrowTargets)
+        foreach (TargetObjects arrowTarget in questTracker.arrowTargets)
         {
-            if (arrowTargett.target != null)
+            if (arrowTarget.target != null)
             {
-                arrowTargett.isEnabled = arrowTargett.target.enabled;
-                arrowTargett.target.enabled = false;
+                arrowTarget.isEnabled = arrowTarget.target.enabled;
+                arrowTarget.target.enabled = false;
             }
         }
     }
     IEnumerator ShowArrowTargetIndicators() {
         yield return null;
         // questTracker is used here without the null lookup done in the hide path.
-        foreach (TargetObjects arrowTargett in questTracker.arrowTargets)
+        foreach (TargetObjects arrowTarget in questTracker.arrowTargets)
         {
-            if (arrowTargett.target != null)
+            if (arrowTarget.target != null)
             {
-                arrowTargett.target.enabled = arrowTargett.isEnabled;
+                arrowTarget.target.enabled = arrowTarget.isEnabled;
             }
         } 
     }
@@ -221,9 +221,7 @@ public class ExitAndEnterManager : MonoBehaviour
         { "PlaceName",  PlaceNameLocalized.GetLocalizedString() ?? "" }
         }
         };
-        var localizedText = textToShowReference.GetLocalizedString();
-
-        return localizedText;
+        return textToShowReference.GetLocalizedString();
     }
 
 
