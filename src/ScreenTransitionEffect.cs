@@ -161,11 +161,11 @@ public class ScreenTransitionEffect : MonoBehaviour
     }
 
     /// <summary>
-    /// val is used as the Image fillAmount, which ranges from 0 to 1.
+    /// fillAmount goes to the Image fillAmount, which ranges from 0 to 1.
     /// </summary>
-    public void ButtonProgess(float val)
+    public void ButtonProgess(float fillAmount)
     {
-        ButtonFillImage.fillAmount = val;
+        ButtonFillImage.fillAmount = fillAmount;
     }
 
 
