@@ -17,11 +17,11 @@ public class GridRecalcTrigger : MonoBehaviour
     // Start is called before the first frame update
     private void Start()
     {
-        var checker = GetComponent<CircleCollider2D>();
-        if (checker != null)
+        var circleCollider = GetComponent<CircleCollider2D>();
+        if (circleCollider != null)
         {
             // get bounds from collider
-            var bounds = checker.bounds;
+            var bounds = circleCollider.bounds;
 
             // create update object
             GraphUpdateObject guo = new GraphUpdateObject(bounds);
@@ -32,11 +32,11 @@ public class GridRecalcTrigger : MonoBehaviour
             // update the scan
             AstarPath.active.UpdateGraphs(guo);
         }
-        var checker2 = GetComponent<BoxCollider2D>();
-        if (checker2 != null)
+        var boxCollider = GetComponent<BoxCollider2D>();
+        if (boxCollider != null)
         {
             // get bounds from collider
-            var bounds = checker2.bounds;
+            var bounds = boxCollider.bounds;
 
             // create update object
             GraphUpdateObject guo = new GraphUpdateObject(bounds);
