@@ -9,10 +9,10 @@ public class TutorialIndicatorSoundManager1 : MonoBehaviour
         // inspector state.
         if (PlatformManager.CanMakeSounds)
         {
-            AudioSource component = GetComponent<AudioSource>();
-            if(component != null)
+            AudioSource audioSource = GetComponent<AudioSource>();
+            if(audioSource != null)
             {
-                component.enabled = true;
+                audioSource.enabled = true;
             }
         }
     }
