@@ -11,11 +11,10 @@ public static class ScrollRectExtensions {
         Canvas.ForceUpdateCanvases();
         Vector2 viewportLocalPosition = instance.viewport.localPosition;
         Vector2 childLocalPosition = child.localPosition;
-        Vector2 result = new Vector2(
+        return new Vector2(
             0 - (viewportLocalPosition.x + childLocalPosition.x),
             0 - (viewportLocalPosition.y + childLocalPosition.y)
             );
-        return result;
     }
 
 }
