@@ -175,11 +175,11 @@ public class EntryScreenOptionsSelector : MonoBehaviour
 	Parameters : None
  	Returns : Nothing
 	***********************************************/
-    public void HandleTextClick(int val)
+    public void HandleTextClick(int optionIndex)
     {
         // This is also called by UI click events with the clicked index, so the selection is set
         // here before any branch runs.
-        SelectedOption = val;
+        SelectedOption = optionIndex;
         if (SelectedOption == 0)
         {
             // Scene index 2 is the normal continue target. The demo goes to scene 5 instead.
@@ -224,8 +224,8 @@ public class EntryScreenOptionsSelector : MonoBehaviour
 
         }
 
-        // This check must come before the one at 221. Otherwise the first press that opens the
-        // confirmation would fall through and start a new game straight away.
+        // This check must come before the one below that opens the confirmation. Otherwise the
+        // first press that opens it would fall through and start a new game straight away.
         if (SelectedOption == 1 && isOnNewScreen)
         {
             HandleAnalytics("EntryScreenTimeSpent", "TimeSpent", Time.time.ToString() ?? "");
