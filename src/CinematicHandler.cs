@@ -67,10 +67,10 @@ public class CinematicHandler : MonoBehaviour
         // Releasing resets progress, so a skip needs one unbroken hold.
         isSkippingStarted = false;
         CurrentSkipTime = 0f;
-        var VFX = SkipButton.GetComponent<Image>();
-        if (VFX != null)
+        var skipImage = SkipButton.GetComponent<Image>();
+        if (skipImage != null)
         {
-            VFX.fillAmount = 0f;
+            skipImage.fillAmount = 0f;
         }
     }
 
