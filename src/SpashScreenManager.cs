@@ -17,7 +17,7 @@ public class SpashScreenManager : MonoBehaviour
 
     PlayerInputActions playerInputActions;
 
-    bool ShouldShowNext;
+    bool hasLoadedEntryScene;
 
     private void Awake()
     {
@@ -66,16 +66,16 @@ public class SpashScreenManager : MonoBehaviour
 
     public void GotoEntryScene()
     {
-        // ShouldShowNext keeps a second call, from input or elsewhere, from loading the scene
+        // hasLoadedEntryScene keeps a second call, from input or elsewhere, from loading the scene
         // again.
-        if (!ShouldShowNext)
+        if (!hasLoadedEntryScene)
         {
             playerInputActions.SplashScreenManager.any.performed -= HandleNextClick;
             playerInputActions.SplashScreenManager.Disable();
 
             // Build index 1 is the entry scene.
             SceneManager.LoadScene(1);
-            ShouldShowNext = true;
+            hasLoadedEntryScene = true;
         }
     }
 
