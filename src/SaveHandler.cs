@@ -19,14 +19,14 @@ public class SaveHandler : MonoBehaviour
         ItemsCollection itemsCollection = FindObjectOfType<ItemsCollection>();
         foreach (Item item in itemsCollection.items)
         {
-            var temp = new ItemCollectionsProfile
+            var itemCollectionsProfile = new ItemCollectionsProfile
             {
                 name = item.name,
                 isHiddenByBuy = item.isHiddenByBuy,
                 hasBeenResearched = item.hasBeenResearched
             };
 
-            itemCollectionsProfiles.Add(temp);
+            itemCollectionsProfiles.Add(itemCollectionsProfile);
         }
 
         SaveData.current.itemCollectionsProfiles = itemCollectionsProfiles;
@@ -40,14 +40,14 @@ public class SaveHandler : MonoBehaviour
 
         foreach (var nPCPic in nPCNotifier.nPCPics)
         {
-            var temp = new NPCNotifierProfile
+            var nPCNotifierProfile = new NPCNotifierProfile
             {
                 saveId = nPCPic.saveId,
                 hasShownToday = nPCPic.hasShownToday,
                 isVisible = nPCPic.isVisible
             };
 
-            nPCNotifierProfiles.Add(temp);
+            nPCNotifierProfiles.Add(nPCNotifierProfile);
         }
 
         SaveData.current.nPCNotifierProfiles = nPCNotifierProfiles;
@@ -69,13 +69,13 @@ public class SaveHandler : MonoBehaviour
         
         foreach(var studyTable in studyTableHandlers)
         {
-            var temp = new StudyTableProfile()
+            var studyTableProfile = new StudyTableProfile()
             {
                 ItemName = studyTable.getItemName(),
                 ResearchTime = studyTable.getResearchTime()
             };
 
-            studyTableProfiles.Add(temp);
+            studyTableProfiles.Add(studyTableProfile);
         }
 
         SaveData.current.studyTableProfiles = studyTableProfiles;
@@ -94,13 +94,13 @@ public class SaveHandler : MonoBehaviour
 
             foreach (var recepie in craftingInitiator.GetCraftingRecepies())
             {
-                var temp = new CraftingRecepieProfile
+                var craftingRecepieProfile = new CraftingRecepieProfile
                 {
                     RecepieName = recepie.RecepieName,
                     RecepieQuantity = recepie.RecepieQuantity,
                 };
 
-                craftingRecepieProfiles.Add(temp);
+                craftingRecepieProfiles.Add(craftingRecepieProfile);
             }
 
              craftingInitiatorProfile = new CraftingInitiatorProfile
@@ -249,14 +249,14 @@ public class SaveHandler : MonoBehaviour
         List<ItemManagerProfile> itemManagerProfiles = new List<ItemManagerProfile>();
         foreach (var item in Player.GetComponent<ItemManager>().items)
         {
-            var temp = new ItemManagerProfile
+            var itemManagerProfile = new ItemManagerProfile
             {
                 name = item.name,
                 quantity = item.quantity,
                 currentHealth = item.currentHealth,
             };
 
-            itemManagerProfiles.Add(temp);
+            itemManagerProfiles.Add(itemManagerProfile);
         }
 
         SaveData.current.itemManagerProfiles = itemManagerProfiles;
@@ -390,7 +390,7 @@ public class SaveHandler : MonoBehaviour
     private void UpdateCastleUpdaters()
     {
         CastleUpdater[] castleUpdaters = FindObjectsOfType<CastleUpdater>();
-        List<CastleUpdaterProfile> upgrageManagerProfiles = new List<CastleUpdaterProfile>();
+        List<CastleUpdaterProfile> castleUpdaterProfiles = new List<CastleUpdaterProfile>();
 
         foreach(var castleUpdater in castleUpdaters)
         {
@@ -400,10 +400,10 @@ public class SaveHandler : MonoBehaviour
                 selected = castleUpdater.CastleSelectedState
             };
 
-            upgrageManagerProfiles.Add(castleUpdaterProfile);
+            castleUpdaterProfiles.Add(castleUpdaterProfile);
         }
 
-        SaveData.current.castleUpdaterProfiles = upgrageManagerProfiles;
+        SaveData.current.castleUpdaterProfiles = castleUpdaterProfiles;
     }
     private void SavePlacementTableItemState()
     {
@@ -426,20 +426,20 @@ public class SaveHandler : MonoBehaviour
             foreach(BuiltGameObject builtGameObject in placement.builtGameObjects)
             {
                 int saveID = 0;
-                PlacementObject nPO;
+                PlacementObject placementObject;
                 if(placement.isGarden)
                 {
-                    nPO = builtGameObject.gm.GetComponentInParent<PlacementObject>();
+                    placementObject = builtGameObject.gm.GetComponentInParent<PlacementObject>();
                 }
                 else
                 {
-                    nPO = builtGameObject.gm.GetComponent<PlacementObject>();
-                    if(nPO != null)
+                    placementObject = builtGameObject.gm.GetComponent<PlacementObject>();
+                    if(placementObject != null)
                     {
-                        Debug.Log("placementObject.PlacementObjectName: " + nPO.PlacementObjectName);
-                        if (nPO.PlacementObjectName == "Trunk")
+                        Debug.Log("placementObject.PlacementObjectName: " + placementObject.PlacementObjectName);
+                        if (placementObject.PlacementObjectName == "Trunk")
                         {
-                            saveID = nPO.GetComponentInChildren<TrunkItemsCanvasManager>().SaveId;
+                            saveID = placementObject.GetComponentInChildren<TrunkItemsCanvasManager>().SaveId;
                             Debug.Log("Trunk with id saveId" + saveID.ToString() + " saved !");
                         }
                     }
@@ -460,23 +460,23 @@ public class SaveHandler : MonoBehaviour
                     isPlacedByTable = builtGameObject.isPlacedByTable,
                     posX = builtGameObject.gm.transform.position.x,
                     posY = builtGameObject.gm.transform.position.y,
-                    isNotGarden = (nPO != null) ? nPO.isNotGarden : false
+                    isNotGarden = (placementObject != null) ? placementObject.isNotGarden : false
 
                 };
 
 
                 
 
-                if(nPO != null)
+                if(placementObject != null)
                 {
 
                     builtGameObjectProfile.seedObjProfiles = new List<SeedObjProfile>();
 
-                    builtGameObjectProfile.name = nPO.PlacementObjectName;
+                    builtGameObjectProfile.name = placementObject.PlacementObjectName;
 
-                    if (nPO.PlacementObjectName == "Plowed Land" || nPO.PlacementObjectName == "Plowed Sticks")
+                    if (placementObject.PlacementObjectName == "Plowed Land" || placementObject.PlacementObjectName == "Plowed Sticks")
                     {
-                        foreach (PlowedLandManager plowedLandManager in nPO.GetComponentsInChildren<PlowedLandManager>())
+                        foreach (PlowedLandManager plowedLandManager in placementObject.GetComponentsInChildren<PlowedLandManager>())
                         {
                             SeedObjProfile seedObjProfile;
                             if (plowedLandManager.GetIsGrowingCrop())
@@ -684,35 +684,35 @@ public class SaveHandler : MonoBehaviour
             }
             
 
-            ActiveObjects temp = new ActiveObjects
+            ActiveObjects gameObjectActivity = new ActiveObjects
             {
                 isActive = isActive
             };
 
-            SaveData.current.QuestGameObjects.Add(temp);
+            SaveData.current.QuestGameObjects.Add(gameObjectActivity);
         }
 
 
         SaveData.current.QuestMarkerHandlers = new List<ActiveObjects>();
         foreach(var markerHandler in questTracker.markerHandlers)
         {
-            ActiveObjects temp = new ActiveObjects
+            ActiveObjects markerActivity = new ActiveObjects
             {
                 isActive = markerHandler.enabled
             };
 
-            SaveData.current.QuestMarkerHandlers.Add(temp);
+            SaveData.current.QuestMarkerHandlers.Add(markerActivity);
         }
 
         SaveData.current.TargetArrowEnablers = new List<ActiveObjects>();
         foreach (var arrowTarget in questTracker.arrowTargets)
         {
-            ActiveObjects temp = new ActiveObjects
+            ActiveObjects arrowActivity = new ActiveObjects
             {
                 isActive = arrowTarget.isEnabled
             };
 
-            SaveData.current.TargetArrowEnablers.Add(temp);
+            SaveData.current.TargetArrowEnablers.Add(arrowActivity);
         }
 
 
@@ -840,14 +840,14 @@ public class SaveHandler : MonoBehaviour
             var UnlockItemCollectionName = unlockItemList.UnlockItemCollectionName;
             foreach (var unlockItem in unlockItemList.unlockItems)
             {
-                var temp = new UnlockItemProfile
+                var unlockItemProfile = new UnlockItemProfile
                 {
                     UnlockCategoryName = UnlockItemCollectionName,
                     UnlockItemName = unlockItem.NameToShow,
                     isUnlocked = unlockItem.isUnlocked
                 };
 
-                unlockItemProfiles.Add(temp);
+                unlockItemProfiles.Add(unlockItemProfile);
             }
 
         }
