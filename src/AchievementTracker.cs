@@ -792,8 +792,7 @@ public class AchievementTracker : MonoBehaviour
     public void HandleFirstTimeWakeUp()
     {
         Debug.Log("WakeUp Acheivvement Called");
-        string id = "BROCULA_DEAD_OR_ALIVE";
-        UnlockAchievment(id);
+        UnlockAchievment("BROCULA_DEAD_OR_ALIVE");
     }
 
     /// <summary>
@@ -801,8 +800,7 @@ public class AchievementTracker : MonoBehaviour
     /// </summary>
     public void HandleChurchUpgrade(int _upgradeStage)
     {
-        string id = "BROCULA_CHURCH_01";
-        UnlockAchievment(id);
+        UnlockAchievment("BROCULA_CHURCH_01");
     }
 
     /// <summary>

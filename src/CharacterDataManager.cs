@@ -14,7 +14,7 @@ public class CharacterDataManager : MonoBehaviour
         CharacterController characterController = GetComponent<CharacterController>();
         AIDestinationSetter destinationSetter = GetComponent<AIDestinationSetter>();
 
-        CharacterData data = new CharacterData
+        return new CharacterData
         {
             X = gameObject.transform.position.x,
             Y = gameObject.transform.position.y,
@@ -26,10 +26,6 @@ public class CharacterDataManager : MonoBehaviour
             HasLeftDayLocation = characterController.HasLeftDayLocation
 
         };
-
-
-
-        return data;
     }
     /// <summary>
     /// Fields are copied first, then selected is adjusted, then the target is chosen from the list

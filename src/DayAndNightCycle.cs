@@ -188,8 +188,7 @@ public class DayAndNightCycle : MonoBehaviour
             // with 150 it becomes 75.
             if (!isNewDayTime)
             {
-                var newResetTimer = (resetTimer * 2 * secondsToDayEnd) / 600;
-                resetTimer = newResetTimer;
+                resetTimer = (resetTimer * 2 * secondsToDayEnd) / 600;
             }
 
             clockResetTimer = CurrentClockResetTimer;
@@ -198,8 +197,7 @@ public class DayAndNightCycle : MonoBehaviour
 
             if (!isNewDayTime)
             {
-                var newClockResetTimer = (clockResetTimer * 2 * secondsToDayEnd) / 600;
-                clockResetTimer = newClockResetTimer;
+                clockResetTimer = (clockResetTimer * 2 * secondsToDayEnd) / 600;
             }
 
             // Marks today as already handled so a later wake-up does not raise onSleepStop again.

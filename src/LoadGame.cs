@@ -93,8 +93,7 @@ public class LoadGame : MonoBehaviour
             // machine has its own save.
             id = SteamUser.GetSteamID().ToString();
         // Example path: <persistentDataPath>/saves/<id>-Save.save.
-        string current = Application.persistentDataPath + "/saves/" + id + "-Save.save";
-        SAVE_FILE = current;
+        SAVE_FILE = Application.persistentDataPath + "/saves/" + id + "-Save.save";
         itemsCollection = FindObjectOfType<ItemsCollection>();
 
         // A value of 2 skips loading completely and only finalises the placements; the save file
@@ -758,8 +757,7 @@ public class LoadGame : MonoBehaviour
         yield return null;
 
 
-        List<ItemCollectionsProfile> itemCollectionsProfiles = new List<ItemCollectionsProfile>();
-        itemCollectionsProfiles = SaveData.current.itemCollectionsProfiles;
+        List<ItemCollectionsProfile> itemCollectionsProfiles = SaveData.current.itemCollectionsProfiles;
 
         if (itemCollectionsProfiles != null)
         {
@@ -786,8 +784,7 @@ public class LoadGame : MonoBehaviour
 
         if (SaveData.current.upgrageManagerProfiles != null)
         {
-            List<UpgrageManagerProfile> upgrageManagerProfiles = new List<UpgrageManagerProfile>();
-            upgrageManagerProfiles = SaveData.current.upgrageManagerProfiles;
+            List<UpgrageManagerProfile> upgrageManagerProfiles = SaveData.current.upgrageManagerProfiles;
 
             if (SaveData.current.castleUpdaterProfiles != null)
             {
@@ -828,8 +825,7 @@ public class LoadGame : MonoBehaviour
     {
         yield return null;
 
-        List<ItemManagerProfile> itemManagerProfiles = new List<ItemManagerProfile>();
-        itemManagerProfiles = SaveData.current.itemManagerProfiles;
+        List<ItemManagerProfile> itemManagerProfiles = SaveData.current.itemManagerProfiles;
 
         if (playerController == null)
         {
@@ -868,8 +864,7 @@ public class LoadGame : MonoBehaviour
     {
         yield return null;
         List<CharacterController> characters = FindObjectOfType<CharacterListManager>().characterControllers;
-        List<CharacterDataProfile> characterDataProfiles = new List<CharacterDataProfile>();
-        characterDataProfiles = SaveData.current.characterDataProfiles;
+        List<CharacterDataProfile> characterDataProfiles = SaveData.current.characterDataProfiles;
 
         if (characterDataProfiles != null)
         {

@@ -591,10 +591,7 @@ public class SaveHandler : MonoBehaviour
 
     private void SaveWorkResult()
     {
-        List<Rating> ratings = new List<Rating>();
-        ratings = workResultManager.OldRatings;
-
-        SaveData.current.ratings = ratings;
+        SaveData.current.ratings = workResultManager.OldRatings;
     }
 
 
@@ -715,8 +712,6 @@ public class SaveHandler : MonoBehaviour
             SaveData.current.TargetArrowEnablers.Add(arrowActivity);
         }
 
-
-        SaveData.current.dumpsterTrackers = new List<DumpsterTracker>();
 
         SaveData.current.dumpsterTrackers = questTracker.dumpsterTrackers;
     }
