@@ -880,10 +880,10 @@ public class AchievementTracker : MonoBehaviour
     {
         try
         {
-            bool check = false;
-            Steamworks.SteamUserStats.GetAchievement(_id, out check);
-            Debug.Log(check);
-            if (!check)
+            bool isAchieved = false;
+            Steamworks.SteamUserStats.GetAchievement(_id, out isAchieved);
+            Debug.Log(isAchieved);
+            if (!isAchieved)
             {
                 Steamworks.SteamUserStats.SetAchievement(_id);
                 Steamworks.SteamUserStats.StoreStats();

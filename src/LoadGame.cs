@@ -1134,7 +1134,7 @@ public class LoadGame : MonoBehaviour
     private void UpdateGlobalTime()
     {
 
-        DayAndNightCycle currentDay = FindObjectOfType<DayAndNightCycle>();
+        DayAndNightCycle dayAndNightCycle = FindObjectOfType<DayAndNightCycle>();
 
         // With no saved day profile, the day and clock keep their scene defaults.
         if (SaveData.current.dayProfile == null)
@@ -1142,7 +1142,7 @@ public class LoadGame : MonoBehaviour
             return;
         }
 
-        currentDay.HandleLoadFromSave(SaveData.current.dayProfile.isDay, SaveData.current.dayProfile.NumberOfDays, SaveData.current.dayProfile.GlobalLightIntensity,
+        dayAndNightCycle.HandleLoadFromSave(SaveData.current.dayProfile.isDay, SaveData.current.dayProfile.NumberOfDays, SaveData.current.dayProfile.GlobalLightIntensity,
                                     SaveData.current.dayProfile.CurrentResetTimer, SaveData.current.dayProfile.CurrentClockResetTimer,
                                     SaveData.current.dayProfile.CurrentWeekDay, SaveData.current.dayProfile.isNewDayTime);
     }

@@ -5,15 +5,15 @@ public class NPCSoundManager : MonoBehaviour
     public System.Collections.Generic.List<AudioClip> audioClips;
 
     /// <summary>
-    /// num indexes audioClips and must be in range. The AudioSource is looked up again on each
+    /// clipIndex indexes audioClips and must be in range. The AudioSource is looked up again on each
     /// call.
     /// </summary>
-    public void PlaySound(int num)
+    public void PlaySound(int clipIndex)
     {
         AudioSource audioSource = GetComponent<AudioSource>();
         if (audioSource != null)
         {
-            audioSource.clip = audioClips[num];
+            audioSource.clip = audioClips[clipIndex];
             audioSource.Play();
         }
         else

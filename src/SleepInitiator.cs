@@ -164,14 +164,14 @@ public class SleepInitiator : MonoBehaviour
         ParentSpriteRenderer.sprite = SleepingSprite;
         // FindObjectOfType skips inactive objects, so an inactive player falls back to the
         // previously set Player.
-        PlayerController temp = FindObjectOfType<PlayerController>();
-        if (temp == null)
+        PlayerController activePlayer = FindObjectOfType<PlayerController>();
+        if (activePlayer == null)
         {
             Debug.Log("Player is not Enabled");
         }
         else
         {
-            Player = temp;
+            Player = activePlayer;
         }
 
 

@@ -23,17 +23,17 @@ public class TaskManager : MonoBehaviour
     /// </summary>
     public void ShowTask(string _id)
     {
-        foreach (SingleTask j in singleTasks)
+        foreach (SingleTask task in singleTasks)
         {
-            if (j.id == _id)
+            if (task.id == _id)
             {
-                if (j.isDone == false)
+                if (task.isDone == false)
                 {
-                    j.isDone = false;
-                    j.isVisible = true;
-                    j.isTracked = true;
+                    task.isDone = false;
+                    task.isVisible = true;
+                    task.isTracked = true;
                     HandleTrackedTasks(_id);
-                    LocalizedString localizedString = new LocalizedString("TaskManagerItems", j.id);
+                    LocalizedString localizedString = new LocalizedString("TaskManagerItems", task.id);
                     StartCoroutine(ShowTaskNotification(localizedString.GetLocalizedString(), false));
                 }
             }
@@ -50,12 +50,12 @@ public class TaskManager : MonoBehaviour
         int CurrentTracked = -1;
         int totalTrackedTasksCount = 0;
         int i = 0;
-        foreach (SingleTask j in singleTasks)
+        foreach (SingleTask task in singleTasks)
         {
-            if (j.isTracked == true)
+            if (task.isTracked == true)
             {
                 totalTrackedTasksCount++;
-                if(CurrentTracked == -1 && j.id != _id)
+                if(CurrentTracked == -1 && task.id != _id)
                 {
                     CurrentTracked = i;
                 }
@@ -75,12 +75,12 @@ public class TaskManager : MonoBehaviour
     /// </summary>
     public void CompleteTask(string _id)
     {
-        foreach (SingleTask j in singleTasks)
+        foreach (SingleTask task in singleTasks)
         {
-            if (j.id == _id)
+            if (task.id == _id)
             {
-                j.isDone = true;
-                j.isTracked = false;
+                task.isDone = true;
+                task.isTracked = false;
                 StartCoroutine(ShowTaskList());
                 UpdateNPCTaskCanvas(_id);
             }
@@ -89,9 +89,9 @@ public class TaskManager : MonoBehaviour
 
     void UpdateNPCTaskCanvas(string _id)
     {
-        foreach(NPCTaskManager j in nPCTaskManagers)
+        foreach(NPCTaskManager nPCTaskManager in nPCTaskManagers)
         {
-            foreach (NPCTasks task in j.nPCTasks)
+            foreach (NPCTasks task in nPCTaskManager.nPCTasks)
             {
                 if (task.id == _id)
                 {
@@ -128,11 +128,11 @@ public class TaskManager : MonoBehaviour
     /// </summary>
     public bool IsTaskDone(string _id)
     {
-        foreach (SingleTask j in singleTasks)
+        foreach (SingleTask task in singleTasks)
         {
-            if (j.id == _id)
+            if (task.id == _id)
             {
-                return j.isDone;
+                return task.isDone;
             }
         }
         return false;
