@@ -207,7 +207,7 @@ public class DoctorFirstRun : MonoBehaviour
 
 
         StartCoroutine(HandleWakeUpAchievement());
-        StartCoroutine(ShowTask());
+        StartCoroutine(CompleteClinicTask());
     }
 
 
@@ -224,7 +224,7 @@ public class DoctorFirstRun : MonoBehaviour
     /// <summary>
     /// Completing "001" one frame later keeps it after ShowTask("001") has run.
     /// </summary>
-    IEnumerator ShowTask()
+    IEnumerator CompleteClinicTask()
     {
         yield return null;
         FindObjectOfType<TaskManager>().CompleteTask("001");
