@@ -852,7 +852,7 @@ public class CraftingInitiator : MonoBehaviour
         {
             foreach(Fuel fuel in fuels)
             {
-                int totalItemsOfTyep = itemManager.GetItem(fuel.FuelName);
+                int totalItemsOfTyep = itemManager.GetItemIndex(fuel.FuelName);
                 // Every fuel gets a panel. Fuels the player doesn't hold are shown disabled, and
                 // each listed fuel becomes visible.
                 bool isDisabled = !(itemManager.hasItem(fuel.FuelName));

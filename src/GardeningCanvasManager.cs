@@ -115,7 +115,7 @@ public class GardeningCanvasManager : MonoBehaviour
             }
             // Looks the seed up by name in the player's inventory so the planted item is the live
             // inventory entry.
-            var playerInventoryIndex = itemManager.GetItem(SeedItems[Selected].ItemName);
+            var playerInventoryIndex = itemManager.GetItemIndex(SeedItems[Selected].ItemName);
             HandleItemClick(itemManager.items[playerInventoryIndex]);
             
         }

@@ -147,7 +147,7 @@ public class ItemManager : MonoBehaviour
     /*
      * Returns index
      */
-    public int GetItem(string name)
+    public int GetItemIndex(string name)
     {
         int num = -1;
         bool match = false;
@@ -185,7 +185,7 @@ public class ItemManager : MonoBehaviour
      */
     public bool ConsumeItem(string name)
     {
-        int index = GetItem(name);
+        int index = GetItemIndex(name);
 
         bool hasConsumed = false;
         if (index > -1)
@@ -270,7 +270,7 @@ public class ItemManager : MonoBehaviour
      */
     public bool UseItem(string name, string message)
     {
-        int index = GetItem(name);
+        int index = GetItemIndex(name);
 
         bool destroy = false;
 
@@ -340,7 +340,7 @@ public class ItemManager : MonoBehaviour
      */
     public bool RemoveItems(string name, int quantity)
     {
-        int index = GetItem(name);
+        int index = GetItemIndex(name);
 
         bool itemNameHasQuantity = false;
         try
@@ -382,7 +382,7 @@ public class ItemManager : MonoBehaviour
         // condition to check if item name exists or add quantity
         if (hasItem(item.name))
         {
-            int itemIndex = GetItem(item.name);
+            int itemIndex = GetItemIndex(item.name);
             items[itemIndex].quantity++;
             quantity = items[itemIndex].quantity;
         }
@@ -412,7 +412,7 @@ public class ItemManager : MonoBehaviour
         // condition to check if item name exists or add quantity
         if (hasItem(item.name))
         {
-            int itemIndex = GetItem(item.name);
+            int itemIndex = GetItemIndex(item.name);
             items[itemIndex].quantity += quantity;
             _quantity = items[itemIndex].quantity;
         }

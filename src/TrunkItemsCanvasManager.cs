@@ -1305,16 +1305,16 @@ public class TrunkItemsCanvasManager : MonoBehaviour
             {
                 // The moved item's entry is found by name: a click may move another than the
                 // selected one.
-                if (TrunkItems[GetItem(name)].quantity == 0)
+                if (TrunkItems[GetItemIndex(name)].quantity == 0)
                 {
-                    TrunkItems.RemoveAt(GetItem(name));
+                    TrunkItems.RemoveAt(GetItemIndex(name));
                     // After a removal the selection is clamped into the shorter list. For example,
                     // removing the last of 3 entries at index 2 moves the selection to 1.
                     LastTrunkSelectedItem = Mathf.Clamp(LastTrunkSelectedItem, 0, TrunkItems.Count - 1);
                 }
                 if (hasItem(name))
                 {
-                    TrunkItemToggles[GetItem(name)].GetComponentInChildren<Text>().text = TrunkItems[GetItem(name)].quantity.ToString();
+                    TrunkItemToggles[GetItemIndex(name)].GetComponentInChildren<Text>().text = TrunkItems[GetItemIndex(name)].quantity.ToString();
                 }
                 else
                 {
@@ -1325,7 +1325,7 @@ public class TrunkItemsCanvasManager : MonoBehaviour
                 var itemManager = playerController.GetComponent<ItemManager>();
                 // j is fetched before hasItem is checked, so it is only used inside the branch
                 // where the item exists.
-                var j = itemManager.GetItem(name);
+                var j = itemManager.GetItemIndex(name);
                 if (itemManager.hasItem(name))
                 {
                     // A new item in the inventory adds a toggle, which shows up as a count
@@ -1355,7 +1355,7 @@ public class TrunkItemsCanvasManager : MonoBehaviour
             var itemManager = playerController.GetComponent<ItemManager>();
             if (itemManager.items.Count > 0)
             {
-                var j = itemManager.GetItem(name);
+                var j = itemManager.GetItemIndex(name);
                 if (itemManager.hasItem(name))
                 {
                     // The player list entry is removed here when its quantity reaches zero, so the
@@ -1394,7 +1394,7 @@ public class TrunkItemsCanvasManager : MonoBehaviour
                     }
                     else
                     {
-                        TrunkItemToggles[GetItem(name)].GetComponentInChildren<Text>().text = TrunkItems[GetItem(name)].quantity.ToString();
+                        TrunkItemToggles[GetItemIndex(name)].GetComponentInChildren<Text>().text = TrunkItems[GetItemIndex(name)].quantity.ToString();
                     }
 
                 }
@@ -1428,7 +1428,7 @@ public class TrunkItemsCanvasManager : MonoBehaviour
     /// <summary>
     /// Returns the index of the first trunk entry with this name, or -1 when there is none.
     /// </summary>
-    int GetItem(string name)
+    int GetItemIndex(string name)
     {
         bool itemIsAvailable = false;
 
@@ -1458,7 +1458,7 @@ public class TrunkItemsCanvasManager : MonoBehaviour
     {
         if (!InfiniteItems)
         {
-            var j = GetItem(name);
+            var j = GetItemIndex(name);
             bool hasRemoved = false;
             if (j > -1)
             {
@@ -1501,7 +1501,7 @@ public class TrunkItemsCanvasManager : MonoBehaviour
     {
         if (hasItem(item.name))
         {
-            var i = GetItem(item.name);
+            var i = GetItemIndex(item.name);
             TrunkItems[i].quantity++;
         }
         else
@@ -1518,7 +1518,7 @@ public class TrunkItemsCanvasManager : MonoBehaviour
     {
         if (hasItem(item.name))
         {
-            var i = GetItem(item.name);
+            var i = GetItemIndex(item.name);
             TrunkItems[i].quantity += quantity;
         }
         else
