@@ -149,11 +149,11 @@ public class ItemManager : MonoBehaviour
      */
     public int GetItemIndex(string name)
     {
-        int num = -1;
+        int index = -1;
         bool match = false;
         foreach (LightItem item in items)
         {
-            num++;
+            index++;
             if (item.name == name)
             {
                 match = true;
@@ -161,7 +161,7 @@ public class ItemManager : MonoBehaviour
 
             if (match)
             {
-                return num;
+                return index;
             }
         }
         return -1;
@@ -509,9 +509,9 @@ public class ItemManager : MonoBehaviour
     /*
      * Utitlity for removing item from list
      */
-    public void RemoveItemFromList(int num)
+    public void RemoveItemFromList(int index)
     {
-        items.RemoveAt(num);
+        items.RemoveAt(index);
         UpdateRemainingSpace();
     }
 

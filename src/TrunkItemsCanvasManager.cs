@@ -725,13 +725,13 @@ public class TrunkItemsCanvasManager : MonoBehaviour
 
                 LastInventorySelectedItem = n;
 
-                var item = playerController.GetComponent<ItemManager>();
+                var itemManager = playerController.GetComponent<ItemManager>();
 
-                UpdatePlayerItemInfo(item.items[n]);
+                UpdatePlayerItemInfo(itemManager.items[n]);
 
                 Sprite ItemSprite = InventoryItemToggles[n].GetComponentInChildren<ItemImageManager>().GetComponent<Image>().sprite;
 
-                StartCoroutine(UpdateTrunkItemInfo(item.items[n].name, "x" + item.items[n].quantity, ItemSprite, IsTrunkSelected));
+                StartCoroutine(UpdateTrunkItemInfo(itemManager.items[n].name, "x" + itemManager.items[n].quantity, ItemSprite, IsTrunkSelected));
             }
         }
     }
