@@ -16,7 +16,7 @@ using UnityEngine.UI;
 public class CraftingInitiator : MonoBehaviour
 {
 
-    public delegate void OnMarkerUpdateKeyWithHold(string val, bool shouldReset, bool isHold);
+    public delegate void OnMarkerUpdateKeyWithHold(string key, bool shouldReset, bool isHold);
     public static event OnMarkerUpdateKeyWithHold onMarkerUpdateKeyWithHold;
 
     public bool isOriginal;
@@ -431,11 +431,11 @@ public class CraftingInitiator : MonoBehaviour
     /// Entries are stored as "f:&lt;fuel name&gt;" or "r:&lt;recipe name&gt;". Only the part after
     /// the colon is matched against names.
     /// </summary>
-    private void TriggerRecepie(string val)
+    private void TriggerRecepie(string entry)
     {
         //0 is prefix, 1 is the value
-        string[] split = val.Split(':');
-        if(val.Contains("f:"))//fuel, split[0] = 'f', split[1] = name of fuel
+        string[] split = entry.Split(':');
+        if(entry.Contains("f:"))//fuel, split[0] = 'f', split[1] = name of fuel
         {
             AddFuel(split[1]);
         }
@@ -455,12 +455,12 @@ public class CraftingInitiator : MonoBehaviour
 
 
 
-    private void UpdateMarkerInfo(string Val, bool isHold)
+    private void UpdateMarkerInfo(string key, bool isHold)
     {
-        onMarkerUpdateKeyWithHold?.Invoke(Val, true, isHold);
+        onMarkerUpdateKeyWithHold?.Invoke(key, true, isHold);
     }
 
-    private void UpdateMarkerInfoFromLoad(string Val)
+    private void UpdateMarkerInfoFromLoad(string key)
     {
     }
 
@@ -512,9 +512,9 @@ public class CraftingInitiator : MonoBehaviour
         scroll.verticalNormalizedPosition = Mathf.Lerp(scroll.verticalNormalizedPosition, m_verticalPosition, Time.deltaTime / m_lerpTime);
     }
 
-    void SelectItemTo(int val)
+    void SelectItemTo(int index)
     {
-        selected = val;
+        selected = index;
         if (selected > -1 && PanelList.Count > 0 && PanelList[selected])
         {
             PanelList[selected].GetComponent<CraftingRecepePanel>().ShowButton();
@@ -847,17 +847,17 @@ public class CraftingInitiator : MonoBehaviour
 
     void BuildList()
     {
-        int num = 1;
+        int row = 1;
         if (isInFuelMode)//fuel
         {
             foreach(Fuel fuel in fuels)
             {
-                int totalItemsOfTyep = itemManager.GetItemIndex(fuel.FuelName);
+                int fuelItemIndex = itemManager.GetItemIndex(fuel.FuelName);
                 // Every fuel gets a panel. Fuels the player doesn't hold are shown disabled, and
                 // each listed fuel becomes visible.
                 bool isDisabled = !(itemManager.hasItem(fuel.FuelName));
-                CreateCraftingButton(fuel.FuelName, totalItemsOfTyep, fuel.FuelSprite, true, num, isDisabled);
-                num++;
+                CreateCraftingButton(fuel.FuelName, fuelItemIndex, fuel.FuelSprite, true, row, isDisabled);
+                row++;
 
                 if (!fuel.isVisible)
                 {
@@ -892,31 +892,31 @@ public class CraftingInitiator : MonoBehaviour
 
             foreach (Recepie recepie in RecepieCopyList)
             {
-                // items counts down once for each ingredient the stock covers in full. At 0 every
-                // ingredient is covered and the recipe becomes craftable and visible.
-                int items = recepie.recepieItems.Length;
+                // uncoveredIngredients counts down once for each ingredient the stock covers in full.
+                // At 0 every ingredient is covered and the recipe becomes craftable and visible.
+                int uncoveredIngredients = recepie.recepieItems.Length;
                 List<RecepieItem> _recepieItems = new List<RecepieItem>();
-                foreach (RecepieItem recepieItems in recepie.recepieItems)
+                foreach (RecepieItem recepieItem in recepie.recepieItems)
                 {
                     foreach (LightItem item in itemManager.items)
                     {
-                        if (item.name == recepieItems.ItemName && item.quantity >= recepieItems.ItemQuantity)
+                        if (item.name == recepieItem.ItemName && item.quantity >= recepieItem.ItemQuantity)
                         {
-                            items--;
-                            _recepieItems.Add(recepieItems);
+                            uncoveredIngredients--;
+                            _recepieItems.Add(recepieItem);
                         }
                     }
                 }
 
-                if (items == 0)
+                if (uncoveredIngredients == 0)
                 {
-                    CreateCraftingButton(_recepieItems, recepie, num, false);
+                    CreateCraftingButton(_recepieItems, recepie, row, false);
                     if (!recepie.isVisible)
                     {
                         recepie.isVisible = true;
                     }
 
-                    num++;
+                    row++;
                 }
                 else
                 {
@@ -925,12 +925,12 @@ public class CraftingInitiator : MonoBehaviour
                     if(recepie.isVisible)
                     {
                         List<RecepieItem> _recepieItemsAlt = new List<RecepieItem>();
-                        foreach (RecepieItem recepieItems in recepie.recepieItems)
+                        foreach (RecepieItem recepieItem in recepie.recepieItems)
                         {
-                            _recepieItemsAlt.Add(recepieItems);
+                            _recepieItemsAlt.Add(recepieItem);
                         }
-                        CreateCraftingButton(_recepieItemsAlt, recepie, num, true);
-                        num++;
+                        CreateCraftingButton(_recepieItemsAlt, recepie, row, true);
+                        row++;
                     }
                 }
             }
@@ -940,11 +940,11 @@ public class CraftingInitiator : MonoBehaviour
     }
 
     // CraftingButton For Fuel
-    void CreateCraftingButton(string Name, int Quantity, Sprite sprite, bool isFuel, int num, bool isDisabled)
+    void CreateCraftingButton(string Name, int Quantity, Sprite sprite, bool isFuel, int row, bool isDisabled)
     {
         RecepieNames.Add("f:" + Name);
-        // Rows step down 35 units each. Example: num 1 gives offset 0, and num 3 gives -70.
-        float value = 35f + num * -35f;
+        // Rows step down 35 units each. Example: row 1 gives offset 0, and row 3 gives -70.
+        float value = 35f + row * -35f;
         if(isFuel)
         {
             GameObject temp = Instantiate(RecepiePanelPrefab);
@@ -963,7 +963,7 @@ public class CraftingInitiator : MonoBehaviour
             temp.transform.localPosition += new Vector3(0, value, 0);
 
             // Only in the fuel list is the panel at the current selection tinted.
-            if (selected == num - 1)
+            if (selected == row - 1)
             {
                 Image _image = temp.GetComponent<Image>();
                 if (_image != null)
@@ -977,10 +977,10 @@ public class CraftingInitiator : MonoBehaviour
 
 
     // CraftingButton For Recepie
-    void CreateCraftingButton(List<RecepieItem> recepieItems, Recepie recepie, int num, bool isDisabled)
+    void CreateCraftingButton(List<RecepieItem> recepieItems, Recepie recepie, int row, bool isDisabled)
     {
         RecepieNames.Add("r:" + recepie.RecepieName);
-        float value = 35f + num * -35f;
+        float value = 35f + row * -35f;
 
         GameObject temp = Instantiate(RecepiePanelPrefab);
 
@@ -1066,14 +1066,14 @@ public class CraftingInitiator : MonoBehaviour
 
         // A copy is queued so later edits to the recipe list don't change items already in the
         // queue.
-        Recepie tempR = new Recepie();
-        tempR.RecepieName = recepie.RecepieName;
-        tempR.RecepieQuantity = recepie.RecepieQuantity;
-        tempR.TimeToCook = recepie.TimeToCook;
-        tempR.RecepieSprite = recepie.RecepieSprite;
-        tempR.RecepiePrefab = recepie.RecepiePrefab;
-        tempR.extractedSkillPoints = recepie.extractedSkillPoints;
-        CraftingRecepies.Add(tempR);
+        Recepie queuedRecepie = new Recepie();
+        queuedRecepie.RecepieName = recepie.RecepieName;
+        queuedRecepie.RecepieQuantity = recepie.RecepieQuantity;
+        queuedRecepie.TimeToCook = recepie.TimeToCook;
+        queuedRecepie.RecepieSprite = recepie.RecepieSprite;
+        queuedRecepie.RecepiePrefab = recepie.RecepiePrefab;
+        queuedRecepie.extractedSkillPoints = recepie.extractedSkillPoints;
+        CraftingRecepies.Add(queuedRecepie);
 
         // Each queued recipe also uses one unit from a timber or stone stockpile, as the tag says.
         if(ShouldUseItemsFromAnotherObject)
@@ -1137,34 +1137,34 @@ public class CraftingInitiator : MonoBehaviour
 
             foreach (Recepie recepie in RecepieCopyList)
             {
-                bool hasRecipie = false;
+                bool isIngredientShort = false;
                 if(recepie.isVisible)
                 {
                     
-                    foreach (RecepieItem recepieItems in recepie.recepieItems)
+                    foreach (RecepieItem recepieItem in recepie.recepieItems)
                     {
                         
-                        if (itemManager.hasItem(recepieItems.ItemName))
+                        if (itemManager.hasItem(recepieItem.ItemName))
                         {
                             foreach (LightItem item in itemManager.items)
                             {
-                                // hasRecipie true here means an ingredient is short or missing, so
-                                // the panel is disabled. Panels are only ever disabled here, never
+                                // isIngredientShort true here means an ingredient is short or missing,
+                                // so the panel is disabled. Panels are only ever disabled here, never
                                 // enabled again.
-                                if (item.name == recepieItems.ItemName && item.quantity < recepieItems.ItemQuantity)
+                                if (item.name == recepieItem.ItemName && item.quantity < recepieItem.ItemQuantity)
                                 {
-                                    hasRecipie = true;
+                                    isIngredientShort = true;
                                 }
                             }
                         }
                         else
                         {
-                            hasRecipie = true;
+                            isIngredientShort = true;
                         }
 
                     }
 
-                    if (hasRecipie)
+                    if (isIngredientShort)
                     {
                         DisablePanel(index);
                     }
@@ -1178,9 +1178,9 @@ public class CraftingInitiator : MonoBehaviour
 
     #region ReEnableAndDisblePanel
 
-    void DisablePanel(int num)
+    void DisablePanel(int index)
     {
-        PanelList[num].GetComponent<CraftingRecepePanel>().DisableRecipie();
+        PanelList[index].GetComponent<CraftingRecepePanel>().DisableRecipie();
     }
 
     #endregion ReEnableAndDisblePanel
@@ -1260,14 +1260,14 @@ public class CraftingInitiator : MonoBehaviour
             {
                 if(recepie.RecepieName == craftingReceipe.RecepieName)
                 {
-                    Recepie tempRing = new Recepie();
-                    tempRing.RecepieName = recepie.RecepieName;
-                    tempRing.RecepieQuantity = recepie.RecepieQuantity;
-                    tempRing.TimeToCook = recepie.TimeToCook;
-                    tempRing.RecepieSprite = recepie.RecepieSprite;
-                    tempRing.RecepiePrefab = recepie.RecepiePrefab;
-                    tempRing.extractedSkillPoints = recepie.extractedSkillPoints;
-                    CraftingRecepies.Add(tempRing);
+                    Recepie queuedRecepie = new Recepie();
+                    queuedRecepie.RecepieName = recepie.RecepieName;
+                    queuedRecepie.RecepieQuantity = recepie.RecepieQuantity;
+                    queuedRecepie.TimeToCook = recepie.TimeToCook;
+                    queuedRecepie.RecepieSprite = recepie.RecepieSprite;
+                    queuedRecepie.RecepiePrefab = recepie.RecepiePrefab;
+                    queuedRecepie.extractedSkillPoints = recepie.extractedSkillPoints;
+                    CraftingRecepies.Add(queuedRecepie);
                 }
             }
         }
