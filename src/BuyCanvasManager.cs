@@ -58,7 +58,7 @@ public class BuyCanvasManager : MonoBehaviour
      private List<CartItem> cartItems;
 
      /// <summary>
-     /// Sum of Quantity times Price over the cart, recomputed by RecalculateSpace after every
+     /// Sum of Quantity times Price over the cart, recomputed by RecalculateCart after every
      /// quantity change.
      /// </summary>
      public int AmountToBePaid = 0;
@@ -71,9 +71,9 @@ public class BuyCanvasManager : MonoBehaviour
      private PlayerController playerController;
 
      /// <summary>
-     /// Counts up while the buy button is held, despite its name.
+     /// Counts up while the buy button is held.
      /// </summary>
-     private float HoldTimeRemaining = 0;
+     private float HoldTimeElapsed = 0;
 
      private GameObject MoneyConsumedGM;
      public ScrollRect scrollRect;
@@ -120,7 +120,7 @@ public class BuyCanvasManager : MonoBehaviour
                {
                     isBuying = false;
 
-                    HoldTimeRemaining = 0;
+                    HoldTimeElapsed = 0;
                     BuySlider.value = 0;
                }
           }
@@ -150,24 +150,24 @@ public class BuyCanvasManager : MonoBehaviour
                {
                     // The hold keeps counting even with an empty cart, so reaching HoldTimer still
                     // runs HandleBuy, which then charges zero.
-                    HoldTimeRemaining += Time.deltaTime;
+                    HoldTimeElapsed += Time.deltaTime;
 
                     if(AmountToBePaid>0)
                     {
                          SliderFill.SetActive(true);
                          // Progress as a fraction of the hold, e.g. 0.5 seconds held out of 1.0
                          // gives a slider value of 0.5.
-                         BuySlider.value = HoldTimeRemaining/HoldTimer;
+                         BuySlider.value = HoldTimeElapsed/HoldTimer;
                     }
 
 
-                    if(HoldTimeRemaining >= HoldTimer)
+                    if(HoldTimeElapsed >= HoldTimer)
                     {
                          HandleBuy();
 
                          // Resetting the counter instead of clearing isBuying means a button held
                          // down keeps buying once every HoldTimer seconds.
-                         HoldTimeRemaining = 0;
+                         HoldTimeElapsed = 0;
                          SliderFill.SetActive(false);
                     }
                }
@@ -190,7 +190,7 @@ public class BuyCanvasManager : MonoBehaviour
 
           playerInputActions.BuyManager.Enable();
 
-          HoldTimeRemaining = 0;
+          HoldTimeElapsed = 0;
 
           PanelItems = new List<GameObject>();
           cartItems = new List<CartItem>();
@@ -215,7 +215,7 @@ public class BuyCanvasManager : MonoBehaviour
           // is not hidden.
           SelectAPanel(selected);
 
-          RecalculateSpace();  
+          RecalculateCart();  
      }
 
 
@@ -227,7 +227,7 @@ public class BuyCanvasManager : MonoBehaviour
 
           playerInputActions.BuyManager.Disable();
 
-          HoldTimeRemaining = 0;
+          HoldTimeElapsed = 0;
 
           AmountToBePaid = 0;
 
@@ -286,7 +286,7 @@ public class BuyCanvasManager : MonoBehaviour
                     // The panel is refreshed even when the quantity did not change, for example
                     // when it is already at 0 or the purchase is refused.
                     PanelItems[selected].GetComponentInChildren<BuyListItem>().UpdateQuantity(cartItems[selected].Quantity);
-                    RecalculateSpace();  
+                    RecalculateCart();  
                }
           }
           
@@ -543,7 +543,7 @@ public class BuyCanvasManager : MonoBehaviour
      void BuildList()
      {
           int currentIndex = 0;
-          float val = 0;
+          float columnX = 0;
 
           listItems = new List<BuyItem>();
           
@@ -559,7 +559,7 @@ public class BuyCanvasManager : MonoBehaviour
 
                     GameObject p = Instantiate(BuyListItemPanelPrefab);
                     p.transform.SetParent(ItemPanel.transform, false);
-                    p.transform.localPosition += new Vector3(val, newPosOff, 0);
+                    p.transform.localPosition += new Vector3(columnX, newPosOff, 0);
                     Sprite s = GetSpriteForItem(item.ItemName);
 
                     p.GetComponentInChildren<BuyListItem>().SetItemValues(s, 0, item.Price, item.ItemName);
@@ -582,7 +582,7 @@ public class BuyCanvasManager : MonoBehaviour
                          currentIndex = 0;
                          // Only one extra column is supported, and later items overlap the entries
                          // of the second column.
-                         val = 250f;
+                         columnX = 250f;
                     }
                }
           }
@@ -631,7 +631,7 @@ public class BuyCanvasManager : MonoBehaviour
      /// Recomputes the cart total and dims the plus button of every item that no longer fits within
      /// the money left.
      /// </summary>
-     void RecalculateSpace()
+     void RecalculateCart()
      {
           AmountToBePaid = 0;
 
@@ -646,13 +646,13 @@ public class BuyCanvasManager : MonoBehaviour
 
           // Money left after the cart, e.g. 100 money with a cart total of 70 leaves 30, so items
           // priced above 30 are dimmed.
-          float CurrentMoment = (playerController.Money - AmountToBePaid);
+          float moneyLeft = (playerController.Money - AmountToBePaid);
           
           int index = 0;
           
           foreach(CartItem item in cartItems)
           {         
-               if(item.Price > CurrentMoment)
+               if(item.Price > moneyLeft)
                {
                     PanelItems[index].GetComponentInChildren<BuyListItem>().DisablePlusButton();
                }

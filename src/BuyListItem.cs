@@ -27,11 +27,11 @@ public class BuyListItem : MonoBehaviour
         
     }
 
-    public void SetItemValues(Sprite sprite, int Quantity, int val, string itemName)
+    public void SetItemValues(Sprite sprite, int Quantity, int price, string itemName)
     {
         ItemImage.sprite = sprite;
         ItemQuantity.text = "" + Quantity;
-        Price.text = "$" + val.ToString();
+        Price.text = "$" + price.ToString();
 
         LocalizedString ls = new LocalizedString("ItemsCollection", "" +itemName);        
         

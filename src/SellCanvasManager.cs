@@ -43,7 +43,7 @@ public class SellCanvasManager : MonoBehaviour
     public int AmountToBePaid = 0;
     private PlayerController playerController;
     private float HoldTimer = 1f;
-    private float HoldTimeRemaining;
+    private float HoldTimeElapsed;
     private GameObject MoneyConsumedGM;
     private PlayerInputActions playerInputActions;
     private bool isBuying;
@@ -63,7 +63,7 @@ public class SellCanvasManager : MonoBehaviour
             if (isBuying)
             {
                 isBuying = false;
-                HoldTimeRemaining = 0;
+                HoldTimeElapsed = 0;
                 BuySlider.value = 0;
             }
         }
@@ -92,21 +92,21 @@ public class SellCanvasManager : MonoBehaviour
         {
             if (isBuying)
             {
-                HoldTimeRemaining += Time.deltaTime;
+                HoldTimeElapsed += Time.deltaTime;
                 // The bar shows only when there is something to pay for.
                 if (this.AmountToBePaid > 0)
                 {
                     SliderFill.SetActive(true);
                     // Hold progress as a fraction, e.g. 0.25 s held with HoldTimer 1 fills a
                     // quarter.
-                    BuySlider.value = (HoldTimeRemaining / HoldTimer);
+                    BuySlider.value = (HoldTimeElapsed / HoldTimer);
                 }
                 // Progress restarts after a sale, so a held button fires HandleBuy again every
                 // HoldTimer seconds.
-                if (HoldTimeRemaining >= HoldTimer)
+                if (HoldTimeElapsed >= HoldTimer)
                 {
                     HandleBuy();
-                    HoldTimeRemaining = 0;
+                    HoldTimeElapsed = 0;
                     SliderFill.SetActive(false);
                 }
             }
@@ -126,7 +126,7 @@ public class SellCanvasManager : MonoBehaviour
         playerInputActions.BuyManager.Buy.started += Buy_started;
         playerInputActions.BuyManager.Buy.canceled += Buy_canceled;
         playerInputActions.BuyManager.Enable();
-        this.HoldTimeRemaining = 0;
+        this.HoldTimeElapsed = 0;
         // The rows are built anew, so none is selected until an up/down press picks one.
         this.selected = -1;
         // Lists are recreated before BuildList fills them.
@@ -140,7 +140,7 @@ public class SellCanvasManager : MonoBehaviour
         this.playerController.HandleDialogShowing();
         this.BuyCanvas.SetActive(true);
         // Needs playerController, so it runs after the lookup above.
-        RecalculateSpace();
+        RecalculateCart();
     }
 
     private void OnDisable()
@@ -150,7 +150,7 @@ public class SellCanvasManager : MonoBehaviour
         playerInputActions.BuyManager.Buy.started -= Buy_started;
         playerInputActions.BuyManager.Buy.canceled -= Buy_canceled;
         playerInputActions.BuyManager.Disable();
-        HoldTimeRemaining = 0;
+        HoldTimeElapsed = 0;
         AmountToBePaid = 0;
         ClearPanelsFromContentArea();
 
@@ -200,7 +200,7 @@ public class SellCanvasManager : MonoBehaviour
 
             PanelItems[selected].GetComponentInChildren<BuyListItem>().UpdateQuantity(cartItems[selected].Quantity);
 
-            RecalculateSpace();
+            RecalculateCart();
         }
     }
 
@@ -341,7 +341,7 @@ public class SellCanvasManager : MonoBehaviour
 
     private void BuildList()
     {
-        float Start = -250;
+        float StartX = -250;
         int counter = 0;
         listItems = new List<BuyItem>();
         foreach (BuyItem item in buyItems)
@@ -359,7 +359,7 @@ public class SellCanvasManager : MonoBehaviour
             float StartY = counter * -30;
             GameObject BuyListItemPanel = Instantiate(BuyListItemPanelPrefab);
             BuyListItemPanel.transform.SetParent(PanelParent.transform, false);
-            BuyListItemPanel.transform.localPosition += new Vector3(Start, StartY, 0);
+            BuyListItemPanel.transform.localPosition += new Vector3(StartX, StartY, 0);
             Sprite ipicture = GetSpriteForItem(item.ItemName);
             BuyListItemPanel.GetComponentInChildren<BuyListItem>().SetItemValues(ipicture,0,item.Price, item.ItemName);
             this.PanelItems.Add(BuyListItemPanel);
@@ -374,7 +374,7 @@ public class SellCanvasManager : MonoBehaviour
             if (counter >= ItemsPerColumn)
             {
                 counter = 0;
-                Start = 250;
+                StartX = 250;
 
             }
         }
@@ -414,7 +414,7 @@ public class SellCanvasManager : MonoBehaviour
         PanelItems.Clear();
     }
 
-    private void RecalculateSpace()
+    private void RecalculateCart()
     {
         AmountToBePaid = 0;
         foreach (CartItem item in cartItems)
@@ -429,11 +429,11 @@ public class SellCanvasManager : MonoBehaviour
         TotalPrice.text = "$" + AmountToBePaid.ToString();
         // Plus is disabled where an item's price exceeds Money minus the cart total, e.g. Money
         // 100, total 70: items priced above 30 are disabled.
-        float playerMoney = playerController.Money - AmountToBePaid;
+        float moneyLeft = playerController.Money - AmountToBePaid;
         int i = 0;
         foreach (CartItem item in cartItems)
         {
-            if (item.Price > playerMoney)
+            if (item.Price > moneyLeft)
             {
                 PanelItems[i].GetComponentInChildren<BuyListItem>().DisablePlusButton();
             }
