@@ -172,10 +172,10 @@ public class CarryableItem : MonoBehaviour
 
     public  void PlayBatFlapSound()
     {
-        AudioSource aude = GetComponent<AudioSource>();
-        if(aude != null)
+        AudioSource audioSource = GetComponent<AudioSource>();
+        if(audioSource != null)
         {
-            aude.Play();
+            audioSource.Play();
         }
     }
     private void OnCollisionExit2D(Collision2D collision)

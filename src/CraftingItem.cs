@@ -539,12 +539,12 @@ public class CraftingItem : MonoBehaviour
         consumtionNotificationManager.ShowNotifications(CurrentString);
     }
 
-    private void GenerateExtractableItems(GameObject obj)
+    private void GenerateExtractableItems(GameObject prefab)
     {
         for (int i = 0; i < numberOfExtractedItems; i++)
         {
             // Each drop spawns within 0.02 units of the item so the pickups do not stack exactly.
-            PickableItem pickableItem=Instantiate(obj, transform.position+new Vector3(Random.Range(-0.02f,0.02f),Random.Range(-0.02f, 0.02f),0),Quaternion.identity).GetComponent<PickableItem>();
+            PickableItem pickableItem=Instantiate(prefab, transform.position+new Vector3(Random.Range(-0.02f,0.02f),Random.Range(-0.02f, 0.02f),0),Quaternion.identity).GetComponent<PickableItem>();
             if(pickableItem != null)
             {
                 Debug.Log("itemManager.hasSpace: " + itemManager.hasSpace);
@@ -564,11 +564,11 @@ public class CraftingItem : MonoBehaviour
     }
 
 
-    private void GenerateExtractableSkillPoints(GameObject obj,int ObjQuantity)
+    private void GenerateExtractableSkillPoints(GameObject prefab,int quantity)
     {
-        for (int i = 0; i < ObjQuantity; i++)
+        for (int i = 0; i < quantity; i++)
         {
-            Instantiate(obj, transform.position + new Vector3(Random.Range(-0.02f, 0.02f), Random.Range(-0.02f, 0.02f), 0), Quaternion.identity);
+            Instantiate(prefab, transform.position + new Vector3(Random.Range(-0.02f, 0.02f), Random.Range(-0.02f, 0.02f), 0), Quaternion.identity);
         }
     }
 
@@ -674,7 +674,7 @@ public class CraftingItem : MonoBehaviour
     public static event OnMarkerShowNotify onMarkerShowNotify;
     public delegate void OnMarkerHideNotify();
     public static event OnMarkerHideNotify onMarkerHideNotify;
-    public delegate void OnMarkerUpdateKey(string val, bool shouldReset);
+    public delegate void OnMarkerUpdateKey(string key, bool shouldReset);
     public static event OnMarkerUpdateKey onMarkerUpdateKey;
 }
 

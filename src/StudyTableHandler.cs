@@ -16,7 +16,7 @@ public class StudyTableHandler : MonoBehaviour
     /// </summary>
     public bool isOriginal;
 
-    public delegate void OnMarkerUpdateKeyWithHold(string val, bool shouldReset, bool isHold);
+    public delegate void OnMarkerUpdateKeyWithHold(string key, bool shouldReset, bool isHold);
     public static event OnMarkerUpdateKeyWithHold onMarkerUpdateKeyWithHold;
 
     #region UI Handling Variables
@@ -41,7 +41,7 @@ public class StudyTableHandler : MonoBehaviour
     /// stops one stick push from moving several cells.
     /// </summary>
     private float HoldTimer = 0.4f;
-    private float HoldTimeRemaining;
+    private float HoldTimeElapsed;
     private int Selected;
     /// <summary>
     /// A value of -1 means nothing is highlighted yet, so there is no previous panel to reset.
@@ -149,17 +149,17 @@ public class StudyTableHandler : MonoBehaviour
             return;
         if (isOpen)
         {
-            HoldTimeRemaining += Time.deltaTime;
+            HoldTimeElapsed += Time.deltaTime;
             // With an empty list, indexing Selected would throw, so navigation and research start
             // only when at least one item is shown.
             if (PanelItems.Count > 0)
             {
-                // HoldTimeRemaining accumulates while the table is open. Interact only counts once
+                // HoldTimeElapsed accumulates while the table is open. Interact only counts once
                 // HoldTimer has elapsed since the last action, which prevents an instant start on
                 // opening.
-                if (hasInteractionStarted && HoldTimeRemaining >= HoldTimer)
+                if (hasInteractionStarted && HoldTimeElapsed >= HoldTimer)
                 {
-                    HoldTimeRemaining = 0f;
+                    HoldTimeElapsed = 0f;
                     hasInteractionStarted = false;
                     HandleResearch();
                 }
@@ -418,7 +418,7 @@ public class StudyTableHandler : MonoBehaviour
 
         bool shouldShowSelected = false;
 
-        float object_eccentricity = 65f;
+        float object_spacing = 65f;
 
         foreach (LightItem item in playerController.GetComponent<ItemManager>().items)
         {
@@ -427,17 +427,17 @@ public class StudyTableHandler : MonoBehaviour
             // returns null.
             if (!GetItemFromItemsCollection(item.name).hasBeenResearched)
             {
-                newObjectsY = rows * -object_eccentricity;
+                newObjectsY = rows * -object_spacing;
 
-                var _o = Instantiate(ItemsPrefab);
-                _o.transform.SetParent(ItemsPanelCollection.transform, false);
-                _o.transform.localPosition += new Vector3(newObjectsX, newObjectsY, 0f);
+                var _panel = Instantiate(ItemsPrefab);
+                _panel.transform.SetParent(ItemsPanelCollection.transform, false);
+                _panel.transform.localPosition += new Vector3(newObjectsX, newObjectsY, 0f);
 
                 var _itemSprite = GetSpriteForItem(item.name);
 
-                _o.GetComponentInChildren<StudyTableItemPanel>().UpdateImage(_itemSprite);
+                _panel.GetComponentInChildren<StudyTableItemPanel>().UpdateImage(_itemSprite);
 
-                PanelItems.Add(_o);
+                PanelItems.Add(_panel);
 
                 items.Add(item);
 
@@ -445,7 +445,7 @@ public class StudyTableHandler : MonoBehaviour
 
                 numPerColumn++;
 
-                newObjectsX += object_eccentricity;
+                newObjectsX += object_spacing;
 
                 if (numPerColumn >= ItemsPerColumn)
                 {
@@ -479,13 +479,13 @@ public class StudyTableHandler : MonoBehaviour
 
     private void HandleLeftRight(float val)
     {
-        if (HoldTimeRemaining < HoldTimer)
+        if (HoldTimeElapsed < HoldTimer)
             return;
 
         // A deadzone of 0.9 means only a near-full push moves the selection.
         if (val > 0.9f || val < -0.9f)
         {
-            HoldTimeRemaining = 0f;
+            HoldTimeElapsed = 0f;
             // Exactly one of these branches runs for any value past the deadzone, so each push
             // moves by a single step.
             if (val < 0.9f)
@@ -519,12 +519,12 @@ public class StudyTableHandler : MonoBehaviour
 
     private void HandleUpDown(float val)
     {
-        if (HoldTimeRemaining < HoldTimer)
+        if (HoldTimeElapsed < HoldTimer)
             return;
 
         if (val > 0.9f || val < -0.9f)
         {
-            HoldTimeRemaining = 0f;
+            HoldTimeElapsed = 0f;
             // Up subtracts a row and down adds one, because rows are laid out with a negative y.
             if (val < 0.9f)
             {
