@@ -182,13 +182,11 @@ public class PickableItem : MonoBehaviour
     private Item GetItemFromItemsCollection(string name)
     {
         ItemsCollection collection = FindObjectOfType<ItemsCollection>();
-        Item newItem;
         foreach (Item item in collection.items)
         {
             if (item.name == name)
             {
-                newItem = item;
-                return newItem;
+                return item;
             }
         }
         return null;
