@@ -94,20 +94,20 @@ public class StatsManager : MonoBehaviour
     IEnumerator ShowStaminaConsumptionViaCoroutine(int StaminaVal)
     {
         yield return null;
-        GameObject HealthIndicator = Instantiate(StaminaLossPrefab);
+        GameObject StaminaIndicator = Instantiate(StaminaLossPrefab);
         // StaminaLost has to be set before the label's Start runs, which is next frame, so setting
         // it here is in time.
-        HealthIndicator.GetComponent<StaminaLossManager>().StaminaLost = StaminaVal;
-        HealthIndicator.transform.SetParent(gameObject.transform, false);
-        HealthIndicator.transform.localPosition = new Vector3(Random.Range(-1, 1) * 20, Random.Range(-1, 1) * 20, 0);
+        StaminaIndicator.GetComponent<StaminaLossManager>().StaminaLost = StaminaVal;
+        StaminaIndicator.transform.SetParent(gameObject.transform, false);
+        StaminaIndicator.transform.localPosition = new Vector3(Random.Range(-1, 1) * 20, Random.Range(-1, 1) * 20, 0);
     }
 
     void ShowStaminaConsumptionNormal(int StaminaVal)
     {
-        GameObject HealthIndicator = Instantiate(StaminaLossPrefab);
-        HealthIndicator.GetComponent<StaminaLossManager>().StaminaLost = StaminaVal;
-        HealthIndicator.transform.SetParent(gameObject.transform, false);
-        HealthIndicator.transform.localPosition = new Vector3(Random.Range(-1, 1) * 20, Random.Range(-1, 1) * 20, 0);
+        GameObject StaminaIndicator = Instantiate(StaminaLossPrefab);
+        StaminaIndicator.GetComponent<StaminaLossManager>().StaminaLost = StaminaVal;
+        StaminaIndicator.transform.SetParent(gameObject.transform, false);
+        StaminaIndicator.transform.localPosition = new Vector3(Random.Range(-1, 1) * 20, Random.Range(-1, 1) * 20, 0);
     }
     #endregion
 

@@ -412,16 +412,16 @@ public class TrunkItemsCanvasManager : MonoBehaviour
                     // When the inventory side is active and no slot is selected, the placeholder
                     // LightItem is passed on. Its quantity is the default, which makes the move
                     // coroutine do nothing when isAll is set.
-                    var n = new LightItem();
+                    var itemToMove = new LightItem();
                     if (IsTrunkSelected)
                     {
-                        n = SelectedItem;
+                        itemToMove = SelectedItem;
                     }
                     else if (LastInventorySelectedItem != -1)
                     {
-                        n = SelectedItem;
+                        itemToMove = SelectedItem;
                     }
-                    StartCoroutine(HandleMoveToInventoryOrTrunk(IsTrunkSelected, n, false));
+                    StartCoroutine(HandleMoveToInventoryOrTrunk(IsTrunkSelected, itemToMove, false));
                     trunkSoundManager.PlayTransferSound();
                     MoveOneToInventoryButton.gameObject.GetComponentInChildren<KeyProgressManager>(true).SetProgress(0f);
                     MoveOneToTrunkButton.gameObject.GetComponentInChildren<KeyProgressManager>(true).SetProgress(0f);
@@ -461,15 +461,15 @@ public class TrunkItemsCanvasManager : MonoBehaviour
                             }
                         }
                     }
-                    var n = new LightItem();
+                    var itemToMove = new LightItem();
                     bool hasItems = true;
                     if (IsTrunkSelected)
                     {
-                        n = SelectedItem;
+                        itemToMove = SelectedItem;
                     }
                     else if (playerController.GetComponent<ItemManager>().items.Count > 0)
                     {
-                        n = SelectedItem;
+                        itemToMove = SelectedItem;
                     }
                     else
                     {
@@ -477,7 +477,7 @@ public class TrunkItemsCanvasManager : MonoBehaviour
                     }
                     if (hasItems)
                     {
-                        StartCoroutine(HandleMoveToInventoryOrTrunk(IsTrunkSelected, n, true));
+                        StartCoroutine(HandleMoveToInventoryOrTrunk(IsTrunkSelected, itemToMove, true));
                         trunkSoundManager.PlayTransferSound();
                     }
                     MoveAllToInventoryButton.gameObject.GetComponentInChildren<KeyProgressManager>(true).SetProgress(0f);
@@ -1216,8 +1216,8 @@ public class TrunkItemsCanvasManager : MonoBehaviour
                     // The copy starts at quantity 0 and carries only the name, so the receiving
                     // list never holds the same LightItem object as the source list. AddItem then
                     // sets or adds the moved quantity.
-                    var n = NoRefItemCopy(item);
-                    playerItems.AddItem(n, q);
+                    var itemCopy = NoRefItemCopy(item);
+                    playerItems.AddItem(itemCopy, q);
 
                     // A trunk with InfiniteItems is never depleted. Items are added to the player
                     // but the trunk's quantities stay as they are.
@@ -1228,14 +1228,14 @@ public class TrunkItemsCanvasManager : MonoBehaviour
 
                     LastTrunkSelectedItem = Mathf.Clamp(LastTrunkSelectedItem, 0, TrunkItemToggles.Count - 1);
 
-                    var message = new LocalizedString("ItemsCollection", n.name).GetLocalizedString();
+                    var itemName = new LocalizedString("ItemsCollection", itemCopy.name).GetLocalizedString();
 
                     LocalizedString itemtransferredMessagelString = new LocalizedString("MainCityUI", "itemtransferredmessage");
                     itemtransferredMessagelString.Arguments = new[]
                     {
                         new Dictionary<string, string>
                         {
-                            {"itemname",message },
+                            {"itemname",itemName },
                             {"num",q.ToString() }
                         }
                     };
@@ -1248,8 +1248,8 @@ public class TrunkItemsCanvasManager : MonoBehaviour
                 //move to trunk
                 if (playerController.GetComponent<ItemManager>().items.Count > 0)
                 {
-                    var n = NoRefItemCopy(item);
-                    AddItem(n, q);
+                    var itemCopy = NoRefItemCopy(item);
+                    AddItem(itemCopy, q);
 
                     playerItems.RemoveItems(item.name, q);
 
@@ -1261,14 +1261,14 @@ public class TrunkItemsCanvasManager : MonoBehaviour
                     {
                         LastInventorySelectedItem = playerItems.items.Count - 1;
                     }
-                    var message = new LocalizedString("ItemsCollection", n.name).GetLocalizedString();
+                    var itemName = new LocalizedString("ItemsCollection", itemCopy.name).GetLocalizedString();
 
                     LocalizedString itemtransferredMessagelString = new LocalizedString("MainCityUI", "itemtransferredmessage");
                     itemtransferredMessagelString.Arguments = new[]
                     {
                         new Dictionary<string, string>
                         {
-                            {"itemname",message },
+                            {"itemname",itemName },
                             {"num",q.ToString() }
                         }
                     };
