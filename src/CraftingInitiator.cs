@@ -692,10 +692,10 @@ public class CraftingInitiator : MonoBehaviour
 
     GameObject CreateProgressBar()
     {
-        GameObject temp = Instantiate(ProgressBarSliderPrefab, transform.position, Quaternion.identity);
-        temp.transform.SetParent(ProgressBarCanvas.transform, false);
+        GameObject progressBar = Instantiate(ProgressBarSliderPrefab, transform.position, Quaternion.identity);
+        progressBar.transform.SetParent(ProgressBarCanvas.transform, false);
 
-        return temp;
+        return progressBar;
     }
 
     void GetPlayerController()
@@ -947,9 +947,9 @@ public class CraftingInitiator : MonoBehaviour
         float value = 35f + row * -35f;
         if(isFuel)
         {
-            GameObject temp = Instantiate(RecepiePanelPrefab);
+            GameObject panelObject = Instantiate(RecepiePanelPrefab);
 
-            CraftingRecepePanel panel = temp.GetComponent<CraftingRecepePanel>();
+            CraftingRecepePanel panel = panelObject.GetComponent<CraftingRecepePanel>();
 
             panel.SetRecepie(sprite, Name);
 
@@ -958,18 +958,18 @@ public class CraftingInitiator : MonoBehaviour
                 panel.DisableRecipie();
             }
 
-            temp.transform.SetParent(contentArea.transform, false);
+            panelObject.transform.SetParent(contentArea.transform, false);
 
-            temp.transform.localPosition += new Vector3(0, value, 0);
+            panelObject.transform.localPosition += new Vector3(0, value, 0);
 
             // Only in the fuel list is the panel at the current selection tinted.
             if (selected == row - 1)
             {
-                Image _image = temp.GetComponent<Image>();
+                Image _image = panelObject.GetComponent<Image>();
                 if (_image != null)
                     _image.color = new Color(255f, 255f, 255f, 39f);
             }
-            PanelList.Add(temp);
+            PanelList.Add(panelObject);
             RecepieCount.Add(0);
         }
         
@@ -982,9 +982,9 @@ public class CraftingInitiator : MonoBehaviour
         RecepieNames.Add("r:" + recepie.RecepieName);
         float value = 35f + row * -35f;
 
-        GameObject temp = Instantiate(RecepiePanelPrefab);
+        GameObject panelObject = Instantiate(RecepiePanelPrefab);
 
-        CraftingRecepePanel panel = temp.GetComponent<CraftingRecepePanel>();
+        CraftingRecepePanel panel = panelObject.GetComponent<CraftingRecepePanel>();
 
         panel.SetRecepie(recepie.RecepieSprite, recepie.RecepieName);
 
@@ -993,11 +993,11 @@ public class CraftingInitiator : MonoBehaviour
             panel.DisableRecipie();
         }
 
-        temp.transform.SetParent(contentArea.transform, false);
+        panelObject.transform.SetParent(contentArea.transform, false);
 
-        temp.transform.localPosition += new Vector3(0, value, 0);
+        panelObject.transform.localPosition += new Vector3(0, value, 0);
 
-        PanelList.Add(temp);
+        PanelList.Add(panelObject);
         RecepieCount.Add(0);
         
     }
@@ -1193,11 +1193,11 @@ public class CraftingInitiator : MonoBehaviour
 
       
         // Small random jitter keeps stacked outputs from landing on exactly the same spot.
-        GameObject tempObj = Instantiate(prefabObj, transform.position + Offset + new Vector3(UnityEngine.Random.Range(-0.02f, 0.02f), UnityEngine.Random.Range(-0.02f, 0.02f), 0f), Quaternion.identity);
+        GameObject recepieObject = Instantiate(prefabObj, transform.position + Offset + new Vector3(UnityEngine.Random.Range(-0.02f, 0.02f), UnityEngine.Random.Range(-0.02f, 0.02f), 0f), Quaternion.identity);
         if(itemManager.hasSpace) 
         {
-            tempObj.GetComponent<PickableItem>().isSpaceFull = false;
-            tempObj.GetComponent<PickableItem>().SetHasSpace();
+            recepieObject.GetComponent<PickableItem>().isSpaceFull = false;
+            recepieObject.GetComponent<PickableItem>().SetHasSpace();
         }
     }
 

@@ -14,7 +14,7 @@ public class ItemManager : MonoBehaviour
     public delegate void OnFirstAxeDestroyed();
     public static event OnFirstAxeDestroyed onFirstAxeDestroyed;
 
-    public delegate void OnSpaceFull(bool spaceBool);
+    public delegate void OnSpaceFull(bool hasSpace);
     public static event OnSpaceFull onSpaceFull;
 
     public static event OnItemManagerChanged onItemManagerChanged;
