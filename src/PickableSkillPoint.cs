@@ -76,10 +76,9 @@ public class PickableSkillPoint : MonoBehaviour
         yield return null;
         if(shouldMove)
         {
-            float CurrentSpeed = Speed;
             // Speed is moved per frame, not scaled by deltaTime, so travel speed follows frame
             // rate.
-            transform.position = Vector3.MoveTowards(transform.position, newLocation, CurrentSpeed);
+            transform.position = Vector3.MoveTowards(transform.position, newLocation, Speed);
 
 
             // Within one unit the gem submits; the loop below keeps starting until
