@@ -412,16 +412,16 @@ public class TrunkItemsCanvasManager : MonoBehaviour
                     // When the inventory side is active and no slot is selected, the placeholder
                     // LightItem is passed on. Its quantity is the default, which makes the move
                     // coroutine do nothing when isAll is set.
-                    var n = new LightItem();
+                    var itemToMove = new LightItem();
                     if (IsTrunkSelected)
                     {
-                        n = SelectedItem;
+                        itemToMove = SelectedItem;
                     }
                     else if (LastInventorySelectedItem != -1)
                     {
-                        n = SelectedItem;
+                        itemToMove = SelectedItem;
                     }
-                    StartCoroutine(HandleMoveToInventoryOrTrunk(IsTrunkSelected, n, false));
+                    StartCoroutine(HandleMoveToInventoryOrTrunk(IsTrunkSelected, itemToMove, false));
                     trunkSoundManager.PlayTransferSound();
                     MoveOneToInventoryButton.gameObject.GetComponentInChildren<KeyProgressManager>(true).SetProgress(0f);
                     MoveOneToTrunkButton.gameObject.GetComponentInChildren<KeyProgressManager>(true).SetProgress(0f);
@@ -461,15 +461,15 @@ public class TrunkItemsCanvasManager : MonoBehaviour
                             }
                         }
                     }
-                    var n = new LightItem();
+                    var itemToMove = new LightItem();
                     bool hasItems = true;
                     if (IsTrunkSelected)
                     {
-                        n = SelectedItem;
+                        itemToMove = SelectedItem;
                     }
                     else if (playerController.GetComponent<ItemManager>().items.Count > 0)
                     {
-                        n = SelectedItem;
+                        itemToMove = SelectedItem;
                     }
                     else
                     {
@@ -477,7 +477,7 @@ public class TrunkItemsCanvasManager : MonoBehaviour
                     }
                     if (hasItems)
                     {
-                        StartCoroutine(HandleMoveToInventoryOrTrunk(IsTrunkSelected, n, true));
+                        StartCoroutine(HandleMoveToInventoryOrTrunk(IsTrunkSelected, itemToMove, true));
                         trunkSoundManager.PlayTransferSound();
                     }
                     MoveAllToInventoryButton.gameObject.GetComponentInChildren<KeyProgressManager>(true).SetProgress(0f);
@@ -725,13 +725,13 @@ public class TrunkItemsCanvasManager : MonoBehaviour
 
                 LastInventorySelectedItem = n;
 
-                var item = playerController.GetComponent<ItemManager>();
+                var itemManager = playerController.GetComponent<ItemManager>();
 
-                UpdatePlayerItemInfo(item.items[n]);
+                UpdatePlayerItemInfo(itemManager.items[n]);
 
                 Sprite ItemSprite = InventoryItemToggles[n].GetComponentInChildren<ItemImageManager>().GetComponent<Image>().sprite;
 
-                StartCoroutine(UpdateTrunkItemInfo(item.items[n].name, "x" + item.items[n].quantity, ItemSprite, IsTrunkSelected));
+                StartCoroutine(UpdateTrunkItemInfo(itemManager.items[n].name, "x" + itemManager.items[n].quantity, ItemSprite, IsTrunkSelected));
             }
         }
     }
@@ -1216,8 +1216,8 @@ public class TrunkItemsCanvasManager : MonoBehaviour
                     // The copy starts at quantity 0 and carries only the name, so the receiving
                     // list never holds the same LightItem object as the source list. AddItem then
                     // sets or adds the moved quantity.
-                    var n = NoRefItemCopy(item);
-                    playerItems.AddItem(n, q);
+                    var itemCopy = NoRefItemCopy(item);
+                    playerItems.AddItem(itemCopy, q);
 
                     // A trunk with InfiniteItems is never depleted. Items are added to the player
                     // but the trunk's quantities stay as they are.
@@ -1228,14 +1228,14 @@ public class TrunkItemsCanvasManager : MonoBehaviour
 
                     LastTrunkSelectedItem = Mathf.Clamp(LastTrunkSelectedItem, 0, TrunkItemToggles.Count - 1);
 
-                    var message = new LocalizedString("ItemsCollection", n.name).GetLocalizedString();
+                    var itemName = new LocalizedString("ItemsCollection", itemCopy.name).GetLocalizedString();
 
                     LocalizedString itemtransferredMessagelString = new LocalizedString("MainCityUI", "itemtransferredmessage");
                     itemtransferredMessagelString.Arguments = new[]
                     {
                         new Dictionary<string, string>
                         {
-                            {"itemname",message },
+                            {"itemname",itemName },
                             {"num",q.ToString() }
                         }
                     };
@@ -1248,8 +1248,8 @@ public class TrunkItemsCanvasManager : MonoBehaviour
                 //move to trunk
                 if (playerController.GetComponent<ItemManager>().items.Count > 0)
                 {
-                    var n = NoRefItemCopy(item);
-                    AddItem(n, q);
+                    var itemCopy = NoRefItemCopy(item);
+                    AddItem(itemCopy, q);
 
                     playerItems.RemoveItems(item.name, q);
 
@@ -1261,14 +1261,14 @@ public class TrunkItemsCanvasManager : MonoBehaviour
                     {
                         LastInventorySelectedItem = playerItems.items.Count - 1;
                     }
-                    var message = new LocalizedString("ItemsCollection", n.name).GetLocalizedString();
+                    var itemName = new LocalizedString("ItemsCollection", itemCopy.name).GetLocalizedString();
 
                     LocalizedString itemtransferredMessagelString = new LocalizedString("MainCityUI", "itemtransferredmessage");
                     itemtransferredMessagelString.Arguments = new[]
                     {
                         new Dictionary<string, string>
                         {
-                            {"itemname",message },
+                            {"itemname",itemName },
                             {"num",q.ToString() }
                         }
                     };
@@ -1305,16 +1305,16 @@ public class TrunkItemsCanvasManager : MonoBehaviour
             {
                 // The moved item's entry is found by name: a click may move another than the
                 // selected one.
-                if (TrunkItems[GetItem(name)].quantity == 0)
+                if (TrunkItems[GetItemIndex(name)].quantity == 0)
                 {
-                    TrunkItems.RemoveAt(GetItem(name));
+                    TrunkItems.RemoveAt(GetItemIndex(name));
                     // After a removal the selection is clamped into the shorter list. For example,
                     // removing the last of 3 entries at index 2 moves the selection to 1.
                     LastTrunkSelectedItem = Mathf.Clamp(LastTrunkSelectedItem, 0, TrunkItems.Count - 1);
                 }
                 if (hasItem(name))
                 {
-                    TrunkItemToggles[GetItem(name)].GetComponentInChildren<Text>().text = TrunkItems[GetItem(name)].quantity.ToString();
+                    TrunkItemToggles[GetItemIndex(name)].GetComponentInChildren<Text>().text = TrunkItems[GetItemIndex(name)].quantity.ToString();
                 }
                 else
                 {
@@ -1325,7 +1325,7 @@ public class TrunkItemsCanvasManager : MonoBehaviour
                 var itemManager = playerController.GetComponent<ItemManager>();
                 // j is fetched before hasItem is checked, so it is only used inside the branch
                 // where the item exists.
-                var j = itemManager.GetItem(name);
+                var j = itemManager.GetItemIndex(name);
                 if (itemManager.hasItem(name))
                 {
                     // A new item in the inventory adds a toggle, which shows up as a count
@@ -1355,7 +1355,7 @@ public class TrunkItemsCanvasManager : MonoBehaviour
             var itemManager = playerController.GetComponent<ItemManager>();
             if (itemManager.items.Count > 0)
             {
-                var j = itemManager.GetItem(name);
+                var j = itemManager.GetItemIndex(name);
                 if (itemManager.hasItem(name))
                 {
                     // The player list entry is removed here when its quantity reaches zero, so the
@@ -1394,7 +1394,7 @@ public class TrunkItemsCanvasManager : MonoBehaviour
                     }
                     else
                     {
-                        TrunkItemToggles[GetItem(name)].GetComponentInChildren<Text>().text = TrunkItems[GetItem(name)].quantity.ToString();
+                        TrunkItemToggles[GetItemIndex(name)].GetComponentInChildren<Text>().text = TrunkItems[GetItemIndex(name)].quantity.ToString();
                     }
 
                 }
@@ -1428,7 +1428,7 @@ public class TrunkItemsCanvasManager : MonoBehaviour
     /// <summary>
     /// Returns the index of the first trunk entry with this name, or -1 when there is none.
     /// </summary>
-    int GetItem(string name)
+    int GetItemIndex(string name)
     {
         bool itemIsAvailable = false;
 
@@ -1458,7 +1458,7 @@ public class TrunkItemsCanvasManager : MonoBehaviour
     {
         if (!InfiniteItems)
         {
-            var j = GetItem(name);
+            var j = GetItemIndex(name);
             bool hasRemoved = false;
             if (j > -1)
             {
@@ -1501,7 +1501,7 @@ public class TrunkItemsCanvasManager : MonoBehaviour
     {
         if (hasItem(item.name))
         {
-            var i = GetItem(item.name);
+            var i = GetItemIndex(item.name);
             TrunkItems[i].quantity++;
         }
         else
@@ -1518,7 +1518,7 @@ public class TrunkItemsCanvasManager : MonoBehaviour
     {
         if (hasItem(item.name))
         {
-            var i = GetItem(item.name);
+            var i = GetItemIndex(item.name);
             TrunkItems[i].quantity += quantity;
         }
         else
