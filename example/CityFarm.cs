@@ -1,5 +1,5 @@
-// A part of the main city: farming (J29), birds (J30), fishing (J31), the cat (J33, built in CityCore at x 370),
-// the meat deposit (J34), the forest zone with its slimes (J35), off the street at y -100 behind a path door (x 390).
+// A part of the main city: farming, birds, fishing, the cat (built in CityCore at x 370),
+// the meat deposit, the forest zone with its slimes, off the street at y -100 behind a path door (x 390).
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -29,7 +29,7 @@ public static class CityFarm
             AddItem(new Item { name = item, sprite = new Sprite(), SpaceRequired = 1, isSeed = item == "Carrot Seeds",
                 isEdible = item == "Carrot", StaminaGainedAfterEating = 10, totalHealth = item == "Fishing Pole" ? 10 : 0, healthPerUse = 1 });
 
-        // J29: the farm gate, a fence across the town, opens for a Farming Permit (its trigger reaches past the
+        // The farm gate, a fence across the town, opens for a Farming Permit (its trigger reaches past the
         // bars); the permit and seeds lie just before it.
         gate = Trigger(At("FarmGate", Gate).AddComponent<BoxCollider2D>(), 2).gameObject;
         gate.AddComponent<BoxCollider2D>().size = new Vector2(1, 200);
@@ -78,7 +78,7 @@ public static class CityFarm
             plot.seedPrefabs = new[] { crop };
         }
 
-        // J30: scarecrows keep birds off plot A; the flock waits at x 345 and flies to an unguarded crop.
+        // Scarecrows keep birds off plot A; the flock waits at x 345 and flies to an unguarded crop.
         At("ScarecrowA", ScarecrowA).AddComponent<ScareCrowManager>();
         At("ScarecrowFar", ScarecrowFar).AddComponent<ScareCrowManager>();
         var birds = Obj("AttackBirdManager").AddComponent<AttackBirdManager>();
@@ -100,7 +100,7 @@ public static class CityFarm
             body.AddComponent<BirdEatingFruitsAndVegetables>().EatTimeout = 1;
         }
 
-        // J31: a pole lies by the pond; at the pond Interact casts, two meters time the cast and the pull.
+        // A pole lies by the pond; at the pond Interact casts, two meters time the cast and the pull.
         Pickable("Fishing Pole", 1, At("FishingPole", Pond - 5));
         var pond = At("Pond", Pond);
         Trigger(pond.AddComponent<BoxCollider2D>(), 2, 2);
@@ -126,20 +126,20 @@ public static class CityFarm
         }
         fishing.fishingMeterSliders = new[] { Meter(canvas.FishingPanel, fishing.SelectedPowerInFishing), Meter(canvas.FishingPullPanel, fishing.SelectedPowerInPulling) };
 
-        // J33: ten Fish Fillets for the cat (CityCore's, at x 370); its tenth feeding completes task 036, shows 067 and
+        // Ten Fish Fillets for the cat (CityCore's, at x 370); its tenth feeding completes task 036, shows 067 and
         // moves the mayor's dialog (his dialog object is inactive: the city's dialog list holds it).
         Pickable("Fish Fillet", 10, At("FishFillet", 366));
         Object.FindObjectOfType<CatPetting>().MayorDialogManager = Object.FindObjectOfType<DialogManagerCollection>().dialogManagers.FirstOrDefault(d => d.NPCName == "Mayor");
         var tasks = Object.FindObjectOfType<TaskManager>();
         (tasks.singleTasks ??= new List<SingleTask>()).AddRange(new[] { new SingleTask { id = "036" }, new SingleTask { id = "067" } });
 
-        // J34: the butcher takes 5 Slime Meat for $500.
+        // The butcher takes 5 Slime Meat for $500.
         var butcher = At("Butcher", Butcher);
         Trigger(butcher.AddComponent<BoxCollider2D>());
         butcher.AddComponent<MarkerHandler>().GameObjectToBeEnabled = Obj("MeatDeposit", butcher, false);
         butcher.GetComponent<MarkerHandler>().GameObjectToBeEnabled.AddComponent<MeatDepositManager>();
 
-        // J35: the forest zone lies off the street, at y -100: the forest path door (x 390) and the door back teleport
+        // The forest zone lies off the street, at y -100: the forest path door (x 390) and the door back teleport
         // between them (Exit/Interact); arriving in the zone allows attacking and plays the forest music, arriving back
         // on the street blocks it again and counts the trip. Five slimes live in the zone, chase and drop meat.
         var path = Door("ForestPath", 0, EnterOrExit.Enter, Obj("SentToCity").AddComponent<SentToCity>().Send);
@@ -164,7 +164,7 @@ public static class CityFarm
             enemy.dropItems = new List<DropItem> { new DropItem { PickableItem = meat, ProbabilityOfDrop = 100 } };
             enemy.extractedSkillPoints = new List<ExtractedSkillPoints>();
         }
-        // The player's swing (J06's attack object) hits what it touches; the HUD's attack prompt follows the zone.
+        // The player's swing (its attack object) hits what it touches; the HUD's attack prompt follows the zone.
         GameObject swing = Player.attackObj;
         if (swing.GetComponent<BoxCollider2D>() == null) swing.AddComponent<BoxCollider2D>().size = new Vector2(1.5f, 1.5f);
         if (swing.GetComponent<AttackHandler>() == null)

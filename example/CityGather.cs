@@ -1,4 +1,4 @@
-// A part of the main city: trees, rocks and crops (J22), extractors (J23), stockpiles (J24), the study table (J25), upgrades (J28).
+// A part of the main city: trees, rocks and crops, extractors, stockpiles, the study table, upgrades.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -34,7 +34,7 @@ public static class CityGather
         foreach (string tool in new[] { "Chop", "PickAxe", "Shovel" })
             ClipEvent(Player.gameObject, "End" + tool, 0.6f, tool);
 
-        // J22 x 240: the tools lie on the ground; x 244 a tree (hold Interact), x 248 an oak sapling, x 252 a rock (tap Interact).
+        // x 240: the tools lie on the ground; x 244 a tree (hold Interact), x 248 an oak sapling, x 252 a rock (tap Interact).
         Pickable("Stone Axe", 1, Obj("Stone AxePickup")).transform.position = new Vector3(240, 0, 0);
         Pickable("Pick Axe", 1, Obj("Pick AxePickup")).transform.position = new Vector3(241, 0, 0);
         Tree = Prop("Tree", 244, "Stone Axe", true, 3, Carryable("Log", Prefab("Log")), SkillPoint(SkillPointType.Green));
@@ -48,7 +48,7 @@ public static class CityGather
         Sapling.sprites = Sprites(3); Sapling.spriteRenderer.sprite = Sapling.sprites[0]; Sapling.DaysToChangeOneState = 1;
         Rock = Prop("Rock", 252, "Pick Axe", false, 2, Carryable("Stone", Prefab("Stone")), SkillPoint(SkillPointType.Red));
 
-        // J24 x 256 the timber pile, x 260 the stone pile, x 264 the egg carton pile with a carton at 267, x 270 a box slot with a box at 273:
+        // x 256 the timber pile, x 260 the stone pile, x 264 the egg carton pile with a carton at 267, x 270 a box slot with a box at 273:
         // carry with CarryableItem/Carry, walk, Carry again to throw it onto the pile.
         Pile<TimberStockPileManager>("TimberStockPile", 256);
         Pile<StoneStockPileManager>("StoneStockPile", 260);
@@ -64,7 +64,7 @@ public static class CityGather
         boxes.boxStockPileManagers.Add(slot); boxes.TotalAvailable = 1;
         Box(273);
 
-        // J23 x 276 an apple crate (tap ItemExtractor/Interact), x 280 a berry bush and x 284 a dumpster (tap Marker/Interact).
+        // x 276 an apple crate (tap ItemExtractor/Interact), x 280 a berry bush and x 284 a dumpster (tap Marker/Interact).
         Crate = Trigger<ItemExtractor>("AppleCrate", 276);
         Crate.gameObject.AddComponent<AudioSource>();
         Crate.ExtractedItems = new[] { Pickable("Apple", 1, Prefab("ApplePickable")) }; Crate.numberOfExtractedItems = 1;
@@ -85,7 +85,7 @@ public static class CityGather
         Marker(bin, search);
         Object.FindObjectOfType<QuestTracker>().dumpsterTrackers.Add(new DumpsterTracker { DumpsterId = 1 });
 
-        // J25 x 288 the study table: Marker/Interact opens it, StudyTable/Select picks, hold StudyTable/Interact to start, hold StudyTable/Research.
+        // x 288 the study table: Marker/Interact opens it, StudyTable/Select picks, hold StudyTable/Interact to start, hold StudyTable/Research.
         var ui = Add<StudyTableHandler>("StudyTableUI");
         ui.isOriginal = true;
         ui.researchCanvas = Obj("ResearchCanvas", null, false);
@@ -110,7 +110,7 @@ public static class CityGather
         open.AddComponent<StudyTablePreInit>();
         Marker(StudyTable.gameObject, open);
 
-        // J28 x 292 a castle pillar, x 295 the castle, x 298 the church's altar, x 300 the church (Marker/Interact, hold Upgrade/UpgradeItem).
+        // x 292 a castle pillar, x 295 the castle, x 298 the church's altar, x 300 the church (Marker/Interact, hold Upgrade/UpgradeItem).
         var canvas = UpgradeCanvas = Add<UpgradeCanvasManager>("UpgradeCanvas", null, false);
         canvas.gameObject.AddComponent<AudioSource>();
         canvas.UpgradeText = Txt("UpgradeText", canvas.gameObject);
@@ -126,11 +126,11 @@ public static class CityGather
         Castle.BatNPC = Enumerable.Range(1, 3).Select(i => Obj("BatHelper" + i, Castle.gameObject, false)).ToList();
         Pillar = Upgradable("Pillar", 292, 1, 0, Castle, "Apple", "Apple", "Berry");
         Altar = Upgradable("Altar", 298, 2, 1, Church, "Apple", "Apple", "Apple", "Apple");
-        // J38: CityWork's sermon counts its believers by this church's stage and their blood odds by the altar's level.
+        // CityWork's sermon counts its believers by this church's stage and their blood odds by the altar's level.
         var sermon = Object.FindObjectOfType<SermonStarter>().PeopleSpawner;
         if (sermon) { var people = sermon.GetComponent<SermonPeopleSpawner>(); people.ChurchUpdater = Church; people.ChurchPillars.Add(Altar.GetComponentInParent<UpgradeTracker>()); }
 
-        // J17 (292, 2.5): Bat by the castle pillar, a step up off the street: walking up to him picks his line
+        // Bat at (292, 2.5), by the castle pillar, a step up off the street: walking up to him picks his line
         // (the pillar mended, at any level, or not); Marker/Interact talks.
         var bat = Trigger<PillarUpgradeBatDialogSelector>("PillarBat", 292);
         bat.transform.position = new Vector3(292, 2.5f, 0);

@@ -1,4 +1,4 @@
-// A part of the main city: prompts (J15), notifications (J16), tasks and quests (J18), the tutorials (J19).
+// A part of the main city: prompts, notifications, tasks and quests, the tutorials.
 // x 185 notice board (tap: a modal message), x 192 task board (hold: a new task), x 200 locked shed
 // ("not available" until the guide is done), x 210 Bat the guide (tap: the first day's guided steps),
 // x 222 the feather Bat asks for (shown once the guide starts), x 228 Bat's roost; then x 216 the young

@@ -1,4 +1,4 @@
-// A part of the main city: the library (J39), box and egg-carton payouts (J40), buildings' doors (J42), the NPCs' routines (J43).
+// A part of the main city: the library, box and egg-carton payouts, buildings' doors, the NPCs' routines.
 // The street at y 0; the library's inside at y 100 (its door teleports there and back).
 using System.Collections.Generic;
 using Pathfinding;
@@ -29,18 +29,18 @@ public static class CityLife
         AddItem(new Item { name = "Book of Seals", sprite = new Sprite(), SpaceRequired = 1 });
         AddItem(new Item { name = "Egg Carton", sprite = new Sprite(), SpaceRequired = 1 });
 
-        // J42: the library's street door (x 418) and its inside exit (418, 100); leaving puts the player at x 420.
+        // The library's street door (x 418) and its inside exit (418, 100); leaving puts the player at x 420.
         LibraryDoor = Door("LibraryDoor", 418, 0, EnterOrExit.Enter);
         LibraryExit = Door("LibraryExit", 418, 100, EnterOrExit.Exit);
         LibraryDoor.isInside = true;
         LibraryDoor.ExitPoint = LibraryExit.transform;
         LibraryExit.ExitPoint = At("LibraryOutside", 420, 0).transform;
 
-        // J39: what the player brings: the permit (x 412) and two old books (x 414) on the street.
+        // What the player brings: the permit (x 412) and two old books (x 414) on the street.
         Pickable("Book Seller's Permit", 1, At("PermitOnTheStreet", 412, 0));
         Pickable("Old Book", 2, At("BooksOnTheStreet", 414, 0));
 
-        // J39: the deposit desk (422, 100): Marker/Interact opens the request panel, BookDeposit/Interact delivers.
+        // The deposit desk (422, 100): Marker/Interact opens the request panel, BookDeposit/Interact delivers.
         var deskGo = At("BookDepositDesk", 422, 100);
         Trigger(deskGo);
         Desk = deskGo.AddComponent<MarkerHandler>();
@@ -74,7 +74,7 @@ public static class CityLife
         tracker.markerHandlers.Add(Desk);
         tracker.GameObjects.Add(done);
 
-        // J39: the basement door (415, 100), locked until the request is paid; the glass case behind it (412, 100).
+        // The basement door (415, 100), locked until the request is paid; the glass case behind it (412, 100).
         var door = Object.FindObjectOfType<BasementDoorManager>().gameObject;
         door.transform.position = new Vector3(415, 100, 0);
         Trigger(door); // the "locked" message's trigger, beside the solid collider that opening disables
@@ -91,15 +91,15 @@ public static class CityLife
         var seals = glass.BookOfSealsPrefab.AddComponent<PickableItem>();
         seals.item = new LightItem { name = "Book of Seals", quantity = 1 }; seals.Speed = 5;
 
-        // J43: the librarian walks from home (x 450) through the library door to the desk, and back at night.
+        // The librarian walks from home (x 450) through the library door to the desk, and back at night.
         var home = At("LibrarianHome", 450, 0).transform;
         var behindDesk = At("BehindTheDesk", 422, 101).transform;
         Librarian = Npc("Librarian", 1, home.position, new[] { home, LibraryDoor.transform, behindDesk }, new[] { behindDesk, LibraryExit.transform, home });
         LibraryDoor.HasExitPoint = LibraryExit.HasExitPoint = true;
         deposit.LibrarianCharacterController = Librarian;
 
-        // J43 + J40: the farmer walks from the farmhouse (x 458) to the field (x 445); leaving it at night he pays
-        // for the boxes the player threw onto the box piles (his at x 446, J24's slot) and the cartons on the egg pile (x 264).
+        // The farmer walks from the farmhouse (x 458) to the field (x 445); leaving it at night he pays
+        // for the boxes the player threw onto the box piles (his at x 446, the box slot at x 270) and the cartons on the egg pile (x 264).
         var farmhouse = At("Farmhouse", 458, 0).transform;
         var field = At("Field", 445, 0).transform;
         Farmer = Npc("Farmer", 2, farmhouse.position, new[] { farmhouse, field }, new[] { field, farmhouse });
@@ -107,7 +107,7 @@ public static class CityLife
         var quests = Farmer.gameObject.AddComponent<NPCHandler>();
         quests.dialogManager = farmerDialog; quests.NPC = Farmer;
         quests.nPCQuestManagers = new List<NPCQuestManager> { new NPCQuestManager { QuestName = "SUBMITTED_FIRST_BATCH", DialogNum = 6 }, new NPCQuestManager { QuestName = "SUBMITTED_20_BATCH", DialogNum = 7 } };
-        // J40, J17: his prompt, on once the mayor's logs quest is done (MayorSecondRunEnd), opens his first
+        // His prompt, on once the mayor's logs quest is done (MayorSecondRunEnd), opens his first
         // order: its dialog's object offers one crate pile (his, first in the list) and shows task 011.
         Trigger(Farmer.gameObject);
         var farmerMarker = Farmer.gameObject.AddComponent<MarkerHandler>();
@@ -131,14 +131,14 @@ public static class CityLife
         CratePile.id = 41; CratePile.BoxStockPileSprites = Sprites(3);
         boxes.boxStockPileManagers.Insert(0, CratePile);
         var crates = Farmer.gameObject.AddComponent<HandleBoxSubmission>();
-        crates.boxStockPileManagers = boxes.boxStockPileManagers; // his crate pile and the box slots J24 throws boxes onto
+        crates.boxStockPileManagers = boxes.boxStockPileManagers; // his crate pile and the box slots the player throws boxes onto
         crates.dialogManager = farmerDialog;
         crates.boxStockPileCollection = boxes;
         var eggs = Farmer.gameObject.AddComponent<HandleEggCartonDeposit>();
         eggs.dialogManager = farmerDialog;
-        eggs.eggCartonStockPileCollection = Object.FindObjectOfType<EggCartonStockPileCollection>(); // the pile J24 throws cartons onto
+        eggs.eggCartonStockPileCollection = Object.FindObjectOfType<EggCartonStockPileCollection>(); // the pile the player throws cartons onto
 
-        // J17, J44: a box for the farmer's crate pile lies at x 443; the librarian's talk counts; the witch
+        // A box for the farmer's crate pile lies at x 443; the librarian's talk counts; the witch
         // (x 462) talks (Marker/Interact) and, left, goes back to her first dialog.
         CityGather.Box(443);
         deposit.LibrarianDialogManager.gameObject.AddComponent<NPCAchievmentTracker>().PersonId = 3;
@@ -156,12 +156,12 @@ public static class CityLife
         witchQuests.nPCQuestManagers = new List<NPCQuestManager> { new NPCQuestManager { QuestName = "WITCH_RESET_DIALOGUE", DialogNum = 0 } };
         witch.AddComponent<ResetWItchDialogue>();
 
-        // J43: the arrival pop-up's pictures: the farmer's from the start, the librarian's once the request is done.
+        // The arrival pop-up's pictures: the farmer's from the start, the librarian's once the request is done.
         var notifier = Object.FindObjectOfType<NPCNotifier>();
         notifier.nPCPics.Add(new NPCPic { NPCSprite = new Sprite { name = "Librarian" }, saveId = 1 });
         notifier.nPCPics.Add(new NPCPic { NPCSprite = new Sprite { name = "Farmer" }, saveId = 2, isVisible = true });
 
-        // J43: a crow that flies off the library roof when the city loads.
+        // A crow that flies off the library roof when the city loads.
         BirdParent = At("Crow", 420, 3);
         var crow = Obj("CrowFlight", BirdParent).AddComponent<CharacterMover>();
         crow.GMParent = BirdParent; crow.speed = 4;

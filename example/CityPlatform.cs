@@ -1,4 +1,4 @@
-// A part of the main city: achievements (J44), devices (J46), the Steam overlay (J47), music (J48, switched at CityFarm's forest doors), the ending (J49), the demo (J50), dev mode (J51), swimming (J52), the cameras (J53), scene changes (J54), the blueprint (J55).
+// A part of the main city: achievements, devices, the Steam overlay, music (switched at CityFarm's forest doors), the ending, the demo, dev mode, swimming, the cameras, scene changes, the blueprint.
 using System.Collections.Generic;
 using System.Linq;
 using Cinemachine;
@@ -32,7 +32,7 @@ public static class CityPlatform
         // The pause screen CityPlayer fills; a placeholder when it doesn't (the overlay and an unplugged controller open it).
         if (Canvases.PauseCanvas == null) Canvases.PauseCanvas = Obj("PauseCanvas", null, false);
 
-        // J46: devices. The detector follows plugged controllers; icons, hints and touch UI follow the platform.
+        // Devices. The detector follows plugged controllers; icons, hints and touch UI follow the platform.
         var touch = Add<HideOrShowTouchManager>("TouchUI", Hud);
         touch.hideOrShowOnTouches = new List<HideOrShowOnTouch>();
         foreach (var (name, onTouch) in new[] { ("TouchJoystick", true), ("KeyboardHints", false) })
@@ -58,23 +58,23 @@ public static class CityPlatform
         var hintZone = Place("RunHintZone", 471, 4).AddComponent<MarkerHandler>();
         hintZone.autoEnableGameObject = true; hintZone.GameObjectToBeEnabled = runHint.gameObject;
 
-        // J47: the Steam overlay opens the pause screen.
+        // The Steam overlay opens the pause screen.
         Obj("SteamOverlayListener").AddComponent<SteamOverlayListener>();
 
-        // J52: the pond at x 484-488.
+        // The pond at x 484-488.
         Place("Pond", 486, 4).AddComponent<SwimManager>();
 
-        // J53: the camera follows the player; the virtual camera frames lower while farming.
+        // The camera follows the player; the virtual camera frames lower while farming.
         Camera.main.gameObject.AddComponent<CameraFollower>();
         Object.FindObjectOfType<CinemachineVirtualCamera>().gameObject.AddComponent<CMManager>();
 
-        // J55: the blueprint board.
+        // The blueprint board.
         var blueprint = Add<BluePrintOpener>("BluePrint", null, false);
         blueprint.BluePrintCanvas = Obj("BluePrintCanvas", null, false);
         blueprint.BluePrintPanel = Obj("BluePrintPanel", blueprint.BluePrintCanvas, false);
         Marked("BlueprintBoard", 476, blueprint.gameObject);
 
-        // J49: the mayor's notice ends the game; the bed then plays the ending.
+        // The mayor's notice ends the game; the bed then plays the ending.
         var bed = Object.FindObjectsOfType<MarkerHandler>().First(m => m.name == "Bed").GameObjectToBeEnabled.GetComponent<SleepInitiator>();
         var sleepForever = Add<StartSleepingForever>("SleepForever", null, false);
         sleepForever.sleepInitiator = bed;
@@ -97,7 +97,7 @@ public static class CityPlatform
         ending.markerHandler = notice.AddComponent<MarkerHandler>();
         ending.markerHandler.GameObjectToBeEnabled = ending.gameObject;
 
-        // J51: the controller combination shows the dev panel with the debug speed and its buttons.
+        // The controller combination shows the dev panel with the debug speed and its buttons.
         var dev = Add<DevModeEnabler>("DevModeEnabler");
         dev.ResetTime = 30;
         dev.DevObject = Obj("DevPanel", Hud, false);
@@ -108,13 +108,13 @@ public static class CityPlatform
         Add<Button>("Slower", dev.DevObject).onClick.AddListener(speed.Decreament);
         Add<Button>("Reset", dev.DevObject).onClick.AddListener(() => speed.RESET = true); // the one-shot RESET, run on its next Update
 
-        // J54: the outskirts (6) and the harbor (7) load on top of the city; each rescans its grid.
+        // The outskirts (6) and the harbor (7) load on top of the city; each rescans its grid.
         if (Object.FindObjectOfType<AstarPath>() == null) Obj("Pathfinder").AddComponent<AstarPath>();
         Obj("SceneHandler").AddComponent<SceneHandlerDynamic>();
         var toTitle = Add<Button>("ReturnToTitle", sleepForever.EndGameCanvas);
         toTitle.onClick.AddListener(toTitle.gameObject.AddComponent<SceneChanger>().GoToForest);
 
-        // J50: the demo's banner, the full game's sign; in the demo its setup and countdown.
+        // The demo's banner, the full game's sign; in the demo its setup and countdown.
         Add<ShowInDemo>("DemoBanner", Hud).isDemo = Demo;
         Add<HideInDemo>("FullGameSign", Hud).isDemo = Demo;
         if (Demo) BuildDemo();

@@ -1,4 +1,4 @@
-// A part of the main city: the player's screens and the day: settings (J05), walking, running and attacking (J06), dropped items and gems (J08), the map (J09), pause (J10), death (J11), day and night (J14).
+// A part of the main city: the player's screens and the day: settings, walking, running and attacking, dropped items and gems, the map, pause, death, day and night.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -14,7 +14,7 @@ public static class CityPlayer
         var music = Object.FindObjectOfType<BackgroundMusic>().GetComponent<AudioSource>();
         var tasks = Object.FindObjectOfType<TaskManager>();
 
-        // J06: the attack swing (its clip ends in HandleAttackEnd), the HUD's attack prompt, the
+        // The attack swing (its clip ends in HandleAttackEnd), the HUD's attack prompt, the
         // player's own sounds at the SFX volume.
         player.attackObj.AddComponent<AttackHandler>();
         ClipEvent(player.attackObj, "HandleAttackEnd", 0.3f);
@@ -27,14 +27,14 @@ public static class CityPlayer
         stats.StaminaSlider.maxValue = player.MaxStamina; stats.StaminaSlider.value = player.Stamina;
         stats.MoneyText.text = "$" + player.Money;
 
-        // J08 (x 135-147): a dropped log, an anvil too big for the inventory, two skill gems.
+        // x 135-147: a dropped log, an anvil too big for the inventory, two skill gems.
         AddItem(new Item { name = "Anvil", sprite = new Sprite(), SpaceRequired = 28 });
         Pickable("Log", 1, At(Obj("DroppedLog"), 135));
         Pickable("Anvil", 1, At(Obj("DroppedAnvil"), 140));
         Gem(SkillPointType.Green, 145);
         Gem(SkillPointType.Blue, 147);
 
-        // J09: the map screen (Player/Map) marks the zone the player last walked into: the square
+        // The map screen (Player/Map) marks the zone the player last walked into: the square
         // (x 130-150) or the old town (x 150-170); the map tutorial trigger at x 132.
         var map = Canvases.MapCanvas = Obj("MapCanvas", null, false);
         map.AddComponent<MapManager>();
@@ -56,7 +56,7 @@ public static class CityPlayer
         var hint = tutorial.gameObject.AddComponent<ControllerManager>();
         hint.enabled = false; hint.KeyToShow = "M"; hint.controllerHelper = mapHint;
 
-        // J10, J18: the pause screen (Player/Back) lists the tasks shown so far. The game's tasks, by the
+        // The pause screen (Player/Back) lists the tasks shown so far. The game's tasks, by the
         // ids its scripts show and complete (the sermon's, the cat's and the guide's come with their parts).
         tasks.singleTasks.InsertRange(0, ("001 002 004 011 017 018 019 020 033 041 042 043 044 045 046 047 048 049 050 051 052 053 "
             + "056 057 058 059 062 063 065 066").Split(' ').Select(id => new SingleTask { id = id }));
@@ -77,7 +77,7 @@ public static class CityPlayer
         rowState.SelectImage = Obj("TrackedMark", row, false);
         rowState.DoneImage = Obj("DoneMark", row, false);
 
-        // J10: the townsfolk list (from the settings screen, SettingsScreen/SwitchLeft): each one's
+        // The townsfolk list (from the settings screen, SettingsScreen/SwitchLeft): each one's
         // quest progress.
         var people = Canvases.NPCListCanvas = Obj("NPCListCanvas", null, false);
         var list = people.AddComponent<NPCListCanvasManager>();
@@ -86,7 +86,7 @@ public static class CityPlayer
         list.LibrarianPanel = Townsfolk(people, tasks, "Librarian");
         list.WitchPanel = Townsfolk(people, tasks, "Witch");
 
-        // J05: the settings screen (from the pause screen, PauseManager/SwitchLeft): rows 0 music,
+        // The settings screen (from the pause screen, PauseManager/SwitchLeft): rows 0 music,
         // 1 SFX, 2 birds, 3 difficulty, 4 rain, 5 language; hold Interact to quit to the menu.
         var settings = Canvases.SettingCanvas = Obj("SettingsCanvas", null, false);
         settings.AddComponent<AudioSource>().clip = new AudioClip();
@@ -103,7 +103,7 @@ public static class CityPlayer
         language.dropdown = menu.LanguageDropdown;
         menu.LanguageDropdown.onValueChanged.AddListener(i => language.GetDropDownValue());
 
-        // J11: at zero health the death clip ends in HandleDeath: the death canvas; Interact moves
+        // At zero health the death clip ends in HandleDeath: the death canvas; Interact moves
         // the player to the coffin (x 165), where the bat's clip starts the sleep, which saves.
         var coffin = At(Obj("Coffin"), 165);
         coffin.AddComponent<SpriteRenderer>().sprite = new Sprite();
@@ -126,7 +126,7 @@ public static class CityPlayer
         Txt("DeathText", death.DeathCanvas).text = "You passed out. Press Interact.";
         ClipEvent(player.gameObject, "HandleDeath", 1.5f, "Die", false);
 
-        // J14: rain (x 160) for 30 s after each 90 s dry spell; the weekday panel's clip hides it.
+        // Rain (x 160) for 30 s after each 90 s dry spell; the weekday panel's clip hides it.
         var weather = At(Add<WeatherManager>("Weather"), 160);
         weather.ResetTimer = 90; weather.ResetOfWeatherToDefaultTimer = 30;
         var rain = Enumerable.Range(1, 4).Select(i => Obj("RainEffect" + i, weather.gameObject, false)).ToArray();

@@ -1,4 +1,4 @@
-// A part of the main city: the clinic's opening (J57), the NPC with dialogs and a quest with its arrow (J17, J18), the shops (J20) with the hardware shop's tutorial (J19), a crafting station (J21), a chest (J26), a placement table (J27), the unlock screen (J45).
+// A part of the main city: the clinic's opening, the NPC with dialogs and a quest with its arrow, the shops with the hardware shop's tutorial, a crafting station, a chest, a placement table, the unlock screen.
 using System.Collections.Generic;
 using System.Linq;
 using Cinemachine;
@@ -84,7 +84,7 @@ public static class CityShops
             DialogButtons.dialogManagers = DialogButtons.dialogManagers.Append(dialog).ToArray();
     }
 
-    // J17, J18: the mayor's first talk asks for 2 logs (the store sells them), whatever the player holds: its
+    // The mayor's first talk asks for 2 logs (the store sells them), whatever the player holds: its
     // end completes task 002, unlocks the garage, drops a Work Permit where he stands and moves him on to his
     // reminder; from then on, coming by with the logs, the quest dialog's last page takes them, unlocks the
     // coffee shop and the restaurant and the farmer's prompt; its quest arrow hides and the mayor moves on.
@@ -138,7 +138,7 @@ public static class CityShops
         return walker;
     }
 
-    // J57: the clinic, a building: its street door at x -3, its inside at y 200. On a new game DoctorFirstRun
+    // The clinic, a building: its street door at x -3, its inside at y 200. On a new game DoctorFirstRun
     // puts the player in its bed (0, 200) asleep; the doctor's drip clip ends in ResetDoctorDripAnimation, 3 s
     // later holding StoryRun/Interact 2 s wakes the player, and the clock stops. The doctor (-1.5, 200) talks
     // (Marker/Interact); his dialog's end holds DoctorFirstRunEnd and starts the clock again. The inside door
@@ -190,7 +190,7 @@ public static class CityShops
         stage.MayorStartLocation = Mayor.GetComponent<CharacterController>().multipleDayDestinations[0];
     }
 
-    // J20: the general store: Interact opens Buy / Talk / Sell; Buy and Sell hold BuyManager/Buy.
+    // The general store: Interact opens Buy / Talk / Sell; Buy and Sell hold BuyManager/Buy.
     public static void Shop(float x)
     {
         var menu = ShopMenu = Store("GeneralStore", x, "Grocer", "General store", Pages("Fresh bread every morning.", "Logs and stones too, for builders."), ("Bread", 10), ("Log", 4), ("Stone", 4));
@@ -210,7 +210,7 @@ public static class CityShops
         menu.sellManagerOpener = sell.gameObject;
     }
 
-    // J19, J20: the hardware shop (x 235, past Bat's roost): Interact opens Talk / Buy, the town's tools. It
+    // The hardware shop (x 235, past Bat's roost): Interact opens Talk / Buy, the town's tools. It
     // holds the hardware shop's tutorial, whose quest arrow and indicator show when the first Stone Axe breaks.
     public static BuySellTalkManager HardwareMenu;
     public static void HardwareShop(float x)
@@ -290,7 +290,7 @@ public static class CityShops
         return shared;
     }
 
-    // J21: a stove that cooks by itself while its fuel burns: tap Interact for the recipes, hold
+    // A stove that cooks by itself while its fuel burns: tap Interact for the recipes, hold
     // Interact at its fire box (x + 3) for the fuels; Crafting/AddToCraft adds the selected row.
     public static void StoveStation(float x)
     {
@@ -334,7 +334,7 @@ public static class CityShops
         fireBox.GameObjectToBeEnabled.AddComponent<FuelManager>().craftingInitiator = stove;
     }
 
-    // J26: a chest: Interact opens it; Trunk/TransferOne, TransferAll, Switch (sides), Close.
+    // A chest: Interact opens it; Trunk/TransferOne, TransferAll, Switch (sides), Close.
     public static void ChestBox(float x)
     {
         var marker = Place("Chest", x);
@@ -368,7 +368,7 @@ public static class CityShops
         chest.TrunkItemImage = Img("TrunkItemImage", canvas); chest.PlayerItemImage = Img("PlayerItemImage", canvas);
     }
 
-    // J27: a workbench opening placement table 1 (of the city's four): one recipe, a 2x1 bench
+    // A workbench opening placement table 1 (of the city's four): one recipe, a 2x1 bench
     // (1 Stone, 2 Log), built on the 8x6 grid beside it (cells of 0.5 from x + 1); its middle cell is (4,3).
     public static void Workbench(float x)
     {
@@ -422,7 +422,7 @@ public static class CityShops
         table.ItemDescPrefab = desc;
     }
 
-    // J45: the unlock board opens the unlock screen; UnlockItem/Select changes the category.
+    // The unlock board opens the unlock screen; UnlockItem/Select changes the category.
     public static void UnlockBoard(float x)
     {
         var canvas = Canvases.UnlockSystemCanvas;

@@ -1,4 +1,4 @@
-// A part of the main city: the coop (J32), a workplace with its shift (J36) whose first is Bat's tutorial (J19), the food stall (J37), the church with its gift table and sermon (J38), the bus stop (J41).
+// A part of the main city: the coop, a workplace with its shift whose first is Bat's tutorial, the food stall, the church with its gift table and sermon, the bus stop.
 using System.Collections.Generic;
 using System.Linq;
 using Pathfinding;
@@ -44,7 +44,7 @@ public static class CityWork
     }
     static GameObject At(GameObject go, float x, float y = 0) { go.transform.position = new Vector3(x, y, 0); return go; }
 
-    // J32: the coop; its spawner lets two chickens out, each lays an egg a minute.
+    // The coop; its spawner lets two chickens out, each lays an egg a minute.
     public static EggSpawner Coop(Vector3 at)
     {
         var chicken = Prefab("Chicken");
@@ -61,7 +61,7 @@ public static class CityWork
         return coop;
     }
 
-    // J36: the result screen the save also reads (CityCore's), on the HUD.
+    // The result screen the save also reads (CityCore's), on the HUD.
     static void WorkResults()
     {
         var results = Object.FindObjectOfType<WorkResultManager>();
@@ -72,7 +72,7 @@ public static class CityWork
         results.Stars = Enumerable.Range(0, 5).Select(i => Obj("Star" + i, results.ResultPanel, false)).ToArray();
     }
 
-    // J36: a workplace's door and counter: WorkStarter/Interact in its trigger starts a 40 s shift; one
+    // A workplace's door and counter: WorkStarter/Interact in its trigger starts a 40 s shift; one
     // customer spot 2 units right of the door orders coffee for 10; hold Customer/Interact beside it.
     public static CustomerSpawner Workplace(string place, Vector3 at)
     {
@@ -115,7 +115,7 @@ public static class CityWork
         return spawner;
     }
 
-    // J19, J36: the coffee shop's first shift is Bat's tutorial. Bat stands at x 94 (Marker/Interact, Dialog/Interact
+    // The coffee shop's first shift is Bat's tutorial. Bat stands at x 94 (Marker/Interact, Dialog/Interact
     // pages in CityShops' dialog box); his first dialog's end spawns a tutorial customer, serving it
     // brings him back with the second, whose end ends the shift.
     public const float ShopBatX = 94;
@@ -147,7 +147,7 @@ public static class CityWork
         };
     }
 
-    // J37: CityCore's food stall, opened by its marker in the daytime: StallDeposit/Interact hands
+    // CityCore's food stall, opened by its marker in the daytime: StallDeposit/Interact hands
     // over two Brocula, the stall runs 20 s with a customer and leaves a Planetary Stone.
     public static FoodStallManager FoodStall(Vector3 at)
     {
@@ -177,7 +177,7 @@ public static class CityWork
         return stall;
     }
 
-    // J38: CityCore's gift table and sermon starter in the church. The table's marker opens it
+    // CityCore's gift table and sermon starter in the church. The table's marker opens it
     // (GiftTableManager/Select, Interact puts a cake, Close); on Mondays holding SermonStarter/Interact
     // at the pulpit starts the sermon: believers come, the preacher ends it after 20 s, they donate money or blood.
     public static void Church()
@@ -245,7 +245,7 @@ public static class CityWork
         sermon.TutorialIndicator = Obj("SermonTutorialIndicator", null, false);
     }
 
-    // J41: the bus stop's sign opens the ticket menu (BusTicketManager/Select 0 -1, Buy); the bus
+    // The bus stop's sign opens the ticket menu (BusTicketManager/Select 0 -1, Buy); the bus
     // leaves for 2 s, then the fade takes the player to the chosen stop. The mines' stop has a sign too.
     public static BusTicketCanvasManager BusStop(Vector3 at)
     {

@@ -1,4 +1,4 @@
-// J56: the utility library (src/OBDEZA, src/ExtMethods), which no game script calls: one call of each
+// The utility library (src/OBDEZA, src/ExtMethods), which no game script calls: one call of each
 // group and what came back (`dotnet run --project example library`).
 using System;
 using System.Collections;

@@ -17,7 +17,7 @@ public static class Scenes
     {
         EngineHost.RegisterScene(SplashIndex, "SplashScreen", Splash);
         EngineHost.RegisterScene(EntryIndex, "EntryScreen", EntryScreen);
-        EngineHost.RegisterScene(CityIndex, "MainCity", () => { MainCity(); CityShops.Clinic(); }); // a new game opens in the clinic (J57)
+        EngineHost.RegisterScene(CityIndex, "MainCity", () => { MainCity(); CityShops.Clinic(); }); // a new game opens in the clinic
         EngineHost.RegisterScene(CinematicIndex, "IntroCinematic", Cinematic);
         EngineHost.RegisterScene(CityPlatform.OutskirtsIndex, "CityOutskirts", CityPlatform.Outskirts);
         EngineHost.RegisterScene(CityPlatform.HarborIndex, "CityHarbor", CityPlatform.Harbor);
@@ -375,7 +375,7 @@ public static class Scenes
         var book = glassCase.AddComponent<BookPickUpManager>();
         book.hasBook = true; book.SecretGlassCaseWithoutBookSprite = new Sprite();
         Obj("GiftTable").AddComponent<GiftTableManager>();
-        // The cat (J33, on the street at x 370): meows when hungry; its marker then feeds it a Fish Fillet.
+        // The cat (on the street at x 370): meows when hungry; its marker then feeds it a Fish Fillet.
         var cat = Obj("Cat");
         cat.transform.position = new Vector3(370, 0, 0);
         cat.AddComponent<AudioSource>(); cat.AddComponent<Animator>();
