@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using static CityShops;
 
-// J26 the chest (x 40) with its marker and canvas: moving items both ways.
+// The chest (x 40) with its marker and canvas: moving items both ways.
 public class ChestTests : EngineTest
 {
     static void Open(params LightItem[] inventory)

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static CityShops;
 
-// J21 the stove (x 30): recipes from its marker, fuels from its fire box's hold (x 33).
+// The stove (x 30): recipes from its marker, fuels from its fire box's hold (x 33).
 public class CraftTests : EngineTest
 {
     // The player walks up to the station at x and taps interact: its recipes.

@@ -3,7 +3,7 @@ using UnityEngine.InputSystem;
 using Xunit;
 using static CityShops;
 
-// J17, J18: the mayor (x 10) talks from his marker; his first talk asks for 2 logs, whatever the bag holds;
+// The mayor (x 10) talks from his marker; his first talk asks for 2 logs, whatever the bag holds;
 // coming back with them, his quest dialog's last page takes them, hides his quest arrow and moves him on.
 public class DialogTests : EngineTest
 {
@@ -93,8 +93,8 @@ public class DialogTests : EngineTest
         Assert.Equal(new Vector3(13, 0, 0), Mayor.transform.position);
     }
 
-    // J17, J18: the end of his asking dialog completes task 002, unlocks the garage and drops a Work Permit where he
-    // stands; the end of his quest unlocks the coffee shop and the restaurant and turns on the farmer's prompt (J44: talking counts).
+    // The end of his asking dialog completes task 002, unlocks the garage and drops a Work Permit where he
+    // stands; the end of his quest unlocks the coffee shop and the restaurant and turns on the farmer's prompt (talking counts).
     [Fact]
     public void TheMayorsStepsUnlockTheWorkplacesAndTheFarmersPrompt()
     {
@@ -118,9 +118,9 @@ public class DialogTests : EngineTest
         Assert.True(work.workingPlace.TrueForAll(p => p.isUnlocked) && farmer.enabled);
     }
 
-    // J57: a new game opens in the clinic: asleep in its bed until StoryRun/Interact is held 2 s, then the
-    // doctor's dialog ends the opening; the clock, stopped on waking, runs again at its pace. J18: the mayor's
-    // arrow, set on by the doctor, shows once the player is out of the clinic's door on the street. J17: the
+    // A new game opens in the clinic: asleep in its bed until StoryRun/Interact is held 2 s, then the
+    // doctor's dialog ends the opening; the clock, stopped on waking, runs again at its pace. The mayor's
+    // arrow, set on by the doctor, shows once the player is out of the clinic's door on the street. The
     // dialog box's Next button pages the doctor's talk as it does the mayor's.
     [Fact]
     public void ANewGameWakesInTheClinicAndTheDoctorSendsThePlayerOn()

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.InputSystem;
 using Xunit;
 
-// J32 chickens and eggs, J37 the food stall: the city's coop and stall (CityWork).
+// Chickens and eggs, the food stall: the city's coop and stall (CityWork).
 public class FarmTests : EngineTest
 {
     static void BuildCity() => EngineHost.Build(() => { Scenes.CityCore(); CityWork.Build(); });

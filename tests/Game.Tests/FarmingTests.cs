@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.InputSystem;
 using Xunit;
 
-// The farm, pond, cat, butcher and forest zone of the city (CityFarm): J29 farming, J30 birds, J31 fishing,
-// J33 the cat, J34 the meat deposit, J35 the forest's slimes.
+// The farm, pond, cat, butcher and forest zone of the city (CityFarm): farming, birds, fishing,
+// the cat, the meat deposit, the forest's slimes.
 public class FarmingTests : EngineTest
 {
     static ItemManager Inventory => Scenes.Player.GetComponent<ItemManager>();

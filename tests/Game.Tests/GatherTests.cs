@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.InputSystem;
 using Xunit;
 
-// The street's gathering part, built as the city builds it: harvesting (J22), extractors (J23),
-// stockpiles (J24), the study table (J25), upgrades and the castle/church stages (J28).
+// The street's gathering part, built as the city builds it: harvesting, extractors,
+// stockpiles, the study table, upgrades and the castle/church stages.
 public class GatherTests : EngineTest
 {
     ItemManager bag;
@@ -232,7 +232,7 @@ public class GatherTests : EngineTest
         Assert.True(CityGather.Castle.BatNPC[0].activeSelf);
         Assert.Equal("The castle is upgraded to stage 1!", Bat);
 
-        // J17: Bat a step up from the pillar picks his line as the player walks up to him: now his success line.
+        // Bat a step up from the pillar picks his line as the player walks up to him: now his success line.
         Scenes.Player.transform.position = new Vector3(292, 2.5f, 0);
         EngineHost.Step(3);
         Assert.Equal(1, Find<PillarUpgradeBatDialogSelector>().dialogManager.CurrentQuestDialogNumber);

@@ -4,7 +4,7 @@ using UnityEngine.InputSystem;
 using UnityEngine.UI;
 using Xunit;
 
-// J15 prompts, J16 notifications, J18 tasks and quests, J19 the first day's guide: the city's guide part.
+// Prompts, notifications, tasks and quests, the first day's guide: the city's guide part.
 public class GuideTests : EngineTest
 {
     public GuideTests()

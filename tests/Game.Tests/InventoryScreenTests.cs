@@ -6,7 +6,7 @@ using UnityEngine.InputSystem;
 using UnityEngine.UI;
 using Xunit;
 
-// J07 the phone's inventory screen in the city: hold to eat or drop the selected item.
+// The phone's inventory screen in the city: hold to eat or drop the selected item.
 public class InventoryScreenTests : EngineTest
 {
     InventoryCanvasManager phone;

@@ -7,7 +7,7 @@ using OBDEZA.Mumbler;
 using UnityEngine;
 using Xunit;
 
-// J56: the utility library, one short call a group.
+// The utility library, one short call a group.
 public class LibraryTests : EngineTest
 {
     public class Pojo { public string name; public int count; public List<int> values; }

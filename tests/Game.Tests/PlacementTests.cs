@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 using static CityShops;
 
-// J27 build and delete on the grid beside the workbench (x 50): one recipe, a 2x1 bench (1 Stone,
+// Build and delete on the grid beside the workbench (x 50): one recipe, a 2x1 bench (1 Stone,
 // 2 Log), on an 8x6 grid whose middle cell is (4,3).
 public class PlacementTests : EngineTest
 {

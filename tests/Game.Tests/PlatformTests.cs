@@ -9,9 +9,9 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// The platform part of the city (x 470-520): achievements (J44), devices (J46), the Steam overlay (J47),
-// music (J48), the ending (J49), the demo and the expiry (J50), dev mode (J51), swimming (J52), the
-// cameras (J53), scene changes (J54), the blueprint (J55).
+// The platform part of the city (x 470-520): achievements, devices, the Steam overlay,
+// music, the ending, the demo and the expiry, dev mode, swimming, the
+// cameras, scene changes, the blueprint.
 public class PlatformTests : EngineTest
 {
     PlayerController player;

@@ -9,8 +9,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// The player's part of the city (example/CityPlayer.cs) and the entry-screen settings: J03, J05, J06,
-// J08, J09, J10, J11, J14, driven by input as the example plays them.
+// The player's part of the city (example/CityPlayer.cs) and the entry-screen settings,
+// driven by input as the example plays them.
 public class PlayerTests : EngineTest
 {
     PlayerController player;
@@ -188,7 +188,7 @@ public class PlayerTests : EngineTest
         Assert.True(player.transform.position.x > 4);
     }
 
-    // J18: every task the scripts show or complete is in the city's task list, with its text.
+    // Every task the scripts show or complete is in the city's task list, with its text.
     [Fact]
     public void Every_task_the_scripts_name_is_listed_with_a_text()
     {

@@ -10,7 +10,7 @@ using UnityEngine.InputSystem;
 using UnityEngine.UI;
 using Xunit;
 
-// J12 sleep and autosave, J13 continue, and the settings file.
+// Sleep and autosave, continue, and the settings file.
 public class SaveTests : EngineTest
 {
     string SaveFile => DataPath + "/saves/" + SteamUser.GetSteamID() + "-Save.save";

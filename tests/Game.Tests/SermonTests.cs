@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.InputSystem;
 using Xunit;
 
-// J38: gifts on the church table draw believers to the sermon, who donate when it ends (CityWork).
+// Gifts on the church table draw believers to the sermon, who donate when it ends (CityWork).
 public class SermonTests : EngineTest
 {
     [Fact]

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using static CityShops;
 
-// J20 the general store (x 20): the talk menu, the buy and sell screens under the grocer's marker.
+// The general store (x 20): the talk menu, the buy and sell screens under the grocer's marker.
 public class ShopTests : EngineTest
 {
     static void Stick(string map, float x, float y)

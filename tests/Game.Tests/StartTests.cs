@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// J01, J02, J04: the start as the example host runs it, scene by scene, driven by input.
+// The start as the example host runs it, scene by scene, driven by input.
 public class StartTests : EngineTest
 {
     string PrefsFile => Path.Combine(DataPath, SteamUser.GetSteamID() + "-SystemPlayerDataForPrefs.conf");

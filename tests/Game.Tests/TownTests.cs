@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.InputSystem;
 using Xunit;
 
-// J39 the library, J40 box and egg-carton payouts, J42 entering and leaving buildings (and the quest
-// arrows inside), J43 NPC routines and arrival pop-ups: the city's CityLife part.
+// The library, box and egg-carton payouts, entering and leaving buildings (and the quest
+// arrows inside), NPC routines and arrival pop-ups: the city's CityLife part.
 public class TownTests : EngineTest
 {
     PlayerController player;
@@ -102,7 +102,7 @@ public class TownTests : EngineTest
         Build(30);
         int earned = Find<AchievementTracker>().TotalMoneyEarned;
         var eggs = Find<EggCartonStockPileCollection>();
-        eggs.AddTimber(); eggs.AddTimber(); // thrown onto the piles (J24)
+        eggs.AddTimber(); eggs.AddTimber(); // thrown onto the piles
         CityLife.CratePile.AddBox(1, 200);
         EngineHost.Run(45); // night falls at 30 s; the farmer walks home
         Assert.Equal(50 + 200 + 2 * 500, player.Money);
@@ -112,7 +112,7 @@ public class TownTests : EngineTest
         Assert.Equal("You earned $1000 for the egg cartons.", Find<BatNotificationManager>().NotificationText.text);
     }
 
-    // J40: the farmer's prompt (on once the mayor's quest is done) opens his first order: his crate pile alone
+    // The farmer's prompt (on once the mayor's quest is done) opens his first order: his crate pile alone
     // is offered; the box lying by it, thrown onto it, lands there and is paid for when he leaves at night;
     // then he has a line of his own for it.
     [Fact]
@@ -120,7 +120,7 @@ public class TownTests : EngineTest
     {
         Build(30, shops: true); // the dialog box he talks through
         var boxes = Find<BoxStockPileCollection>();
-        boxes.boxStockPileManagers.Add(Scenes.Add<BoxStockPileManager>("OtherPile")); // a box slot elsewhere (J24's)
+        boxes.boxStockPileManagers.Add(Scenes.Add<BoxStockPileManager>("OtherPile")); // a box slot elsewhere
         CityLife.Farmer.GetComponent<MarkerHandler>().enabled = true; // the mayor's quest done (DialogTests plays it)
         EngineHost.Run(8); // he is at his field
         Walk(444.3f, 0);
@@ -145,7 +145,7 @@ public class TownTests : EngineTest
         Assert.Equal("Thanks for the crate! Bring me more boxes; I pay for each one at night.", CityShops.DialogPage.text);
     }
 
-    // J17: the witch's greeting moves her on to her next line; leaving her runs WITCH_RESET_DIALOGUE: back to it.
+    // The witch's greeting moves her on to her next line; leaving her runs WITCH_RESET_DIALOGUE: back to it.
     [Fact]
     public void LeavingTheWitchResetsHerDialog()
     {
@@ -238,7 +238,7 @@ public class TownTests : EngineTest
         tasks.singleTasks.AddRange(new[] { "056", "057" }.Select(id => new SingleTask { id = id }));
         void Leave(int cartons)
         {
-            for (int i = 0; i < cartons; i++) pile.AddTimber(); // thrown in (J24)
+            for (int i = 0; i < cartons; i++) pile.AddTimber(); // thrown in
             farmer.HasLeftDayLocation = true;
             EngineHost.Run(1.1f);
             farmer.HasLeftDayLocation = false;

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.InputSystem;
 using Xunit;
 
-// J41 bus travel (the city's bus stop, CityWork).
+// Bus travel (the city's bus stop, CityWork).
 public class TravelTests : EngineTest
 {
     [Fact]

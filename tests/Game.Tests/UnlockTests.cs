@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 using static CityShops;
 
-// J45: the unlock board (x 60) opens the screen listing each category's items; Select changes the
+// The unlock board (x 60) opens the screen listing each category's items; Select changes the
 // category, Close leaves.
 public class UnlockTests : EngineTest
 {

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.InputSystem;
 using Xunit;
 
-// J36: work shifts with customers (CustomerSpawner, Customer, WorkManager, WorkResultManager).
+// Work shifts with customers (CustomerSpawner, Customer, WorkManager, WorkResultManager).
 public class WorkShiftTests : EngineTest
 {
     PlayerController player;
@@ -29,7 +29,7 @@ public class WorkShiftTests : EngineTest
         return shop;
     }
 
-    // J19: the first shift is Bat's tutorial: his dialog's end spawns a customer, serving it moves his
+    // The first shift is Bat's tutorial: his dialog's end spawns a customer, serving it moves his
     // dialog on, and its end ends the shift.
     [Fact]
     public void The_first_coffee_shift_is_Bats_tutorial()
