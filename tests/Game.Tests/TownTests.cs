@@ -102,7 +102,7 @@ public class TownTests : EngineTest
         Build(30);
         int earned = Find<AchievementTracker>().TotalMoneyEarned;
         var eggs = Find<EggCartonStockPileCollection>();
-        eggs.AddEggCarton(); eggs.AddEggCarton(); // thrown onto the piles (J24)
+        eggs.AddEggCarton(); eggs.AddEggCarton(); // thrown onto the piles
         CityLife.CratePile.AddBox(1, 200);
         EngineHost.Run(45); // night falls at 30 s; the farmer walks home
         Assert.Equal(50 + 200 + 2 * 500, player.Money);
@@ -238,7 +238,7 @@ public class TownTests : EngineTest
         tasks.singleTasks.AddRange(new[] { "056", "057" }.Select(id => new SingleTask { id = id }));
         void Leave(int cartons)
         {
-            for (int i = 0; i < cartons; i++) pile.AddEggCarton(); // thrown in (J24)
+            for (int i = 0; i < cartons; i++) pile.AddEggCarton(); // thrown in
             farmer.HasLeftDayLocation = true;
             EngineHost.Run(1.1f);
             farmer.HasLeftDayLocation = false;
