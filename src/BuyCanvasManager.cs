@@ -242,7 +242,7 @@ public class BuyCanvasManager : MonoBehaviour
           // disabled.
           gameObject.SetActive(false);
      }
-     void HandleLeftRight(float val)
+     void HandleLeftRight(float xAxis)
      {
           if(TimeRemaingToNextButtonPress > 0)
           {
@@ -251,20 +251,20 @@ public class BuyCanvasManager : MonoBehaviour
           else
           {
                // Only near-full stick deflection counts, which filters out drift and diagonals.
-               if(val > 0.9f || val < -0.9f)
+               if(xAxis > 0.9f || xAxis < -0.9f)
                {
                     TimeRemaingToNextButtonPress = ButtonPressDelateTime;
 
                     // This is true for any value below 0.9, so it runs only on the left press,
                     // since the outer check admits only values beyond plus or minus 0.9.
-                    if(val<0.9f)
+                    if(xAxis<0.9f)
                     {
                          cartItems[selected].Quantity--;
                          cartItems[selected].Quantity = Mathf.CeilToInt(Mathf.Clamp(cartItems[selected].Quantity, 0, MaxQuantityToBuy));
                          audioSource.clip = SelectSound;
                          audioSource.Play();
                     }
-                    if(val > -0.9f)
+                    if(xAxis > -0.9f)
                     {
                          // Adding one more unit is allowed only if the current cart total plus one
                          // unit's price still fits within the player's money.
@@ -292,7 +292,7 @@ public class BuyCanvasManager : MonoBehaviour
           
      }
 
-     void HandleUpDown(float val)
+     void HandleUpDown(float yAxis)
      {
           if(TimeRemaingToNextButtonPress > 0)
           {
@@ -303,7 +303,7 @@ public class BuyCanvasManager : MonoBehaviour
 
           else
           {
-               if(val > 0.9f || val < -0.9f)
+               if(yAxis > 0.9f || yAxis < -0.9f)
                {
                     
 
@@ -313,12 +313,12 @@ public class BuyCanvasManager : MonoBehaviour
 
                     // Pushing up moves the selection toward index 0, and the clamp keeps it
                     // between 0 and listItems.Count minus 1.
-                    if(val>0.9f)
+                    if(yAxis>0.9f)
                     {
                          selected--;
                          selected = Mathf.CeilToInt(Mathf.Clamp(selected, 0, listItems.Count-1));
                     }
-                    if(val < -0.9f)
+                    if(yAxis < -0.9f)
                     {
                          selected++;
                          selected = Mathf.FloorToInt(Mathf.Clamp(selected, 0, listItems.Count-1));

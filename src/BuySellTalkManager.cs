@@ -155,7 +155,7 @@ public class BuySellTalkManager : MonoBehaviour
     /// A move is ignored until the cooldown of the last one, counted down each frame by
     /// UpdateViaCoroutine, has run out.
     /// </summary>
-    private void HandleSelect(float val)
+    private void HandleSelect(float xAxis)
     {
           
           if(arrowKeyTimer > 0)
@@ -164,11 +164,11 @@ public class BuySellTalkManager : MonoBehaviour
           }
           else
           {
-               if(val > 0.9f || val < -0.9f)
+               if(xAxis > 0.9f || xAxis < -0.9f)
                {
                     arrowKeyTimer = 0.3f;
                
-                    if(val>0.9f)
+                    if(xAxis>0.9f)
                     {
                          Selected ++;
                          // Right moves from Buy to Talk to Sell, over a hidden Talk, clamped
@@ -180,7 +180,7 @@ public class BuySellTalkManager : MonoBehaviour
                          Selected = Mathf.CeilToInt(Mathf.Clamp(Selected, MinSelection, MaxSelection));
                              
                     }
-                    if(val < -0.9f)
+                    if(xAxis < -0.9f)
                     {
                          Selected --;
                          if(Selected == 1 && !ShowTalk)

@@ -364,23 +364,23 @@ public class CraftingInitiator : MonoBehaviour
 
     }
 
-    private void HandlePageChange(float val)
+    private void HandlePageChange(float xAxis)
     {
         // Only readable axis values past ±0.9 change the page, so small stick drift is ignored.
         if (!isOpen || PanelList.Count < 0)
             return;
 
-        if (val > 0.9f || val < -0.9f)
+        if (xAxis > 0.9f || xAxis < -0.9f)
         {
             int pagenumtemp = PageNum;
             arrowKeyTimer = 0.5f;
-            if (val < -0.9f)
+            if (xAxis < -0.9f)
             {
                 PageNum--;
 
             }
 
-            if (val > 0.9f)
+            if (xAxis > 0.9f)
             {
                 PageNum++;
             }
@@ -469,7 +469,7 @@ public class CraftingInitiator : MonoBehaviour
         FindObjectOfType<ConsumtionNotificationManager>().ShowNotifications(message);
     }
 
-    void HandleSelect(float val)
+    void HandleSelect(float yAxis)
     {
         if(!isOpen) { 
             return;
@@ -477,20 +477,20 @@ public class CraftingInitiator : MonoBehaviour
         if (PanelList.Count < 0)
             return;
 
-        if (val > 0.9f || val < -0.9f)
+        if (yAxis > 0.9f || yAxis < -0.9f)
         {
             if(selected != -1 && PanelList.Count > 0 && PanelList[selected]) {
                 PanelList[selected].GetComponent<CraftingRecepePanel>().HideButton();
             }
             // Pushing up moves the selection toward index 0, and pushing down moves it toward the
             // end. Both are clamped to the panel range.
-            if (val > 0.9f)
+            if (yAxis > 0.9f)
             {
                 selected--;
                 selected = Mathf.CeilToInt(Mathf.Clamp(selected, 0, PanelList.Count - 1));
             }
 
-            if (val < -0.9f)
+            if (yAxis < -0.9f)
             {
                 selected++;
                 selected = Mathf.FloorToInt(Mathf.Clamp(selected, 0, PanelList.Count - 1));

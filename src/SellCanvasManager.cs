@@ -111,9 +111,9 @@ public class SellCanvasManager : MonoBehaviour
                 }
             }
 
-            Vector2 val = playerInputActions.BuyManager.Select.ReadValue<Vector2>();
-            HandleUpDown(val.y);
-            HandleLeftRight(val.x);
+            Vector2 input = playerInputActions.BuyManager.Select.ReadValue<Vector2>();
+            HandleUpDown(input.y);
+            HandleLeftRight(input.x);
         }
     }
 
@@ -161,7 +161,7 @@ public class SellCanvasManager : MonoBehaviour
         }
     }
 
-    private void HandleLeftRight(float val)
+    private void HandleLeftRight(float xAxis)
     {
         ItemManager itemManager = FindObjectOfType<PlayerController>().GetComponent<ItemManager>();
 
@@ -173,7 +173,7 @@ public class SellCanvasManager : MonoBehaviour
             return;
         }
 
-        if (val > 0.9f || val < -0.9f)
+        if (xAxis > 0.9f || xAxis < -0.9f)
         {
             if (selected < 0)
             {
@@ -182,16 +182,16 @@ public class SellCanvasManager : MonoBehaviour
 
             TimeRemaingToNextButtonPress = ButtonPressDelateTime;
 
-            // Since |val| > 0.9, exactly one of these tests holds: left subtracts one, right adds
+            // Since |xAxis| > 0.9, exactly one of these tests holds: left subtracts one, right adds
             // one.
-            if (val < 0.9f)
+            if (xAxis < 0.9f)
             {
                 cartItems[selected].Quantity = cartItems[selected].Quantity - 1;
                 // Clamped to 0..owned, so pressing left at 0 keeps 0.
                 cartItems[selected].Quantity = Mathf.CeilToInt(Mathf.Clamp(cartItems[selected].Quantity, 0, itemManager.GetItemQuantity(cartItems[selected].ItemName)));
             }
 
-            if (val > -0.9f)
+            if (xAxis > -0.9f)
             {
                 cartItems[selected].Quantity = cartItems[selected].Quantity + 1;
                 // Owning 3, pressing right at 3 keeps 3.
@@ -205,7 +205,7 @@ public class SellCanvasManager : MonoBehaviour
     }
 
 
-    private void HandleUpDown(float val)
+    private void HandleUpDown(float yAxis)
     {
         if (TimeRemaingToNextButtonPress > 0)
         {
@@ -213,19 +213,19 @@ public class SellCanvasManager : MonoBehaviour
             return;
         }
 
-        if (val > 0.9f || val < -0.9f)
+        if (yAxis > 0.9f || yAxis < -0.9f)
         {
             int OldItem = selected;
             TimeRemaingToNextButtonPress = ButtonPressDelateTime;
 
-            if (val > 0.9f)
+            if (yAxis > 0.9f)
             {
                 selected -= 1;
                 // Starting from -1, either direction clamps to row 0.
                 selected = Mathf.CeilToInt(Mathf.Clamp(selected, 0, listItems.Count - 1));
             }
 
-            if (val < -0.9f)
+            if (yAxis < -0.9f)
             {
                 selected += 1;
                 selected = Mathf.FloorToInt(Mathf.Clamp(selected, 0, listItems.Count - 1));

@@ -477,23 +477,23 @@ public class StudyTableHandler : MonoBehaviour
         ProgressBarSlider.GetComponent<CraftingProgress>().UpdateSlider(0f);
     }
 
-    private void HandleLeftRight(float val)
+    private void HandleLeftRight(float xAxis)
     {
         if (HoldTimeElapsed < HoldTimer)
             return;
 
         // A deadzone of 0.9 means only a near-full push moves the selection.
-        if (val > 0.9f || val < -0.9f)
+        if (xAxis > 0.9f || xAxis < -0.9f)
         {
             HoldTimeElapsed = 0f;
             // Exactly one of these branches runs for any value past the deadzone, so each push
             // moves by a single step.
-            if (val < 0.9f)
+            if (xAxis < 0.9f)
             {
                 Selected -= 1;
             }
 
-            if (val > -0.9f)
+            if (xAxis > -0.9f)
             {
                 Selected += 1;
             }
@@ -517,21 +517,21 @@ public class StudyTableHandler : MonoBehaviour
         }
     }
 
-    private void HandleUpDown(float val)
+    private void HandleUpDown(float yAxis)
     {
         if (HoldTimeElapsed < HoldTimer)
             return;
 
-        if (val > 0.9f || val < -0.9f)
+        if (yAxis > 0.9f || yAxis < -0.9f)
         {
             HoldTimeElapsed = 0f;
             // Up subtracts a row and down adds one, because rows are laid out with a negative y.
-            if (val < 0.9f)
+            if (yAxis < 0.9f)
             {
                 Selected += ItemsPerColumn;
             }
 
-            if (val > -0.9f)
+            if (yAxis > -0.9f)
             {
                 Selected -= ItemsPerColumn;
             }

@@ -128,8 +128,8 @@ public class TrunkItemsCanvasManager : MonoBehaviour
     {
         if (this.isActiveAndEnabled && canPerformSelect)
         {
-            Vector2 val = obj.ReadValue<Vector2>();
-            HandleMove(val.y, val.x);
+            Vector2 input = obj.ReadValue<Vector2>();
+            HandleMove(input.y, input.x);
             canPerformSelect = false;
             StartCoroutine(ResetCanPerformSelect());
         }

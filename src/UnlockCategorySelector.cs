@@ -34,12 +34,12 @@ public class UnlockCategorySelector : MonoBehaviour
     {
         if (isOpen)
         {
-           Vector2 val = playerInputActions.UnlockItem.Select.ReadValue<Vector2>();
-            HandleSelect(val.y);
+           Vector2 input = playerInputActions.UnlockItem.Select.ReadValue<Vector2>();
+            HandleSelect(input.y);
         }
     }
 
-    private void HandleSelect(float val)
+    private void HandleSelect(float yAxis)
     {
         // The countdown only runs while open, and it consumes this frame's input.
         if (TimeRemaingToNextButtonPress > 0)
@@ -48,13 +48,13 @@ public class UnlockCategorySelector : MonoBehaviour
             return;
         }
         // Only near-full tilt counts, so a small drift does not change category.
-        if(val > 0.9f || val < -0.9f)
+        if(yAxis > 0.9f || yAxis < -0.9f)
         {
             TimeRemaingToNextButtonPress = ButtonPressDelateTime;
             int oldSelectedCategory = SelectedCategory;
             // Up moves to a lower index; clamping keeps the index from going out of range at
             // either end.
-            if (val > 0.9f)
+            if (yAxis > 0.9f)
             {
                 SelectedCategory--;
                 // Clamp already returns a whole number for integer bounds, so the rounding does
@@ -62,7 +62,7 @@ public class UnlockCategorySelector : MonoBehaviour
                 SelectedCategory = Mathf.CeilToInt(Mathf.Clamp(SelectedCategory, 0, CategoryImages.Count-1));
             }
 
-            if (val < -0.9f)
+            if (yAxis < -0.9f)
             {
                 SelectedCategory++;
                 SelectedCategory = Mathf.FloorToInt(Mathf.Clamp(SelectedCategory, 0, CategoryImages.Count-1));
